@@ -1,0 +1,120 @@
+using System;
+using System.Text;
+using System.CodeDom.Compiler;
+using System.Reflection;
+
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace JALNENIA.BIM.RevitCommonLib
+{
+    /// <summary>
+    /// Wraps a code snippet as the body of ClassMethod in a generated class with a random name and
+    /// compiles it in memory on construction. Error holds the first compile error or exception
+    /// message.
+    /// </summary>
+    public class CSCodeParse
+    {
+        private const string _NameSpace = "JALNENIA.BIM.RevitCommonLib";
+        private const string _ClassNamePrex = "IxreZo_";
+        private string _ClassName = "";
+        private System.CodeDom.Compiler.CodeDomProvider _CodeProvider = null;
+        private string _strCode = "";
+        private Assembly _GenAssembly = null;
+        private object _classInstance = null;
+
+        private MethodInfo _method = null;
+
+        public string Error { get; private set; }
+
+
+        /// <summary>
+        /// Only System, System.Data and System.Core are referenced, so snippets that need other
+        /// assemblies fail to compile. On failure _classInstance stays null.
+        /// </summary>
+        private void Compile()
+        {
+            Error = "";
+            try
+            {
+                _CodeProvider = new Microsoft.CSharp.CSharpCodeProvider();
+
+                CompilerParameters objCompileParameters = new CompilerParameters();
+
+
+
+                objCompileParameters.ReferencedAssemblies.Add("System.dll");
+                objCompileParameters.ReferencedAssemblies.Add("System.Data.dll");
+                objCompileParameters.ReferencedAssemblies.Add("System.Core.dll");
+
+                objCompileParameters.GenerateInMemory = true;
+                CompilerResults cr = _CodeProvider.CompileAssemblyFromSource(objCompileParameters, _strCode);
+
+                if (cr.Errors.HasErrors)
+                {
+                    Error = cr.Errors[0].ErrorText;
+                    return;
+                }
+                _GenAssembly = cr.CompiledAssembly;
+                _classInstance = _GenAssembly.CreateInstance(_ClassName);
+
+            }
+            catch (Exception e)
+            {
+                Error = e.Message;
+            }
+        }
+        /// <summary>
+        /// MapParameters reaches the snippet as the object parameter reserve. A null return means
+        /// either failure or a snippet that returned null; Error tells them apart.
+        /// </summary>
+        public object Run(Dictionary<string, object> MapParameters = null)
+        {
+            Error = null;
+            try
+            {
+
+                if (_method == null)
+                    _method = _classInstance.GetType().GetMethod("ClassMethod");
+
+                return FastMethodInvoker.GetMethodInvoker(_method)(_classInstance, new object[] { MapParameters });
+            }
+            catch (Exception err)
+            {
+                Error = err.Message;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The snippet is pasted verbatim between the method braces, with only "using System;" in
+        /// scope, and is followed by "return null;". A snippet may return its own value.
+        /// </summary>
+        public CSCodeParse(string strCode)
+        {
+            string className = _ClassNamePrex + StrRandomUtil.GetStringRandom();
+
+            StringBuilder strb = new StringBuilder();
+            strb.AppendLine("using System;");
+            strb.AppendLine("namespace " + _NameSpace);
+            strb.AppendLine("{");
+            strb.AppendLine("public class " + className);
+            strb.AppendLine("{");
+          
+            strb.AppendLine("public object ClassMethod(object reserve)");
+            strb.AppendLine("{");
+            strb.AppendLine(strCode);
+            strb.AppendLine("return null;");
+            strb.AppendLine("}");
+            strb.AppendLine("}");
+            strb.AppendLine("}");
+           
+            
+            this._strCode = strb.ToString();
+            // Must equal namespace plus class name, or CreateInstance returns null.
+            _ClassName = _NameSpace + "." + className;
+            Compile();
+        }
+}
+
+}

@@ -1,0 +1,16 @@
+namespace JALNENIA.BIM.RevitCommonLib
+{
+    /// <summary>
+    /// 图元信息枚举类。
+    /// </summary>
+    public enum ElementInfo
+    {
+        /// <summary>
+        /// Values are fixed at 0 to 2. Keep them stable wherever members are stored or cast as
+        /// integers.
+        /// </summary>
+        CategoryName = 0,
+        FamilySymbolName = 1,
+        FamilyName = 2
+    }
+}

@@ -1,0 +1,14 @@
+namespace JALNENIA.BIM.RevitCommonLib
+{
+    /// <summary>
+    /// 检索模式。
+    /// </summary>
+    public enum SearchMode
+    {
+        /// <summary>
+        /// Folder is 0, so an unset SearchMode means Folder, not File.
+        /// </summary>
+        Folder = 0,
+        File = 1
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+
+namespace JALNENIA.BIMPLAT.RAC
+{
+    public class CDocumentManager : IDisposable
+    {
+        ///<summary>
+        ///窗口的句柄
+        ///</summary>
+        private IntPtr m_hwndMain;
+        private void DisposeManaged()
+        {}
+        /// <summary>
+        /// Virtual so derived classes can release their own resources.
+        /// </summary>
+        protected virtual void Dispose(bool disposing)
+        {
+            // Managed cleanup runs only when called through Dispose(), which passes disposing as
+            // true.
+            if (disposing)
+            {
+                DisposeManaged();
+            }
+        }
+        public void Dispose()
+        {
+            // 此代码添加的目的是正确实现可处置模式。
+            this.Dispose(true);
+            // 如果是析构函数，则不会执行。
+            GC.SuppressFinalize(this);
+        }
+    }
+}

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Forms;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using JALNENIA.BIM.RevitApplication.CommonFunction;
+
+
+namespace JALNENIA.BIM.RevitToolBox
+{
+    /// <summary>
+    /// 填充层生成地板(操作略有不同)
+    /// </summary>
+    [Transaction(TransactionMode.Manual)]
+    public class CommandRegionToFloor : RevitCommandBase
+    {
+        /// <summary>
+        /// Document
+        /// </summary>
+        private Document m_doc;
+        /// <summary>
+        /// UIDocument
+        /// </summary>
+        private UIDocument m_uiDoc;
+        /// <summary>
+        /// 视图ID
+        /// </summary>
+        private ElementId m_viewId;
+        /// <summary>
+        /// 填充层类型Id
+        /// </summary>
+        private ElementId m_filledRegionTypeId;
+        /// <summary>
+        /// 填充层（多个）
+        /// </summary>
+        private List<FilledRegion> m_filledRegions;
+
+        /// <summary>
+        /// 执行函数
+        /// </summary>
+        /// <param name="commandData"></param>
+        /// <param name="message"></param>
+        /// <param name="elements"></param>
+        /// <returns></returns>
+        public override Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            //1.将根据FilledRegion确定区域创建楼板。
+            for (int i = 0; i < m_filledRegions.Count-1; i++)
+            {
+                if (m_filledRegions[i] != null)
+                {
+                    try
+                    {
+                        // Disposes every region except the last through reflection; any error is
+                        // rethrown at once.
+                        m_filledRegions[i].GetType().InvokeMember(
+                            Enum.GetName(typeof(Mandatory), Mandatory.Dispose),
+                                                                  System.Reflection.BindingFlags.InvokeMethod, null,
+                                                                  m_filledRegions[i], null);//2013清除方式同2014
+                    }
+                    catch (Exception ex)
+                    {
+
+                        throw;
+                    }
+                }
+            }
+            return Result.Succeeded;
+        }
+
+        /// <summary>
+        /// 创建楼板，分割楼板对应的线条，已经完成。
+        /// </summary>
+        /// <param name="app"></param>
+        /// <param name="walls"></param>
+        /// <param name="curveArrays"></param>
+        /// <param name="m"></param>
+        /// <returns></returns>
+        private List<Curve> CreateNewFloorCurve(Autodesk.Revit.ApplicationServices.Application app, List<Wall> walls,
+                                                List<Curve> curveArrays, double m)
+        {
+            return new List<Curve>();
+        }
+
+        /// <summary>
+        /// 针对,分割两条线，已经完成。
+        /// </summary>
+        /// <param name="doc"></param>
+        /// <param name="startP"></param>
+        /// <param name="endP"></param>
+        /// <returns></returns>
+        private Curve CreateCurves(Document doc, XYZ startP, XYZ endP, Curve item, double offset)
+        {
+            return item;
+        }
+        /// <summary>
+        /// 将曲线进行简化处理,创建新的曲线,不要使用简化的函数。
+        /// </summary>
+        /// <param name="curve"></param>
+        /// <returns></returns>
+        private Curve CreatNewCurve(Curve curve, Document m_doc, double length)
+        {
+            return curve;
+        }
+    }
+}

@@ -1,0 +1,441 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace JALNENIA.BIM.RevitToolBox
+{
+    #region 水平按钮栏
+
+    /// <summary>
+    /// 水平按钮栏
+    /// </summary>
+    [DefaultEvent("Click")]//默认信息源-双击
+    public class ImageListButton : UserControl
+    {
+        #region 1 成员变量
+
+        /// <summary>
+        /// 按钮数目
+        /// </summary>
+        private int m_buttonCount;
+        /// <summary>
+        /// 按钮大小
+        /// </summary>
+        private int m_buttonSize;
+        /// <summary>
+        /// 按钮样式
+        /// </summary>
+        private System.Windows.Forms.FlatStyle m_style;
+        /// <summary>
+        /// 按钮要用的图象
+        /// </summary>
+        private System.Windows.Forms.ImageList m_imageList;
+        /// <summary>
+        /// 按钮提示
+        /// </summary>
+        private string[] m_tips;
+
+        //保存了水平栏里面所有的按钮
+        System.Collections.Generic.List<ImgButton> m_buttonList = new System.Collections.Generic.List<ImgButton>();
+        /// <summary>
+        /// Background that SetButtonColor gives the button whose Index matches. Every other button
+        /// goes back to SystemColors.Control.
+        /// </summary>
+        static Color SELECTED_COLOR = Color.FromArgb(0xc1, 0xd2, 0xee);
+        #endregion
+
+        #region 2 属性
+
+        /// <summary>
+        /// 按钮数目
+        /// </summary>
+        [DefaultValue(4)]
+        public int ButtonCount
+        {
+            get { return m_buttonCount; }
+            // Each setter rebuilds every button through SetButtons. Setting several properties in
+            // a row rebuilds the row once per property.
+            set { m_buttonCount = value; SetButtons(); }
+        }
+
+        /// <summary>
+        /// 按钮集合
+        /// </summary>
+        public System.Windows.Forms.Button this[int index]
+        {
+            // The index must be from 0 to ButtonCount - 1. It reads the list made by the last
+            // rebuild, so a reference kept from an earlier rebuild is a button no longer on the
+            // control.
+            get { return this.m_buttonList[index]; }
+        }
+
+        /// <summary>
+        /// 按钮大小
+        /// </summary>
+        [DefaultValue(32)]
+        public int ButtonSize
+        {
+            get { return m_buttonSize; }
+            set { m_buttonSize = value; SetButtons(); }
+        }
+
+        /// <summary>
+        /// 按钮样式
+        /// </summary>
+        [DefaultValue(FlatStyle.Popup)]
+        public System.Windows.Forms.FlatStyle Style
+        {
+            get { return m_style; }
+            set { m_style = value; SetButtons(); }
+        }
+
+        /// <summary>
+        /// 按钮要用的图象
+        /// </summary>
+        public System.Windows.Forms.ImageList ImageList
+        {
+            get { return m_imageList; }
+            // ImageList must hold at least ButtonCount images by the time SetButtons runs.
+            // Otherwise Images[i] throws.
+            set { m_imageList = value; SetButtons(); }
+        }
+
+        /// <summary>
+        /// 按钮提示
+        /// </summary>
+        public string[] Tips
+        {
+            get { return m_tips; }
+            set { m_tips = value; SetButtons(); }
+        }
+
+        #endregion
+
+        #region 3 构造函数
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public ImageListButton()
+        {
+            //
+            // 必须的,设计器支持
+            //
+            InitializeComponent();
+        }
+        #endregion
+
+        #region 4 处理方法
+        /// <summary>
+        /// 按钮排列
+        /// </summary>
+        private void SetButtons()
+        {
+            //面板清空
+            this.Controls.Clear();
+            //按钮集合清空
+            m_buttonList.Clear();
+
+            // The margin is a quarter of the button size, using integer division: size 32 gives 8,
+            // size 30 gives 7.
+            int left = m_buttonSize / 4; //零头用
+            ImgButton btn = null;
+            int i;
+
+            for (i = 0; i < m_buttonCount; i++)
+            {
+                // The position is stored both in Tag and in Index. The click handler unboxes Tag
+                // as an int, so Tag must stay an int.
+                btn = new ImgButton(m_style, m_buttonSize, i);
+                //点击按钮事件
+             
+                    btn.Click += new EventHandler(
+                        delegate(object sender, EventArgs e)
+                        {
+                            //引发按钮点击事件
+                            ImgButton clicked = (ImgButton)sender;
+                            OnClick(
+                                new ImageListButtonEventArgs((int)clicked.Tag, clicked));
+                        }
+                    );
+
+
+                // Buttons go into Controls and into m_buttonList in the same order, so a list
+                // index equals the position in the row.
+                this.Controls.Add(btn);
+                m_buttonList.Add(btn);
+            }
+
+            for (i = 0; i < m_buttonCount; i++)
+            {
+                btn = m_buttonList[i];
+
+                btn.Top = left;
+                // Buttons sit edge to edge with no gap. At size 32 the lefts are 8, 40, 72 and so
+                // on.
+                btn.Left = left + i * m_buttonSize;
+                if (m_imageList != null)
+                {
+                    btn.Image = m_imageList.Images[i];
+                }
+                else
+                {
+                    btn.Image = null;
+                }
+                // A Tips array shorter than ButtonCount leaves the later buttons with empty
+                // tooltip text.
+                if (m_tips != null && m_tips.Length > i)
+                    tips.SetToolTip(btn, m_tips[i]);
+                else
+                    tips.SetToolTip(btn, "");
+            }
+            //最右边和最下面的按钮还是要往左、上移动一个零头像素
+            if (btn != null)
+            {
+                // Only the last button is pulled up and left by one margin. With ButtonCount 0,
+                // btn stays null and nothing moves.
+                btn.Left -= left;
+                btn.Top -= left;
+            }
+
+            SetControlSize();            
+        }
+
+        /// <summary>
+        /// 设置按钮颜色
+        /// </summary>
+        /// <param name="currentIndex"></param>
+        public void SetButtonColor(int currentIndex)
+        {
+            // An index that matches no button clears the highlight from all buttons.
+            foreach (var m_button in m_buttonList)
+            {
+                //判断并修改按钮背景色
+                if (m_button.Index == currentIndex)
+                {
+                    m_button.BackColor = SELECTED_COLOR;
+                }
+                else
+                    m_button.BackColor = SystemColors.Control;
+            }
+        }
+
+        /// <summary>
+        /// 计算控件大小
+        /// </summary>
+        private void SetControlSize()
+        {
+            // Height is the button size plus a margin above and below: size 32 gives 32 + 8 * 2 =
+            // 48.
+            this.Height =
+                m_buttonSize +	//按钮大小
+                (m_buttonSize / 4) //零头(上下的空余)
+                * 2;
+            // Width uses Height per button, not ButtonSize. Four buttons of size 32 give 48 * 4 =
+            // 192, wider than the 8 + 4 * 32 the buttons cover.
+            this.Width = this.Height * m_buttonCount;
+        }
+
+        /// <summary>
+        /// 自定义 "按钮点击" 事件
+        /// </summary>
+        public event EventHandler<ImageListButtonEventArgs> Click;
+
+        /// <summary>
+        /// 引发用户自定义的 "按钮点击" 事件
+        /// </summary>
+        protected virtual void OnClick(ImageListButtonEventArgs e)
+        {
+            // Handlers receive ImageListButtonEventArgs with the clicked position. The event is
+            // raised only when at least one handler is attached.
+            if (this.Click != null) this.Click(this, e);
+        }
+        #endregion
+
+        #region 5 重载
+
+        /// <summary>
+        /// 当控件大小改变
+        /// </summary>
+        /// <param name="e">事件参数</param>
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            // This repeats the placement from SetButtons but leaves images and tips untouched. It
+            // assumes m_buttonList holds at least ButtonCount entries.
+            for (int i = 0; i < m_buttonCount; i++)
+            {
+                System.Windows.Forms.Button btn = m_buttonList[i];
+                int left = m_buttonSize / 4;
+                btn.Top = left;
+                btn.Left = left + i * m_buttonSize;
+            }
+            //最右边和最下面的按钮还是要往左、上移动一个零头像素
+            if (m_buttonList.Count > 0)
+            {
+                m_buttonList[m_buttonList.Count - 1].Left -= m_buttonSize / 4;
+                m_buttonList[m_buttonList.Count - 1].Top -= m_buttonSize / 4;
+            }
+            // Setting Height and Width here can raise SizeChanged again. The repeat stops once the
+            // computed size equals the current one.
+            SetControlSize();
+        }
+
+        #endregion
+        #region 6 系统默认实现
+        /// <summary>
+        /// 清除资源
+        /// </summary>
+        /// <param name="disposing"></param>
+        protected override void Dispose(bool disposing)
+        {
+            try
+            {
+                if (m_buttonList != null)
+                {
+                    foreach (ImgButton btn in m_buttonList)
+                    {
+                        btn.Click -= delegate { };
+                    }
+                    m_buttonList = null;
+                }
+
+            }
+            catch
+            {
+
+            }
+
+            // components owns the ToolTip, so disposing it also disposes tips.
+            if (disposing)
+            {
+                if (components != null)
+                {
+                    components.Dispose();
+                }
+            }
+            base.Dispose(disposing);
+        }
+        #endregion
+
+        #region 7 组件设计器
+
+        /// <summary>
+        /// 设计器变量。
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+        /// <summary>
+        /// tips is created by InitializeComponent in the constructor, so it exists before any
+        /// property setter calls SetButtons.
+        /// </summary>
+        private ToolTip tips;
+
+        /// <summary>
+        /// 设计器支持所需的方法
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.tips = new System.Windows.Forms.ToolTip(this.components);
+            this.SuspendLayout();
+            // 
+            // ImageListButton
+            // 
+            this.Name = "ImageListButton";
+            this.ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// 水平按钮栏中的按钮
+        /// </summary>
+        private class ImgButton : System.Windows.Forms.Button
+        {
+            private int index = 0;
+            public int Index
+            {
+                get { return index; }
+                set { index = value; }
+            }
+
+            public ImgButton(System.Windows.Forms.FlatStyle style, int size, int index)
+            {
+                this.FlatStyle = style;
+                // No border, plus press and hover colours equal to Control, keeps flat buttons
+                // from changing colour by themselves. Only SetButtonColor changes the background.
+                this.FlatAppearance.BorderSize = 0;
+                this.FlatAppearance.CheckedBackColor = System.Drawing.SystemColors.Control;
+                this.FlatAppearance.MouseDownBackColor = System.Drawing.SystemColors.Control;
+                this.FlatAppearance.MouseOverBackColor = System.Drawing.SystemColors.Control;
+                this.Size = new System.Drawing.Size(size, size);
+                // Keeps the buttons out of the keyboard tab order.
+                this.TabStop = false;
+                this.Tag = index;
+                this.Index = index;
+            }
+        }
+
+        #endregion
+    }
+    #endregion
+
+    #region 水平按钮事件参数
+
+    /// <summary>
+    /// 水平按钮事件参数
+    /// </summary>
+    public class ImageListButtonEventArgs : EventArgs
+    {
+        #region 1 成员变量
+        private int m_index;
+        private Button m_button;
+        #endregion
+
+        #region 2 属性
+        /// <summary>
+        /// 按钮索引
+        /// </summary>
+        public int Index
+        {
+            get
+            {
+                return m_index;
+            }
+            private set
+            {
+                m_index = value;
+            }
+        }
+
+        /// <summary>
+        /// 要返回的按钮对象
+        /// </summary>
+        public System.Windows.Forms.Button InnerButton
+        {
+            get
+            {
+                return m_button;
+            }
+            private set
+            {
+                m_button = value;
+            }
+        }
+        #endregion
+
+        #region 3 构造函数
+        /// <summary>
+        /// 传入按钮索引
+        /// </summary>
+        /// <param name="index">按钮索引</param>
+        /// <param name="button">按钮</param>
+        public ImageListButtonEventArgs(int index, System.Windows.Forms.Button button)
+            : base()
+        {
+            // The setters are private, so index and button are fixed once the args are built.
+            this.Index = index;
+            this.InnerButton = button;
+        }
+        #endregion
+    }
+    #endregion
+}

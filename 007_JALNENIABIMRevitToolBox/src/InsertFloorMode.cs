@@ -1,0 +1,24 @@
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+using Document = Autodesk.Revit.DB.Document;
+using Line = Autodesk.Revit.DB.Line;
+using View = Autodesk.Revit.DB.View;
+
+namespace JALNENIA.BIM.RevitToolBox
+{
+    /// <summary>
+    /// 生成方式 
+    /// </summary>
+    public enum InsertFloorMode
+    {
+        /// <summary>
+        /// 拾取点生成板
+        /// </summary>
+        PointToFloor,
+        /// <summary>
+        /// 手动绘制生成板
+        /// </summary>
+        UserDefinedToFloor
+    }
+}

@@ -1,0 +1,42 @@
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using System.Windows.Forms;
+using Autodesk.Revit.ApplicationServices;
+using MessageBox = System.Windows.MessageBox;
+using Application = Autodesk.Revit.ApplicationServices.Application;
+using Line = Autodesk.Revit.DB.Line;
+using Polygon = System.Windows.Shapes.Polygon;
+
+namespace JALNENIA.BIM.RevitToolBox
+{
+    /// <summary>
+    /// 详图线方位属性
+    /// </summary>
+    public enum PointPosition
+    {
+        /// <summary>
+        /// 下
+        /// </summary>
+        Down,
+        /// <summary>
+        /// 上
+        /// </summary>
+        Up,
+        /// <summary>
+        /// 左下象限
+        /// </summary>
+        LeftDown,
+        /// <summary>
+        /// 左上象限
+        /// </summary>
+        LeftUp,
+        /// <summary>
+        /// 右下象限
+        /// </summary>
+        RightDown,
+        /// <summary>
+        /// 右上象限
+        /// </summary>
+        RightUp,
+    }
+}
