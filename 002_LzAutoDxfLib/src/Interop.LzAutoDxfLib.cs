@@ -27,6 +27,23 @@ namespace LzAutoDxfLib
     }
 
     /// <summary>
+    /// The coclass interface: code asks for LzAutoDxf and the runtime creates LzAutoDxfClass.
+    /// </summary>
+    [ComImport, Guid("74AA65C7-5FAE-4E26-A3EC-DE56D6889B9E"), CoClass(typeof(LzAutoDxfClass))]
+    public interface LzAutoDxf : _DLzAutoDxf, _DLzAutoDxfEvents_Event
+    {
+    }
+
+    /// <summary>
+    /// The managed event interface of the coclass. The events are added and removed through the
+    /// add_X/remove_X methods of _DLzAutoDxfEvents_EventProvider, so it declares no members.
+    /// </summary>
+    [ComVisible(false), TypeLibType(TypeLibTypeFlags.FHidden)]
+    public interface _DLzAutoDxfEvents_Event
+    {
+    }
+
+    /// <summary>
     /// Managed-only handler types, hidden from COM, each mirroring one interface method's
     /// parameters.
     /// </summary>

@@ -10,7 +10,147 @@ namespace LzAutoDxfLib
     [Guid("9F160D15-38A6-4B5C-B594-3536C128B9C7"), ComImport, ComSourceInterfaces(typeof(_DLzAutoDxfEvents)), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl)]
     public class LzAutoDxfClass : _DLzAutoDxf, LzAutoDxf, _DLzAutoDxfEvents_Event
     {
-        
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.CurrView 的类型为 Int32
+        [DispId(1)]
+        public virtual extern int CurrView { [DispId(1), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(1), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.CurrDraw 的类型为 Int32
+        [DispId(2)]
+        public virtual extern int CurrDraw { [DispId(2), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(2), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.ThreeDimension 的类型为 Int32
+        [DispId(6)]
+        public virtual extern int ThreeDimension { [DispId(6), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(6), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.BiLiScale 的类型为 Single
+        [DispId(8)]
+        public virtual extern float BiLiScale { [DispId(8), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(8), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.BreakLineAng1 的类型为 Single
+        [DispId(9)]
+        public virtual extern float BreakLineAng1 { [DispId(9), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(9), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.BreakLineAng2 的类型为 Single
+        [DispId(11)]
+        public virtual extern float BreakLineAng2 { [DispId(11), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(11), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.BaseX0 的类型为 Single
+        [DispId(12)]
+        public virtual extern float BaseX0 { [DispId(12), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(12), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.BaseY0 的类型为 Single
+        [DispId(13)]
+        public virtual extern float BaseY0 { [DispId(13), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(13), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.SteelCircleDiaF 的类型为 Single
+        [DispId(14)]
+        public virtual extern float SteelCircleDiaF { [DispId(14), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(14), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.AxisCircleDia 的类型为 Single
+        [DispId(15)]
+        public virtual extern float AxisCircleDia { [DispId(15), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(15), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.DotSteelDia 的类型为 Single
+        [DispId(16)]
+        public virtual extern float DotSteelDia { [DispId(16), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(16), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.LineHookLen 的类型为 Single
+        [DispId(17)]
+        public virtual extern float LineHookLen { [DispId(17), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(17), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.CurveHookLen 的类型为 Single
+        [DispId(18)]
+        public virtual extern float CurveHookLen { [DispId(18), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(18), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.CurveHookDia 的类型为 Single
+        [DispId(19)]
+        public virtual extern float CurveHookDia { [DispId(19), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(19), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.BenderTicLen 的类型为 Single
+        [DispId(20)]
+        public virtual extern float BenderTicLen { [DispId(20), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(20), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.StrainSteelDia 的类型为 Single
+        [DispId(21)]
+        public virtual extern float StrainSteelDia { [DispId(21), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(21), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.BreakLineTic 的类型为 Single
+        [DispId(22)]
+        public virtual extern float BreakLineTic { [DispId(22), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(22), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.BreakLineHig 的类型为 Single
+        [DispId(23)]
+        public virtual extern float BreakLineHig { [DispId(23), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(23), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.SectionLineLen 的类型为 Single
+        [DispId(24)]
+        public virtual extern float SectionLineLen { [DispId(24), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(24), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.SectionLineOff 的类型为 Single
+        [DispId(25)]
+        public virtual extern float SectionLineOff { [DispId(25), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(25), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.WaveLineLen 的类型为 Single
+        [DispId(26)]
+        public virtual extern float WaveLineLen { [DispId(26), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(26), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.WaveLineHig 的类型为 Single
+        [DispId(27)]
+        public virtual extern float WaveLineHig { [DispId(27), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(27), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.LevelMarkHig 的类型为 Single
+        [DispId(28)]
+        public virtual extern float LevelMarkHig { [DispId(28), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(28), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.LevelMarkLen 的类型为 Single
+        [DispId(29)]
+        public virtual extern float LevelMarkLen { [DispId(29), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(29), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.GapTextToLine 的类型为 Single
+        [DispId(30)]
+        public virtual extern float GapTextToLine { [DispId(30), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(30), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.DimLimitLen 的类型为 Single
+        [DispId(31)]
+        public virtual extern float DimLimitLen { [DispId(31), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(31), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.LevelTxtHight 的类型为 Single
+        [DispId(35)]
+        public virtual extern float LevelTxtHight { [DispId(35), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(35), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.LeaderTxtHight 的类型为 Single
+        [DispId(36)]
+        public virtual extern float LeaderTxtHight { [DispId(36), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(36), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.TextHightScale 的类型为 Single
+        [DispId(39)]
+        public virtual extern float TextHightScale { [DispId(39), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(39), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.LineWidthScale 的类型为 Single
+        [DispId(40)]
+        public virtual extern float LineWidthScale { [DispId(40), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(40), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.DimensionScale 的类型为 Single
+        [DispId(41)]
+        public virtual extern float DimensionScale { [DispId(41), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(41), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.bgColor 的类型为 UInt32
+        [DispId(132)]
+        public virtual extern uint bgColor { [DispId(132), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(132), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.SelectMode 的类型为 Int32
+        [DispId(134)]
+        public virtual extern int SelectMode { [DispId(134), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(134), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.SelectGroup 的类型为 Int32
+        [DispId(135)]
+        public virtual extern int SelectGroup { [DispId(135), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(135), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.CurrGroupID 的类型为 Int32
+        [DispId(136)]
+        public virtual extern int CurrGroupID { [DispId(136), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(136), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
         // 方法 LzAutoDxfLib._DLzAutoDxf.AboutBox()
         [DispId(-552), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern void AboutBox();

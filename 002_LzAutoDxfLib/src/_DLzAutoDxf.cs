@@ -17,6 +17,79 @@ namespace LzAutoDxfLib
         /// members is harmless, but changing a DispId sends the call to a different method or fails
         /// at run time.
         /// </summary>
+        #region 属性
+        [DispId(1)]
+        int CurrView { [DispId(1)] get; [DispId(1)] set; }
+        [DispId(2)]
+        int CurrDraw { [DispId(2)] get; [DispId(2)] set; }
+        [DispId(6)]
+        int ThreeDimension { [DispId(6)] get; [DispId(6)] set; }
+        [DispId(8)]
+        float BiLiScale { [DispId(8)] get; [DispId(8)] set; }
+        [DispId(9)]
+        float BreakLineAng1 { [DispId(9)] get; [DispId(9)] set; }
+        [DispId(11)]
+        float BreakLineAng2 { [DispId(11)] get; [DispId(11)] set; }
+        [DispId(12)]
+        float BaseX0 { [DispId(12)] get; [DispId(12)] set; }
+        [DispId(13)]
+        float BaseY0 { [DispId(13)] get; [DispId(13)] set; }
+        [DispId(14)]
+        float SteelCircleDiaF { [DispId(14)] get; [DispId(14)] set; }
+        [DispId(15)]
+        float AxisCircleDia { [DispId(15)] get; [DispId(15)] set; }
+        [DispId(16)]
+        float DotSteelDia { [DispId(16)] get; [DispId(16)] set; }
+        [DispId(17)]
+        float LineHookLen { [DispId(17)] get; [DispId(17)] set; }
+        [DispId(18)]
+        float CurveHookLen { [DispId(18)] get; [DispId(18)] set; }
+        [DispId(19)]
+        float CurveHookDia { [DispId(19)] get; [DispId(19)] set; }
+        [DispId(20)]
+        float BenderTicLen { [DispId(20)] get; [DispId(20)] set; }
+        [DispId(21)]
+        float StrainSteelDia { [DispId(21)] get; [DispId(21)] set; }
+        [DispId(22)]
+        float BreakLineTic { [DispId(22)] get; [DispId(22)] set; }
+        [DispId(23)]
+        float BreakLineHig { [DispId(23)] get; [DispId(23)] set; }
+        [DispId(24)]
+        float SectionLineLen { [DispId(24)] get; [DispId(24)] set; }
+        [DispId(25)]
+        float SectionLineOff { [DispId(25)] get; [DispId(25)] set; }
+        [DispId(26)]
+        float WaveLineLen { [DispId(26)] get; [DispId(26)] set; }
+        [DispId(27)]
+        float WaveLineHig { [DispId(27)] get; [DispId(27)] set; }
+        [DispId(28)]
+        float LevelMarkHig { [DispId(28)] get; [DispId(28)] set; }
+        [DispId(29)]
+        float LevelMarkLen { [DispId(29)] get; [DispId(29)] set; }
+        [DispId(30)]
+        float GapTextToLine { [DispId(30)] get; [DispId(30)] set; }
+        [DispId(31)]
+        float DimLimitLen { [DispId(31)] get; [DispId(31)] set; }
+        [DispId(35)]
+        float LevelTxtHight { [DispId(35)] get; [DispId(35)] set; }
+        [DispId(36)]
+        float LeaderTxtHight { [DispId(36)] get; [DispId(36)] set; }
+        [DispId(39)]
+        float TextHightScale { [DispId(39)] get; [DispId(39)] set; }
+        [DispId(40)]
+        float LineWidthScale { [DispId(40)] get; [DispId(40)] set; }
+        [DispId(41)]
+        float DimensionScale { [DispId(41)] get; [DispId(41)] set; }
+        [DispId(132)]
+        uint bgColor { [DispId(132)] get; [DispId(132)] set; }
+        [DispId(134)]
+        int SelectMode { [DispId(134)] get; [DispId(134)] set; }
+        [DispId(135)]
+        int SelectGroup { [DispId(135)] get; [DispId(135)] set; }
+        [DispId(136)]
+        int CurrGroupID { [DispId(136)] get; [DispId(136)] set; }
+        #endregion
+
         [DispId(-552)]
         void AboutBox();
         [DispId(3)]
