@@ -8,6 +8,32 @@ namespace JALNENIA.BIMPLAT.RAC
         ///窗口的句柄
         ///</summary>
         private IntPtr m_hwndMain;
+        private object m_activeModel;
+
+        /// <summary>
+        /// 最后的错误信息
+        /// </summary>
+        public string LastError { get; private set; }
+
+        /// <summary>
+        /// The host hands the model on each time one of its views is activated.
+        /// </summary>
+        public void SetActiveModel(object model)
+        {
+            m_activeModel = model;
+        }
+
+        /// <summary>
+        /// 宿主当前激活的模型; null, with LastError set, before any model is active.
+        /// </summary>
+        public object GetActiveModel()
+        {
+            if (m_activeModel == null)
+            {
+                LastError = "没有激活的模型";
+            }
+            return m_activeModel;
+        }
         private void DisposeManaged()
         {}
         /// <summary>

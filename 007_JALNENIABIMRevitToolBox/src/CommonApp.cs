@@ -1,4 +1,3 @@
-using JALNENIA.BIM.RevitToolBox.Reference;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -43,6 +42,7 @@ namespace JALNENIA.BIM.RevitToolBox
         {
             // Revit 启动
             mgr = new CDocumentManager();
+            application.ViewActivated += (sender, e) => mgr.SetActiveModel(e.Document);
             RevitRunVersion = application.ControlledApplication.VersionName;
             Util.ComUtil.RevitVersion = RevitRunVersion;
 

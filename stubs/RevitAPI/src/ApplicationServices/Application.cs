@@ -1,0 +1,40 @@
+// Part of the stand-in for Revit's API: the session objects (Application, ControlledApplication).
+using System;
+
+namespace Autodesk.Revit.ApplicationServices
+{
+    public enum LanguageType
+    {
+        Unknown, English_USA, German, Spanish, French, Italian, Dutch, Chinese_Simplified,
+        Chinese_Traditional, Japanese, Korean, Russian, Czech, Polish, Hungarian, Brazilian_Portuguese
+    }
+
+    public class Application
+    {
+        /// <summary>Stand-in: the host makes the session.</summary>
+        public Application(string versionName, string versionNumber)
+        {
+            VersionName = versionName;
+            VersionNumber = versionNumber;
+        }
+
+        public string VersionName { get; }
+        public string VersionNumber { get; }
+        public LanguageType Language { get; set; } = LanguageType.English_USA;
+        public string Username { get; set; } = Environment.UserName;
+        public Autodesk.Revit.Creation.Application Create { get; } = new Autodesk.Revit.Creation.Application();
+    }
+
+    public class ControlledApplication
+    {
+        /// <summary>Stand-in: the host makes the session.</summary>
+        public ControlledApplication(string versionName, string versionNumber)
+        {
+            VersionName = versionName;
+            VersionNumber = versionNumber;
+        }
+
+        public string VersionName { get; }
+        public string VersionNumber { get; }
+    }
+}

@@ -1,0 +1,187 @@
+// Part of the stand-in for Revit's API: the element base class, categories, locations, references and element sets.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+namespace Autodesk.Revit.DB
+{
+    public class Element
+    {
+        internal Document document;
+        internal BuiltInCategory category = BuiltInCategory.INVALID;
+        internal Location location;
+        internal readonly List<Parameter> parameters = new List<Parameter>();
+        string name = "";
+
+        internal Element() { }
+
+        public ElementId Id { get; internal set; } = ElementId.InvalidElementId;
+        public string UniqueId => "00000000-0000-0000-0000-000000000000-" + Id.IntegerValue.ToString("x8");
+        public Document Document => document;
+        public bool IsValidObject => document != null && document.GetElement(Id) == this;
+        public Category Category => category == BuiltInCategory.INVALID ? null : Category.Get(category);
+        public ElementId LevelId { get; internal set; } = ElementId.InvalidElementId;
+        public ElementId OwnerViewId { get; internal set; } = ElementId.InvalidElementId;
+        public Location Location => location;
+
+        public virtual string Name
+        {
+            get { return name; }
+            set { document?.CheckModifiable(); name = value; }
+        }
+
+        public Parameter LookupParameter(string name) => parameters.FirstOrDefault(p => p.Definition.Name == name);
+
+        public Parameter get_Parameter(BuiltInParameter parameterId) =>
+            parameterId == BuiltInParameter.INVALID ? null : parameters.FirstOrDefault(p => p.BuiltInParameter == parameterId);
+
+        public ElementId GetTypeId() =>
+            get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM)?.AsElementId() ?? ElementId.InvalidElementId;
+
+        public ElementId ChangeTypeId(ElementId typeId)
+        {
+            document.CheckModifiable();
+            if (!(document.GetElement(typeId) is ElementType))
+                throw new Exceptions.ArgumentException("typeId is not a valid element type.");
+            SetTypeId(typeId);
+            return Id;
+        }
+
+        internal void SetTypeId(ElementId typeId) =>
+            (get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM)
+             ?? AddParameter("Type", BuiltInParameter.ELEM_TYPE_PARAM, StorageType.ElementId, null)).value = typeId;
+
+        internal Parameter AddParameter(string name, BuiltInParameter id, StorageType storage, object value)
+        {
+            var p = new Parameter(this, name, id, storage, value);
+            parameters.Add(p);
+            return p;
+        }
+
+        /// <summary>The element's changeable state, for a transaction to roll back to.</summary>
+        internal object[] SaveState() => new object[]
+        {
+            name, LevelId, OwnerViewId, location, location?.Value, parameters.ToList(), parameters.Select(p => p.value).ToList()
+        };
+
+        internal void RestoreState(object[] s)
+        {
+            name = (string)s[0]; LevelId = (ElementId)s[1]; OwnerViewId = (ElementId)s[2];
+            location = (Location)s[3];
+            if (location != null) location.Value = s[4];
+            parameters.Clear();
+            parameters.AddRange((List<Parameter>)s[5]);
+            var values = (List<object>)s[6];
+            for (int i = 0; i < values.Count; i++) parameters[i].value = values[i];
+        }
+    }
+
+    public class Category
+    {
+        static readonly Dictionary<BuiltInCategory, Category> all = new Dictionary<BuiltInCategory, Category>();
+
+        Category(BuiltInCategory id)
+        {
+            Id = new ElementId(id);
+            Name = Regex.Replace(id.ToString().Substring(4), "(?<=[a-z])(?=[A-Z])", " ");
+        }
+
+        public ElementId Id { get; }
+        public string Name { get; }
+
+        public static Category GetCategory(Document document, BuiltInCategory categoryId) =>
+            categoryId == BuiltInCategory.INVALID ? null : Get(categoryId);
+
+        internal static Category Get(BuiltInCategory id)
+        {
+            lock (all)
+            {
+                Category c;
+                if (!all.TryGetValue(id, out c)) all[id] = c = new Category(id);
+                return c;
+            }
+        }
+    }
+
+    public class Location
+    {
+        internal Element owner;
+        internal virtual object Value { get; set; }
+    }
+
+    public class LocationPoint : Location
+    {
+        XYZ point;
+        internal LocationPoint(Element owner, XYZ point) { this.owner = owner; this.point = point; }
+
+        public XYZ Point
+        {
+            get { return point; }
+            set { owner.document?.CheckModifiable(); point = value; }
+        }
+
+        internal override object Value { get { return point; } set { point = (XYZ)value; } }
+    }
+
+    public class LocationCurve : Location
+    {
+        Curve curve;
+        internal LocationCurve(Element owner, Curve curve) { this.owner = owner; this.curve = curve; }
+
+        public Curve Curve
+        {
+            get { return curve; }
+            set { owner.document?.CheckModifiable(); curve = value; }
+        }
+
+        internal override object Value { get { return curve; } set { curve = (Curve)value; } }
+    }
+
+    public class Reference
+    {
+        public Reference(Element element) { ElementId = element.Id; }
+        internal Reference(ElementId id, XYZ point) { ElementId = id; GlobalPoint = point; }
+
+        public ElementId ElementId { get; }
+        public XYZ GlobalPoint { get; }
+    }
+
+    public class ElementSet : IEnumerable
+    {
+        readonly List<Element> items = new List<Element>();
+
+        public int Size => items.Count;
+        public bool IsEmpty => items.Count == 0;
+        public bool Contains(Element element) => items.Contains(element);
+        public bool Erase(Element element) => items.Remove(element);
+        public void Clear() => items.Clear();
+
+        public bool Insert(Element element)
+        {
+            if (items.Contains(element)) return false;
+            items.Add(element);
+            return true;
+        }
+
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public class CategorySet : IEnumerable
+    {
+        readonly List<Category> items = new List<Category>();
+
+        public int Size => items.Count;
+        public bool IsEmpty => items.Count == 0;
+        public bool Contains(Category category) => items.Contains(category);
+
+        public bool Insert(Category category)
+        {
+            if (items.Contains(category)) return false;
+            items.Add(category);
+            return true;
+        }
+
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+}

@@ -1,0 +1,44 @@
+// Part of the stand-in for Revit's API: the built-in enumerations of categories, parameters and views.
+namespace Autodesk.Revit.DB
+{
+    public enum BuiltInCategory
+    {
+        INVALID = -1,
+        OST_Walls = -2000011,
+        OST_Windows = -2000014,
+        OST_Doors = -2000023,
+        OST_Floors = -2000032,
+        OST_Lines = -2000051,
+        OST_Columns = -2000100,
+        OST_GenericModel = -2000151,
+        OST_Rooms = -2000160,
+        OST_Grids = -2000220,
+        OST_Levels = -2000240,
+        OST_Views = -2000279,
+        OST_TextNotes = -2000300,
+        OST_StructuralFraming = -2001320,
+        OST_StructuralColumns = -2001330,
+    }
+
+    public enum BuiltInParameter
+    {
+        INVALID = -1,
+        ELEM_TYPE_PARAM,
+        LEVEL_ELEV,
+        ALL_MODEL_MARK,
+        ALL_MODEL_INSTANCE_COMMENTS,
+        WALL_BASE_CONSTRAINT,
+        WALL_STRUCTURAL_SIGNIFICANT,
+        ROOM_NAME,
+        ROOM_NUMBER,
+        VIEW_NAME,
+    }
+
+    public enum StorageType { None, Integer, Double, String, ElementId }
+
+    public enum ViewType
+    {
+        Undefined, FloorPlan, EngineeringPlan, AreaPlan, CeilingPlan, Elevation, Section, Detail, ThreeD,
+        Schedule, DraftingView, DrawingSheet, Legend, Report, ProjectBrowser, Walkthrough, Rendering, Internal
+    }
+}

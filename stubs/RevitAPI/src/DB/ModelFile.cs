@@ -1,0 +1,123 @@
+// Part of the stand-in for Revit's API: the stand-in's own plain XML model file (Document.Load, SaveModel).
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public partial class Document
+    {
+        /// <summary>Stand-in: opens a model file written by SaveModel; elements are recreated as their named class.</summary>
+        public static Document Load(string path)
+        {
+            XElement root = XDocument.Load(path).Root;
+            var doc = new Document(false) { loading = true };
+            doc.Title = (string)root.Attribute("title") ?? Path.GetFileNameWithoutExtension(path);
+            doc.IsFamilyDocument = (string)root.Attribute("family") == "true";
+            doc.PathName = Path.GetFullPath(path);
+            foreach (XElement x in root.Elements("element"))
+            {
+                string cls = (string)x.Attribute("class");
+                Type type = typeof(Element).Assembly.GetTypes().FirstOrDefault(t => t.Name == cls && typeof(Element).IsAssignableFrom(t));
+                if (type == null) throw new Exceptions.ArgumentException("Unknown element class in model file: " + cls);
+                var e = doc.Put((Element)Activator.CreateInstance(type, true), (int)x.Attribute("id"));
+                e.Name = (string)x.Attribute("name") ?? "";
+                if (x.Attribute("category") != null) e.category = (BuiltInCategory)Enum.Parse(typeof(BuiltInCategory), (string)x.Attribute("category"));
+                if (x.Attribute("level") != null) e.LevelId = new ElementId((int)x.Attribute("level"));
+                if (x.Attribute("view") != null) e.OwnerViewId = new ElementId((int)x.Attribute("view"));
+                if (x.Attribute("type") != null) e.SetTypeId(new ElementId((int)x.Attribute("type")));
+                if (x.Attribute("familyId") != null) ((FamilySymbol)e).familyId = new ElementId((int)x.Attribute("familyId"));
+                XElement c = x.Element("curve"), p = x.Element("point"), pl = x.Element("plane");
+                if (c != null)
+                    e.location = new LocationCurve(e, (string)c.Attribute("kind") == "arc"
+                        ? (Curve)Arc.Create(Xyz(c, "cx", "cy", "cz"), (double)c.Attribute("radius"), (double)c.Attribute("start"),
+                            (double)c.Attribute("end"), Xyz(c, "xx", "xy", "xz"), Xyz(c, "yx", "yy", "yz"))
+                        : Line.CreateBound(Xyz(c, "x0", "y0", "z0"), Xyz(c, "x1", "y1", "z1")));
+                if (p != null) e.location = new LocationPoint(e, Xyz(p, "x", "y", "z"));
+                if (pl != null) ((SketchPlane)e).plane = Plane.CreateByOriginAndBasis(Xyz(pl, "ox", "oy", "oz"), Xyz(pl, "xx", "xy", "xz"), Xyz(pl, "yx", "yy", "yz"));
+                foreach (XElement px in x.Elements("param")) ReadParam(e, px);
+            }
+            if (root.Attribute("activeView") != null) doc.activeViewId = new ElementId((int)root.Attribute("activeView"));
+            doc.loading = false;
+            return doc;
+        }
+
+        /// <summary>Stand-in: writes the model as plain XML that Load reads back.</summary>
+        public void SaveModel(string path)
+        {
+            var root = new XElement("model", new XAttribute("title", Title), new XAttribute("family", IsFamilyDocument ? "true" : "false"),
+                new XAttribute("activeView", activeViewId.IntegerValue));
+            foreach (Element e in elements.Values)
+            {
+                var x = new XElement("element", new XAttribute("id", e.Id.IntegerValue), new XAttribute("class", e.GetType().Name),
+                    new XAttribute("name", e.Name ?? ""));
+                if (e.category != BuiltInCategory.INVALID) x.Add(new XAttribute("category", e.category));
+                if (e.LevelId.IntegerValue != -1) x.Add(new XAttribute("level", e.LevelId.IntegerValue));
+                if (e.OwnerViewId.IntegerValue != -1) x.Add(new XAttribute("view", e.OwnerViewId.IntegerValue));
+                if (e.GetTypeId().IntegerValue != -1) x.Add(new XAttribute("type", e.GetTypeId().IntegerValue));
+                if (e is FamilySymbol) x.Add(new XAttribute("familyId", ((FamilySymbol)e).familyId.IntegerValue));
+                var lc = e.location as LocationCurve;
+                if (lc != null)
+                    x.Add(lc.Curve is Arc
+                        ? new XElement("curve", new XAttribute("kind", "arc"), Attrs(((Arc)lc.Curve).Center, "cx", "cy", "cz"),
+                            new XAttribute("radius", ((Arc)lc.Curve).Radius), new XAttribute("start", lc.Curve.GetEndParameter(0)),
+                            new XAttribute("end", lc.Curve.GetEndParameter(1)), Attrs(((Arc)lc.Curve).XDirection, "xx", "xy", "xz"),
+                            Attrs(((Arc)lc.Curve).YDirection, "yx", "yy", "yz"))
+                        : new XElement("curve", new XAttribute("kind", "line"), Attrs(lc.Curve.GetEndPoint(0), "x0", "y0", "z0"),
+                            Attrs(lc.Curve.GetEndPoint(1), "x1", "y1", "z1")));
+                var lp = e.location as LocationPoint;
+                if (lp != null) x.Add(new XElement("point", Attrs(lp.Point, "x", "y", "z")));
+                var sp = e as SketchPlane;
+                if (sp != null)
+                    x.Add(new XElement("plane", Attrs(sp.plane.Origin, "ox", "oy", "oz"), Attrs(sp.plane.XVec, "xx", "xy", "xz"),
+                        Attrs(sp.plane.YVec, "yx", "yy", "yz")));
+                foreach (Parameter p in e.parameters.Where(p => p.BuiltInParameter != BuiltInParameter.ELEM_TYPE_PARAM))
+                    x.Add(new XElement("param", new XAttribute("name", p.Definition.Name),
+                        p.BuiltInParameter != BuiltInParameter.INVALID ? new XAttribute("bip", p.BuiltInParameter) : null,
+                        new XAttribute("type", p.StorageType), new XAttribute("value", Text(p))));
+                root.Add(x);
+            }
+            new XDocument(root).Save(path);
+        }
+
+        static void ReadParam(Element e, XElement x)
+        {
+            string name = (string)x.Attribute("name"), text = (string)x.Attribute("value") ?? "";
+            var bip = x.Attribute("bip") == null ? BuiltInParameter.INVALID : (BuiltInParameter)Enum.Parse(typeof(BuiltInParameter), (string)x.Attribute("bip"));
+            var storage = x.Attribute("type") == null ? StorageType.String : (StorageType)Enum.Parse(typeof(StorageType), (string)x.Attribute("type"));
+            Parameter p = (bip != BuiltInParameter.INVALID ? e.get_Parameter(bip) : e.LookupParameter(name)) ?? e.AddParameter(name, bip, storage, null);
+            switch (p.StorageType)
+            {
+                case StorageType.Double: p.value = double.Parse(text, CultureInfo.InvariantCulture); break;
+                case StorageType.Integer: p.value = int.Parse(text, CultureInfo.InvariantCulture); break;
+                case StorageType.ElementId: p.value = new ElementId(int.Parse(text, CultureInfo.InvariantCulture)); break;
+                default: p.value = text; break;
+            }
+        }
+
+        static string Text(Parameter p)
+        {
+            switch (p.StorageType)
+            {
+                case StorageType.Double: return p.AsDouble().ToString("R", CultureInfo.InvariantCulture);
+                case StorageType.Integer: return p.AsInteger().ToString(CultureInfo.InvariantCulture);
+                case StorageType.ElementId: return p.AsElementId().IntegerValue.ToString(CultureInfo.InvariantCulture);
+                default: return p.AsString() ?? "";
+            }
+        }
+
+        static XYZ Xyz(XElement x, string a, string b, string c) => new XYZ(
+            double.Parse((string)x.Attribute(a), CultureInfo.InvariantCulture),
+            double.Parse((string)x.Attribute(b), CultureInfo.InvariantCulture),
+            double.Parse((string)x.Attribute(c), CultureInfo.InvariantCulture));
+
+        static XAttribute[] Attrs(XYZ p, string a, string b, string c) => new[]
+        {
+            new XAttribute(a, p.X.ToString("R", CultureInfo.InvariantCulture)),
+            new XAttribute(b, p.Y.ToString("R", CultureInfo.InvariantCulture)),
+            new XAttribute(c, p.Z.ToString("R", CultureInfo.InvariantCulture)),
+        };
+    }
+}

@@ -1,0 +1,67 @@
+// Part of the stand-in for Revit's API: parameters, values stored on an element by name and by BuiltInParameter.
+using System.Globalization;
+
+namespace Autodesk.Revit.DB
+{
+    public abstract class Definition
+    {
+        internal Definition(string name) { Name = name; }
+        public string Name { get; }
+    }
+
+    public class InternalDefinition : Definition
+    {
+        internal InternalDefinition(string name, BuiltInParameter id) : base(name) { BuiltInParameter = id; }
+        public BuiltInParameter BuiltInParameter { get; }
+    }
+
+    public class Parameter
+    {
+        internal object value;
+
+        internal Parameter(Element element, string name, BuiltInParameter id, StorageType storage, object value)
+        {
+            Element = element; Definition = new InternalDefinition(name, id); StorageType = storage; this.value = value;
+        }
+
+        public Element Element { get; }
+        public Definition Definition { get; }
+        public StorageType StorageType { get; }
+        public bool IsReadOnly { get; internal set; }
+        public bool HasValue => value != null;
+        internal BuiltInParameter BuiltInParameter => ((InternalDefinition)Definition).BuiltInParameter;
+
+        public string AsString() => StorageType == StorageType.String ? (string)value : null;
+        public double AsDouble() => StorageType == StorageType.Double && value != null ? (double)value : 0;
+        public int AsInteger() => StorageType == StorageType.Integer && value != null ? (int)value : 0;
+
+        public ElementId AsElementId() =>
+            StorageType == StorageType.ElementId && value != null ? (ElementId)value : ElementId.InvalidElementId;
+
+        /// <summary>The value as text; numbers are shown in internal units, an id as the name of its element.</summary>
+        public string AsValueString()
+        {
+            switch (StorageType)
+            {
+                case StorageType.Double: return AsDouble().ToString(CultureInfo.InvariantCulture);
+                case StorageType.Integer: return AsInteger().ToString(CultureInfo.InvariantCulture);
+                case StorageType.ElementId: return Element.Document?.GetElement(AsElementId())?.Name;
+                default: return AsString();
+            }
+        }
+
+        public bool Set(string value) => Assign(StorageType.String, value);
+        public bool Set(double value) => Assign(StorageType.Double, value);
+        public bool Set(int value) => Assign(StorageType.Integer, value);
+        public bool Set(ElementId value) => Assign(StorageType.ElementId, value);
+
+        bool Assign(StorageType storage, object v)
+        {
+            Element.document?.CheckModifiable();
+            if (IsReadOnly) throw new Exceptions.InvalidOperationException("The parameter is read-only.");
+            if (storage != StorageType) return false;
+            value = v;
+            return true;
+        }
+    }
+}

@@ -1,0 +1,118 @@
+// Part of the stand-in for Revit's API: the UI session objects (UIApplication, UIDocument, UIControlledApplication).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.UI
+{
+    public class UIApplication
+    {
+        UIDocument active;
+
+        public UIApplication(Application application) { Application = application; }
+
+        public Application Application { get; }
+
+        /// <summary>The setter is the stand-in's: the host makes a document active.</summary>
+        public UIDocument ActiveUIDocument
+        {
+            get { return active; }
+            set
+            {
+                active = value;
+                if (value != null) value.Document.Application = Application;
+            }
+        }
+
+        /// <summary>Stand-in: the commands posted, in order, for the host to read.</summary>
+        public List<RevitCommandId> PostedCommands { get; } = new List<RevitCommandId>();
+
+        public void PostCommand(RevitCommandId commandId) => PostedCommands.Add(commandId);
+    }
+
+    public class UIDocument
+    {
+        public UIDocument(Document document)
+        {
+            Document = document;
+            Selection = new Selection.Selection(this);
+        }
+
+        public Document Document { get; }
+        public Selection.Selection Selection { get; }
+
+        public View ActiveView
+        {
+            get { return Document.ActiveView; }
+            set { Document.SetActiveView(value); }
+        }
+    }
+
+    public class UIControlledApplication
+    {
+        internal const string AddInsTab = "Add-Ins";
+
+        /// <summary>Stand-in: the host makes the session.</summary>
+        public UIControlledApplication(ControlledApplication application) { ControlledApplication = application; }
+
+        public ControlledApplication ControlledApplication { get; }
+
+        public event EventHandler<Events.ViewActivatedEventArgs> ViewActivated;
+
+        /// <summary>Stand-in: the host calls it when a view of a document becomes active.</summary>
+        public void OnViewActivated(View previous, View current)
+        {
+            ViewActivated?.Invoke(this, new Events.ViewActivatedEventArgs(current.Document, previous, current));
+        }
+
+        /// <summary>Stand-in: the tabs created, in order.</summary>
+        public List<string> RibbonTabs { get; } = new List<string>();
+
+        /// <summary>Stand-in: the panels created, in order.</summary>
+        public List<RibbonPanel> RibbonPanels { get; } = new List<RibbonPanel>();
+
+        public void CreateRibbonTab(string tabName)
+        {
+            if (tabName == AddInsTab || RibbonTabs.Contains(tabName))
+                throw new Exceptions.ArgumentException("A tab with the name " + tabName + " already exists.");
+            RibbonTabs.Add(tabName);
+        }
+
+        public RibbonPanel CreateRibbonPanel(string panelName) => CreateRibbonPanel(AddInsTab, panelName);
+
+        public RibbonPanel CreateRibbonPanel(string tabName, string panelName)
+        {
+            if (GetRibbonPanels(tabName).Any(p => p.Name == panelName))
+                throw new Exceptions.ArgumentException("A panel with the name " + panelName + " already exists in tab " + tabName + ".");
+            var panel = new RibbonPanel(tabName, panelName);
+            RibbonPanels.Add(panel);
+            return panel;
+        }
+
+        public List<RibbonPanel> GetRibbonPanels(string tabName)
+        {
+            if (tabName != AddInsTab && !RibbonTabs.Contains(tabName))
+                throw new Exceptions.ArgumentException("The tab " + tabName + " does not exist.");
+            return RibbonPanels.Where(p => p.TabName == tabName).ToList();
+        }
+    }
+
+    namespace Events
+    {
+        public class ViewActivatedEventArgs : EventArgs
+        {
+            public ViewActivatedEventArgs(Document document, View previousActiveView, View currentActiveView)
+            {
+                Document = document;
+                PreviousActiveView = previousActiveView;
+                CurrentActiveView = currentActiveView;
+            }
+
+            public Document Document { get; }
+            public View PreviousActiveView { get; }
+            public View CurrentActiveView { get; }
+        }
+    }
+}

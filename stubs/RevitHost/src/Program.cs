@@ -1,0 +1,54 @@
+// Part of the host example: the command line, a thin wrapper over Host.
+using System;
+using System.Collections.Generic;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+
+namespace RevitHost
+{
+    public static class Program
+    {
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            string model = null, picks = null, save = null;
+            var manifests = new List<string>();
+            var commands = new List<string>();
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == "--model" && i + 1 < args.Length) model = args[++i];
+                else if (args[i] == "--picks" && i + 1 < args.Length) picks = args[++i];
+                else if (args[i] == "--save" && i + 1 < args.Length) save = args[++i];
+                else if (args[i].EndsWith(".addin", StringComparison.OrdinalIgnoreCase)) manifests.Add(args[i]);
+                else if (args[i].StartsWith("--")) return Usage();
+                else commands.Add(args[i]);
+            }
+            if (manifests.Count == 0) return Usage();
+
+            var host = new Host(model);
+            if (picks != null) PickQueue.Load(picks);
+            foreach (string m in manifests) host.LoadManifest(m);
+            bool ok = host.Startup();
+            foreach (string c in commands) ok &= host.Run(c) == Result.Succeeded;
+            // Like Revit, the host keeps running while a window that a command left open is shown.
+            while (System.Windows.Forms.Application.OpenForms.Count > 0)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            if (save != null)
+            {
+                host.UIApplication.ActiveUIDocument.Document.SaveModel(save);
+                Console.WriteLine("saved " + save);
+            }
+            ok &= host.Shutdown();
+            return ok ? 0 : 1;
+        }
+
+        static int Usage()
+        {
+            Console.Error.WriteLine("usage: RevitHost <file.addin>... [--model file] [--picks file] [--save file] [Command ...]");
+            return 2;
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using RevitHost;
+
+namespace JALNENIA.BIM.Tests
+{
+    /// <summary>
+    /// Starts both add-ins from their manifests in the host, as Revit would, on a new project or a model file.
+    /// </summary>
+    public static class AddIns
+    {
+        public static string Folder => Path.GetDirectoryName(typeof(AddIns).Assembly.Location);
+
+        /// <summary>
+        /// The test runner's program folder is not the host's, so the add-in's settings go where
+        /// CommonApp looks first: the user's own RevitToolBox.config, naming the shipped RegService.xml.
+        /// </summary>
+        static AddIns()
+        {
+            File.WriteAllText(Path.Combine(Application.UserAppDataPath, "RevitToolBox.config"),
+                "<configuration><RegFile>" + Path.Combine(Folder, "RegService.xml") + "</RegFile></configuration>");
+        }
+
+        public static Host Start(string model = null)
+        {
+            Host host = new Host(model) { Out = new StringWriter() };
+            host.LoadManifest(Path.Combine(Folder, "JALNENIA.BIM.RevitCommonLib.addin"));
+            host.LoadManifest(Path.Combine(Folder, "JALNENIA.BIM.RevitToolBox.addin"));
+            if (!host.Startup())
+                throw new InvalidOperationException(host.Out.ToString());
+            return host;
+        }
+
+        public static Document Document(this Host host) => host.UIApplication.ActiveUIDocument.Document;
+
+        /// <summary>
+        /// Runs action on each open form of type T once it shows, from a timer of the UI thread (a person's answer).
+        /// </summary>
+        public static void Answer<T>(Action<T> action) where T : Form
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form is T && form.Visible)
+                    {
+                        timer.Stop();
+                        timer.Dispose();
+                        action((T)form);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+    }
+}
