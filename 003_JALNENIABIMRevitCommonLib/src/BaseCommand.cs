@@ -19,6 +19,13 @@ namespace JALNENIA.BIM.RevitCommonLib
         public static bool isAvailable = false;
         public abstract Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements);
 
+        // Revit调用命令时先记下运行中的UIApplication，工具窗体由此取得Revit主窗口
+        Result IExternalCommand.Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            Tool.SingletonToolForAddIn.ModExFunc.SgtUiapp = commandData.Application;
+            return Execute(commandData, ref message, elements);
+        }
+
         public virtual bool IsCommandAvailable(UIApplication applicationData, CategorySet selectedCategories)
         {
             // The open check must come first, since IsNotFamilyDocument reads

@@ -90,6 +90,43 @@ namespace JALNENIA.BIM.RevitCommonLib
             else { base.OnDrawItem(e); }
         }
 
+        /// <summary>
+        /// 下拉框本身。
+        /// </summary>
+        public ComboBox ComboBox
+        {
+            get { return this; }
+        }
+
+        /// <summary>
+        /// 是否接受回车键（设计器属性）。
+        /// </summary>
+        public bool AcceptsReturn { get; set; }
+
+        /// <summary>
+        /// 是否接受Tab键（设计器属性）。
+        /// </summary>
+        public bool AcceptsTab { get; set; }
+
+        /// <summary>
+        /// 添加一个族类型项，显示为“族 : 类型”。
+        /// </summary>
+        public ImageGroupComboBoxItem AddItem(Autodesk.Revit.DB.ElementType type)
+        {
+            string text = string.Format("{0} : {1}", type.FamilyName, type.Name);
+            var item = new ImageGroupComboBoxItem { Text = text, ProductionName = type.FamilyName, Value = new JALNENIA.BIM.Revit.Operations.ComboBoxObject(text, type) };
+            Items.Add(item);
+            return item;
+        }
+
+        /// <summary>
+        /// 选中第一项（没有项时不选）。
+        /// </summary>
+        public void FirstSelectedIndex()
+        {
+            SelectedIndex = Items.Count > 0 ? 0 : -1;
+        }
+
         protected override void OnMeasureItem(MeasureItemEventArgs e)
         {
         }
@@ -101,6 +138,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
+            base.OnSelectedIndexChanged(e);
         }
     }
 }

@@ -5,8 +5,9 @@ namespace JALNENIA.BIM.RevitCommonLib
 {
     /// <summary>
     /// Data holder for ImageGroupComboBox. The drawing reads ImageIndex, Text, Bold and ForeColor.
+    /// It is also a hidden control: a family entry of ImageTypeLoadControl holding its type entries.
     /// </summary>
-    public class ImageGroupComboBoxItem
+    public class ImageGroupComboBoxItem : System.Windows.Forms.Control
     {
         private Color forecolor;
         private bool mark;
@@ -16,9 +17,22 @@ namespace JALNENIA.BIM.RevitCommonLib
         private string uptext;
 
         public ImageGroupComboBoxItem()
-        { }
+        {
+            // 作为控件时是族类型选择控件中不显示的族项，其子控件为该族的类型项
+            Visible = false;
+        }
 
-        public Color ForeColor
+        /// <summary>
+        /// 族名（作为族项时）。
+        /// </summary>
+        public string ProductionName { get; set; }
+
+        /// <summary>
+        /// 项的对象（ComboBoxObject）。
+        /// </summary>
+        public object Value { get; set; }
+
+        public new Color ForeColor
         {
             get { return this.forecolor; }
             set { this.forecolor = value; }
@@ -39,13 +53,13 @@ namespace JALNENIA.BIM.RevitCommonLib
             set { this.mark = value; }
         }
 
-        public Object Tag
+        public new Object Tag
         {
             get { return this.tag; }
             set { this.tag = value; }
         }
 
-        public string Text
+        public new string Text
         {
             get { return this.text; }
             set { this.text = value; }

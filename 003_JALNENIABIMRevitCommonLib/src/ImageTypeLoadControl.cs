@@ -45,7 +45,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             get
             {
-                return imageGroupComboBox1.Items;
+                return imageGroupComboBox1.Items.OfType<ImageGroupComboBoxItem>();
             }
         }
 
@@ -192,7 +192,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             // Returns null when nothing is selected.
             if (imageGroupComboBox1.ComboBox.SelectedIndex == -1) return null;
-            return ((ComboBoxObject)imageGroupComboBox1.ComboBox.SelectedItem).Type;
+            return ((ComboBoxObject)((ImageGroupComboBoxItem)imageGroupComboBox1.ComboBox.SelectedItem).Value).Type;
         }
 
         /// <summary>
@@ -224,6 +224,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             // Cleared first; when the lookup is empty, m_itemCount keeps its previous value.
             imageGroupComboBox1.Items.Clear();
+            UpdateFamilyItems();
             var dict = m_doc.GetElementExists(m_categoryValue, m_famiyPath, m_searchKey, m_searchMode);
             if (dict.Count < 1 || dict.Values.Count < 1)
             {
@@ -238,6 +239,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                     m_itemCount++;
                 }
             }
+            UpdateFamilyItems();
         }
 
         /// <summary>
@@ -259,7 +261,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             // An index of -1 (list cleared) raises no event.
             if (imageGroupComboBox1.ComboBox.SelectedIndex == -1) return;
-            var args = new SelectedTypeChangedEventArgs(((ComboBoxObject)imageGroupComboBox1.ComboBox.SelectedItem).Type);
+            var args = new SelectedTypeChangedEventArgs(((ComboBoxObject)((ImageGroupComboBoxItem)imageGroupComboBox1.ComboBox.SelectedItem).Value).Type);
             if (SelectedTypeChanged != null)
                 SelectedTypeChanged(this, args);
         }
@@ -318,6 +320,145 @@ namespace JALNENIA.BIM.RevitCommonLib
             this.Size = new System.Drawing.Size(325, 48);
             this.ResumeLayout(false);
 
+        }
+
+        /// <summary>
+        /// 按下拉框的项更新不显示的族项控件（每族一个ImageGroupComboBoxItem，其子控件为该族的类型项）。
+        /// </summary>
+        private void UpdateFamilyItems()
+        {
+            foreach (var old in Controls.OfType<ImageGroupComboBoxItem>().ToList())
+            {
+                Controls.Remove(old);
+                old.Dispose();
+            }
+            foreach (var group in Items.GroupBy(item => item.ProductionName))
+            {
+                var famItem = new ImageGroupComboBoxItem { ProductionName = group.Key };
+                foreach (var item in group)
+                    famItem.Controls.Add(new ImageModelListBoxItem { Text = ((ComboBoxObject)item.Value).Type.Name, Tag = item });
+                Controls.Add(famItem);
+            }
+        }
+
+        /// <summary>
+        /// 选中的族项；设置时选中该族的第一个类型。
+        /// </summary>
+        public ImageGroupComboBoxItem ProductionSelectItem
+        {
+            get
+            {
+                var selected = imageGroupComboBox1.SelectedItem as ImageGroupComboBoxItem;
+                return selected == null ? null : Controls.OfType<ImageGroupComboBoxItem>().FirstOrDefault(f => f.ProductionName == selected.ProductionName);
+            }
+            set
+            {
+                var first = value == null ? null : value.Controls.OfType<ImageModelListBoxItem>().FirstOrDefault();
+                if (first != null) ModelSelectItem = first;
+            }
+        }
+
+        /// <summary>
+        /// 选中的类型项；设置时选中该类型。
+        /// </summary>
+        public ImageModelListBoxItem ModelSelectItem
+        {
+            get
+            {
+                var family = ProductionSelectItem;
+                return family == null ? null : family.Controls.OfType<ImageModelListBoxItem>().FirstOrDefault(m => m.Tag == imageGroupComboBox1.SelectedItem);
+            }
+            set
+            {
+                if (value != null && value.Tag != null) imageGroupComboBox1.SelectedItem = value.Tag;
+            }
+        }
+
+        /// <summary>
+        /// 选中的族类型（没有选中时为null）。
+        /// </summary>
+        public ElementType SelectedType
+        {
+            get { return GetSelectedType(); }
+        }
+
+        /// <summary>
+        /// 选中的族类型Id（没有选中时为InvalidElementId）。
+        /// </summary>
+        public ElementId SelectedTypeId
+        {
+            get { var type = GetSelectedType(); return type == null ? ElementId.InvalidElementId : type.Id; }
+        }
+
+        /// <summary>
+        /// 选中的族类型（FamilySymbol）。
+        /// </summary>
+        public FamilySymbol MObjSymbol
+        {
+            get { return GetSelectedType() as FamilySymbol; }
+        }
+
+        /// <summary>
+        /// 运行中的UIApplication。
+        /// </summary>
+        public UIApplication mUiApp
+        {
+            get { return m_uiapp; }
+            set { m_uiapp = value; if (value != null && value.ActiveUIDocument != null) m_doc = value.ActiveUIDocument.Document; }
+        }
+
+        /// <summary>
+        /// 族库中的标签（检索关键字）。
+        /// </summary>
+        public string buildtag
+        {
+            get { return m_searchKey; }
+            set { m_searchKey = value; }
+        }
+
+        /// <summary>
+        /// 族的类别。
+        /// </summary>
+        public BuiltInCategory familyCategory
+        {
+            get { return (BuiltInCategory)m_categoryValue; }
+            set { m_categoryValue = (int)value; m_rules = et => m_categoryValue == et.Category.Id.IntegerValue; }
+        }
+
+        /// <summary>
+        /// 族是否来自项目资源文件。
+        /// </summary>
+        public bool bIsProjResFile { get; set; }
+
+        /// <summary>
+        /// 载入标志：与上次刷新时不同时，UpdateBySymbol重新填充列表。
+        /// </summary>
+        public int familyLoadFlag { get; set; }
+
+        private int m_loadedFlag = int.MinValue;
+
+        /// <summary>
+        /// 按类别刷新族类型列表（载入标志变化或类别变化时），并选中给定的类型（为null时选中第一项）。
+        /// </summary>
+        public void UpdateBySymbol(FamilySymbol symbol, BuiltInCategory category)
+        {
+            if (familyLoadFlag != m_loadedFlag || (int)category != m_categoryValue)
+            {
+                familyCategory = category;
+                m_loadedFlag = familyLoadFlag;
+                FillImgGrpCmb();
+            }
+            var item = symbol == null ? null : Items.FirstOrDefault(i => ((ComboBoxObject)i.Value).Type.Id == symbol.Id);
+            if (item != null) imageGroupComboBox1.SelectedItem = item;
+            else imageGroupComboBox1.FirstSelectedIndex();
+        }
+
+        /// <summary>
+        /// 设置载入按钮的提示文字。
+        /// </summary>
+        public void ChangeContextMenuText(string text)
+        {
+            toolTip1.SetToolTip(btnLoad, text);
         }
 
         /// <summary>

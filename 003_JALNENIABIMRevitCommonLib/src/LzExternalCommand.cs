@@ -16,6 +16,14 @@ namespace JALNENIA.BIM.RevitCommonLib
             this._event = ExternalEvent.Create((IExternalEventHandler)this);
         }
 
+        /// <summary>
+        /// 载入族的外部事件：执行时按类别、族路径、检索关键字和检索模式把族载入当前项目。
+        /// </summary>
+        public LzExternalCommand(UIApplication uiapp, Autodesk.Revit.DB.BuiltInCategory category, SearchMode searchMode, string familyPath, string searchKey)
+            : this(app => JALNENIA.BIM.Revit.Operations.FamilyEditor.BimFamilyEditor.LoadFamilyFromElement(app ?? uiapp, new Autodesk.Revit.DB.ElementId((int)category), familyPath, searchKey, searchMode))
+        {
+        }
+
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public void Execute(UIApplication app)
         {

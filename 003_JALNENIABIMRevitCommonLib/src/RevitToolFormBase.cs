@@ -75,6 +75,22 @@ namespace JALNENIA.BIM.RevitCommonLib
             };
         }
 
+        /// <summary>
+        /// 带标题的构造函数。
+        /// </summary>
+        public RevitToolFormBase(string title) : this()
+        {
+            Text = title;
+        }
+
+        /// <summary>
+        /// 用任务对话框显示执行结果。
+        /// </summary>
+        public void ShowResultTaskDialog(string title, string result)
+        {
+            Autodesk.Revit.UI.TaskDialog.Show(title, result);
+        }
+
         protected virtual void CloseForm(object sender, EventArgs e)
         {
             // While the form is hidden, Escape does not close it.

@@ -1,12 +1,9 @@
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Mechanical;
-using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Events;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Systemex = System.ApplicationException;
 
 namespace JALNENIA.BIM.RevitCommonLib
 {

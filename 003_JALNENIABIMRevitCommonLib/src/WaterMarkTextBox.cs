@@ -34,9 +34,100 @@ namespace JALNENIA.BIM.RevitCommonLib
             set { emptyTextTipColor = value; }
         }
 
+        /// <summary>
+        /// 水印文字（同EmptyTextTip）。
+        /// </summary>
+        [DefaultValue("")]
+        public string WaterMark
+        {
+            get { return EmptyTextTip; }
+            set { EmptyTextTip = value; Invalidate(); }
+        }
+
+        /// <summary>
+        /// 提示文字（同EmptyTextTip）。
+        /// </summary>
+        [DefaultValue("")]
+        public string PromptText
+        {
+            get { return EmptyTextTip; }
+            set { EmptyTextTip = value; Invalidate(); }
+        }
+
+        /// <summary>
+        /// 水印文字的颜色（同EmptyTextTipColor）。
+        /// </summary>
+        public Color WaterMarkColor
+        {
+            get { return EmptyTextTipColor; }
+            set { EmptyTextTipColor = value; }
+        }
+
+        /// <summary>
+        /// 提示文字的颜色（同EmptyTextTipColor）。
+        /// </summary>
+        public Color PromptTextColor
+        {
+            get { return EmptyTextTipColor; }
+            set { EmptyTextTipColor = value; }
+        }
+
+        /// <summary>
+        /// 水印文字的字体；为null时用控件的字体。
+        /// </summary>
+        public Font WaterMarkFont { get; set; }
+
+        /// <summary>
+        /// 按字符数自动调整宽度：大于0时控件宽度容纳这么多个字符；0不调整。
+        /// </summary>
+        [DefaultValue(0)]
+        public int AutoSizeLength
+        {
+            get { return autoSizeLength; }
+            set
+            {
+                autoSizeLength = value;
+                if (value > 0)
+                    Width = TextRenderer.MeasureText(new string('0', value), Font).Width + 8;
+            }
+        }
+        private int autoSizeLength;
+
+        /// <summary>
+        /// 输入框本身。
+        /// </summary>
+        public TextBox Field
+        {
+            get { return this; }
+        }
+
+        // AddFirstLine加入的候选行
+        private readonly AutoCompleteStringCollection firstLines = new AutoCompleteStringCollection();
+
         #endregion
 
         #region 方法
+
+        /// <summary>
+        /// 加入一条输入候选（自动完成列表）；空或重复的不加入。
+        /// </summary>
+        public void AddFirstLine(string line)
+        {
+            if (string.IsNullOrEmpty(line) || firstLines.Contains(line))
+                return;
+            firstLines.Add(line);
+            AutoCompleteCustomSource = firstLines;
+            AutoCompleteSource = AutoCompleteSource.CustomSource;
+            AutoCompleteMode = AutoCompleteMode.SuggestAppend;
+        }
+
+        /// <summary>
+        /// 清空输入。
+        /// </summary>
+        public void Reset()
+        {
+            Clear();
+        }
 
         public WaterMarkTextBox()
         {
@@ -69,7 +160,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 using (Graphics g = this.CreateGraphics())
                 {
                     // Drawn at the top-left corner in the control's own font.
-                    g.DrawString(emptyTextTip, Font, new SolidBrush(emptyTextTipColor), 0f, 0f);
+                    g.DrawString(emptyTextTip, WaterMarkFont ?? Font, new SolidBrush(emptyTextTipColor), 0f, 0f);
                 }
             }
         }

@@ -1,9 +1,6 @@
-using Autodesk.Revit.UI;
 
 using System;
-using System.Windows.Controls;
 using System.Windows.Forms;
-using System.Windows.Interop;
 
 
 namespace JALNENIA.BIM.RevitCommonLib

@@ -23,6 +23,12 @@ namespace Autodesk.Revit.ApplicationServices
         public LanguageType Language { get; set; } = LanguageType.English_USA;
         public string Username { get; set; } = Environment.UserName;
         public Autodesk.Revit.Creation.Application Create { get; } = new Autodesk.Revit.Creation.Application();
+
+        public event EventHandler<Autodesk.Revit.DB.Events.DocumentClosingEventArgs> DocumentClosing;
+
+        /// <summary>Stand-in: the host raises DocumentClosing before it closes a document.</summary>
+        public void OnDocumentClosing(Autodesk.Revit.DB.Document document) =>
+            DocumentClosing?.Invoke(document, new Autodesk.Revit.DB.Events.DocumentClosingEventArgs(document));
     }
 
     public class ControlledApplication

@@ -66,6 +66,13 @@ namespace Autodesk.Revit.DB
             return gone;
         }
 
+        /// <summary>Reading a family file (.rfa) is the host kernel's work: the stand-in refuses.</summary>
+        public bool LoadFamily(string filename, out Family family)
+        {
+            CheckModifiable();
+            throw new System.InvalidOperationException("Document.LoadFamily: the stand-in cannot read family files (" + filename + ").");
+        }
+
         public void Save()
         {
             if (PathName == "") throw new Exceptions.InvalidOperationException("The document has never been saved; use SaveAs.");

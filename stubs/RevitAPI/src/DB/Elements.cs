@@ -59,7 +59,14 @@ namespace Autodesk.Revit.DB
 
     public class ElementType : Element
     {
-        internal ElementType() { }
+        internal ElementType()
+        {
+            AddParameter("Description", BuiltInParameter.ALL_MODEL_DESCRIPTION, StorageType.String, "");
+            AddParameter("Model", BuiltInParameter.ALL_MODEL_MODEL, StorageType.String, "");
+            AddParameter("Type Image", BuiltInParameter.ALL_MODEL_TYPE_IMAGE, StorageType.ElementId, ElementId.InvalidElementId);
+        }
+
+        public virtual string FamilyName => "";
     }
 
     public class FamilySymbol : ElementType
@@ -67,11 +74,29 @@ namespace Autodesk.Revit.DB
         internal ElementId familyId = ElementId.InvalidElementId;
         internal FamilySymbol() { }
         public Family Family => document.GetElement(familyId) as Family;
+        public override string FamilyName => Family?.Name ?? "";
+    }
+
+    /// <summary>A type of the family being edited (family editor).</summary>
+    public class FamilyType
+    {
+        internal FamilyType(string name) { Name = name; }
+        public string Name { get; }
+    }
+
+    /// <summary>Base of the pipe, duct, cable-tray and conduit types.</summary>
+    public class MEPCurveType : ElementType
+    {
+        internal MEPCurveType() { }
     }
 
     public class Family : Element
     {
         internal Family() { }
+
+        public Category FamilyCategory => Category;
+
+        public ISet<ElementId> GetValidTypes() => GetFamilySymbolIds();
 
         public ISet<ElementId> GetFamilySymbolIds() =>
             new HashSet<ElementId>(document.AllElements.OfType<FamilySymbol>().Where(s => s.familyId == Id).Select(s => s.Id));

@@ -18,6 +18,14 @@ namespace Autodesk.Revit.DB
         OST_TextNotes = -2000300,
         OST_StructuralFraming = -2001320,
         OST_StructuralColumns = -2001330,
+        OST_MechanicalEquipment = -2001140,
+        OST_LightingFixtures = -2001120,
+        OST_DuctCurves = -2008000,
+        OST_FlexDuctCurves = -2008020,
+        OST_PipeCurves = -2008044,
+        OST_FlexPipeCurves = -2008050,
+        OST_CableTray = -2008130,
+        OST_Conduit = -2008132,
     }
 
     public enum BuiltInParameter
@@ -32,6 +40,10 @@ namespace Autodesk.Revit.DB
         ROOM_NAME,
         ROOM_NUMBER,
         VIEW_NAME,
+        ALL_MODEL_DESCRIPTION,
+        ALL_MODEL_MODEL,
+        SYMBOL_FAMILY_NAME_PARAM,
+        ALL_MODEL_TYPE_IMAGE,
     }
 
     public enum StorageType { None, Integer, Double, String, ElementId }

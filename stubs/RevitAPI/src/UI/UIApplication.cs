@@ -22,7 +22,7 @@ namespace Autodesk.Revit.UI
             set
             {
                 active = value;
-                if (value != null) value.Document.Application = Application;
+                if (value != null) { value.Document.Application = Application; value.Application = this; }
             }
         }
 
@@ -30,6 +30,22 @@ namespace Autodesk.Revit.UI
         public List<RevitCommandId> PostedCommands { get; } = new List<RevitCommandId>();
 
         public void PostCommand(RevitCommandId commandId) => PostedCommands.Add(commandId);
+
+        /// <summary>Stand-in: the host has no native main window, so this stays IntPtr.Zero unless the host sets one.</summary>
+        public IntPtr MainWindowHandle { get; set; } = IntPtr.Zero;
+
+        public event EventHandler<Events.IdlingEventArgs> Idling;
+
+        /// <summary>Stand-in: the host's idle turn; runs the external events raised so far, then the Idling handlers.</summary>
+        public void RunPendingExternalEvents()
+        {
+            foreach (var e in ExternalEvent.Pending.ToList())
+            {
+                ExternalEvent.Pending.Remove(e);
+                e.Run(this);
+            }
+            Idling?.Invoke(this, new Events.IdlingEventArgs());
+        }
     }
 
     public class UIDocument
@@ -41,6 +57,7 @@ namespace Autodesk.Revit.UI
         }
 
         public Document Document { get; }
+        public UIApplication Application { get; internal set; }
         public Selection.Selection Selection { get; }
 
         public View ActiveView

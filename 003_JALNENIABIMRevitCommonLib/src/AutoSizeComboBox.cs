@@ -1,6 +1,8 @@
-namespace JALNENIA.BIM.RevitToolBox
+namespace JALNENIA.BIM.RevitCommonLib
 {
     using System;
+    using System.Collections;
+    using System.Collections.Generic;
     using System.ComponentModel;
     using System.Windows.Forms;
 
@@ -12,13 +14,90 @@ namespace JALNENIA.BIM.RevitToolBox
     public class AutoSizeComboBox : ComboBox
     {
         /// <summary>
+        /// 下拉列表宽度的调整方式。
+        /// </summary>
+        [DefaultValue(AutoSizeMode.Current)]
+        public AutoSizeMode AutoSizeMode { get; set; } = AutoSizeMode.Current;
+
+        /// <summary>
+        /// 显示的属性名（同DisplayMember）。
+        /// </summary>
+        public string DisplayName
+        {
+            get { return DisplayMember; }
+            set { DisplayMember = value; }
+        }
+
+        /// <summary>
+        /// 选中值对应的属性名（同ValueMember）。
+        /// </summary>
+        public string SelectedMatchingPropertyName
+        {
+            get { return ValueMember; }
+            set { ValueMember = value; }
+        }
+
+        /// <summary>
+        /// 下拉列表中显示的属性及其标题（属性名, 标题）；有时每项显示为“标题:值”的组合。
+        /// </summary>
+        public List<Tuple<string, string>> DataNamesMapping { get; } = new List<Tuple<string, string>>();
+
+        /// <summary>
+        /// 组合框的文字（同Text）。
+        /// </summary>
+        public string ComboText
+        {
+            get { return Text; }
+            set { Text = value; }
+        }
+
+        /// <summary>
+        /// “无”项的名字：不为空时列表第一项为该项（SetItem时加入）。
+        /// </summary>
+        public string NoneItemName { get; set; }
+
+        /// <summary>
+        /// 用给定的对象填充列表，按displayMember属性显示。
+        /// </summary>
+        public void SetItem(IEnumerable items, string displayMember)
+        {
+            BeginUpdate();
+            Items.Clear();
+            DisplayMember = displayMember;
+            if (!string.IsNullOrEmpty(NoneItemName))
+                Items.Add(NoneItemName);
+            foreach (var item in items)
+                Items.Add(item);
+            EndUpdate();
+            if (Items.Count > 0)
+                SelectedIndex = 0;
+        }
+
+        protected override void OnFormat(ListControlConvertEventArgs e)
+        {
+            base.OnFormat(e);
+            if (DataNamesMapping.Count > 0 && e.ListItem != null && !(e.ListItem is string))
+            {
+                var parts = new List<string>();
+                foreach (var map in DataNamesMapping)
+                {
+                    var descriptor = TypeDescriptor.GetProperties(e.ListItem)[map.Item1];
+                    if (descriptor != null)
+                        parts.Add(map.Item2 + ":" + descriptor.GetValue(e.ListItem));
+                }
+                e.Value = string.Join("  ", parts.ToArray());
+            }
+        }
+
+        /// <summary>
         /// Called when [drop down].
         /// </summary>
         /// <param name="e">The <see cref="System.EventArgs" /> instance containing the event data.</param>
         protected override void OnDropDown(EventArgs e)
         {
             // The width is set before the base call so the list opens at the new width.
-            AdjustComboBoxDropDownListWidth();
+            if (AutoSizeMode == AutoSizeMode.Current)
+                AdjustComboBoxDropDownListWidth();
             base.OnDropDown(e);
         }
 
