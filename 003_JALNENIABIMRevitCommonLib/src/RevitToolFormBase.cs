@@ -29,8 +29,23 @@ namespace JALNENIA.BIM.RevitCommonLib
         private readonly ControlMemory _conMem = new ControlMemory();
 
         //--Properties--
-        [System.Runtime.InteropServices.DllImport("user32.dll")]
-        public extern static bool SetForegroundWindow(IntPtr hWnd);
+        [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "SetForegroundWindow")]
+        private extern static bool NativeSetForegroundWindow(IntPtr hWnd);
+
+        // Where user32 has no SetForegroundWindow (Mono's Windows Forms), the window is activated instead.
+        public static bool SetForegroundWindow(IntPtr hWnd)
+        {
+            try
+            {
+                return NativeSetForegroundWindow(hWnd);
+            }
+            catch (Exception ex) when (ex is EntryPointNotFoundException || ex is DllNotFoundException)
+            {
+                var form = Control.FromHandle(hWnd) as Form;
+                if (form != null) form.Activate();
+                return form != null;
+            }
+        }
 
         public event EventHandler MouseOut;
 
