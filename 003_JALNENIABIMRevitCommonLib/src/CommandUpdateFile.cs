@@ -1,7 +1,6 @@
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
-using RevitCommonLib.Utilities;
 using System.IO;
 using File = System.IO.File;
 

@@ -31,6 +31,8 @@ namespace Autodesk.Revit.DB
         public string Title { get; private set; } = "Project1";
         public string PathName { get; private set; } = "";
         public bool IsFamilyDocument { get; private set; }
+        /// <summary>Stand-in: a model here has no central model, so it is never workshared.</summary>
+        public bool IsWorkshared => false;
         public ApplicationServices.Application Application { get; internal set; }
         public Creation.Document Create { get; }
         public bool IsModifiable => openTransaction != null;

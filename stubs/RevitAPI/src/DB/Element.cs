@@ -13,6 +13,7 @@ namespace Autodesk.Revit.DB
         internal Location location;
         internal readonly List<Parameter> parameters = new List<Parameter>();
         string name = "";
+        internal bool pinned;
 
         internal Element() { }
 
@@ -29,6 +30,31 @@ namespace Autodesk.Revit.DB
         {
             get { return name; }
             set { document?.CheckModifiable(); name = value; }
+        }
+
+        public bool Pinned
+        {
+            get { return pinned; }
+            set { document?.CheckModifiable(); pinned = value; }
+        }
+
+        /// <summary>Stand-in: model elements and those owned by the view can be hidden in it; views and types cannot.</summary>
+        public bool CanBeHidden(View view) =>
+            !(this is ElementType) && !(this is View) && (OwnerViewId.IntegerValue == -1 || OwnerViewId == view.Id);
+
+        public bool IsHidden(View view) => view.hidden.Contains(Id);
+
+        /// <summary>Stand-in: the box round the element's location (curve end points or point); null without a location.</summary>
+        public BoundingBoxXYZ get_BoundingBox(View view)
+        {
+            var pts = location is LocationCurve ? ((LocationCurve)location).Curve.Tessellate()
+                : location is LocationPoint ? new List<XYZ> { ((LocationPoint)location).Point } : null;
+            if (pts == null) return null;
+            return new BoundingBoxXYZ
+            {
+                Min = new XYZ(pts.Min(q => q.X), pts.Min(q => q.Y), pts.Min(q => q.Z)),
+                Max = new XYZ(pts.Max(q => q.X), pts.Max(q => q.Y), pts.Max(q => q.Z)),
+            };
         }
 
         public Parameter LookupParameter(string name) => parameters.FirstOrDefault(p => p.Definition.Name == name);
@@ -60,14 +86,14 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>The element's changeable state, for a transaction to roll back to.</summary>
-        internal object[] SaveState() => new object[]
+        internal virtual object[] SaveState() => new object[]
         {
-            name, LevelId, OwnerViewId, location, location?.Value, parameters.ToList(), parameters.Select(p => p.value).ToList()
+            name, LevelId, OwnerViewId, location, location?.Value, parameters.ToList(), parameters.Select(p => p.value).ToList(), pinned
         };
 
-        internal void RestoreState(object[] s)
+        internal virtual void RestoreState(object[] s)
         {
-            name = (string)s[0]; LevelId = (ElementId)s[1]; OwnerViewId = (ElementId)s[2];
+            name = (string)s[0]; LevelId = (ElementId)s[1]; OwnerViewId = (ElementId)s[2]; pinned = (bool)s[7];
             location = (Location)s[3];
             if (location != null) location.Value = s[4];
             parameters.Clear();

@@ -35,8 +35,37 @@ namespace Autodesk.Revit.DB
             AddParameter("View Name", BuiltInParameter.VIEW_NAME, StorageType.String, "");
         }
 
+        internal HashSet<ElementId> hidden = new HashSet<ElementId>();
+        internal HashSet<ElementId> isolated;
+
         public virtual ViewType ViewType => ViewType.Undefined;
         public bool IsTemplate => false;
+
+        public void HideElements(ICollection<ElementId> elementIds) => ChangeHidden(elementIds, true);
+        public void UnhideElements(ICollection<ElementId> elementIds) => ChangeHidden(elementIds, false);
+
+        void ChangeHidden(ICollection<ElementId> elementIds, bool hide)
+        {
+            document.CheckModifiable();
+            foreach (var id in elementIds)
+                if (document.GetElement(id)?.CanBeHidden(this) != true)
+                    throw new Exceptions.ArgumentException("The element " + id + " cannot be hidden in this view.");
+            foreach (var id in elementIds) { if (hide) hidden.Add(id); else hidden.Remove(id); }
+        }
+
+        /// <summary>Stand-in: temporary isolation is kept on the view, outside the document's undo.</summary>
+        public void IsolateElementsTemporary(ICollection<ElementId> elementIds) => isolated = new HashSet<ElementId>(elementIds);
+
+        public bool IsElementVisibleInTemporaryViewMode(TemporaryViewMode mode, ElementId elementId) =>
+            mode != TemporaryViewMode.TemporaryHideIsolate || isolated == null || isolated.Contains(elementId);
+
+        internal override object[] SaveState() => base.SaveState().Concat(new object[] { hidden.ToList() }).ToArray();
+
+        internal override void RestoreState(object[] s)
+        {
+            base.RestoreState(s);
+            hidden = new HashSet<ElementId>((List<ElementId>)s[s.Length - 1]);
+        }
 
         public override string Name
         {
@@ -53,8 +82,54 @@ namespace Autodesk.Revit.DB
 
     public class View3D : View
     {
+        ViewOrientation3D orientation = new ViewOrientation3D(new XYZ(0, 0, 0), new XYZ(0, 1, 1).Normalize(), new XYZ(1, -1, -1).Normalize());
         internal View3D() { }
         public override ViewType ViewType => ViewType.ThreeD;
+
+        public ViewOrientation3D GetOrientation() => orientation;
+
+        public void SetOrientation(ViewOrientation3D newViewOrientation3D)
+        {
+            document.CheckModifiable();
+            orientation = newViewOrientation3D;
+        }
+
+        /// <summary>Stand-in: a new 3D view named "{3D}", "{3D} 1", … of the given three-dimensional view family type.</summary>
+        public static View3D CreateIsometric(Document document, ElementId viewFamilyTypeId)
+        {
+            if ((document.GetElement(viewFamilyTypeId) as ViewFamilyType)?.ViewFamily != ViewFamily.ThreeDimensional)
+                throw new Exceptions.ArgumentException("viewFamilyTypeId is not a three-dimensional ViewFamilyType.");
+            var view = (View3D)document.Add(new View3D());
+            int n = document.AllElements.OfType<View3D>().Count() - 1;
+            view.Name = n == 0 ? "{3D}" : "{3D} " + n;
+            view.SetTypeId(viewFamilyTypeId);
+            return view;
+        }
+    }
+
+    public class ViewOrientation3D
+    {
+        public ViewOrientation3D(XYZ eyePosition, XYZ upDirection, XYZ forwardDirection)
+        {
+            EyePosition = eyePosition; UpDirection = upDirection; ForwardDirection = forwardDirection;
+        }
+
+        public XYZ EyePosition { get; }
+        public XYZ UpDirection { get; }
+        public XYZ ForwardDirection { get; }
+    }
+
+    public class ViewFamilyType : ElementType
+    {
+        internal ViewFamilyType() { }
+        public ViewFamily ViewFamily { get; internal set; }
+    }
+
+    /// <summary>A filled or masking region drawn in a view.</summary>
+    public class FilledRegion : Element
+    {
+        internal FilledRegion() { category = BuiltInCategory.OST_DetailComponents; }
+        public bool IsMasking { get; internal set; }
     }
 
     public class ElementType : Element

@@ -18,6 +18,7 @@ namespace Autodesk.Revit.DB
         OST_TextNotes = -2000300,
         OST_StructuralFraming = -2001320,
         OST_StructuralColumns = -2001330,
+        OST_DetailComponents = -2002000,
     }
 
     public enum BuiltInParameter
@@ -32,6 +33,7 @@ namespace Autodesk.Revit.DB
         ROOM_NAME,
         ROOM_NUMBER,
         VIEW_NAME,
+        STRUCTURAL_BOX_CONTROLLED,
     }
 
     public enum StorageType { None, Integer, Double, String, ElementId }
@@ -41,4 +43,12 @@ namespace Autodesk.Revit.DB
         Undefined, FloorPlan, EngineeringPlan, AreaPlan, CeilingPlan, Elevation, Section, Detail, ThreeD,
         Schedule, DraftingView, DrawingSheet, Legend, Report, ProjectBrowser, Walkthrough, Rendering, Internal
     }
+
+    public enum ViewFamily
+    {
+        Invalid, ThreeDimensional, Walkthrough, ImageView, CostReport, Sheet, Drafting, Legend, FloorPlan, StructuralPlan,
+        Elevation, Section, Detail, CeilingPlan, AreaPlan, Schedule, PanelSchedule, GraphicalColumnSchedule, LoadsReport, PressureLossReport
+    }
+
+    public enum TemporaryViewMode { RevealHiddenElements, TemporaryHideIsolate, WorksharingDisplay, RevealConstraints, TemporaryViewProperties }
 }

@@ -26,6 +26,14 @@ namespace Autodesk.Revit.DB
         public override bool PassesFilter(Element element) => (int)element.category == category && category != -1;
     }
 
+    public class ElementIsElementTypeFilter : ElementFilter
+    {
+        readonly bool inverted;
+        public ElementIsElementTypeFilter() : this(false) { }
+        public ElementIsElementTypeFilter(bool inverted) { this.inverted = inverted; }
+        public override bool PassesFilter(Element element) => element is ElementType != inverted;
+    }
+
     public class LogicalOrFilter : ElementFilter
     {
         readonly IList<ElementFilter> filters;

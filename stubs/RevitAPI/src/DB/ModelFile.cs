@@ -1,5 +1,6 @@
 // Part of the stand-in for Revit's API: the stand-in's own plain XML model file (Document.Load, SaveModel).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -29,6 +30,11 @@ namespace Autodesk.Revit.DB
                 if (x.Attribute("view") != null) e.OwnerViewId = new ElementId((int)x.Attribute("view"));
                 if (x.Attribute("type") != null) e.SetTypeId(new ElementId((int)x.Attribute("type")));
                 if (x.Attribute("familyId") != null) ((FamilySymbol)e).familyId = new ElementId((int)x.Attribute("familyId"));
+                e.pinned = (string)x.Attribute("pinned") == "true";
+                if (x.Attribute("hidden") != null)
+                    ((View)e).hidden = new HashSet<ElementId>(((string)x.Attribute("hidden")).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(i => new ElementId(int.Parse(i))));
+                if (x.Attribute("viewFamily") != null) ((ViewFamilyType)e).ViewFamily = (ViewFamily)Enum.Parse(typeof(ViewFamily), (string)x.Attribute("viewFamily"));
+                if (x.Attribute("masking") != null) ((FilledRegion)e).IsMasking = (string)x.Attribute("masking") == "true";
                 XElement c = x.Element("curve"), p = x.Element("point"), pl = x.Element("plane");
                 if (c != null)
                     e.location = new LocationCurve(e, (string)c.Attribute("kind") == "arc"
@@ -58,6 +64,10 @@ namespace Autodesk.Revit.DB
                 if (e.OwnerViewId.IntegerValue != -1) x.Add(new XAttribute("view", e.OwnerViewId.IntegerValue));
                 if (e.GetTypeId().IntegerValue != -1) x.Add(new XAttribute("type", e.GetTypeId().IntegerValue));
                 if (e is FamilySymbol) x.Add(new XAttribute("familyId", ((FamilySymbol)e).familyId.IntegerValue));
+                if (e.pinned) x.Add(new XAttribute("pinned", "true"));
+                if ((e as View)?.hidden.Count > 0) x.Add(new XAttribute("hidden", string.Join(" ", ((View)e).hidden.Select(i => i.IntegerValue))));
+                if (e is ViewFamilyType) x.Add(new XAttribute("viewFamily", ((ViewFamilyType)e).ViewFamily));
+                if (e is FilledRegion) x.Add(new XAttribute("masking", ((FilledRegion)e).IsMasking ? "true" : "false"));
                 var lc = e.location as LocationCurve;
                 if (lc != null)
                     x.Add(lc.Curve is Arc

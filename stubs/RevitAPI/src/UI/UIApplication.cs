@@ -48,6 +48,19 @@ namespace Autodesk.Revit.UI
             get { return Document.ActiveView; }
             set { Document.SetActiveView(value); }
         }
+
+        /// <summary>Stand-in: the view becomes active at once.</summary>
+        public void RequestViewChange(View view) => Document.SetActiveView(view);
+
+        /// <summary>Stand-in: the elements last zoomed to by ShowElements.</summary>
+        public ICollection<ElementId> ShownElementIds { get; private set; } = new List<ElementId>();
+
+        public void ShowElements(ICollection<ElementId> elementIds)
+        {
+            if (elementIds.Any(id => Document.GetElement(id) == null))
+                throw new Exceptions.ArgumentException("An element of elementIds does not exist in the document.");
+            ShownElementIds = elementIds.ToList();
+        }
     }
 
     public class UIControlledApplication
