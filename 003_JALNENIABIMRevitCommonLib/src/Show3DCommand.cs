@@ -64,7 +64,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 }
 
                 //isolate required elements in view 
-                avv.IsolateElementsTemporary(ids);
+                v3d.IsolateElementsTemporary(ids);
                 doc.SwitchToView(v3d);
             });
 

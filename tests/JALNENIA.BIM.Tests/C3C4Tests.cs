@@ -157,15 +157,14 @@ namespace JALNENIA.BIM.Tests
             var host = new Host(path) { Out = new StringWriter() };
             host.LoadManifest(Path.Combine(AddIns.Folder, "JALNENIA.BIM.RevitCommonLib.addin"));
             Assert.True(host.Startup());
-            var plan = (View)E(host, 2);
             Assert.Equal(Result.Succeeded, host.Run("Show3DCommand"));
             var views = new FilteredElementCollector(host.Document()).OfClass(typeof(View3D)).ToElements();
             var v3d = (View3D)Assert.Single(views);
             Assert.Equal(Resource_Zh_CN.Show3DCommand_NameOf3DView, v3d.Name);
             Assert.Same(v3d, host.Document().ActiveView);
-            // The current set "建筑" holds the walls, not the grid; both walls are isolated in the plan and selectable in the 3D view.
-            Assert.True(plan.IsElementVisibleInTemporaryViewMode(TemporaryViewMode.TemporaryHideIsolate, new ElementId(10)));
-            Assert.False(plan.IsElementVisibleInTemporaryViewMode(TemporaryViewMode.TemporaryHideIsolate, new ElementId(12)));
+            // The current set "建筑" holds the walls, not the grid: the walls are isolated in the 3D view and selected there.
+            Assert.True(v3d.IsElementVisibleInTemporaryViewMode(TemporaryViewMode.TemporaryHideIsolate, new ElementId(10)));
+            Assert.False(v3d.IsElementVisibleInTemporaryViewMode(TemporaryViewMode.TemporaryHideIsolate, new ElementId(12)));
             Assert.Equal(new[] { 10, 11 }, host.UIApplication.ActiveUIDocument.ShownElementIds.Select(i => i.IntegerValue));
             // The eye stands 10 left of the walls' box, 10 below its top and 40 above its bottom.
             Assert.True(new XYZ(-10, 10, 40).IsAlmostEqualTo(v3d.GetOrientation().EyePosition));
