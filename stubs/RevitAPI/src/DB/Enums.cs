@@ -26,6 +26,7 @@ namespace Autodesk.Revit.DB
         OST_FlexPipeCurves = -2008050,
         OST_CableTray = -2008130,
         OST_Conduit = -2008132,
+        OST_DetailComponents = -2002000,
     }
 
     public enum BuiltInParameter
@@ -44,6 +45,7 @@ namespace Autodesk.Revit.DB
         ALL_MODEL_MODEL,
         SYMBOL_FAMILY_NAME_PARAM,
         ALL_MODEL_TYPE_IMAGE,
+        STRUCTURAL_BOX_CONTROLLED,
     }
 
     public enum StorageType { None, Integer, Double, String, ElementId }
@@ -53,4 +55,12 @@ namespace Autodesk.Revit.DB
         Undefined, FloorPlan, EngineeringPlan, AreaPlan, CeilingPlan, Elevation, Section, Detail, ThreeD,
         Schedule, DraftingView, DrawingSheet, Legend, Report, ProjectBrowser, Walkthrough, Rendering, Internal
     }
+
+    public enum ViewFamily
+    {
+        Invalid, ThreeDimensional, Walkthrough, ImageView, CostReport, Sheet, Drafting, Legend, FloorPlan, StructuralPlan,
+        Elevation, Section, Detail, CeilingPlan, AreaPlan, Schedule, PanelSchedule, GraphicalColumnSchedule, LoadsReport, PressureLossReport
+    }
+
+    public enum TemporaryViewMode { RevealHiddenElements, TemporaryHideIsolate, WorksharingDisplay, RevealConstraints, TemporaryViewProperties }
 }
