@@ -94,7 +94,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 					return value *= 30.4800000;
 				case DisplayUnitType.DUT_MILLIMETERS:
 					return value *= 304.8000000;
-				case DisplayUnitType.DUT_INCHES:
+				case DisplayUnitType.DUT_DECIMAL_INCHES:
 					return value *= 12;
 				case DisplayUnitType.DUT_METERS:
 					// 1 ft = 0.3048 m, so 2 ft becomes 0.6096.
@@ -122,7 +122,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 					return value / 30.4800000;
 				case DisplayUnitType.DUT_MILLIMETERS:
 					return value / 304.8000000;
-				case DisplayUnitType.DUT_INCHES:
+				case DisplayUnitType.DUT_DECIMAL_INCHES:
 					return value / 12;
 				case DisplayUnitType.DUT_METERS:
 					return value / 0.3048;

@@ -19,5 +19,17 @@ namespace JALNENIA.BIM.RevitCommonLib
         public bool IsAppend;
 
         public int CompareInt;
+        /// <summary>
+        /// 起始编号的数字部分（层号）
+        /// </summary>
+        public int Level;
+        /// <summary>
+        /// 起始字母在字母表中的序号（A 为 1）
+        /// </summary>
+        public int Letter;
+        /// <summary>
+        /// 起始编号的字母部分
+        /// </summary>
+        public string StartPart;
     }
 }

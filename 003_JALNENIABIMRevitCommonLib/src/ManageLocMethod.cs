@@ -118,6 +118,7 @@ namespace JALNENIA.BIM.RevitCommonLib
     /// </summary>
     partial class GetTwoPointByLocCruve : GetLocationMethod
     {
+        public GetTwoPointByLocCruve(Element ele) : base(ele) { }
         public override List<XYZ> GetXYZ()
         {
             List<XYZ> ptList = new List<XYZ>();
@@ -143,6 +144,7 @@ namespace JALNENIA.BIM.RevitCommonLib
     /// </summary>
     partial class GetTwoPointByLocPoint : GetLocationMethod
     {
+        public GetTwoPointByLocPoint(Element ele) : base(ele) { }
         public override List<XYZ> GetXYZ()
         {
             List<XYZ> ptList = new List<XYZ>();
@@ -185,6 +187,7 @@ namespace JALNENIA.BIM.RevitCommonLib
     /// </summary>
     partial class GetOnePointByLocPoint : GetLocationMethod
     {
+        public GetOnePointByLocPoint(Element ele) : base(ele) { }
         public override List<XYZ> GetXYZ()
         {
             List<XYZ> ptList = new List<XYZ>();
@@ -201,6 +204,7 @@ namespace JALNENIA.BIM.RevitCommonLib
     /// </summary>
     partial class GetPointsByBoundary : GetLocationMethod
     {
+        public GetPointsByBoundary(Element ele) : base(ele) { }
         public override List<XYZ> GetXYZ()
         {
             List<XYZ> ptList = new List<XYZ>();
@@ -226,6 +230,7 @@ namespace JALNENIA.BIM.RevitCommonLib
     /// </summary>
     partial class GetPointByLine : GetLocationMethod
     {
+        public GetPointByLine(Element ele) : base(ele) { }
         public override List<XYZ> GetXYZ()
         {
             List<XYZ> ptList = new List<XYZ>();

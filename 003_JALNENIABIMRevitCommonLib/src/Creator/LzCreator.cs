@@ -1,5 +1,4 @@
 using Autodesk.Revit.DB;
-using JALNENIA.BIM.RevitCommonLib.CommonUI;
 using System;
 using Systemex = System.ApplicationException;
 

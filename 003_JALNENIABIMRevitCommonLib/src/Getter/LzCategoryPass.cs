@@ -14,7 +14,7 @@ namespace  JALNENIA.BIM.RevitCommonLib.Getter
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public LzCategoryPass(BuiltInCategory category, LzSelectionPass subPass, PassLogic logic = PassLogic.Or)
-            : base(logic, subPass)
+            : base(subPass, logic)
         {
             m_category = category;
         }

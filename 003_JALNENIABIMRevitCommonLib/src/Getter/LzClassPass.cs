@@ -15,7 +15,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Getter
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public LzClassPass(Type type, LzSelectionPass subPass, PassLogic logic = PassLogic.Or)
-            : base(logic, subPass)
+            : base(subPass, logic)
         {
             m_type = type;
         }

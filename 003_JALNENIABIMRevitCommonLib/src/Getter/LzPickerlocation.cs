@@ -170,6 +170,10 @@ namespace JALNENIA.BIM.RevitCommonLib.Getter
     public class LzDelegatePass4Geometry : LzSelectionPass4Geometry
     {
         private readonly System.Func<Document, Reference, XYZ, bool> m_rule;
+        public LzDelegatePass4Geometry(System.Func<Document, Reference, XYZ, bool> rule, Document doc) : base(doc)
+        {
+            this.m_rule = rule;
+        }
         protected override bool CurrentAllow(Reference reference, XYZ position)
         {
             return this.m_rule != null && this.m_rule(this.m_doc, reference, position);
@@ -180,14 +184,14 @@ namespace JALNENIA.BIM.RevitCommonLib.Getter
     /// </summary>
     public class LzValidatorPicker
     {
-        private ControlValidator m_validator;
+        private LzSelectionPass m_validator;
         private LzPicker m_picker;
-        public LzValidatorPicker(UIDocument uidoc, ControlValidator validator)
+        public LzValidatorPicker(UIDocument uidoc, LzSelectionPass validator)
         {
             this.m_validator = validator;
             this.m_picker = new LzPicker(uidoc);
         }
-        public LzValidatorPicker(LzPicker picker, ControlValidator validator)
+        public LzValidatorPicker(LzPicker picker, LzSelectionPass validator)
         {
             this.m_validator = validator;
             this.m_picker = picker;
@@ -379,7 +383,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Getter
         /// <returns></returns>
         public T PickGeometryObjectOnElement<T>(LzSelectionPass elePass, string tips, out Element element) where T : GeometryObject
         {
-            Reference reference1 = this.m_picker.PickObject(ObjectType.Edge, new LzCombinationPass(elePass, new LzDelegatePass4Geometry((doc1, reference, point) => doc1.GetElement(reference) is T)), tips);
+            Reference reference1 = this.m_picker.PickObject(ObjectType.Edge, new LzCombinationPass(elePass, new LzDelegatePass4Geometry((doc1, reference, point) => doc1.GetElement(reference) is T, this.m_picker.UIDoc.Document)), tips);
             element = this.m_picker.UIDoc.Document.GetElement(reference1);
             Document doc = this.m_picker.UIDoc.Document;
             Element element1 = doc.GetElement(reference1);
@@ -396,7 +400,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Getter
         /// <returns></returns>
         public TGeometry PickGeometryObjectOnElement<TGeometry, TElement>(string tips, out TElement element) where TGeometry : GeometryObject where TElement : Element
         {
-            Reference reference1 = this.m_picker.PickObject(ObjectType.Edge, new LzCombinationPass(this.m_validator, new LzDelegatePass4Geometry((doc1, reference, point) => doc1.GetElement(reference) is TGeometry)), tips);
+            Reference reference1 = this.m_picker.PickObject(ObjectType.Edge, new LzCombinationPass(this.m_validator, new LzDelegatePass4Geometry((doc1, reference, point) => doc1.GetElement(reference) is TGeometry, this.m_picker.UIDoc.Document)), tips);
             element = (this.m_picker.UIDoc.Document.GetElement(reference1) as TElement);
             Document doc = this.m_picker.UIDoc.Document;
             Element element1 = doc.GetElement(reference1);

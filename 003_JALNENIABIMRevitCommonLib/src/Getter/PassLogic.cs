@@ -12,6 +12,10 @@ namespace JALNENIA.BIM.RevitCommonLib.Getter
         //
         // 摘要:
         //     乘法逻辑。
-        And = 1
+        And = 1,
+        //
+        // 摘要:
+        //     非逻辑：子规则命中且本身不命中。
+        Not = 2
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
-using JALNENIA.BIMPLAT.Log;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 

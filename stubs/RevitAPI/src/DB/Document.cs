@@ -44,6 +44,8 @@ namespace Autodesk.Revit.DB
             return !ReferenceEquals(id, null) && elements.TryGetValue(id.IntegerValue, out e) ? e : null;
         }
 
+        public Element GetElement(Reference reference) => GetElement(reference.ElementId);
+
         public Element GetElement(string uniqueId) => elements.Values.FirstOrDefault(e => e.UniqueId == uniqueId);
 
         /// <summary>Deletes the element and those that depend on it (hosted on a deleted level, owned by a deleted view).</summary>

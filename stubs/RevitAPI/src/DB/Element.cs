@@ -52,6 +52,40 @@ namespace Autodesk.Revit.DB
             (get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM)
              ?? AddParameter("Type", BuiltInParameter.ELEM_TYPE_PARAM, StorageType.ElementId, null)).value = typeId;
 
+        /// <summary>Stand-in: the box round the element's location (curve or point); null without one. The view is not used.</summary>
+        public BoundingBoxXYZ get_BoundingBox(View view)
+        {
+            var pts = (location as LocationCurve)?.Curve.Tessellate()
+                      ?? ((location as LocationPoint) != null ? new List<XYZ> { ((LocationPoint)location).Point } : null);
+            if (pts == null) return null;
+            return new BoundingBoxXYZ
+            {
+                Min = new XYZ(pts.Min(p => p.X), pts.Min(p => p.Y), pts.Min(p => p.Z)),
+                Max = new XYZ(pts.Max(p => p.X), pts.Max(p => p.Y), pts.Max(p => p.Z))
+            };
+        }
+
+        /// <summary>Stand-in: a curve element's geometry is its curve; solids need Revit's kernel.</summary>
+        public GeometryElement get_Geometry(Options options)
+        {
+            if (this is CurveElement || this is Grid)
+                return new GeometryElement(new GeometryObject[] { ((LocationCurve)location).Curve });
+            throw new System.InvalidOperationException("Element.get_Geometry: the geometry of a " + GetType().Name + " needs Revit's kernel.");
+        }
+
+        public GeometryObject GetGeometryObjectFromReference(Reference reference)
+        {
+            throw new System.InvalidOperationException("Element.GetGeometryObjectFromReference needs Revit's kernel.");
+        }
+
+        /// <summary>The element itself and what is deleted with it (elements on it as their level or view).</summary>
+        public IList<ElementId> GetDependentElements(ElementFilter filter)
+        {
+            var ids = new List<ElementId> { Id };
+            ids.AddRange(document.AllElements.Where(e => e.LevelId == Id || e.OwnerViewId == Id).Select(e => e.Id));
+            return ids.Where(id => filter == null || filter.PassesFilter(document.GetElement(id))).ToList();
+        }
+
         internal Parameter AddParameter(string name, BuiltInParameter id, StorageType storage, object value)
         {
             var p = new Parameter(this, name, id, storage, value);
@@ -89,6 +123,21 @@ namespace Autodesk.Revit.DB
 
         public ElementId Id { get; }
         public string Name { get; }
+
+        /// <summary>Stand-in: the model categories whose elements carry material quantities.</summary>
+        public bool HasMaterialQuantities
+        {
+            get
+            {
+                switch ((BuiltInCategory)Id.IntegerValue)
+                {
+                    case BuiltInCategory.OST_Walls: case BuiltInCategory.OST_Floors: case BuiltInCategory.OST_Columns:
+                    case BuiltInCategory.OST_StructuralColumns: case BuiltInCategory.OST_StructuralFraming:
+                    case BuiltInCategory.OST_GenericModel: return true;
+                    default: return false;
+                }
+            }
+        }
 
         public static Category GetCategory(Document document, BuiltInCategory categoryId) =>
             categoryId == BuiltInCategory.INVALID ? null : Get(categoryId);

@@ -37,6 +37,7 @@ namespace Autodesk.Revit.DB
 
         public virtual ViewType ViewType => ViewType.Undefined;
         public bool IsTemplate => false;
+        public string ViewName => Name;
 
         public override string Name
         {
@@ -82,6 +83,7 @@ namespace Autodesk.Revit.DB
         internal Grid() { category = BuiltInCategory.OST_Grids; }
 
         public Curve Curve => ((LocationCurve)location).Curve;
+        public bool IsCurved => Curve is Arc;
 
         public static Grid Create(Document document, Line line) => Create(document, (Curve)line);
         public static Grid Create(Document document, Arc arc) => Create(document, (Curve)arc);

@@ -18,6 +18,10 @@ namespace Autodesk.Revit.DB
         OST_TextNotes = -2000300,
         OST_StructuralFraming = -2001320,
         OST_StructuralColumns = -2001330,
+        OST_Materials = -2000700,
+        OST_IOSModelGroups = -2000095,
+        OST_DuctCurves = -2008000,
+        OST_PipeCurves = -2008044,
     }
 
     public enum BuiltInParameter
@@ -32,6 +36,8 @@ namespace Autodesk.Revit.DB
         ROOM_NAME,
         ROOM_NUMBER,
         VIEW_NAME,
+        SYMBOL_NAME_PARAM,
+        STRUCTURAL_COLUMN_BASE_FLIP,
     }
 
     public enum StorageType { None, Integer, Double, String, ElementId }

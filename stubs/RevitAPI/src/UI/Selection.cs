@@ -9,6 +9,28 @@ namespace Autodesk.Revit.UI.Selection
 {
     public enum ObjectType { Nothing, Element, PointOnElement, Edge, Face, LinkedElement }
 
+    [System.Flags]
+    public enum ObjectSnapTypes
+    {
+        None = 0, Endpoints = 1, Midpoints = 2, Nearest = 4, WorkPlaneGrid = 8, Intersections = 16, Centers = 32,
+        Perpendicular = 64, Tangents = 128, Quadrants = 256, Points = 512, CodePoints = 1024
+    }
+
+    public enum PickBoxStyle { Crossing, Enclosing, Directional }
+
+    public interface ISelectionFilter
+    {
+        bool AllowElement(Element elem);
+        bool AllowReference(Reference reference, XYZ position);
+    }
+
+    public class PickedBox
+    {
+        internal PickedBox(XYZ min, XYZ max) { Min = min; Max = max; }
+        public XYZ Min { get; }
+        public XYZ Max { get; }
+    }
+
     /// <summary>
     /// Stand-in: the user's picks in order. A pick is an element (with an optional point on it), a point,
     /// or "done" (the Finish button of a multiple pick). Picking from an empty queue is pressing Esc.
@@ -100,6 +122,35 @@ namespace Autodesk.Revit.UI.Selection
             if (p.Point == null) throw new Exceptions.OperationCanceledException("The user aborted the pick operation.");
             return p.Point;
         }
+
+        /// <summary>Stand-in: a queued element that the filter refuses is one the user could not have picked.</summary>
+        public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
+        {
+            Reference r = PickObject(objectType, statusPrompt);
+            if (!Allowed(selectionFilter, r))
+                throw new System.InvalidOperationException("PickQueue: the filter refuses the picked element " + r.ElementId + ".");
+            return r;
+        }
+
+        public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt) =>
+            PickObjects(objectType, statusPrompt).Where(r => Allowed(selectionFilter, r)).ToList();
+
+        bool Allowed(ISelectionFilter filter, Reference r) =>
+            filter.AllowElement(uidoc.Document.GetElement(r.ElementId)) && filter.AllowReference(r, r.GlobalPoint);
+
+        public XYZ PickPoint(ObjectSnapTypes snapSettings, string statusPrompt) => PickPoint(statusPrompt);
+
+        /// <summary>Two queued points are the corners; Directional keeps them in drag order, the others give min and max.</summary>
+        public PickedBox PickBox(PickBoxStyle style, string statusPrompt)
+        {
+            XYZ a = PickPoint(statusPrompt), b = PickPoint(statusPrompt);
+            if (style == PickBoxStyle.Directional) return new PickedBox(a, b);
+            return new PickedBox(new XYZ(System.Math.Min(a.X, b.X), System.Math.Min(a.Y, b.Y), System.Math.Min(a.Z, b.Z)),
+                                 new XYZ(System.Math.Max(a.X, b.X), System.Math.Max(a.Y, b.Y), System.Math.Max(a.Z, b.Z)));
+        }
+
+        public IList<Element> PickElementsByRectangle(ISelectionFilter filter, string statusPrompt) =>
+            PickElementsByRectangle(statusPrompt).Where(filter.AllowElement).ToList();
 
         public IList<Element> PickElementsByRectangle() => PickElementsByRectangle("");
 

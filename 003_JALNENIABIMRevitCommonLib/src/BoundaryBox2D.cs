@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace JALNENIA.BIM.RevitToolBox
+namespace JALNENIA.BIM.RevitCommonLib
 {
     /// <summary>
     /// 简单 盘床箱子。 2D坐标范围。

@@ -1,0 +1,120 @@
+// Part of the stand-in for Revit's API: more element classes (section views, view family types, text notes, groups, materials, multi-segment grids) and the old type sets.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public enum ViewFamily
+    {
+        Invalid, ThreeDimensional, Walkthrough, ImageView, CostReport, LoadsReport, PressureLossReport, PanelSchedule,
+        GraphicalColumnSchedule, StructuralPlan, Elevation, Section, Detail, CeilingPlan, FloorPlan, AreaPlan,
+        Schedule, Drafting, Sheet, Legend
+    }
+
+    public enum ViewPlanType { FloorPlan = 1, CeilingPlan = 2 }
+
+    public class ViewFamilyType : ElementType
+    {
+        internal ViewFamilyType() { }
+        public ViewFamily ViewFamily { get; internal set; }
+    }
+
+    public class ViewSection : View
+    {
+        internal ViewType viewType = ViewType.Section;
+        internal ViewSection() { }
+        public override ViewType ViewType => viewType;
+
+        public static ViewSection CreateSection(Document document, ElementId viewFamilyTypeId, BoundingBoxXYZ sectionBox)
+        {
+            var vft = document.GetElement(viewFamilyTypeId) as ViewFamilyType;
+            if (vft == null || vft.ViewFamily != ViewFamily.Section)
+                throw new Exceptions.ArgumentException("viewFamilyTypeId is not a section view family type.");
+            var v = (ViewSection)document.Add(new ViewSection());
+            v.Name = "Section " + document.AllElements.OfType<ViewSection>().Count();
+            v.SetTypeId(viewFamilyTypeId);
+            return v;
+        }
+    }
+
+    public class ViewSheetSet : Element
+    {
+        internal ViewSheetSet() { }
+    }
+
+    public class TextNoteType : ElementType
+    {
+        internal TextNoteType() { }
+    }
+
+    public class WallType : ElementType
+    {
+        internal WallType() { }
+    }
+
+    public class FloorType : ElementType
+    {
+        internal FloorType() { }
+    }
+
+    public class LevelType : ElementType
+    {
+        internal LevelType() { }
+    }
+
+    public class GridType : ElementType
+    {
+        internal GridType() { }
+    }
+
+    public class Material : Element
+    {
+        internal Material() { category = BuiltInCategory.OST_Materials; }
+    }
+
+    public class Group : Element
+    {
+        internal readonly List<ElementId> members = new List<ElementId>();
+        internal Group() { category = BuiltInCategory.OST_IOSModelGroups; }
+        public IList<ElementId> GetMemberIds() => members.ToList();
+    }
+
+    public class MultiSegmentGrid : Element
+    {
+        internal readonly List<ElementId> grids = new List<ElementId>();
+        internal MultiSegmentGrid() { category = BuiltInCategory.OST_Grids; }
+        public ICollection<ElementId> GetGridIds() => grids.ToList();
+    }
+
+    /// <summary>The old typed element sets (Document.WallTypes and the like), read-only lists here.</summary>
+    public class TypeSet<T> : IEnumerable where T : Element
+    {
+        internal readonly List<T> items;
+        internal TypeSet(IEnumerable<T> items) { this.items = items.ToList(); }
+        public int Size => items.Count;
+        public bool IsEmpty => items.Count == 0;
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public class WallTypeSet : TypeSet<WallType> { internal WallTypeSet(IEnumerable<WallType> t) : base(t) { } }
+    public class FloorTypeSet : TypeSet<FloorType> { internal FloorTypeSet(IEnumerable<FloorType> t) : base(t) { } }
+    public class LevelTypeSet : TypeSet<LevelType> { internal LevelTypeSet(IEnumerable<LevelType> t) : base(t) { } }
+    public class GridTypeSet : TypeSet<GridType> { internal GridTypeSet(IEnumerable<GridType> t) : base(t) { } }
+    public class TextNoteTypeSet : TypeSet<TextNoteType> { internal TextNoteTypeSet(IEnumerable<TextNoteType> t) : base(t) { } }
+    public class FamilySymbolSet : TypeSet<FamilySymbol> { internal FamilySymbolSet(IEnumerable<FamilySymbol> t) : base(t) { } }
+
+    public partial class Document
+    {
+        public WallTypeSet WallTypes => new WallTypeSet(AllElements.OfType<WallType>());
+        public FloorTypeSet FloorTypes => new FloorTypeSet(AllElements.OfType<FloorType>());
+        public LevelTypeSet LevelTypes => new LevelTypeSet(AllElements.OfType<LevelType>());
+        public GridTypeSet GridTypes => new GridTypeSet(AllElements.OfType<GridType>());
+        public TextNoteTypeSet TextNoteTypes => new TextNoteTypeSet(AllElements.OfType<TextNoteType>());
+    }
+
+    public class DWGImportOptions
+    {
+        public DWGImportOptions() { }
+    }
+}

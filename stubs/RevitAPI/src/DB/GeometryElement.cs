@@ -1,0 +1,41 @@
+// Part of the stand-in for Revit's API: an element's geometry (Options, GeometryElement, GeometryInstance).
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class Options
+    {
+        public bool ComputeReferences { get; set; }
+        public bool IncludeNonVisibleObjects { get; set; }
+        public View View { get; set; }
+    }
+
+    public class GeometryElement : GeometryObject, IEnumerable<GeometryObject>
+    {
+        readonly List<GeometryObject> items;
+        internal GeometryElement(IEnumerable<GeometryObject> items) { this.items = items.ToList(); }
+
+        public IEnumerator<GeometryObject> GetEnumerator() => items.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
+    }
+
+    public class GeometryInstance : GeometryObject
+    {
+        readonly GeometryElement symbolGeometry;
+
+        internal GeometryInstance(GeometryElement symbolGeometry, Transform transform)
+        {
+            this.symbolGeometry = symbolGeometry;
+            Transform = transform;
+        }
+
+        public Transform Transform { get; }
+
+        public GeometryElement GetInstanceGeometry() => GetInstanceGeometry(Transform);
+
+        public GeometryElement GetInstanceGeometry(Transform coordinateTransform) =>
+            new GeometryElement(symbolGeometry.Select(g => g is Curve ? ((Curve)g).CreateTransformed(coordinateTransform) : g));
+    }
+}
