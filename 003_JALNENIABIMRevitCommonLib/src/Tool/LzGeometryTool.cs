@@ -747,7 +747,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Tool
         public static bool GetMultiSegGridCurves(Document doc, MultiSegmentGrid multiGrid, CurveLoop curveloop, bool bJh)
         {
             // Segment curves are appended in GetGridIds order.
-            IList<ElementId> grids = multiGrid.GetGridIds();
+            IList<ElementId> grids = multiGrid.GetGridIds().ToList();
             foreach (ElementId item in grids)
             {
                 Grid grid = doc.GetElement(item) as Grid;

@@ -46,6 +46,14 @@ namespace Autodesk.Revit.DB
         /// <summary>Raw parameter of the curve point nearest to the point, within the bounds.</summary>
         internal abstract double ClosestParameter(XYZ point);
 
+        /// <summary>Stand-in: Line, Arc and Ellipse reverse; other curves need Revit's kernel.</summary>
+        public virtual Curve CreateReversed()
+        {
+            throw new System.InvalidOperationException("Curve.CreateReversed: reversing a " + GetType().Name + " needs Revit's kernel.");
+        }
+
+        public Curve Clone() => CreateTransformed(Transform.Identity);
+
         public XYZ GetEndPoint(int index)
         {
             if (!IsBound) throw new Exceptions.InvalidOperationException("The curve is unbound.");
@@ -217,6 +225,9 @@ namespace Autodesk.Revit.DB
                   : CreateUnbound(transform.OfPoint(Origin), transform.OfVector(Direction));
 
         public override IList<XYZ> Tessellate() => new List<XYZ> { GetEndPoint(0), GetEndPoint(1) };
+
+        public override Curve CreateReversed() =>
+            bound ? CreateBound(GetEndPoint(1), GetEndPoint(0)) : CreateUnbound(Origin, Direction.Negate());
     }
 
     public class Arc : Curve
@@ -272,6 +283,8 @@ namespace Autodesk.Revit.DB
             return a - end < start + 2 * Math.PI - a ? end : start;
         }
 
+        public override Curve CreateReversed() => Create(GetEndPoint(1), GetEndPoint(0), Evaluate(0.5, true));
+
         public override Curve CreateTransformed(Transform transform)
         {
             XYZ x = transform.OfVector(XDirection);
@@ -292,6 +305,7 @@ namespace Autodesk.Revit.DB
         public int Size => items.Count;
         public bool IsEmpty => items.Count == 0;
         public void Append(Curve curve) => items.Add(curve);
+        public void Insert(Curve curve, int index) => items.Insert(index, curve);
         public Curve get_Item(int index) => items[index];
         [IndexerName("Items")] public Curve this[int index] => items[index];
         public IEnumerator GetEnumerator() => items.GetEnumerator();
@@ -316,6 +330,32 @@ namespace Autodesk.Revit.DB
         }
 
         public int NumberOfCurves() => items.Count;
+
+        /// <summary>Stand-in: empties the loop.</summary>
+        public void Clear() => items.Clear();
+
+        public static CurveLoop CreateViaCopy(CurveLoop original)
+        {
+            var loop = new CurveLoop();
+            loop.items.AddRange(original.items.Select(c => c.Clone()));
+            return loop;
+        }
+
+        public void Flip()
+        {
+            var reversed = items.Select(c => c.CreateReversed()).Reverse().ToList();
+            items.Clear();
+            items.AddRange(reversed);
+        }
+
+        /// <summary>The loop's turning sense seen from the tip of normal (the signed area of its tessellation).</summary>
+        public bool IsCounterclockwise(XYZ normal)
+        {
+            var pts = items.SelectMany(c => c.Tessellate().Take(c.Tessellate().Count - 1)).ToList();
+            double area = 0;
+            for (int i = 0; i < pts.Count; i++) area += pts[i].CrossProduct(pts[(i + 1) % pts.Count]).DotProduct(normal);
+            return area > 0;
+        }
 
         public bool IsOpen() =>
             items.Count == 0 || !items[items.Count - 1].GetEndPoint(1).IsAlmostEqualTo(items[0].GetEndPoint(0), Curve.Tolerance);

@@ -85,6 +85,9 @@ namespace Autodesk.Revit.DB
         internal readonly List<ElementId> grids = new List<ElementId>();
         internal MultiSegmentGrid() { category = BuiltInCategory.OST_Grids; }
         public ICollection<ElementId> GetGridIds() => grids.ToList();
+
+        /// <summary>Stand-in: whether a segment is an arc.</summary>
+        public bool IsCurved => grids.Any(id => (document.GetElement(id) as Grid)?.IsCurved == true);
     }
 
     /// <summary>The old typed element sets (Document.WallTypes and the like), read-only lists here.</summary>

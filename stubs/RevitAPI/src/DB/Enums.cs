@@ -38,6 +38,7 @@ namespace Autodesk.Revit.DB
         VIEW_NAME,
         SYMBOL_NAME_PARAM,
         STRUCTURAL_COLUMN_BASE_FLIP,
+        DATUM_TEXT,
     }
 
     public enum StorageType { None, Integer, Double, String, ElementId }

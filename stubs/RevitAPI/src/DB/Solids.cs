@@ -1,0 +1,66 @@
+// Part of the stand-in for Revit's API: solids, faces and the solid operations, which need Revit's geometry kernel and throw here.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public abstract class Face : GeometryObject
+    {
+        internal Face() { }
+
+        public SetComparisonResult Intersect(Curve curve)
+        {
+            throw new System.InvalidOperationException("Face.Intersect needs Revit's kernel.");
+        }
+
+        public SetComparisonResult Intersect(Curve curve, out IntersectionResultArray results)
+        {
+            throw new System.InvalidOperationException("Face.Intersect needs Revit's kernel.");
+        }
+    }
+
+    public class PlanarFace : Face { internal PlanarFace() { } }
+
+    public class CylindricalFace : Face { internal CylindricalFace() { } }
+
+    public class FaceArray : IEnumerable
+    {
+        readonly List<Face> items = new List<Face>();
+        public int Size => items.Count;
+        public bool IsEmpty => items.Count == 0;
+        public Face get_Item(int index) => items[index];
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public class Solid : GeometryObject
+    {
+        internal Solid() { }
+        public FaceArray Faces => new FaceArray();
+    }
+
+    public enum BooleanOperationsType { Union, Difference, Intersect }
+
+    public static class GeometryCreationUtilities
+    {
+        public static Solid CreateExtrusionGeometry(IList<CurveLoop> profileLoops, XYZ extrusionDir, double extrusionDist)
+        {
+            throw new System.InvalidOperationException("GeometryCreationUtilities.CreateExtrusionGeometry needs Revit's kernel.");
+        }
+    }
+
+    public static class BooleanOperationsUtils
+    {
+        public static Solid ExecuteBooleanOperation(Solid solid0, Solid solid1, BooleanOperationsType booleanType)
+        {
+            throw new System.InvalidOperationException("BooleanOperationsUtils.ExecuteBooleanOperation needs Revit's kernel.");
+        }
+    }
+
+    public static class SolidUtils
+    {
+        public static IList<Solid> SplitVolumes(Solid solid)
+        {
+            throw new System.InvalidOperationException("SolidUtils.SplitVolumes needs Revit's kernel.");
+        }
+    }
+}
