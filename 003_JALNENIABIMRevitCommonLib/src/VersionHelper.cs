@@ -11,9 +11,9 @@ using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
-using Autodesk.Revit.DB.Electrical;
 using System.Diagnostics;
-using Autodesk.Revit.DB.ExtensibleStorage;
+using Document = Autodesk.Revit.DB.Document;
+using View = Autodesk.Revit.DB.View;
 
 namespace JALNENIA.BIM.RevitCommonLib
 {

@@ -1,4 +1,6 @@
 // Part of the stand-in for Revit's API: the creation factories (app.Create, doc.Create).
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.Creation
@@ -6,6 +8,19 @@ namespace Autodesk.Revit.Creation
     public class Application
     {
         internal Application() { }
+
+        public Line NewLineBound(XYZ start, XYZ end) => Line.CreateBound(start, end);
+        public Line NewLineUnbound(XYZ origin, XYZ dir) => Line.CreateUnbound(origin, dir);
+        public Line NewLine(XYZ start, XYZ end, bool bound) => bound ? Line.CreateBound(start, end) : Line.CreateUnbound(start, end - start);
+        public Arc NewArc(XYZ center, double radius, double startAngle, double endAngle, XYZ xAxis, XYZ yAxis) =>
+            Arc.Create(center, radius, startAngle, endAngle, xAxis, yAxis);
+        public Arc NewArc(Plane plane, double radius, double startAngle, double endAngle) =>
+            Arc.Create(plane.Origin, radius, startAngle, endAngle, plane.XVec, plane.YVec);
+        public Arc NewArc(XYZ end0, XYZ end1, XYZ pointOnArc) => Arc.Create(end0, end1, pointOnArc);
+        public NurbSpline NewNurbSpline(IList<XYZ> controlPoints, IList<double> weights, IList<double> knots, int degree, bool closed, bool rational) =>
+            NurbSpline.Create(controlPoints, weights, knots, degree, closed, rational);
+        public NurbSpline NewNurbSpline(IList<XYZ> controlPoints, IList<double> weights) =>
+            throw new System.InvalidOperationException("Application.NewNurbSpline needs Revit's kernel.");
     }
 
     public class Document
@@ -13,6 +28,15 @@ namespace Autodesk.Revit.Creation
         readonly Autodesk.Revit.DB.Document doc;
 
         internal Document(Autodesk.Revit.DB.Document document) { doc = document; }
+
+        public Group NewGroup(ICollection<ElementId> elementIds)
+        {
+            if (elementIds.Any(id => doc.GetElement(id) == null)) throw new Exceptions.ArgumentException("An element to group does not exist.");
+            var g = (Group)doc.Add(new Group());
+            g.members.AddRange(elementIds);
+            g.Name = "Group " + doc.AllElements.OfType<Group>().Count();
+            return g;
+        }
 
         public DetailCurve NewDetailCurve(View view, Curve geometryCurve)
         {

@@ -36,6 +36,15 @@ namespace Autodesk.Revit.DB
         public Parameter get_Parameter(BuiltInParameter parameterId) =>
             parameterId == BuiltInParameter.INVALID ? null : parameters.FirstOrDefault(p => p.BuiltInParameter == parameterId);
 
+        /// <summary>The old by-name lookup (before LookupParameter).</summary>
+        public Parameter get_Parameter(string name) => LookupParameter(name);
+
+        /// <summary>Stand-in: the material ids held in the element's "Material" parameters; paint is not modelled.</summary>
+        public ICollection<ElementId> GetMaterialIds(bool returnPaintMaterials) =>
+            returnPaintMaterials ? new List<ElementId>()
+            : parameters.Where(p => p.StorageType == StorageType.ElementId && p.Definition.Name.Contains("Material") && p.AsElementId().IntegerValue > 0)
+                        .Select(p => p.AsElementId()).Distinct().ToList();
+
         public ElementId GetTypeId() =>
             get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM)?.AsElementId() ?? ElementId.InvalidElementId;
 

@@ -38,6 +38,31 @@ namespace Autodesk.Revit.DB
         public virtual ViewType ViewType => ViewType.Undefined;
         public bool IsTemplate => false;
         public string ViewName => Name;
+        public Level GenLevel => document.GetElement(LevelId) as Level;
+
+        internal readonly HashSet<int> hiddenCategories = new HashSet<int>();
+        internal readonly Dictionary<int, OverrideGraphicSettings> overrides = new Dictionary<int, OverrideGraphicSettings>();
+
+        public void SetCategoryHidden(ElementId categoryId, bool hide)
+        {
+            document.CheckModifiable();
+            if (hide) hiddenCategories.Add(categoryId.IntegerValue); else hiddenCategories.Remove(categoryId.IntegerValue);
+        }
+
+        public bool GetCategoryHidden(ElementId categoryId) => hiddenCategories.Contains(categoryId.IntegerValue);
+        public bool GetVisibility(Category category) => !GetCategoryHidden(category.Id);
+
+        public void SetElementOverrides(ElementId elementId, OverrideGraphicSettings overrideGraphicSettings)
+        {
+            document.CheckModifiable();
+            overrides[elementId.IntegerValue] = overrideGraphicSettings;
+        }
+
+        public OverrideGraphicSettings GetElementOverrides(ElementId elementId)
+        {
+            OverrideGraphicSettings o;
+            return overrides.TryGetValue(elementId.IntegerValue, out o) ? o : new OverrideGraphicSettings();
+        }
 
         public override string Name
         {
@@ -50,12 +75,28 @@ namespace Autodesk.Revit.DB
     {
         internal ViewPlan() { }
         public override ViewType ViewType => ViewType.FloorPlan;
+
+        public static ViewPlan Create(Document document, ElementId viewFamilyTypeId, ElementId levelId)
+        {
+            var vft = document.GetElement(viewFamilyTypeId) as ViewFamilyType;
+            if (vft == null || (vft.ViewFamily != ViewFamily.FloorPlan && vft.ViewFamily != ViewFamily.CeilingPlan))
+                throw new Exceptions.ArgumentException("viewFamilyTypeId is not a plan view family type.");
+            if (!(document.GetElement(levelId) is Level)) throw new Exceptions.ArgumentException("levelId is not a level.");
+            var v = (ViewPlan)document.Add(new ViewPlan { LevelId = levelId });
+            v.Name = document.GetElement(levelId).Name + " (" + document.AllElements.OfType<ViewPlan>().Count() + ")";
+            v.SetTypeId(viewFamilyTypeId);
+            return v;
+        }
     }
 
     public class View3D : View
     {
         internal View3D() { }
         public override ViewType ViewType => ViewType.ThreeD;
+        BoundingBoxXYZ sectionBox;
+        public bool IsSectionBoxActive => sectionBox != null;
+        public BoundingBoxXYZ GetSectionBox() => sectionBox;
+        public void SetSectionBox(BoundingBoxXYZ boundingBox) { document.CheckModifiable(); sectionBox = boundingBox; }
     }
 
     public class ElementType : Element
@@ -73,6 +114,8 @@ namespace Autodesk.Revit.DB
     public class Family : Element
     {
         internal Family() { }
+
+        public FamilySymbolSet Symbols => new FamilySymbolSet(document.AllElements.OfType<FamilySymbol>().Where(t => t.familyId == Id));
 
         public ISet<ElementId> GetFamilySymbolIds() =>
             new HashSet<ElementId>(document.AllElements.OfType<FamilySymbol>().Where(s => s.familyId == Id).Select(s => s.Id));
@@ -142,6 +185,16 @@ namespace Autodesk.Revit.DB
             AddParameter("Structural", BuiltInParameter.WALL_STRUCTURAL_SIGNIFICANT, StorageType.Integer, 0);
             AddParameter("Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String, "");
             AddParameter("Mark", BuiltInParameter.ALL_MODEL_MARK, StorageType.String, "");
+        }
+
+        public static Wall Create(Document document, Curve curve, ElementId wallTypeId, ElementId levelId, double height, double offset, bool flip, bool structural)
+        {
+            if (!(document.GetElement(wallTypeId) is WallType)) throw new Exceptions.ArgumentException("wallTypeId is not a wall type.");
+            var wall = Create(document, curve, levelId, structural);
+            wall.SetTypeId(wallTypeId);
+            wall.AddParameter("Unconnected Height", BuiltInParameter.WALL_USER_HEIGHT_PARAM, StorageType.Double, height);
+            wall.AddParameter("Base Offset", BuiltInParameter.WALL_BASE_OFFSET, StorageType.Double, offset);
+            return wall;
         }
 
         public static Wall Create(Document document, Curve curve, ElementId levelId, bool structural)

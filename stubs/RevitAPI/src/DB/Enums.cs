@@ -39,6 +39,8 @@ namespace Autodesk.Revit.DB
         SYMBOL_NAME_PARAM,
         STRUCTURAL_COLUMN_BASE_FLIP,
         DATUM_TEXT,
+        WALL_USER_HEIGHT_PARAM,
+        WALL_BASE_OFFSET,
     }
 
     public enum StorageType { None, Integer, Double, String, ElementId }

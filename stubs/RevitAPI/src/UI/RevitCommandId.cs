@@ -6,7 +6,7 @@ namespace Autodesk.Revit.UI
     public enum PostableCommand
     {
         AlignedDimension, AngularDimension, ArcLengthDimension, DiameterDimension, LinearDimension,
-        RadialDimension, Room, RoomTag,
+        RadialDimension, Room, RoomTag, ProjectInformation, PickObjects,
     }
 
     public class RevitCommandId

@@ -30,6 +30,11 @@ namespace Autodesk.Revit.UI
         public List<RevitCommandId> PostedCommands { get; } = new List<RevitCommandId>();
 
         public void PostCommand(RevitCommandId commandId) => PostedCommands.Add(commandId);
+
+        public bool CanPostCommand(RevitCommandId commandId) => commandId != null;
+
+        /// <summary>Stand-in: the main window's place on the screen, which the host may set.</summary>
+        public Rectangle MainWindowExtents { get; set; } = new Rectangle(0, 0, 1280, 800);
     }
 
     public class UIDocument

@@ -1,0 +1,57 @@
+// Part of the stand-in for Revit's API: colours, graphic overrides, ray casting (which needs Revit's kernel) and save options.
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public class Color
+    {
+        public Color(byte red, byte green, byte blue) { Red = red; Green = green; Blue = blue; }
+        public byte Red { get; }
+        public byte Green { get; }
+        public byte Blue { get; }
+    }
+
+    public class OverrideGraphicSettings
+    {
+        public Color ProjectionLineColor { get; private set; }
+        public ElementId SurfaceForegroundPatternId { get; private set; } = ElementId.InvalidElementId;
+
+        public OverrideGraphicSettings SetProjectionLineColor(Color color) { ProjectionLineColor = color; return this; }
+        public OverrideGraphicSettings SetSurfaceForegroundPatternId(ElementId fillPatternId) { SurfaceForegroundPatternId = fillPatternId; return this; }
+    }
+
+    public enum FindReferenceTarget { Element, Mesh, Edge, Curve, Face, All }
+
+    public class ReferenceWithContext
+    {
+        internal ReferenceWithContext() { }
+        public double Proximity { get; }
+        public Reference GetReference() => null;
+    }
+
+    public class ReferenceIntersector
+    {
+        public ReferenceIntersector(View3D view3d) { }
+        public ReferenceIntersector(ElementId targetElementId, FindReferenceTarget targetType, View3D view3d) { }
+
+        public IList<ReferenceWithContext> Find(XYZ origin, XYZ direction)
+        {
+            throw new System.InvalidOperationException("ReferenceIntersector.Find: ray casting needs Revit's kernel.");
+        }
+    }
+
+    public class SaveAsOptions
+    {
+        public bool OverwriteExistingFile { get; set; }
+        public bool Rename { get; set; }
+    }
+
+    public class Rectangle
+    {
+        public Rectangle(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
+        public int Left { get; }
+        public int Top { get; }
+        public int Right { get; }
+        public int Bottom { get; }
+    }
+}
