@@ -11,6 +11,15 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// </summary>
         CategoryName = 0,
         FamilySymbolName = 1,
-        FamilyName = 2
+        FamilyName = 2,
+        // The members below are the names Utility.GetStringInfo reads.
+        Mark,
+        Remark,
+        Discipline,
+        Family,
+        Subtype,
+        Category,
+        CategoryType,
+        Assembly
     }
 }

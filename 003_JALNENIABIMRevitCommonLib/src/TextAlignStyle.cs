@@ -20,6 +20,22 @@ namespace JALNENIA.BIM.RevitCommonLib
         //
         // 摘要:
         //     从顶基线对齐。
-        EndBaseLine = 3
+        EndBaseLine = 3,
+        //
+        // 摘要:
+        //     竖线加水平线引出。
+        VerticalAndLevel,
+        //
+        // 摘要:
+        //     折线引出。
+        OxbowType,
+        //
+        // 摘要:
+        //     水平引出。
+        LevelType,
+        //
+        // 摘要:
+        //     竖直引出。
+        VerticalType
     }
 }

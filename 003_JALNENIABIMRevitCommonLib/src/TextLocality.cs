@@ -16,6 +16,10 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// <summary>
         /// 设置文本显示在线的下方。
         /// </summary>
-        LineDown
+        LineDown,
+        /// <summary>
+        /// 文本在引线下方。
+        /// </summary>
+        Below
     }
 }
