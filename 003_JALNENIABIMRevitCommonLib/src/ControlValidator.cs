@@ -6,6 +6,8 @@ using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using Color = System.Drawing.Color;
+using Rectangle = System.Drawing.Rectangle;
 using Control = System.Windows.Forms.Control;
 
 namespace JALNENIA.BIM.RevitCommonLib

@@ -62,6 +62,15 @@ namespace Autodesk.Revit.DB
         public Parameter get_Parameter(BuiltInParameter parameterId) =>
             parameterId == BuiltInParameter.INVALID ? null : parameters.FirstOrDefault(p => p.BuiltInParameter == parameterId);
 
+        /// <summary>The old by-name lookup (before LookupParameter).</summary>
+        public Parameter get_Parameter(string name) => LookupParameter(name);
+
+        /// <summary>Stand-in: the material ids held in the element's "Material" parameters; paint is not modelled.</summary>
+        public ICollection<ElementId> GetMaterialIds(bool returnPaintMaterials) =>
+            returnPaintMaterials ? new List<ElementId>()
+            : parameters.Where(p => p.StorageType == StorageType.ElementId && p.Definition.Name.Contains("Material") && p.AsElementId().IntegerValue > 0)
+                        .Select(p => p.AsElementId()).Distinct().ToList();
+
         public ElementId GetTypeId() =>
             get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM)?.AsElementId() ?? ElementId.InvalidElementId;
 
@@ -77,6 +86,27 @@ namespace Autodesk.Revit.DB
         internal void SetTypeId(ElementId typeId) =>
             (get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM)
              ?? AddParameter("Type", BuiltInParameter.ELEM_TYPE_PARAM, StorageType.ElementId, null)).value = typeId;
+
+        /// <summary>Stand-in: a curve element's geometry is its curve; solids need Revit's kernel.</summary>
+        public GeometryElement get_Geometry(Options options)
+        {
+            if (this is CurveElement || this is Grid)
+                return new GeometryElement(new GeometryObject[] { ((LocationCurve)location).Curve });
+            throw new System.InvalidOperationException("Element.get_Geometry: the geometry of a " + GetType().Name + " needs Revit's kernel.");
+        }
+
+        public GeometryObject GetGeometryObjectFromReference(Reference reference)
+        {
+            throw new System.InvalidOperationException("Element.GetGeometryObjectFromReference needs Revit's kernel.");
+        }
+
+        /// <summary>The element itself and what is deleted with it (elements on it as their level or view).</summary>
+        public IList<ElementId> GetDependentElements(ElementFilter filter)
+        {
+            var ids = new List<ElementId> { Id };
+            ids.AddRange(document.AllElements.Where(e => e.LevelId == Id || e.OwnerViewId == Id).Select(e => e.Id));
+            return ids.Where(id => filter == null || filter.PassesFilter(document.GetElement(id))).ToList();
+        }
 
         internal Parameter AddParameter(string name, BuiltInParameter id, StorageType storage, object value)
         {
@@ -115,6 +145,21 @@ namespace Autodesk.Revit.DB
 
         public ElementId Id { get; }
         public string Name { get; }
+
+        /// <summary>Stand-in: the model categories whose elements carry material quantities.</summary>
+        public bool HasMaterialQuantities
+        {
+            get
+            {
+                switch ((BuiltInCategory)Id.IntegerValue)
+                {
+                    case BuiltInCategory.OST_Walls: case BuiltInCategory.OST_Floors: case BuiltInCategory.OST_Columns:
+                    case BuiltInCategory.OST_StructuralColumns: case BuiltInCategory.OST_StructuralFraming:
+                    case BuiltInCategory.OST_GenericModel: return true;
+                    default: return false;
+                }
+            }
+        }
 
         public static Category GetCategory(Document document, BuiltInCategory categoryId) =>
             categoryId == BuiltInCategory.INVALID ? null : Get(categoryId);

@@ -27,6 +27,8 @@ namespace Autodesk.Revit.DB
         OST_CableTray = -2008130,
         OST_Conduit = -2008132,
         OST_DetailComponents = -2002000,
+        OST_Materials = -2000700,
+        OST_IOSModelGroups = -2000095,
     }
 
     public enum BuiltInParameter
@@ -46,6 +48,11 @@ namespace Autodesk.Revit.DB
         SYMBOL_FAMILY_NAME_PARAM,
         ALL_MODEL_TYPE_IMAGE,
         STRUCTURAL_BOX_CONTROLLED,
+        SYMBOL_NAME_PARAM,
+        STRUCTURAL_COLUMN_BASE_FLIP,
+        DATUM_TEXT,
+        WALL_USER_HEIGHT_PARAM,
+        WALL_BASE_OFFSET,
     }
 
     public enum StorageType { None, Integer, Double, String, ElementId }
@@ -54,12 +61,6 @@ namespace Autodesk.Revit.DB
     {
         Undefined, FloorPlan, EngineeringPlan, AreaPlan, CeilingPlan, Elevation, Section, Detail, ThreeD,
         Schedule, DraftingView, DrawingSheet, Legend, Report, ProjectBrowser, Walkthrough, Rendering, Internal
-    }
-
-    public enum ViewFamily
-    {
-        Invalid, ThreeDimensional, Walkthrough, ImageView, CostReport, Sheet, Drafting, Legend, FloorPlan, StructuralPlan,
-        Elevation, Section, Detail, CeilingPlan, AreaPlan, Schedule, PanelSchedule, GraphicalColumnSchedule, LoadsReport, PressureLossReport
     }
 
     public enum TemporaryViewMode { RevealHiddenElements, TemporaryHideIsolate, WorksharingDisplay, RevealConstraints, TemporaryViewProperties }

@@ -31,6 +31,10 @@ namespace Autodesk.Revit.UI
 
         public void PostCommand(RevitCommandId commandId) => PostedCommands.Add(commandId);
 
+        public bool CanPostCommand(RevitCommandId commandId) => commandId != null;
+
+        /// <summary>Stand-in: the main window's place on the screen, which the host may set.</summary>
+        public Rectangle MainWindowExtents { get; set; } = new Rectangle(0, 0, 1280, 800);
         /// <summary>Stand-in: the host has no native main window, so this stays IntPtr.Zero unless the host sets one.</summary>
         public IntPtr MainWindowHandle { get; set; } = IntPtr.Zero;
 
