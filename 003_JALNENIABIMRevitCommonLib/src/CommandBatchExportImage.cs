@@ -5,8 +5,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LBase;
-using LBox;
-using LCui;
 
 #endregion // Namespaces
 
@@ -22,6 +20,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// </summary>
         public override Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
+            LApp.UIApp = commandData.Application;
             Document doc = Util.GetCurrentDocument(commandData);
 
             if (doc == null)

@@ -22,6 +22,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// </summary>
         public override Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
+            LApp.UIApp = commandData.Application;
             var frm = new Frm_BatchPrint
                       {
                           MaximizeBox = false,StartPosition = FormStartPosition.CenterScreen

@@ -68,6 +68,10 @@ namespace JALNENIA.BIM.RevitCommonLib
                     }
                     trans.Commit();
                 }
+                // Keeps the line information of the curves that stayed in their extensible storage.
+                var kept = detailCurves.Where(dc => dc.IsValidObject).ToList();
+                if (kept.Count > 0)
+                    SaveExternalData(kept);
             }
             catch
             {

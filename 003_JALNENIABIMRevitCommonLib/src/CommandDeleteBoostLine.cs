@@ -7,7 +7,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using LBase;
 using LEE.Util;
-using LGadget.UI.Control;
 
 #endregion // Namespaces
 

@@ -9,6 +9,9 @@ namespace JALNENIA.BIM.RevitCommonLib
     [Regeneration(RegenerationOption.Manual)]
     public class CommandDrawTable : RevitCommandBase
     {
+        static bool? drawTableFlag;
+        static double moveHandBarDis;
+
         public override Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
             var uiDoc = commandData.Application.ActiveUIDocument;

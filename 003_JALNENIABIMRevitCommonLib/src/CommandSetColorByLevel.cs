@@ -60,6 +60,44 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
         #endregion
 
+        /// <summary>
+        /// Takes the picked elements, or the current view's when nothing is picked, lists them in the form with the
+        /// colour of their storey band, and colours them in the transparent 3D view once the form is confirmed.
+        /// </summary>
+        public override Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            UIApplication uiApp = commandData.Application;
+            _frm = new FrmSetColorByLevel();
+            PickElements(uiApp);
+            if (_elements == null || !_elements.Any())
+                FilterCurViewElements(uiApp);
+            if (_elements == null || !_elements.Any())
+            {
+                message = "没有可设色的构件.";
+                return Result.Cancelled;
+            }
+
+            _cmptDatas = IntialComponentData();
+            if (!_cmptDatas.Any())
+            {
+                message = "构件不在任何楼层之间.";
+                return Result.Cancelled;
+            }
+            SetFrmInfo();
+            foreach (ComponentData data in _cmptDatas)
+                _frm._lbsrcCmpts.Items.Add(data);
+            var boxes = _elements.Select(e => e.get_BoundingBox(null)).Where(b => b != null).ToList();
+            XYZ min = new XYZ(boxes.Min(b => b.Min.X), boxes.Min(b => b.Min.Y), boxes.Min(b => b.Min.Z));
+            XYZ max = new XYZ(boxes.Max(b => b.Max.X), boxes.Max(b => b.Max.Y), boxes.Max(b => b.Max.Z));
+            _frm.lblBoundingBox.Text = min + " - " + max;
+            _frm.lblBoundingBox.Tag = new XYZ(min.X, min.Y - 10, min.Z);
+
+            if (_frm.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                return Result.Cancelled;
+            SetColorByLevel(uiApp);
+            return Result.Succeeded;
+        }
+
         private IEnumerable<Element> _elements;
         private FrmSetColorByLevel _frm;
 
@@ -106,10 +144,9 @@ namespace JALNENIA.BIM.RevitCommonLib
                 if (curLevel > bottomLevel)
                     bottomLevel = levels.Where(v => v < curLevel).Max();
 
+                _curBottomLevel = (int)bottomLevel;
                 return true;
             });
-
-            _curBottomLevel = (int)bottomLevel;
 
             return rule;
         }
@@ -170,14 +207,14 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             var doc = _elements.First().Document;
             var bottomLevel = (double)_curBottomLevel;
-            _frm._cmbCurStoreyBottm.Text = doc.GetElement(new ElementId((int)bottomLevel)).Name;
+            _frm._cmbCurStoreyBottm.Text = GetLevels(doc).First(l => (int)l.Elevation == _curBottomLevel).Name;
 
             IEnumerable<double> levels = GetLevelValues(doc);
             var topLevel = GetNextLevel(levels, bottomLevel);
             if (null != topLevel)
-                _frm._cmbCurStoreyTop.Text = doc.GetElement(new ElementId((int)topLevel.Value)).Name;
+                _frm._cmbCurStoreyTop.Text = GetLevels(doc).First(l => l.Elevation == topLevel.Value).Name;
             else
-                _frm._cmbCurStoreyTop.Text = doc.GetElement(new ElementId((int)levels.Max())).Name;
+                _frm._cmbCurStoreyTop.Text = GetLevels(doc).Last().Name;
 
             Color color = new Color();
             color = Color.GreenYellow;

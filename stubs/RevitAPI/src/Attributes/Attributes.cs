@@ -20,4 +20,13 @@ namespace Autodesk.Revit.Attributes
         public RegenerationAttribute(RegenerationOption option) { Option = option; }
         public RegenerationOption Option { get; }
     }
+
+    public enum JournalingMode { UsingCommandData, NoCommandData }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public class JournalingAttribute : Attribute
+    {
+        public JournalingAttribute(JournalingMode mode) { Mode = mode; }
+        public JournalingMode Mode { get; }
+    }
 }

@@ -16,7 +16,7 @@ namespace Autodesk.Revit.Creation
 
         public DetailCurve NewDetailCurve(View view, Curve geometryCurve)
         {
-            var c = (DetailCurve)doc.Add(new DetailCurve());
+            var c = (DetailCurve)doc.Add(geometryCurve is Line ? new DetailLine() : new DetailCurve());
             c.OwnerViewId = view.Id;
             c.location = new LocationCurve(c, geometryCurve);
             return c;
@@ -28,7 +28,7 @@ namespace Autodesk.Revit.Creation
             foreach (var p in geometryCurve.Tessellate())
                 if (System.Math.Abs(p.Subtract(plane.Origin).DotProduct(plane.Normal)) > Curve.Tolerance)
                     throw new Exceptions.ArgumentException("Curve must be in the plane.");
-            var c = (ModelCurve)doc.Add(new ModelCurve());
+            var c = (ModelCurve)doc.Add(geometryCurve is Line ? new ModelLine() : new ModelCurve());
             c.location = new LocationCurve(c, geometryCurve);
             return c;
         }

@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 
 namespace Autodesk.Revit.DB
 {
-    public class Element
+    public partial class Element
     {
         internal Document document;
         internal BuiltInCategory category = BuiltInCategory.INVALID;
@@ -36,6 +36,8 @@ namespace Autodesk.Revit.DB
         public Parameter get_Parameter(BuiltInParameter parameterId) =>
             parameterId == BuiltInParameter.INVALID ? null : parameters.FirstOrDefault(p => p.BuiltInParameter == parameterId);
 
+        public Parameter get_Parameter(System.Guid guid) => parameters.FirstOrDefault(p => p.IsShared && p.GUID == guid);
+
         public ElementId GetTypeId() =>
             get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM)?.AsElementId() ?? ElementId.InvalidElementId;
 
@@ -62,7 +64,7 @@ namespace Autodesk.Revit.DB
         /// <summary>The element's changeable state, for a transaction to roll back to.</summary>
         internal object[] SaveState() => new object[]
         {
-            name, LevelId, OwnerViewId, location, location?.Value, parameters.ToList(), parameters.Select(p => p.value).ToList()
+            name, LevelId, OwnerViewId, location, location?.Value, parameters.ToList(), parameters.Select(p => p.value).ToList(), SaveExtra()
         };
 
         internal void RestoreState(object[] s)
@@ -74,6 +76,7 @@ namespace Autodesk.Revit.DB
             parameters.AddRange((List<Parameter>)s[5]);
             var values = (List<object>)s[6];
             for (int i = 0; i < values.Count; i++) parameters[i].value = values[i];
+            RestoreExtra(s[7]);
         }
     }
 

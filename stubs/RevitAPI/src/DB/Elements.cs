@@ -27,7 +27,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class View : Element
+    public partial class View : Element
     {
         internal View()
         {
@@ -51,7 +51,7 @@ namespace Autodesk.Revit.DB
         public override ViewType ViewType => ViewType.FloorPlan;
     }
 
-    public class View3D : View
+    public partial class View3D : View
     {
         internal View3D() { }
         public override ViewType ViewType => ViewType.ThreeD;
@@ -97,7 +97,11 @@ namespace Autodesk.Revit.DB
 
     public abstract class CurveElement : Element
     {
-        internal CurveElement() { category = BuiltInCategory.OST_Lines; }
+        internal CurveElement()
+        {
+            category = BuiltInCategory.OST_Lines;
+            AddParameter("Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String, "");
+        }
 
         public Curve GeometryCurve
         {

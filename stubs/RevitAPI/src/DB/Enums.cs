@@ -18,6 +18,10 @@ namespace Autodesk.Revit.DB
         OST_TextNotes = -2000300,
         OST_StructuralFraming = -2001320,
         OST_StructuralColumns = -2001330,
+        OST_Elev = -2000535,
+        OST_Areas = -2003200,
+        OST_DuctCurves = -2008000,
+        OST_PipeCurves = -2008044,
     }
 
     public enum BuiltInParameter
@@ -32,6 +36,7 @@ namespace Autodesk.Revit.DB
         ROOM_NAME,
         ROOM_NUMBER,
         VIEW_NAME,
+        VIEW_SCALE,
     }
 
     public enum StorageType { None, Integer, Double, String, ElementId }

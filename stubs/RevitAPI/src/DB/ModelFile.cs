@@ -38,6 +38,7 @@ namespace Autodesk.Revit.DB
                 if (p != null) e.location = new LocationPoint(e, Xyz(p, "x", "y", "z"));
                 if (pl != null) ((SketchPlane)e).plane = Plane.CreateByOriginAndBasis(Xyz(pl, "ox", "oy", "oz"), Xyz(pl, "xx", "xy", "xz"), Xyz(pl, "yx", "yy", "yz"));
                 foreach (XElement px in x.Elements("param")) ReadParam(e, px);
+                if (x.Element("schedule") != null) ((ViewSchedule)e).ReadDefinition(x.Element("schedule"));
             }
             if (root.Attribute("activeView") != null) doc.activeViewId = new ElementId((int)root.Attribute("activeView"));
             doc.loading = false;
@@ -76,7 +77,9 @@ namespace Autodesk.Revit.DB
                 foreach (Parameter p in e.parameters.Where(p => p.BuiltInParameter != BuiltInParameter.ELEM_TYPE_PARAM))
                     x.Add(new XElement("param", new XAttribute("name", p.Definition.Name),
                         p.BuiltInParameter != BuiltInParameter.INVALID ? new XAttribute("bip", p.BuiltInParameter) : null,
-                        new XAttribute("type", p.StorageType), new XAttribute("value", Text(p))));
+                        new XAttribute("type", p.StorageType), new XAttribute("value", Text(p)),
+                        p.IsShared ? new XAttribute("guid", p.GUID) : null));
+                if (e is ViewSchedule) x.Add(((ViewSchedule)e).WriteDefinition());
                 root.Add(x);
             }
             new XDocument(root).Save(path);
@@ -88,6 +91,7 @@ namespace Autodesk.Revit.DB
             var bip = x.Attribute("bip") == null ? BuiltInParameter.INVALID : (BuiltInParameter)Enum.Parse(typeof(BuiltInParameter), (string)x.Attribute("bip"));
             var storage = x.Attribute("type") == null ? StorageType.String : (StorageType)Enum.Parse(typeof(StorageType), (string)x.Attribute("type"));
             Parameter p = (bip != BuiltInParameter.INVALID ? e.get_Parameter(bip) : e.LookupParameter(name)) ?? e.AddParameter(name, bip, storage, null);
+            if (x.Attribute("guid") != null) p.GUID = new Guid((string)x.Attribute("guid"));
             switch (p.StorageType)
             {
                 case StorageType.Double: p.value = double.Parse(text, CultureInfo.InvariantCulture); break;

@@ -1,4 +1,5 @@
 // Part of the stand-in for Revit's API: parameters, values stored on an element by name and by BuiltInParameter.
+using System;
 using System.Globalization;
 
 namespace Autodesk.Revit.DB
@@ -29,6 +30,9 @@ namespace Autodesk.Revit.DB
         public StorageType StorageType { get; }
         public bool IsReadOnly { get; internal set; }
         public bool HasValue => value != null;
+        /// <summary>A shared parameter's GUID (the model file's guid attribute); Guid.Empty for others.</summary>
+        public Guid GUID { get; internal set; }
+        public bool IsShared => GUID != Guid.Empty;
         internal BuiltInParameter BuiltInParameter => ((InternalDefinition)Definition).BuiltInParameter;
 
         public string AsString() => StorageType == StorageType.String ? (string)value : null;

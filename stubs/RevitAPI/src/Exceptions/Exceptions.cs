@@ -25,4 +25,9 @@ namespace Autodesk.Revit.Exceptions
     {
         public ModificationOutsideTransactionException(string message) : base(message) { }
     }
+
+    public class ArgumentOutOfRangeException : ArgumentException
+    {
+        public ArgumentOutOfRangeException(string message) : base(message) { }
+    }
 }
