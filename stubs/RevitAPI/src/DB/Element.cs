@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 
 namespace Autodesk.Revit.DB
 {
-    public class Element
+    public partial class Element
     {
         internal Document document;
         internal BuiltInCategory category = BuiltInCategory.INVALID;
@@ -38,9 +38,9 @@ namespace Autodesk.Revit.DB
             set { document?.CheckModifiable(); pinned = value; }
         }
 
-        /// <summary>Stand-in: model elements and those owned by the view can be hidden in it; views and types cannot.</summary>
+        /// <summary>Stand-in: elements with a category, in the model or owned by the view, can be hidden in it; views and types cannot.</summary>
         public bool CanBeHidden(View view) =>
-            !(this is ElementType) && !(this is View) && (OwnerViewId.IntegerValue == -1 || OwnerViewId == view.Id);
+            Category != null && !(this is ElementType) && !(this is View) && (OwnerViewId.IntegerValue == -1 || OwnerViewId == view.Id);
 
         public bool IsHidden(View view) => view.hidden.Contains(Id);
 
@@ -71,6 +71,8 @@ namespace Autodesk.Revit.DB
             : parameters.Where(p => p.StorageType == StorageType.ElementId && p.Definition.Name.Contains("Material") && p.AsElementId().IntegerValue > 0)
                         .Select(p => p.AsElementId()).Distinct().ToList();
 
+        public Parameter get_Parameter(System.Guid guid) => parameters.FirstOrDefault(p => p.IsShared && p.GUID == guid);
+
         public ElementId GetTypeId() =>
             get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM)?.AsElementId() ?? ElementId.InvalidElementId;
 
@@ -87,13 +89,11 @@ namespace Autodesk.Revit.DB
             (get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM)
              ?? AddParameter("Type", BuiltInParameter.ELEM_TYPE_PARAM, StorageType.ElementId, null)).value = typeId;
 
-        /// <summary>Stand-in: a curve element's geometry is its curve; solids need Revit's kernel.</summary>
-        public GeometryElement get_Geometry(Options options)
-        {
-            if (this is CurveElement || this is Grid)
-                return new GeometryElement(new GeometryObject[] { ((LocationCurve)location).Curve });
-            throw new System.InvalidOperationException("Element.get_Geometry: the geometry of a " + GetType().Name + " needs Revit's kernel.");
-        }
+        /// <summary>Stand-in: a curve element's or a grid's geometry is its curve; the solids of other elements need Revit's
+        /// kernel, so they have none here (null, as Revit gives for an element without geometry).</summary>
+        public GeometryElement get_Geometry(Options options) =>
+            (this is CurveElement || this is Grid) && location is LocationCurve
+                ? new GeometryElement(new GeometryObject[] { ((LocationCurve)location).Curve }) : null;
 
         public GeometryObject GetGeometryObjectFromReference(Reference reference)
         {
@@ -116,12 +116,12 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>The element's changeable state, for a transaction to roll back to.</summary>
-        internal virtual object[] SaveState() => new object[]
+        internal object[] SaveState() => new object[]
         {
-            name, LevelId, OwnerViewId, location, location?.Value, parameters.ToList(), parameters.Select(p => p.value).ToList(), pinned
+            name, LevelId, OwnerViewId, location, location?.Value, parameters.ToList(), parameters.Select(p => p.value).ToList(), pinned, SaveExtra()
         };
 
-        internal virtual void RestoreState(object[] s)
+        internal void RestoreState(object[] s)
         {
             name = (string)s[0]; LevelId = (ElementId)s[1]; OwnerViewId = (ElementId)s[2]; pinned = (bool)s[7];
             location = (Location)s[3];
@@ -130,6 +130,7 @@ namespace Autodesk.Revit.DB
             parameters.AddRange((List<Parameter>)s[5]);
             var values = (List<object>)s[6];
             for (int i = 0; i < values.Count; i++) parameters[i].value = values[i];
+            RestoreExtra(s[8]);
         }
     }
 

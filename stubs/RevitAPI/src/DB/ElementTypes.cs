@@ -1,43 +1,10 @@
-// Part of the stand-in for Revit's API: more element classes (section views, view family types, text notes, groups, materials, multi-segment grids) and the old type sets.
+// Part of the stand-in for Revit's API: more element classes (view sheet sets, element types such as wall and text note types, groups, materials, multi-segment grids) and the old type sets.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public enum ViewFamily
-    {
-        Invalid, ThreeDimensional, Walkthrough, ImageView, CostReport, LoadsReport, PressureLossReport, PanelSchedule,
-        GraphicalColumnSchedule, StructuralPlan, Elevation, Section, Detail, CeilingPlan, FloorPlan, AreaPlan,
-        Schedule, Drafting, Sheet, Legend
-    }
-
-    public enum ViewPlanType { FloorPlan = 1, CeilingPlan = 2 }
-
-    public class ViewFamilyType : ElementType
-    {
-        internal ViewFamilyType() { }
-        public ViewFamily ViewFamily { get; internal set; }
-    }
-
-    public class ViewSection : View
-    {
-        internal ViewType viewType = ViewType.Section;
-        internal ViewSection() { }
-        public override ViewType ViewType => viewType;
-
-        public static ViewSection CreateSection(Document document, ElementId viewFamilyTypeId, BoundingBoxXYZ sectionBox)
-        {
-            var vft = document.GetElement(viewFamilyTypeId) as ViewFamilyType;
-            if (vft == null || vft.ViewFamily != ViewFamily.Section)
-                throw new Exceptions.ArgumentException("viewFamilyTypeId is not a section view family type.");
-            var v = (ViewSection)document.Add(new ViewSection());
-            v.Name = "Section " + document.AllElements.OfType<ViewSection>().Count();
-            v.SetTypeId(viewFamilyTypeId);
-            return v;
-        }
-    }
-
     public class ViewSheetSet : Element
     {
         internal ViewSheetSet() { }

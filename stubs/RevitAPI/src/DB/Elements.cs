@@ -27,7 +27,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class View : Element
+    public partial class View : Element
     {
         internal View()
         {
@@ -44,7 +44,6 @@ namespace Autodesk.Revit.DB
         public Level GenLevel => document.GetElement(LevelId) as Level;
 
         internal readonly HashSet<int> hiddenCategories = new HashSet<int>();
-        internal readonly Dictionary<int, OverrideGraphicSettings> overrides = new Dictionary<int, OverrideGraphicSettings>();
 
         public void SetCategoryHidden(ElementId categoryId, bool hide)
         {
@@ -54,18 +53,6 @@ namespace Autodesk.Revit.DB
 
         public bool GetCategoryHidden(ElementId categoryId) => hiddenCategories.Contains(categoryId.IntegerValue);
         public bool GetVisibility(Category category) => !GetCategoryHidden(category.Id);
-
-        public void SetElementOverrides(ElementId elementId, OverrideGraphicSettings overrideGraphicSettings)
-        {
-            document.CheckModifiable();
-            overrides[elementId.IntegerValue] = overrideGraphicSettings;
-        }
-
-        public OverrideGraphicSettings GetElementOverrides(ElementId elementId)
-        {
-            OverrideGraphicSettings o;
-            return overrides.TryGetValue(elementId.IntegerValue, out o) ? o : new OverrideGraphicSettings();
-        }
 
         public void HideElements(ICollection<ElementId> elementIds) => ChangeHidden(elementIds, true);
         public void UnhideElements(ICollection<ElementId> elementIds) => ChangeHidden(elementIds, false);
@@ -84,14 +71,6 @@ namespace Autodesk.Revit.DB
 
         public bool IsElementVisibleInTemporaryViewMode(TemporaryViewMode mode, ElementId elementId) =>
             mode != TemporaryViewMode.TemporaryHideIsolate || isolated == null || isolated.Contains(elementId);
-
-        internal override object[] SaveState() => base.SaveState().Concat(new object[] { hidden.ToList() }).ToArray();
-
-        internal override void RestoreState(object[] s)
-        {
-            base.RestoreState(s);
-            hidden = new HashSet<ElementId>((List<ElementId>)s[s.Length - 1]);
-        }
 
         public override string Name
         {
@@ -136,14 +115,13 @@ namespace Autodesk.Revit.DB
             orientation = newViewOrientation3D;
         }
 
-        /// <summary>Stand-in: a new 3D view named "{3D}", "{3D} 1", … of the given three-dimensional view family type.</summary>
+        /// <summary>Stand-in: a new 3D view named "3D View 1", "3D View 2", … (by the count of 3D views) of the given three-dimensional view family type.</summary>
         public static View3D CreateIsometric(Document document, ElementId viewFamilyTypeId)
         {
             if ((document.GetElement(viewFamilyTypeId) as ViewFamilyType)?.ViewFamily != ViewFamily.ThreeDimensional)
                 throw new Exceptions.ArgumentException("viewFamilyTypeId is not a three-dimensional ViewFamilyType.");
             var view = (View3D)document.Add(new View3D());
-            int n = document.AllElements.OfType<View3D>().Count() - 1;
-            view.Name = n == 0 ? "{3D}" : "{3D} " + n;
+            view.Name = "3D View " + document.AllElements.OfType<View3D>().Count();
             view.SetTypeId(viewFamilyTypeId);
             return view;
         }
@@ -235,7 +213,11 @@ namespace Autodesk.Revit.DB
 
     public abstract class CurveElement : Element
     {
-        internal CurveElement() { category = BuiltInCategory.OST_Lines; }
+        internal CurveElement()
+        {
+            category = BuiltInCategory.OST_Lines;
+            AddParameter("Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String, "");
+        }
 
         public Curve GeometryCurve
         {

@@ -29,6 +29,8 @@ namespace Autodesk.Revit.DB
         OST_DetailComponents = -2002000,
         OST_Materials = -2000700,
         OST_IOSModelGroups = -2000095,
+        OST_Elev = -2000535,
+        OST_Areas = -2003200,
     }
 
     public enum BuiltInParameter
@@ -53,6 +55,7 @@ namespace Autodesk.Revit.DB
         DATUM_TEXT,
         WALL_USER_HEIGHT_PARAM,
         WALL_BASE_OFFSET,
+        VIEW_SCALE,
     }
 
     public enum StorageType { None, Integer, Double, String, ElementId }

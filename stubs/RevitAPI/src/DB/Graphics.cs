@@ -5,19 +5,43 @@ namespace Autodesk.Revit.DB
 {
     public class Color
     {
+        readonly bool valid = true;
+        Color(bool valid) { this.valid = valid; }
         public Color(byte red, byte green, byte blue) { Red = red; Green = green; Blue = blue; }
+
         public byte Red { get; }
         public byte Green { get; }
         public byte Blue { get; }
+        public bool IsValid => valid;
+        public static Color InvalidColorValue => new Color(false);
     }
 
     public class OverrideGraphicSettings
     {
-        public Color ProjectionLineColor { get; private set; }
+        public OverrideGraphicSettings() { }
+        public OverrideGraphicSettings(OverrideGraphicSettings other)
+        {
+            ProjectionLineColor = other.ProjectionLineColor;
+            ProjectionFillColor = other.ProjectionFillColor;
+            SurfaceForegroundPatternId = other.SurfaceForegroundPatternId;
+            Transparency = other.Transparency;
+        }
+
+        public Color ProjectionLineColor { get; private set; } = Color.InvalidColorValue;
+        public Color ProjectionFillColor { get; private set; } = Color.InvalidColorValue;
         public ElementId SurfaceForegroundPatternId { get; private set; } = ElementId.InvalidElementId;
+        public int Transparency { get; private set; }
 
         public OverrideGraphicSettings SetProjectionLineColor(Color color) { ProjectionLineColor = color; return this; }
+        public OverrideGraphicSettings SetProjectionFillColor(Color color) { ProjectionFillColor = color; return this; }
         public OverrideGraphicSettings SetSurfaceForegroundPatternId(ElementId fillPatternId) { SurfaceForegroundPatternId = fillPatternId; return this; }
+
+        public OverrideGraphicSettings SetSurfaceTransparency(int transparency)
+        {
+            if (transparency < 0 || transparency > 100) throw new Exceptions.ArgumentException("The transparency must be between 0 and 100.");
+            Transparency = transparency;
+            return this;
+        }
     }
 
     public enum FindReferenceTarget { Element, Mesh, Edge, Curve, Face, All }

@@ -1,11 +1,24 @@
 // Part of the stand-in for Revit's API: MEP curves (ducts, pipes), connectors and duct sizes.
+using System.Collections;
 using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
+    /// <summary>Stand-in: a duct or pipe with a connector at each end of its location curve.</summary>
     public class MEPCurve : Element
     {
         internal MEPCurve() { }
+
+        public ConnectorManager ConnectorManager
+        {
+            get
+            {
+                var set = new ConnectorSet();
+                var c = (location as LocationCurve)?.Curve;
+                if (c != null) { set.items.Add(new Connector(c.GetEndPoint(0))); set.items.Add(new Connector(c.GetEndPoint(1))); }
+                return new ConnectorManager(set);
+            }
+        }
 
         internal static T Create<T>(Document document, T curve, ElementId systemTypeId, ElementId typeId, ElementId levelId, XYZ start, XYZ end) where T : MEPCurve
         {
@@ -22,6 +35,19 @@ namespace Autodesk.Revit.DB
     {
         internal Connector(XYZ origin) { Origin = origin; }
         public XYZ Origin { get; }
+    }
+
+    public class ConnectorSet : IEnumerable
+    {
+        internal readonly List<Connector> items = new List<Connector>();
+        public int Size => items.Count;
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public class ConnectorManager
+    {
+        internal ConnectorManager(ConnectorSet connectors) { Connectors = connectors; }
+        public ConnectorSet Connectors { get; }
     }
 }
 

@@ -1,4 +1,4 @@
-// Part of the stand-in for Revit's API: rooms and their boundaries (computing a room's boundary needs Revit's kernel).
+// Part of the stand-in for Revit's API: rooms, areas and their boundaries (computing a room's boundary needs Revit's kernel).
 using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
@@ -22,6 +22,11 @@ namespace Autodesk.Revit.DB
         {
             throw new System.InvalidOperationException("SpatialElement.GetBoundarySegments: room computation needs Revit's kernel.");
         }
+    }
+
+    public class Area : SpatialElement
+    {
+        internal Area() { category = BuiltInCategory.OST_Areas; }
     }
 }
 
