@@ -168,18 +168,29 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
-        public void ExportManagerWritesBothThreeDViewsOrNothing()
+        public void BatchExportMakesBothThreeDViewsThenExportsThemOrNothing()
         {
             var host = Start(Model("<element id=\"30\" class=\"View3D\" name=\"彩图三维\"/>"));
             LApp.UIApp = host.UIApplication;
-            var manager = new ExportViewToImageManager { LblFile = Path.Combine(Path.GetTempPath(), "c5-" + Guid.NewGuid(), "img") };
+            var manager = new ExportViewToImageManager();
             Assert.Equal(new[] { "彩图三维" }, manager.GetColorModel().Select(v => v.Name));
             Assert.Null(manager.AddViewsToExportImage(host.Document()));
 
-            host = Start(Model("<element id=\"30\" class=\"View3D\" name=\"彩图三维\"/><element id=\"31\" class=\"View3D\" name=\"noColor3D\"/>"));
-            Assert.Equal(2, manager.AddViewsToExportImage(host.Document()).Count);
-            Assert.True(File.Exists(manager.LblFile + " - ThreeD - 彩图三维.jpg"));
-            Assert.True(File.Exists(manager.LblFile + " - ThreeD - noColor3D.jpg"));
+            // The form's Load renames the first {3D} view to the colour view and makes the plain one.
+            host = Start(Model("<element id=\"30\" class=\"View3D\" name=\"{3D}\"/>"));
+            string file = Path.Combine(Path.GetTempPath(), "c5-" + Guid.NewGuid(), "img");
+            using (new Person(f =>
+            {
+                if (!(f is BatchExportImageForm)) return false;
+                var fields = typeof(BatchExportImageForm).GetFields(BindingFlags.NonPublic | BindingFlags.Instance);
+                ((ExportViewToImageManager)fields.First(x => x.FieldType == typeof(ExportViewToImageManager)).GetValue(f)).LblFile = file;
+                ((Button)fields.First(x => x.Name == "btnExport").GetValue(f)).PerformClick();
+                f.Close();
+                return true;
+            }))
+                Assert.Equal(Result.Succeeded, host.Run("CommandBatchExportImage"));
+            Assert.True(File.Exists(file + " - ThreeD - 彩图三维.jpg"));
+            Assert.True(File.Exists(file + " - ThreeD - noColor3D.jpg"));
         }
 
         [Fact]
