@@ -71,8 +71,8 @@ namespace JALNENIA.BIM.Tests
             host.UIApplication.ActiveUIDocument = null;
             Assert.False(probe.IsCommandAvailable(host.UIApplication, new Autodesk.Revit.DB.CategorySet()));
             // Help stays available without a document.
-            AddIns.Answer<Form>(form => form.Close());
             Assert.Equal(Result.Succeeded, host.Run("CommandHelp"));
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Close();
         }
 
         [Fact]
