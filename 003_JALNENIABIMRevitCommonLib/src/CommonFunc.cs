@@ -403,6 +403,8 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// <returns></returns>
         public static WindowWrapper GetRevitMain()
         {
+            if (revitMain == null)
+                revitMain = new WindowWrapper(System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle);
             return revitMain;
         }
 

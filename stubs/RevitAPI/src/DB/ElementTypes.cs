@@ -1,4 +1,4 @@
-// Part of the stand-in for Revit's API: more element classes (view sheet sets, element types such as wall and text note types, groups, materials, multi-segment grids) and the old type sets.
+// Part of the stand-in for Revit's API: more element classes (view sheet sets, element types such as wall and text note types, groups, materials, multi-segment grids, the project information) and the old type sets.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +12,14 @@ namespace Autodesk.Revit.DB
 
     public class TextNoteType : ElementType
     {
-        internal TextNoteType() { }
+        /// <summary>Stand-in: a new type's text is 2.5 mm high at width factor 1, with no leader arrowhead.</summary>
+        internal TextNoteType()
+        {
+            category = BuiltInCategory.OST_TextNotes;
+            AddParameter("Text Size", BuiltInParameter.TEXT_SIZE, StorageType.Double, 2.5 / 304.8);
+            AddParameter("Width Factor", BuiltInParameter.TEXT_WIDTH_SCALE, StorageType.Double, 1.0);
+            AddParameter("Leader Arrowhead", BuiltInParameter.LEADER_ARROWHEAD, StorageType.ElementId, ElementId.InvalidElementId);
+        }
     }
 
     public class WallType : ElementType
@@ -74,8 +81,46 @@ namespace Autodesk.Revit.DB
     public class TextNoteTypeSet : TypeSet<TextNoteType> { internal TextNoteTypeSet(IEnumerable<TextNoteType> t) : base(t) { } }
     public class FamilySymbolSet : TypeSet<FamilySymbol> { internal FamilySymbolSet(IEnumerable<FamilySymbol> t) : base(t) { } }
 
+    /// <summary>The project's information (its name and number), one element per document.</summary>
+    public class ProjectInfo : Element
+    {
+        internal ProjectInfo()
+        {
+            base.Name = "Project Information";
+            AddParameter("Project Name", BuiltInParameter.PROJECT_NAME, StorageType.String, "");
+            AddParameter("Project Number", BuiltInParameter.PROJECT_NUMBER, StorageType.String, "");
+        }
+
+        public new string Name
+        {
+            get { return get_Parameter(BuiltInParameter.PROJECT_NAME).AsString(); }
+            set { get_Parameter(BuiltInParameter.PROJECT_NAME).Set(value); }
+        }
+
+        public string Number
+        {
+            get { return get_Parameter(BuiltInParameter.PROJECT_NUMBER).AsString(); }
+            set { get_Parameter(BuiltInParameter.PROJECT_NUMBER).Set(value); }
+        }
+    }
+
     public partial class Document
     {
+        /// <summary>Stand-in: a model without the element (a new project, a model file without one) gets it when first asked.</summary>
+        public ProjectInfo ProjectInformation
+        {
+            get
+            {
+                var info = AllElements.OfType<ProjectInfo>().FirstOrDefault();
+                if (info != null) return info;
+                bool wasLoading = loading;
+                loading = true;
+                info = (ProjectInfo)Add(new ProjectInfo());
+                loading = wasLoading;
+                return info;
+            }
+        }
+
         public WallTypeSet WallTypes => new WallTypeSet(AllElements.OfType<WallType>());
         public FloorTypeSet FloorTypes => new FloorTypeSet(AllElements.OfType<FloorType>());
         public LevelTypeSet LevelTypes => new LevelTypeSet(AllElements.OfType<LevelType>());

@@ -156,6 +156,21 @@ namespace Autodesk.Revit.DB
         }
 
         public virtual string FamilyName => "";
+
+        /// <summary>A copy of the type under a new name, with the same parameter values.</summary>
+        public ElementType Duplicate(string name)
+        {
+            document.CheckModifiable();
+            if (document.AllElements.Any(e => e.GetType() == GetType() && e.Name == name))
+                throw new Exceptions.ArgumentException("The name " + name + " is already in use.");
+            var copy = (ElementType)document.Add((Element)System.Activator.CreateInstance(GetType(), true));
+            copy.Name = name;
+            copy.category = category;
+            copy.parameters.Clear();
+            foreach (var p in parameters) copy.AddParameter(p.Definition.Name, p.BuiltInParameter, p.StorageType, p.value).GUID = p.GUID;
+            if (copy is FamilySymbol) ((FamilySymbol)copy).familyId = ((FamilySymbol)this).familyId;
+            return copy;
+        }
     }
 
     public class FamilySymbol : ElementType

@@ -56,6 +56,11 @@ namespace Autodesk.Revit.DB
         WALL_USER_HEIGHT_PARAM,
         WALL_BASE_OFFSET,
         VIEW_SCALE,
+        TEXT_SIZE,
+        LEADER_ARROWHEAD,
+        TEXT_WIDTH_SCALE,
+        PROJECT_NAME,
+        PROJECT_NUMBER,
     }
 
     public enum StorageType { None, Integer, Double, String, ElementId }

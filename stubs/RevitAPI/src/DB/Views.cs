@@ -1,4 +1,4 @@
-// Part of the stand-in for Revit's API: view members and view classes (scale, graphic overrides, view families and types,
+// Part of the stand-in for Revit's API: view members and view classes (scale, crop box, graphic overrides, view families and types,
 // sections and elevations, sheets, schedules and their table data, view sets).
 using System;
 using System.Collections;
@@ -30,6 +30,17 @@ namespace Autodesk.Revit.DB
         }
 
         public bool CropBoxActive { get; set; }
+
+        BoundingBoxXYZ cropBox = new BoundingBoxXYZ();
+
+        public BoundingBoxXYZ CropBox
+        {
+            get { return cropBox; }
+            set { document.CheckModifiable(); cropBox = value; }
+        }
+
+        /// <summary>The view's right direction: the X axis of its crop box, as Revit keeps it.</summary>
+        public XYZ RightDirection => cropBox.Transform.BasisX;
 
         /// <summary>Keeps a copy of the settings, as Revit does.</summary>
         public void SetElementOverrides(ElementId elementId, OverrideGraphicSettings overrideGraphicSettings)
