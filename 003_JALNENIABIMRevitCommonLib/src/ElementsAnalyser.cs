@@ -1,11 +1,9 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Mechanical;
-using Autodesk.Revit.DB.Structure;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Autodesk.Revit.DB.Plumbing;
 
 namespace JALNENIA.BIM.RevitCommonLib
 {

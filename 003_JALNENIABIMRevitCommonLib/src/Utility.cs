@@ -5,7 +5,6 @@ using Autodesk.Revit.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Autodesk.Revit.DB.Plumbing;
 
 namespace JALNENIA.BIM.RevitCommonLib
 {

@@ -57,6 +57,8 @@ namespace Autodesk.Revit.DB
             };
         }
 
+        public ParameterSet Parameters => new ParameterSet(parameters);
+
         public Parameter LookupParameter(string name) => parameters.FirstOrDefault(p => p.Definition.Name == name);
 
         public Parameter get_Parameter(BuiltInParameter parameterId) =>
@@ -147,6 +149,10 @@ namespace Autodesk.Revit.DB
         public ElementId Id { get; }
         public string Name { get; }
 
+        /// <summary>Stand-in: the categories are Revit's built-in top-level ones, without subcategories.</summary>
+        public Category Parent => null;
+        public CategoryNameMap SubCategories => new CategoryNameMap();
+
         /// <summary>Stand-in: the model categories whose elements carry material quantities.</summary>
         public bool HasMaterialQuantities
         {
@@ -164,6 +170,10 @@ namespace Autodesk.Revit.DB
 
         public static Category GetCategory(Document document, BuiltInCategory categoryId) =>
             categoryId == BuiltInCategory.INVALID ? null : Get(categoryId);
+
+        /// <summary>The built-in category with this id; null for another id.</summary>
+        public static Category GetCategory(Document document, ElementId categoryId) =>
+            System.Enum.IsDefined(typeof(BuiltInCategory), categoryId.IntegerValue) ? GetCategory(document, (BuiltInCategory)categoryId.IntegerValue) : null;
 
         internal static Category Get(BuiltInCategory id)
         {
@@ -236,6 +246,14 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    /// <summary>The subcategories of a category, by name.</summary>
+    public class CategoryNameMap : IEnumerable
+    {
+        readonly List<Category> items = new List<Category>();
+        public int Size => items.Count;
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 

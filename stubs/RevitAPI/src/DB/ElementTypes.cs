@@ -1,4 +1,4 @@
-// Part of the stand-in for Revit's API: more element classes (view sheet sets, element types such as wall and text note types, groups, materials, multi-segment grids) and the old type sets.
+// Part of the stand-in for Revit's API: more element classes (view sheet sets, element types such as wall and text note types, groups, materials, multi-segment grids, toposolid types, topography surfaces) and the old type sets.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -81,10 +81,26 @@ namespace Autodesk.Revit.DB
         public LevelTypeSet LevelTypes => new LevelTypeSet(AllElements.OfType<LevelType>());
         public GridTypeSet GridTypes => new GridTypeSet(AllElements.OfType<GridType>());
         public TextNoteTypeSet TextNoteTypes => new TextNoteTypeSet(AllElements.OfType<TextNoteType>());
+
+        /// <summary>Stand-in: the store sets no default types, so there is none for any group.</summary>
+        public ElementId GetDefaultElementTypeId(ElementTypeGroup defaultTypeId) => ElementId.InvalidElementId;
+    }
+
+    public class ToposolidType : ElementType
+    {
+        internal ToposolidType() { }
     }
 
     public class DWGImportOptions
     {
         public DWGImportOptions() { }
+    }
+}
+
+namespace Autodesk.Revit.DB.Architecture
+{
+    public class TopographySurface : Element
+    {
+        internal TopographySurface() { category = BuiltInCategory.OST_Topography; }
     }
 }

@@ -31,6 +31,10 @@ namespace Autodesk.Revit.DB
         OST_IOSModelGroups = -2000095,
         OST_Elev = -2000535,
         OST_Areas = -2003200,
+        OST_Topography = -2001340,
+        OST_MEPSpaces = -2003600,
+        OST_HVAC_Zones = -2008107,
+        OST_Viewports = -2000510,
     }
 
     public enum BuiltInParameter
@@ -56,7 +60,13 @@ namespace Autodesk.Revit.DB
         WALL_USER_HEIGHT_PARAM,
         WALL_BASE_OFFSET,
         VIEW_SCALE,
+        ELEM_CATEGORY_PARAM,
+        VIEW_DISCIPLINE,
+        VIEWER_SUBDISCIPLINE,
+        ELEM_ASSEMBLY_NAME,
     }
+
+    public enum ElementTypeGroup { ConduitType }
 
     public enum StorageType { None, Integer, Double, String, ElementId }
 

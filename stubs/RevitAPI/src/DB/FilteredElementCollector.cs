@@ -14,8 +14,20 @@ namespace Autodesk.Revit.DB
     public class ElementClassFilter : ElementFilter
     {
         readonly Type type;
+        readonly bool inverted;
         public ElementClassFilter(Type type) { this.type = type; }
-        public override bool PassesFilter(Element element) => type.IsInstanceOfType(element);
+        public ElementClassFilter(Type type, bool inverted) { this.type = type; this.inverted = inverted; }
+        public override bool PassesFilter(Element element) => type.IsInstanceOfType(element) != inverted;
+    }
+
+    /// <summary>Passes the elements of any of the classes (their subclasses too), or, inverted, of none of them.</summary>
+    public class ElementMulticlassFilter : ElementFilter
+    {
+        readonly List<Type> types;
+        readonly bool inverted;
+        public ElementMulticlassFilter(IList<Type> typeList) : this(typeList, false) { }
+        public ElementMulticlassFilter(IList<Type> typeList, bool inverted) { types = typeList.ToList(); this.inverted = inverted; }
+        public override bool PassesFilter(Element element) => types.Any(t => t.IsInstanceOfType(element)) != inverted;
     }
 
     public class ElementCategoryFilter : ElementFilter
@@ -54,6 +66,7 @@ namespace Autodesk.Revit.DB
     {
         readonly Document document;
         readonly ElementId viewId;
+        readonly HashSet<ElementId> ids;
         readonly List<Func<Element, bool>> filters = new List<Func<Element, bool>>();
 
         public FilteredElementCollector(Document document) { this.document = document; }
@@ -63,6 +76,14 @@ namespace Autodesk.Revit.DB
         {
             this.document = document;
             this.viewId = viewId;
+        }
+
+        /// <summary>Searches only the given elements; an empty collection is refused, as Revit does.</summary>
+        public FilteredElementCollector(Document document, ICollection<ElementId> elementIds)
+        {
+            if (elementIds == null || elementIds.Count == 0) throw new Exceptions.ArgumentException("The input elementIds is empty.");
+            this.document = document;
+            ids = new HashSet<ElementId>(elementIds);
         }
 
         public FilteredElementCollector OfClass(Type type) => Where(new ElementClassFilter(type).PassesFilter);
@@ -92,6 +113,7 @@ namespace Autodesk.Revit.DB
             if (filters.Count == 0)
                 throw new Exceptions.InvalidOperationException("The collector does not have a filter applied. Extraction or iteration of elements is not permitted without a filter.");
             var all = document.AllElements.ToList();
+            if (ids != null) all = all.Where(e => ids.Contains(e.Id)).ToList();
             if (viewId != null)
                 all = all.Where(e => !(e is ElementType) && !(e is View) && (e.OwnerViewId.IntegerValue == -1 || e.OwnerViewId == viewId)).ToList();
             return all.Where(e => filters.All(f => f(e)));

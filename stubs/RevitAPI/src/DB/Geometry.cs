@@ -15,6 +15,21 @@ namespace Autodesk.Revit.DB
         public double Y { get; }
         public double Z { get; }
 
+        /// <summary>The coordinate by index: 0 X, 1 Y, 2 Z.</summary>
+        public double this[int idx]
+        {
+            get
+            {
+                switch (idx)
+                {
+                    case 0: return X;
+                    case 1: return Y;
+                    case 2: return Z;
+                    default: throw new Exceptions.ArgumentOutOfRangeException("idx");
+                }
+            }
+        }
+
         public static XYZ Zero => new XYZ(0, 0, 0);
         public static XYZ BasisX => new XYZ(1, 0, 0);
         public static XYZ BasisY => new XYZ(0, 1, 0);

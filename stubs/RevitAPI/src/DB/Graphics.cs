@@ -25,16 +25,35 @@ namespace Autodesk.Revit.DB
             ProjectionFillColor = other.ProjectionFillColor;
             SurfaceForegroundPatternId = other.SurfaceForegroundPatternId;
             Transparency = other.Transparency;
+            CutForegroundPatternColor = other.CutForegroundPatternColor;
+            CutForegroundPatternId = other.CutForegroundPatternId;
+            SurfaceForegroundPatternColor = other.SurfaceForegroundPatternColor;
+            ProjectionLineWeight = other.ProjectionLineWeight;
         }
 
         public Color ProjectionLineColor { get; private set; } = Color.InvalidColorValue;
         public Color ProjectionFillColor { get; private set; } = Color.InvalidColorValue;
         public ElementId SurfaceForegroundPatternId { get; private set; } = ElementId.InvalidElementId;
         public int Transparency { get; private set; }
+        public Color CutForegroundPatternColor { get; private set; } = Color.InvalidColorValue;
+        public ElementId CutForegroundPatternId { get; private set; } = ElementId.InvalidElementId;
+        public Color SurfaceForegroundPatternColor { get; private set; } = Color.InvalidColorValue;
+        /// <summary>-1: no override.</summary>
+        public int ProjectionLineWeight { get; private set; } = -1;
 
         public OverrideGraphicSettings SetProjectionLineColor(Color color) { ProjectionLineColor = color; return this; }
         public OverrideGraphicSettings SetProjectionFillColor(Color color) { ProjectionFillColor = color; return this; }
         public OverrideGraphicSettings SetSurfaceForegroundPatternId(ElementId fillPatternId) { SurfaceForegroundPatternId = fillPatternId; return this; }
+        public OverrideGraphicSettings SetCutForegroundPatternColor(Color color) { CutForegroundPatternColor = color; return this; }
+        public OverrideGraphicSettings SetCutForegroundPatternId(ElementId fillPatternId) { CutForegroundPatternId = fillPatternId; return this; }
+        public OverrideGraphicSettings SetSurfaceForegroundPatternColor(Color color) { SurfaceForegroundPatternColor = color; return this; }
+
+        public OverrideGraphicSettings SetProjectionLineWeight(int lineWeight)
+        {
+            if (lineWeight != -1 && (lineWeight < 1 || lineWeight > 16)) throw new Exceptions.ArgumentException("The line weight must be -1 or between 1 and 16.");
+            ProjectionLineWeight = lineWeight;
+            return this;
+        }
 
         public OverrideGraphicSettings SetSurfaceTransparency(int transparency)
         {

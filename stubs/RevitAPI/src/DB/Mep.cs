@@ -1,4 +1,4 @@
-// Part of the stand-in for Revit's API: MEP curves (ducts, pipes), connectors and duct sizes.
+// Part of the stand-in for Revit's API: MEP curves (ducts, pipes), connectors, duct sizes, MEP system types, spaces and zones.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -49,10 +49,26 @@ namespace Autodesk.Revit.DB
         internal ConnectorManager(ConnectorSet connectors) { Connectors = connectors; }
         public ConnectorSet Connectors { get; }
     }
+
+    /// <summary>Base of the piping and duct system types.</summary>
+    public class MEPSystemType : ElementType
+    {
+        internal MEPSystemType() { }
+    }
 }
 
 namespace Autodesk.Revit.DB.Mechanical
 {
+    public class Space : SpatialElement
+    {
+        internal Space() { category = BuiltInCategory.OST_MEPSpaces; }
+    }
+
+    public class Zone : Element
+    {
+        internal Zone() { category = BuiltInCategory.OST_HVAC_Zones; }
+    }
+
     public enum DuctShape { Round, Rectangular, Oval }
 
     public class Duct : MEPCurve

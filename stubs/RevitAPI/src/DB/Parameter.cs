@@ -1,5 +1,7 @@
 // Part of the stand-in for Revit's API: parameters, values stored on an element by name and by BuiltInParameter.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 
 namespace Autodesk.Revit.DB
@@ -33,6 +35,9 @@ namespace Autodesk.Revit.DB
         /// <summary>A shared parameter's GUID (the model file's guid attribute); Guid.Empty for others.</summary>
         public Guid GUID { get; internal set; }
         public bool IsShared => GUID != Guid.Empty;
+        /// <summary>A built-in parameter's id; the parameter elements of project and shared parameters are not kept here,
+        /// so theirs is InvalidElementId.</summary>
+        public ElementId Id => BuiltInParameter != BuiltInParameter.INVALID ? new ElementId(BuiltInParameter) : ElementId.InvalidElementId;
         internal BuiltInParameter BuiltInParameter => ((InternalDefinition)Definition).BuiltInParameter;
 
         public string AsString() => StorageType == StorageType.String ? (string)value : null;
@@ -67,5 +72,15 @@ namespace Autodesk.Revit.DB
             value = v;
             return true;
         }
+    }
+
+    /// <summary>The parameters of an element.</summary>
+    public class ParameterSet : IEnumerable
+    {
+        readonly List<Parameter> items;
+        internal ParameterSet(IEnumerable<Parameter> parameters) { items = new List<Parameter>(parameters); }
+        public int Size => items.Count;
+        public bool IsEmpty => items.Count == 0;
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 }

@@ -1,5 +1,5 @@
 // Part of the stand-in for Revit's API: view members and view classes (scale, graphic overrides, view families and types,
-// sections and elevations, sheets, schedules and their table data, view sets).
+// sections and elevations, sheets, table views, schedules and their table data, image views, viewports, view sets).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -177,7 +177,7 @@ namespace Autodesk.Revit.DB
     /// values of the parameters named by its fields. The model file holds the definition as
     /// &lt;schedule category="OST_Walls" fields="Mark;Comments"/&gt;.
     /// </summary>
-    public class ViewSchedule : View
+    public class ViewSchedule : TableView
     {
         internal ViewSchedule() { }
         public override ViewType ViewType => ViewType.Schedule;
@@ -212,5 +212,30 @@ namespace Autodesk.Revit.DB
         internal XElement WriteDefinition() => new XElement("schedule",
             new XAttribute("category", (BuiltInCategory)Definition.CategoryId.IntegerValue),
             new XAttribute("fields", string.Join(";", Definition.fields.Select(f => f.GetName()))));
+    }
+
+    /// <summary>Base of the table views (schedules).</summary>
+    public class TableView : View
+    {
+        internal TableView() { }
+    }
+
+    /// <summary>A rendered or imported image kept as a view.</summary>
+    public class ImageView : View
+    {
+        internal ImageView() { }
+        public override ViewType ViewType => ViewType.Rendering;
+    }
+
+    /// <summary>A view placed on a sheet.</summary>
+    public class Viewport : Element
+    {
+        internal Viewport() { category = BuiltInCategory.OST_Viewports; }
+    }
+
+    /// <summary>A schedule placed on a sheet.</summary>
+    public class ScheduleSheetInstance : Element
+    {
+        internal ScheduleSheetInstance() { }
     }
 }
