@@ -1,6 +1,8 @@
 using Autodesk.RevitAddIns;
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 
 namespace RevitStart
@@ -84,6 +86,16 @@ namespace RevitStart
                 installedRevitProducts = installedRevitProducts.OrderByDescending(product => product.Version).ToList();
             }
             return installedRevitProducts;
+        }
+
+        /// <summary>
+        /// 把插件清单放入该版本的当前用户插件目录，再从安装目录启动Revit
+        /// </summary>
+        public Process Start(string addinFile)
+        {
+            Directory.CreateDirectory(CurrentUserAddInFolder);
+            File.Copy(addinFile, Path.Combine(CurrentUserAddInFolder, Path.GetFileName(addinFile)), true);
+            return Process.Start(new ProcessStartInfo(Path.Combine(InstallLocation, "Revit.exe")) { UseShellExecute = false });
         }
 
     }

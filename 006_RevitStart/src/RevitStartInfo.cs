@@ -1,5 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
+using System.IO;
+using System.Xml.Serialization;
 
 namespace RevitStart
 {
@@ -188,5 +190,21 @@ namespace RevitStart
             set { _FontSize = value; }
         }
         #endregion
+
+        /// <summary>
+        /// 读取启动程序旁的配置文件（本类的XML序列化形式）；Logo和插件的相对路径取自配置文件所在目录
+        /// </summary>
+        public static RevitStartInfo Load(string file)
+        {
+            RevitStartInfo info;
+            using (FileStream stream = File.OpenRead(file))
+            {
+                info = (RevitStartInfo)new XmlSerializer(typeof(RevitStartInfo)).Deserialize(stream);
+            }
+            string folder = Path.GetDirectoryName(Path.GetFullPath(file));
+            info.LogoImage = Path.Combine(folder, info.LogoImage ?? string.Empty);
+            info.StartAddinFile = Path.Combine(folder, info.StartAddinFile ?? string.Empty);
+            return info;
+        }
     }
 }
