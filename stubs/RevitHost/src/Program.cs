@@ -1,8 +1,11 @@
 // Part of the host example: the command line, a thin wrapper over Host.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
+using Autodesk.RevitAddIns;
 
 namespace RevitHost
 {
@@ -23,6 +26,8 @@ namespace RevitHost
                 else if (args[i].StartsWith("--")) return Usage();
                 else commands.Add(args[i]);
             }
+            // Like Revit, with no manifest named it loads those in the add-in folders of the installed product it is.
+            if (manifests.Count == 0) manifests.AddRange(InstalledManifests());
             if (manifests.Count == 0) return Usage();
 
             var host = new Host(model);
@@ -45,9 +50,18 @@ namespace RevitHost
             return ok ? 0 : 1;
         }
 
+        static IEnumerable<string> InstalledManifests()
+        {
+            string folder = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory).TrimEnd(Path.DirectorySeparatorChar);
+            return RevitProductUtility.GetAllInstalledRevitProducts()
+                .Where(p => p.InstallLocation != "" && Path.GetFullPath(p.InstallLocation).TrimEnd(Path.DirectorySeparatorChar) == folder)
+                .SelectMany(p => new[] { p.AllUsersAddInFolder, p.CurrentUserAddInFolder }).Distinct()
+                .Where(Directory.Exists).SelectMany(f => Directory.GetFiles(f, "*.addin"));
+        }
+
         static int Usage()
         {
-            Console.Error.WriteLine("usage: RevitHost <file.addin>... [--model file] [--picks file] [--save file] [Command ...]");
+            Console.Error.WriteLine("usage: RevitHost [<file.addin>...] [--model file] [--picks file] [--save file] [Command ...]");
             return 2;
         }
     }
