@@ -131,11 +131,19 @@ namespace RevitHost
                 message = "a transaction was left open";
             }
             if (group != null) { if (r == Result.Succeeded) group.Assimilate(); else group.RollBack(); }
+            Idle();
             Out.WriteLine(commandName + ": " + r);
             if (!string.IsNullOrEmpty(message)) Out.WriteLine("  message: " + message);
             foreach (RevitCommandId id in UIApplication.PostedCommands) Out.WriteLine("  posted " + id.Name);
             if (doc != null) ListElements(doc);
             return r;
+        }
+
+        /// <summary>Revit's idle turn, after a command and while its windows are open: runs the external events raised so far; a handler's exception is printed.</summary>
+        public void Idle()
+        {
+            try { UIApplication.RunPendingExternalEvents(); }
+            catch (Exception e) { Out.WriteLine(Unwrap(e)); }
         }
 
         /// <summary>Calls OnShutdown of each started application; true when all succeeded.</summary>

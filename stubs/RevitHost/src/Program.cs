@@ -34,6 +34,7 @@ namespace RevitHost
             while (System.Windows.Forms.Application.OpenForms.Count > 0)
             {
                 System.Windows.Forms.Application.DoEvents();
+                host.Idle();
                 System.Threading.Thread.Sleep(20);
             }
             if (save != null)

@@ -2,7 +2,7 @@ using System.Text;
 using System.Windows.Forms;
 using SourceGrid.Cells.Controllers;
 
-namespace JALNENIA.BIM.RevitToolBox
+namespace JALNENIA.BIM.RevitCommonLib
 {
     /// <summary>
     /// On leaving a cell, checks the size fields required by the shape in column 2. 圆形 needs

@@ -5,7 +5,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.ApplicationServices;
 
-namespace JALNENIA.BIM.RevitToolBox
+namespace JALNENIA.BIM.RevitCommonLib
 {
     public class RevitModalLessEvent : IExternalEventHandler, IDisposable
     {
@@ -21,6 +21,19 @@ namespace JALNENIA.BIM.RevitToolBox
         public RevitModalLessEvent()
         {
             m_bdisposed = false;
+        }
+
+        public RevitModalLessEvent(UIDocument uidoc) : this(uidoc, null)
+        {
+        }
+
+        /// <summary>
+        /// A given executefunc is registered as command 0, to run when CallCommand(0) is raised.
+        /// </summary>
+        public RevitModalLessEvent(UIDocument uidoc, RevitModalLessEvent.ExecuteOperation executefunc) : this()
+        {
+            if (executefunc != null)
+                AddCommandHandler(0, executefunc);
         }
 
         public void Dispose()

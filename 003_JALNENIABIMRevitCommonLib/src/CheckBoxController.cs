@@ -1,7 +1,7 @@
 using SourceGrid.Cells.Controllers;
 using System.Windows.Forms;
 
-namespace JALNENIA.BIM.RevitToolBox
+namespace JALNENIA.BIM.RevitCommonLib
 {
     /// <summary>
     /// Recolours every data row: grey when the cell in column m_chkIndex is true, white otherwise.

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using SourceGrid.Cells.Controllers;
 
-namespace JALNENIA.BIM.RevitToolBox
+namespace JALNENIA.BIM.RevitCommonLib
 {
     /// <summary>
     /// Recolours only the row being edited, and only when its install status is not "正常".

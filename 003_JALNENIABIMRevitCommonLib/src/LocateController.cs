@@ -9,7 +9,7 @@ using Document = Autodesk.Revit.DB.Document;
 using JALNENIA.BIM.RevitCommonLib.Localization;
 using Autodesk.Revit.DB.Structure;
 
-namespace JALNENIA.BIM.RevitToolBox
+namespace JALNENIA.BIM.RevitCommonLib
 {
     public class LocateController : ControllerBase
     {
