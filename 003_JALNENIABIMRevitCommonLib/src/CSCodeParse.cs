@@ -4,7 +4,9 @@ using System.CodeDom.Compiler;
 using System.Reflection;
 
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 
 namespace JALNENIA.BIM.RevitCommonLib
 {
@@ -114,6 +116,60 @@ namespace JALNENIA.BIM.RevitCommonLib
             // Must equal namespace plus class name, or CreateInstance returns null.
             _ClassName = _NameSpace + "." + className;
             Compile();
+        }
+
+        /// <summary>
+        /// Names met in the formula, as the caller wrote them; an entry holding "Error" is the formula's error.
+        /// </summary>
+        public List<string> _ParametersStackINNER { get; } = new List<string>();
+
+        /// <summary>
+        /// The field names among them, once each.
+        /// </summary>
+        public List<string> FieldNameParametersStackINNER { get; } = new List<string>();
+
+        public List<string> Parameters { get { return FieldNameParametersStackINNER; } }
+
+        private string _formula = "";
+
+        /// <summary>
+        /// Reads a formula whose fields are the identifiers that strCalcCode declares ("var X = 0"; the entries that are no
+        /// identifiers are skipped). Each field becomes the NCalc parameter [name], with the name EN2LZ5 hid decoded; a
+        /// function name (followed by "(") and the NCalc words and/or/not/true/false stay. Any other name, or a formula that
+        /// NCalc cannot parse, is an error.
+        /// </summary>
+        public CSCodeParse(string strCalcCode, string strFormula)
+        {
+            var declared = new HashSet<string>(Regex.Matches(strCalcCode, @"var\s+([A-Za-z_]\w*)\s*=").Cast<Match>().Select(m => m.Groups[1].Value));
+            var words = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "and", "or", "not", "true", "false" };
+            // Strings ('...') and explicit parameters ([...]) are kept as written.
+            _formula = Regex.Replace(strFormula, @"'[^']*'|\[[^\]]*\]|(?<![\w.])[A-Za-z_\u4e00-\u9fff]\w*(?=\s*(\()?)", m =>
+            {
+                string name = m.Value;
+                if (name[0] == '\'' || name[0] == '[' || m.Groups[1].Success || words.Contains(name)) return name;
+                if (!declared.Contains(name))
+                {
+                    _ParametersStackINNER.Add("Error: 未知的字段名“" + name + "”");
+                    return name;
+                }
+                string field = Nd.LZ52EN(name) ?? name;
+                _ParametersStackINNER.Add(field);
+                if (!FieldNameParametersStackINNER.Contains(field)) FieldNameParametersStackINNER.Add(field);
+                return "[" + field + "]";
+            });
+            if (!_ParametersStackINNER.Any(x => x.Contains("Error")))
+            {
+                var check = new NCalc.Expression(_formula);
+                if (check.HasErrors()) _ParametersStackINNER.Add("Error: " + check.Error);
+            }
+        }
+
+        /// <summary>
+        /// The formula for NCalc, fields written as [name].
+        /// </summary>
+        public string GetFormula()
+        {
+            return _formula;
         }
 }
 

@@ -28,19 +28,19 @@ namespace JALNENIA.BIM.RevitCommonLib
             get { return _FillForegroundColor; }
             set { _FillForegroundColor = value; }
         }
-        private NPOI.SS.UserModel.FillPatternType _FillPattern = FillPatternType.NO_FILL;
-        public NPOI.SS.UserModel.FillPatternType FillPattern
+        private NPOI.SS.UserModel.FillPattern _FillPattern = FillPattern.NoFill;
+        public NPOI.SS.UserModel.FillPattern FillPattern
         {
             get { return _FillPattern; }
             set { _FillPattern = value; }
         }
-        private NPOI.SS.UserModel.HorizontalAlignment _Alignment = HorizontalAlignment.LEFT;
+        private NPOI.SS.UserModel.HorizontalAlignment _Alignment = HorizontalAlignment.Left;
         public NPOI.SS.UserModel.HorizontalAlignment Alignment
         {
             get { return _Alignment; }
             set { _Alignment = value; }
         }
-        private NPOI.SS.UserModel.VerticalAlignment _VerAignment = VerticalAlignment.TOP;
+        private NPOI.SS.UserModel.VerticalAlignment _VerAignment = VerticalAlignment.Top;
         public NPOI.SS.UserModel.VerticalAlignment VerAignment
         {
             get { return _VerAignment; }
@@ -52,7 +52,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             get { return _WrapText; }
             set { _WrapText = value; }
         }
-        private NPOI.SS.UserModel.BorderStyle _BorderTop = BorderStyle.NONE;
+        private NPOI.SS.UserModel.BorderStyle _BorderTop = BorderStyle.None;
         public NPOI.SS.UserModel.BorderStyle BorderTop
         {
             get { return _BorderTop; }
@@ -64,7 +64,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             get { return _TopBorderColor; }
             set { _TopBorderColor = value; }
         }
-        private NPOI.SS.UserModel.BorderStyle _BorderRight = BorderStyle.NONE;
+        private NPOI.SS.UserModel.BorderStyle _BorderRight = BorderStyle.None;
         public NPOI.SS.UserModel.BorderStyle BorderRight
         {
             get { return _BorderRight; }
@@ -76,7 +76,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             get { return _RightBorderColor; }
             set { _RightBorderColor = value; }
         }
-        private NPOI.SS.UserModel.BorderStyle _BorderBottom = BorderStyle.NONE;
+        private NPOI.SS.UserModel.BorderStyle _BorderBottom = BorderStyle.None;
         public NPOI.SS.UserModel.BorderStyle BorderBottom
         {
             get { return _BorderBottom; }
@@ -88,7 +88,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             get { return _BottomBorderColor; }
             set { _BottomBorderColor = value; }
         }
-        private NPOI.SS.UserModel.BorderStyle _BorderLeft = BorderStyle.NONE;
+        private NPOI.SS.UserModel.BorderStyle _BorderLeft = BorderStyle.None;
         public NPOI.SS.UserModel.BorderStyle BorderLeft
         {
             get { return _BorderLeft; }
@@ -100,13 +100,13 @@ namespace JALNENIA.BIM.RevitCommonLib
             get { return _LeftBorderColor; }
             set { _LeftBorderColor = value; }
         }
-        private NPOI.SS.UserModel.BorderDiagonal _BorderDiagonal = BorderDiagonal.NONE;
+        private NPOI.SS.UserModel.BorderDiagonal _BorderDiagonal = BorderDiagonal.None;
         public NPOI.SS.UserModel.BorderDiagonal BorderDiagonal
         {
             get { return _BorderDiagonal; }
             set { _BorderDiagonal = value; }
         }
-        private NPOI.SS.UserModel.BorderStyle _BorderDiagonalLineStyle = BorderStyle.NONE;
+        private NPOI.SS.UserModel.BorderStyle _BorderDiagonalLineStyle = BorderStyle.None;
         public NPOI.SS.UserModel.BorderStyle BorderDiagonalLineStyle
         {
             get { return _BorderDiagonalLineStyle; }
@@ -262,22 +262,22 @@ namespace JALNENIA.BIM.RevitCommonLib
                                     // Everything else is written as a string.
                                     if (v is Boolean)
                                     {
-                                        newCell.SetCellType(CellType.BOOLEAN);
+                                        newCell.SetCellType(CellType.Boolean);
                                         newCell.SetCellValue((Boolean)v);
                                     }
                                     else if (v is DateTime)
                                     {
-                                        newCell.SetCellType(CellType.STRING);
+                                        newCell.SetCellType(CellType.String);
                                         newCell.SetCellValue(cell.DisplayText);
                                     }
                                     else if (decimal.TryParse(v + "", out decimal decimalValue))
                                     {
-                                        newCell.SetCellType(CellType.NUMERIC);
+                                        newCell.SetCellType(CellType.Numeric);
                                         newCell.SetCellValue((double)decimalValue);
                                     }
                                     else
                                     {
-                                        newCell.SetCellType(CellType.STRING);
+                                        newCell.SetCellType(CellType.String);
                                         newCell.SetCellValue(v.ToString());
                                     }
                                 }
@@ -419,7 +419,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                                     // Date-formatted numbers become the text Excel would display
                                     // instead of the stored serial number. Every other cell uses
                                     // NPOI's own text form.
-                                    cell.Data = newCell.CellType == CellType.NUMERIC && DateUtil.IsCellDateFormatted(newCell)
+                                    cell.Data = newCell.CellType == CellType.Numeric && DateUtil.IsCellDateFormatted(newCell)
                                                 ? new DataFormatter().FormatCellValue(newCell)
                                                 : newCell.ToString();
                                     // Marking the cell as text stops ReoGrid from treating the
@@ -481,17 +481,17 @@ namespace JALNENIA.BIM.RevitCommonLib
                 // writes GENERAL as LEFT, and the import keeps ReoGrid's alignment when it reads
                 // GENERAL. The casts between the ReoGrid and NPOI alignment enums rely on their
                 // numeric values matching.
-                si.Alignment = (si.BorderLeft == BorderStyle.NONE && cell.Style.HAlign == ReoGridHorAlign.Left)
-                                ? HorizontalAlignment.GENERAL : (HorizontalAlignment)cell.Style.HAlign;
+                si.Alignment = (si.BorderLeft == BorderStyle.None && cell.Style.HAlign == ReoGridHorAlign.Left)
+                                ? HorizontalAlignment.General : (HorizontalAlignment)cell.Style.HAlign;
                 si.VerAignment = (VerticalAlignment)cell.Style.VAlign;
                 // A fully transparent back colour means no fill.
                 if (cell.Style.BackColor.A != 0)
                 {
                     si.FillForegroundColor = RGBColor2ExcelColor(cell.Style.BackColor, hssfworkbook);
-                    si.FillPattern = FillPatternType.SOLID_FOREGROUND;
+                    si.FillPattern = FillPattern.SolidForeground;
                 }
                 else
-                    si.FillPattern = FillPatternType.NO_FILL;
+                    si.FillPattern = FillPattern.NoFill;
 
                 si.FontInfo.FontHeight = cell.Style.FontSize;
                 si.FontInfo.FontName = cell.Style.FontName;
@@ -522,7 +522,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 style.FillForegroundColor = styleInfo.FillForegroundColor;
                 style.FillPattern = styleInfo.FillPattern;
                 // GENERAL from GetReoGridCellStyle is never written; it always comes out as LEFT.
-                style.Alignment = (styleInfo.Alignment == HorizontalAlignment.GENERAL ? HorizontalAlignment.LEFT : styleInfo.Alignment);
+                style.Alignment = (styleInfo.Alignment == HorizontalAlignment.General ? HorizontalAlignment.Left : styleInfo.Alignment);
                 style.VerticalAlignment = styleInfo.VerAignment;
                 style.WrapText = styleInfo.WrapText;
                 style.BorderTop = styleInfo.BorderTop;
@@ -542,7 +542,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 // font is written as 220 and reads back through FontHeightInPoints as 11.
                 font.FontHeight = (Int16)((styleInfo.FontInfo.FontHeight + 1) * 20);
                 font.FontName = styleInfo.FontInfo.FontName;
-                font.Boldweight = styleInfo.FontInfo.IsBold ? (short)FontBoldWeight.BOLD : (short)FontBoldWeight.NORMAL;
+                font.Boldweight = styleInfo.FontInfo.IsBold ? (short)FontBoldWeight.Bold : (short)FontBoldWeight.Normal;
                 font.IsItalic = styleInfo.FontInfo.IsItalic;
                 font.IsStrikeout = styleInfo.FontInfo.IsStrikeout;
                 font.Color = styleInfo.FontInfo.Color;
@@ -564,7 +564,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             {
                 // The xls palette has a fixed set of slots, so the RGB colour is mapped to the
                 // nearest palette entry instead of being kept exactly.
-                return ((NPOI.HSSF.UserModel.HSSFWorkbook)wb).GetCustomPalette().FindSimilarColor(color.R, color.G, color.B).GetIndex();
+                return ((NPOI.HSSF.UserModel.HSSFWorkbook)wb).GetCustomPalette().FindSimilarColor(color.R, color.G, color.B).Indexed;
             }
             return new NPOI.XSSF.UserModel.XSSFColor(color).Indexed;
         }
@@ -615,7 +615,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 cell.Border.Bottom = new RangeBorderStyle { Style = Excel2ReoGridBorder(style.BorderBottom), Color = ExcelColor2RGBColor(style.BottomBorderColor, hssfworkbook) };
                 cell.Border.Left = new RangeBorderStyle { Style = Excel2ReoGridBorder(style.BorderLeft), Color = ExcelColor2RGBColor(style.LeftBorderColor, hssfworkbook) };
                 //Alignment
-                if (style.Alignment != HorizontalAlignment.GENERAL) cell.Style.HAlign = (ReoGridHorAlign)style.Alignment;
+                if (style.Alignment != HorizontalAlignment.General) cell.Style.HAlign = (ReoGridHorAlign)style.Alignment;
                 cell.Style.VAlign = (ReoGridVerAlign)style.VerticalAlignment;
                 //Fill color
                 if (style.FillForegroundColor > 0)
@@ -628,7 +628,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 cell.Style.FontSize = style.GetFont(hssfworkbook).FontHeightInPoints;
                 cell.Style.FontName = style.GetFont(hssfworkbook).FontName;
                 // Any weight at or above BOLD counts as bold.
-                cell.Style.Bold = style.GetFont(hssfworkbook).Boldweight >= (short)FontBoldWeight.BOLD;
+                cell.Style.Bold = style.GetFont(hssfworkbook).Boldweight >= (short)FontBoldWeight.Bold;
                 cell.Style.Italic = style.GetFont(hssfworkbook).IsItalic;
                 cell.Style.Strikethrough = style.GetFont(hssfworkbook).IsStrikeout;
 
@@ -650,23 +650,23 @@ namespace JALNENIA.BIM.RevitCommonLib
             switch (bordertype)
             {
                 case BorderLineStyle.BoldSolid:
-                    return NPOI.SS.UserModel.BorderStyle.THICK;
+                    return NPOI.SS.UserModel.BorderStyle.Thick;
                 case BorderLineStyle.DashDot:
-                    return NPOI.SS.UserModel.BorderStyle.DASH_DOT;
+                    return NPOI.SS.UserModel.BorderStyle.DashDot;
                 case BorderLineStyle.DashDotDot:
-                    return NPOI.SS.UserModel.BorderStyle.DASH_DOT_DOT;
+                    return NPOI.SS.UserModel.BorderStyle.DashDotDot;
                 case BorderLineStyle.Dashed:
-                    return NPOI.SS.UserModel.BorderStyle.MEDIUM_DASHED;
+                    return NPOI.SS.UserModel.BorderStyle.MediumDashed;
                 case BorderLineStyle.Dotted:
-                    return NPOI.SS.UserModel.BorderStyle.DOTTED;
+                    return NPOI.SS.UserModel.BorderStyle.Dotted;
                 case BorderLineStyle.DoubleLine:
-                    return NPOI.SS.UserModel.BorderStyle.DOUBLE;
+                    return NPOI.SS.UserModel.BorderStyle.Double;
                 case BorderLineStyle.Solid:
-                    return NPOI.SS.UserModel.BorderStyle.THIN;
+                    return NPOI.SS.UserModel.BorderStyle.Thin;
                 case BorderLineStyle.BoldSolidStrong:
-                    return NPOI.SS.UserModel.BorderStyle.THICK;
+                    return NPOI.SS.UserModel.BorderStyle.Thick;
                 default:
-                    return NPOI.SS.UserModel.BorderStyle.NONE;
+                    return NPOI.SS.UserModel.BorderStyle.None;
             }
         }
         /// <summary>
@@ -678,25 +678,25 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             switch (bordertype)
             {
-                case NPOI.SS.UserModel.BorderStyle.NONE:
+                case NPOI.SS.UserModel.BorderStyle.None:
                     return unvell.ReoGrid.BorderLineStyle.None;
-                case NPOI.SS.UserModel.BorderStyle.THICK:
+                case NPOI.SS.UserModel.BorderStyle.Thick:
                     return unvell.ReoGrid.BorderLineStyle.BoldSolid;
-                case NPOI.SS.UserModel.BorderStyle.DASH_DOT:
+                case NPOI.SS.UserModel.BorderStyle.DashDot:
                     return unvell.ReoGrid.BorderLineStyle.DashDot;
-                case NPOI.SS.UserModel.BorderStyle.DASHED:
+                case NPOI.SS.UserModel.BorderStyle.Dashed:
                     return unvell.ReoGrid.BorderLineStyle.Dashed;
-                case NPOI.SS.UserModel.BorderStyle.DOTTED:
+                case NPOI.SS.UserModel.BorderStyle.Dotted:
                     return unvell.ReoGrid.BorderLineStyle.Dotted;
-                case NPOI.SS.UserModel.BorderStyle.DOUBLE:
+                case NPOI.SS.UserModel.BorderStyle.Double:
                     return unvell.ReoGrid.BorderLineStyle.DoubleLine;
-                case NPOI.SS.UserModel.BorderStyle.MEDIUM_DASH_DOT:
+                case NPOI.SS.UserModel.BorderStyle.MediumDashDot:
                     return unvell.ReoGrid.BorderLineStyle.DashDotDot;
-                case NPOI.SS.UserModel.BorderStyle.HAIR:
+                case NPOI.SS.UserModel.BorderStyle.Hair:
                     return unvell.ReoGrid.BorderLineStyle.Dotted;
-                case NPOI.SS.UserModel.BorderStyle.SLANTED_DASH_DOT:
+                case NPOI.SS.UserModel.BorderStyle.SlantedDashDot:
                     return unvell.ReoGrid.BorderLineStyle.Solid;
-                case NPOI.SS.UserModel.BorderStyle.MEDIUM:
+                case NPOI.SS.UserModel.BorderStyle.Medium:
                     return unvell.ReoGrid.BorderLineStyle.BoldSolid;
                 // THIN, MEDIUM_DASHED, DASH_DOT_DOT and every other style without its own case
                 // read back as Solid. Dashed and DashDotDot from the export therefore return as

@@ -123,6 +123,10 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
 
         public bool CalcIsOK { get; private set; }
+        /// <summary>
+        /// The field names that the formula uses.
+        /// </summary>
+        public List<string> ParameterNameList { get { return _csCodeParse.Parameters; } }
         public string ErrorMessage { get { return _strErrorInner; } private set { _strErrorInner = value; } }
 
         /// <summary>

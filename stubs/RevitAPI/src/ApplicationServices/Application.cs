@@ -24,6 +24,10 @@ namespace Autodesk.Revit.ApplicationServices
         public string Username { get; set; } = Environment.UserName;
         public Autodesk.Revit.Creation.Application Create { get; } = new Autodesk.Revit.Creation.Application();
 
+        /// <summary>Stand-in: the user's Revit folder under the application-data folder, named after the product.</summary>
+        public string CurrentUsersDataFolderPath =>
+            System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Autodesk", "Revit", VersionName ?? "");
+
         public event EventHandler<Autodesk.Revit.DB.Events.DocumentClosingEventArgs> DocumentClosing;
 
         /// <summary>Stand-in: the host raises DocumentClosing before it closes a document.</summary>

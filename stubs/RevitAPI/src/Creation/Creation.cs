@@ -35,6 +35,14 @@ namespace Autodesk.Revit.Creation
             var g = (Group)doc.Add(new Group());
             g.members.AddRange(elementIds);
             g.Name = "Group " + doc.AllElements.OfType<Group>().Count();
+            // Members that are all owned by one view make a detail group of that view, as in Revit.
+            var views = elementIds.Select(id => doc.GetElement(id).OwnerViewId).Distinct().ToList();
+            bool detail = views.Count == 1 && views[0] != ElementId.InvalidElementId;
+            if (detail) { g.OwnerViewId = views[0]; g.category = BuiltInCategory.OST_IOSDetailGroups; }
+            var type = (GroupType)doc.Add(new GroupType());
+            type.category = g.category;
+            type.Name = g.Name;
+            g.SetTypeId(type.Id);
             return g;
         }
 

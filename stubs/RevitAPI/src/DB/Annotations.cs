@@ -116,9 +116,31 @@ namespace Autodesk.Revit.DB
             t.width = (text ?? "").Split('\r', '\n').Max(l => l.Length) * type.get_Parameter(BuiltInParameter.TEXT_SIZE).AsDouble() * scale;
             return t;
         }
+
+        /// <summary>A note of the given width with the options' type and alignments. Stand-in: the rotation is not kept.</summary>
+        public static TextNote Create(Document document, ElementId viewId, XYZ position, double width, string text, TextNoteOptions options)
+        {
+            if (width <= 0) throw new Exceptions.ArgumentException("width must be positive.");
+            var t = Create(document, viewId, position, text, options.TypeId);
+            t.width = width;
+            t.horizontal = options.HorizontalAlignment;
+            t.vertical = options.VerticalAlignment;
+            return t;
+        }
     }
 
     public enum HorizontalTextAlignment { Left, Center, Right }
+
+    /// <summary>The options of a new text note: its type, alignments and rotation.</summary>
+    public class TextNoteOptions
+    {
+        public TextNoteOptions(ElementId typeId) { TypeId = typeId; }
+
+        public ElementId TypeId { get; set; }
+        public HorizontalTextAlignment HorizontalAlignment { get; set; } = HorizontalTextAlignment.Left;
+        public VerticalTextAlignment VerticalAlignment { get; set; } = VerticalTextAlignment.Top;
+        public double Rotation { get; set; }
+    }
 
     public enum VerticalTextAlignment { Top, Middle, Bottom }
 

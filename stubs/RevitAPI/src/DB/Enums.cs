@@ -35,6 +35,7 @@ namespace Autodesk.Revit.DB
         OST_MEPSpaces = -2003600,
         OST_HVAC_Zones = -2008107,
         OST_Viewports = -2000510,
+        OST_IOSDetailGroups = -2000096,
     }
 
     public enum BuiltInParameter
