@@ -134,7 +134,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 
         /// <summary>
         /// Reads a formula whose fields are the identifiers that strCalcCode declares ("var X = 0"; the entries that are no
-        /// identifiers are skipped). Each field becomes the NCalc parameter [name], with the name EN2LZ5 hid decoded; a
+        /// identifiers are skipped), bare or in brackets. Each field becomes the NCalc parameter [name], with the name EN2LZ5 hid decoded; a
         /// function name (followed by "(") and the NCalc words and/or/not/true/false stay. Any other name, or a formula that
         /// NCalc cannot parse, is an error.
         /// </summary>
@@ -142,11 +142,11 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             var declared = new HashSet<string>(Regex.Matches(strCalcCode, @"var\s+([A-Za-z_]\w*)\s*=").Cast<Match>().Select(m => m.Groups[1].Value));
             var words = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "and", "or", "not", "true", "false" };
-            // Strings ('...') and explicit parameters ([...]) are kept as written.
+            // Strings ('...') are kept as written; a name may also stand in brackets ([...]).
             _formula = Regex.Replace(strFormula, @"'[^']*'|\[[^\]]*\]|(?<![\w.])[A-Za-z_\u4e00-\u9fff]\w*(?=\s*(\()?)", m =>
             {
-                string name = m.Value;
-                if (name[0] == '\'' || name[0] == '[' || m.Groups[1].Success || words.Contains(name)) return name;
+                string name = m.Value.TrimStart('[').TrimEnd(']');
+                if (name[0] == '\'' || m.Groups[1].Success || (m.Value[0] != '[' && words.Contains(name))) return m.Value;
                 if (!declared.Contains(name))
                 {
                     _ParametersStackINNER.Add("Error: 未知的字段名“" + name + "”");

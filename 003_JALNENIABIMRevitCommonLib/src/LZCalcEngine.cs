@@ -184,7 +184,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                         {
                             var ret2 = arg.Parameters[1].Evaluate();
                             var test2 = Nd.INt(ret2.ToStringTrimed());
-                            arg.Result = Math.Round(test1 ,test2);
+                            arg.Result = Math.Round(test1, (int)test2);
                         }
                     }
                     break;

@@ -55,13 +55,11 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
 
         /// <summary>
-        /// 数值文字转数：整数（int 范围内）给 int，其他给 decimal，不是数时给 0。
+        /// 函数参数的数值：同 ToForceDecimal。
         /// </summary>
-        public static dynamic INt(string value)
+        public static decimal INt(string value)
         {
-            decimal d = ToForceDecimal(value);
-            if (d == decimal.Truncate(d) && d >= int.MinValue && d <= int.MaxValue) return (int)d;
-            return d;
+            return ToForceDecimal(value);
         }
 
         /// <summary>

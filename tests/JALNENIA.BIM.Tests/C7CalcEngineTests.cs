@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using JALNENIA.BIM.RevitCommonLib;
+using Xunit;
+
+namespace JALNENIA.BIM.Tests
+{
+    /// <summary>Cluster C7: the formula engine of the table columns (NCalc with the project's own functions).</summary>
+    public class C7CalcEngineTests
+    {
+        static List<LZColumnDefine> Columns(params string[] names) =>
+            new List<LZColumnDefine>(System.Array.ConvertAll(names, n => new LZColumnDefine { ColumnName = n, Caption = n }));
+
+        [Fact]
+        public void FormulaWithFieldsAndTheOwnFunctionsEvaluates()
+        {
+            var engine = new LZCalcEngine("round((长度-1)*宽度/2+0.126, 2)", FieldType.Number, new List<string> { "长度", "宽度" });
+            Assert.True(engine.CalcIsOK, engine.ErrorMessage);
+            Assert.Equal(new[] { "长度", "宽度" }, engine.ParameterNameList);
+            engine.AddFieldNameAndValue("长度", "5");
+            engine.AddFieldNameAndValue("宽度", " 3 ");
+            Assert.Equal(6.13m, engine.Evaluate());
+
+            var choice = new LZCalcEngine("if(面积 > 10, (面积-10)*2/1+[面积], 0)", FieldType.Text, Columns("面积"));
+            Assert.True(choice.CalcIsOK, choice.ErrorMessage);
+            choice.AddFieldNameAndValue("面积", 12);
+            Assert.Equal("16", choice.Evaluate());
+        }
+
+        [Fact]
+        public void WrongFormulasReportTheirError()
+        {
+            var unknown = new LZCalcEngine("(长度-1)*高度/2+[长度]", FieldType.Number, new List<string> { "长度" });
+            Assert.False(unknown.CalcIsOK);
+            Assert.Contains("高度", unknown.ErrorMessage);
+            Assert.Equal("#NoEnoughParams", unknown.Evaluate());
+
+            var syntax = new LZCalcEngine("(长度-1)*/2+[长度]", FieldType.Number, new List<string> { "长度" });
+            Assert.False(syntax.CalcIsOK);
+            Assert.NotEmpty(syntax.ErrorMessage);
+
+            var function = new LZCalcEngine("max((长度-1)*2/1, 长度+1)", FieldType.Number, Columns("长度"));
+            Assert.True(function.CalcIsOK);
+            function.AddFieldNameAndValue("长度", 4);
+            Assert.Equal("#Error", function.Evaluate());
+            Assert.Equal("函数名不正确", function.ErrorMessage);
+
+            var count = new LZCalcEngine("if((长度-1)*2/1+1 > 0)", FieldType.Number, Columns("长度"));
+            count.AddFieldNameAndValue("长度", 4);
+            Assert.Equal("#Error", count.Evaluate());
+            Assert.Equal("参数个数有误", count.ErrorMessage);
+        }
+
+        [Fact]
+        public void AutoTestTriesTheFormulaWithValuesOfItsOwn()
+        {
+            var engine = new LZCalcEngine("round((长度-1)*宽度/2+1)", FieldType.Number, Columns("长度", "宽度", "高度"));
+            object result;
+            string error;
+            Assert.True(engine.AutoTest(out result, out error), error);
+            Assert.IsType<decimal>(result);
+
+            var wrong = new LZCalcEngine("if((长度-1)*宽度/2+1)", FieldType.Number, Columns("长度", "宽度"));
+            Assert.False(wrong.AutoTest(out result, out error));
+            Assert.Equal("参数个数有误", error);
+        }
+    }
+}
