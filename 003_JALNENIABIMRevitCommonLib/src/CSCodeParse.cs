@@ -133,10 +133,10 @@ namespace JALNENIA.BIM.RevitCommonLib
         private string _formula = "";
 
         /// <summary>
-        /// Reads a formula whose fields are the identifiers that strCalcCode declares ("var X = 0"; the entries that are no
-        /// identifiers are skipped), bare or in brackets. Each field becomes the NCalc parameter [name], with the name EN2LZ5 hid decoded; a
-        /// function name (followed by "(") and the NCalc words and/or/not/true/false stay. Any other name, or a formula that
-        /// NCalc cannot parse, is an error.
+        /// Reads a formula whose fields, bare or in brackets, are the identifiers that strCalcCode declares ("var X = 0"; the
+        /// entries that are no identifiers are skipped). Each field becomes the NCalc parameter [name], with the name EN2LZ5
+        /// hid decoded; a function name (followed by "(") and the NCalc words and/or/not/true/false stay. Any other name, or
+        /// a formula that NCalc cannot parse, is an error.
         /// </summary>
         public CSCodeParse(string strCalcCode, string strFormula)
         {
