@@ -184,9 +184,9 @@ namespace JALNENIA.BIM.RevitCommonLib
             string folder1 = r1.FullPath.Replace(r1.Root, string.Empty);
             // Relative paths start with a backslash: for root D:\L and folder D:\L\A\B the
             // relative path is \A\B and the parent is \A.
-            folder1 = folder1.Substring(0, folder1.LastIndexOf('\\'));
+            folder1 = folder1.Substring(0, folder1.LastIndexOf(Path.DirectorySeparatorChar));
             string folder2 = r2.FullPath.Replace(r2.Root, string.Empty);
-            folder2 = folder2.Substring(0, folder2.LastIndexOf('\\'));
+            folder2 = folder2.Substring(0, folder2.LastIndexOf(Path.DirectorySeparatorChar));
 
             var compareFolder = string.Compare(folder1, folder2, StringComparison.CurrentCulture);
             // The greater parent path sorts first, so the order is descending.
@@ -199,8 +199,8 @@ namespace JALNENIA.BIM.RevitCommonLib
             folder1 = r1.FullPath.Replace(r1.Root, string.Empty);
             folder2 = r2.FullPath.Replace(r2.Root, string.Empty);
             // 先确定深度较浅的目录
-            int layer1 = r1.FullPath.Substring(r1.Root.Length).Count(s => s.Equals('\\'));
-            int layer2 = r2.FullPath.Substring(r2.Root.Length).Count(s => s.Equals('\\'));
+            int layer1 = r1.FullPath.Substring(r1.Root.Length).Count(s => s.Equals(Path.DirectorySeparatorChar));
+            int layer2 = r2.FullPath.Substring(r2.Root.Length).Count(s => s.Equals(Path.DirectorySeparatorChar));
             int compareCount;
             if (layer1 < layer2)
                 compareCount = layer1;
@@ -212,8 +212,8 @@ namespace JALNENIA.BIM.RevitCommonLib
             {
                 // Index 0 of the split is always the empty text before the leading backslash, so
                 // comparison starts at 1.
-                string path1 = folder1.Split(new char[] { '\\' })[i];
-                string path2 = folder2.Split(new char[] { '\\' })[i];
+                string path1 = folder1.Split(new char[] { Path.DirectorySeparatorChar })[i];
+                string path2 = folder2.Split(new char[] { Path.DirectorySeparatorChar })[i];
                 // 若当前的目录相同继续进入下层比较
                 int compareResult = string.Compare(path1, path2, StringComparison.CurrentCulture);
                 if (compareResult > 0)

@@ -14,9 +14,9 @@ namespace JALNENIA.BIM.RevitCommonLib
     public class RfaFile
     {
         /// <summary>
-        /// 无预览图时的预览
+        /// 无预览图时的预览（ImageSource）。Typed object so that the class loads where WPF is missing (Mono).
         /// </summary>
-        private static ImageSource noThumb;
+        private static object noThumb;
         /// <summary>
         /// 当前操作UiApplication
         /// </summary>
@@ -119,7 +119,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 catch (Exception)
                 {
                     // 返回所定义的不含预览图时的预览图
-                    return noThumb;
+                    return (ImageSource)noThumb;
                 }
             }
         }

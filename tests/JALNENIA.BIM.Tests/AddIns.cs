@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using System.IO;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
@@ -34,6 +37,13 @@ namespace JALNENIA.BIM.Tests
         }
 
         public static Document Document(this Host host) => host.UIApplication.ActiveUIDocument.Document;
+
+        /// <summary>The assembly's types that load here: WPF windows, which Mono lacks, are left out.</summary>
+        public static IEnumerable<Type> LoadableTypes(this Assembly assembly)
+        {
+            try { return assembly.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); }
+        }
 
         /// <summary>
         /// Runs action on each open form of type T once it shows, from a timer of the UI thread (a person's answer).

@@ -68,7 +68,7 @@ namespace JALNENIA.BIM.Tests
                 ? "<products><product name=\"Autodesk Revit 2017\" version=\"Revit2017\" installLocation=\"" + revit + "\" /></products>"
                 : "<products />");
             var host = StartOnModel();
-            var commands = typeof(RevitCommandBase).Assembly.GetTypes()
+            var commands = typeof(RevitCommandBase).Assembly.LoadableTypes()
                 .Where(t => t.Name.StartsWith("CallRevit") && !t.Name.StartsWith("CallRevitDim") && !t.Name.StartsWith("CallRevitDrawRoom")).ToList();
             Assert.Equal(30, commands.Count);
             try
@@ -95,7 +95,7 @@ namespace JALNENIA.BIM.Tests
         {
             var host = AddIns.Start();
             var names = host.CommandClassNames().ToList();
-            foreach (Type t in typeof(RevitCommandBase).Assembly.GetTypes().Where(t => typeof(IExternalCommand).IsAssignableFrom(t) && !t.IsAbstract))
+            foreach (Type t in typeof(RevitCommandBase).Assembly.LoadableTypes().Where(t => typeof(IExternalCommand).IsAssignableFrom(t) && !t.IsAbstract))
                 Assert.Contains(t.FullName, names);
         }
 

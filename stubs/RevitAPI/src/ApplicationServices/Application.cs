@@ -26,6 +26,14 @@ namespace Autodesk.Revit.ApplicationServices
 
         public event EventHandler<Autodesk.Revit.DB.Events.DocumentClosingEventArgs> DocumentClosing;
 
+        /// <summary>Stand-in: opens a model file of the stand-in's own format (a family file holds its types and parameters).</summary>
+        public Autodesk.Revit.DB.Document OpenDocumentFile(string fileName)
+        {
+            var document = Autodesk.Revit.DB.Document.Load(fileName);
+            document.Application = this;
+            return document;
+        }
+
         /// <summary>Stand-in: the host raises DocumentClosing before it closes a document.</summary>
         public void OnDocumentClosing(Autodesk.Revit.DB.Document document) =>
             DocumentClosing?.Invoke(document, new Autodesk.Revit.DB.Events.DocumentClosingEventArgs(document));

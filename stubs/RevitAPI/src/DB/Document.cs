@@ -31,6 +31,8 @@ namespace Autodesk.Revit.DB
         public string Title { get; private set; } = "Project1";
         public string PathName { get; private set; } = "";
         public bool IsFamilyDocument { get; private set; }
+        /// <summary>The family's types and parameters; null in a project document.</summary>
+        public FamilyManager FamilyManager { get; private set; }
         /// <summary>Stand-in: a model here has no central model, so it is never workshared.</summary>
         public bool IsWorkshared => false;
         public ApplicationServices.Application Application { get; internal set; }
@@ -70,11 +72,29 @@ namespace Autodesk.Revit.DB
             return gone;
         }
 
-        /// <summary>Reading a family file (.rfa) is the host kernel's work: the stand-in refuses.</summary>
+        /// <summary>Stand-in: loads a family file of the stand-in's own format as a family named after the file, with a
+        /// family symbol for each of its types holding the type's values; false when a family of that name is loaded.</summary>
         public bool LoadFamily(string filename, out Family family)
         {
             CheckModifiable();
-            throw new System.InvalidOperationException("Document.LoadFamily: the stand-in cannot read family files (" + filename + ").");
+            var source = Load(filename);
+            if (!source.IsFamilyDocument) throw new Exceptions.ArgumentException("The file is not a family file: " + filename);
+            string name = Path.GetFileNameWithoutExtension(filename);
+            family = elements.Values.OfType<Family>().FirstOrDefault(f => f.Name == name);
+            if (family != null) return false;
+            family = (Family)Add(new Family { Name = name, category = source.FamilyManager.category });
+            foreach (FamilyType type in source.FamilyManager.Types)
+            {
+                var symbol = (FamilySymbol)Add(new FamilySymbol { Name = type.Name, category = family.category, familyId = family.Id });
+                foreach (var v in type.values) symbol.AddParameter(v.Key.Definition.Name, BuiltInParameter.INVALID, v.Key.StorageType, v.Value);
+            }
+            return true;
+        }
+
+        public bool LoadFamily(string filename)
+        {
+            Family family;
+            return LoadFamily(filename, out family);
         }
 
         public void Save()
@@ -90,6 +110,16 @@ namespace Autodesk.Revit.DB
             PathName = Path.GetFullPath(filepath);
             Title = Path.GetFileNameWithoutExtension(filepath);
         }
+
+        /// <summary>Closes a document that the application opened, saving it first when asked and it has a file.</summary>
+        public bool Close(bool saveModified)
+        {
+            if (IsModifiable) throw new Exceptions.InvalidOperationException("Closing is not allowed while a transaction is open.");
+            if (saveModified && PathName != "") SaveModel(PathName);
+            return true;
+        }
+
+        public ThumbnailImage get_Thumbnail(int size) => new ThumbnailImage();
 
         internal IEnumerable<Element> AllElements => elements.Values;
 

@@ -40,6 +40,8 @@ namespace Autodesk.Revit.DB
 
         public virtual ViewType ViewType => ViewType.Undefined;
         public bool IsTemplate => false;
+        /// <summary>Templates and views of no printable kind are not printed.</summary>
+        public bool CanBePrinted => !IsTemplate && ViewType != ViewType.Undefined;
         public string ViewName => Name;
         public Level GenLevel => document.GetElement(LevelId) as Level;
 
@@ -186,6 +188,21 @@ namespace Autodesk.Revit.DB
     {
         internal FamilyType(string name) { Name = name; }
         public string Name { get; }
+
+        /// <summary>The type's value of each family parameter that has one.</summary>
+        internal readonly Dictionary<FamilyParameter, object> values = new Dictionary<FamilyParameter, object>();
+
+        public bool HasValue(FamilyParameter familyParameter) => values.ContainsKey(familyParameter);
+        public double? AsDouble(FamilyParameter familyParameter) => Value(familyParameter, StorageType.Double) as double?;
+        public int? AsInteger(FamilyParameter familyParameter) => Value(familyParameter, StorageType.Integer) as int?;
+        public string AsString(FamilyParameter familyParameter) => Value(familyParameter, StorageType.String) as string;
+        public ElementId AsElementId(FamilyParameter familyParameter) => Value(familyParameter, StorageType.ElementId) as ElementId;
+
+        object Value(FamilyParameter familyParameter, StorageType storage)
+        {
+            object v;
+            return familyParameter.StorageType == storage && values.TryGetValue(familyParameter, out v) ? v : null;
+        }
     }
 
     /// <summary>Base of the pipe, duct, cable-tray and conduit types.</summary>

@@ -82,4 +82,11 @@ namespace Autodesk.Revit.DB
     }
 
     public enum TemporaryViewMode { RevealHiddenElements, TemporaryHideIsolate, WorksharingDisplay, RevealConstraints, TemporaryViewProperties }
+
+    public enum BuiltInParameterGroup
+    {
+        INVALID = -1, PG_CONSTRAINTS, PG_CONSTRUCTION, PG_GEOMETRY, PG_GRAPHICS, PG_IDENTITY_DATA, PG_MATERIALS, PG_TEXT, PG_DATA, PG_GENERAL
+    }
+
+    public enum ParameterType { Invalid, Text, Integer, Number, Length, Area, Volume, Angle, URL, Material, YesNo, FamilyType }
 }

@@ -62,7 +62,7 @@ namespace Autodesk.Revit.DB
         public override bool PassesFilter(Element element) => filters.All(f => f.PassesFilter(element));
     }
 
-    public class FilteredElementCollector : IEnumerable<Element>
+    public class FilteredElementCollector : IEnumerable<Element>, IDisposable
     {
         readonly Document document;
         readonly ElementId viewId;
@@ -101,6 +101,7 @@ namespace Autodesk.Revit.DB
 
         public IEnumerator<Element> GetEnumerator() => Elements().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        public void Dispose() { }
 
         FilteredElementCollector Where(Func<Element, bool> filter)
         {

@@ -17,6 +17,7 @@ namespace Autodesk.Revit.DB
             var doc = new Document(false) { loading = true };
             doc.Title = (string)root.Attribute("title") ?? Path.GetFileNameWithoutExtension(path);
             doc.IsFamilyDocument = (string)root.Attribute("family") == "true";
+            if (doc.IsFamilyDocument) doc.FamilyManager = FamilyManager.Read(root);
             doc.PathName = Path.GetFullPath(path);
             foreach (XElement x in root.Elements("element"))
             {
@@ -55,7 +56,7 @@ namespace Autodesk.Revit.DB
         public void SaveModel(string path)
         {
             var root = new XElement("model", new XAttribute("title", Title), new XAttribute("family", IsFamilyDocument ? "true" : "false"),
-                new XAttribute("activeView", activeViewId.IntegerValue));
+                new XAttribute("activeView", activeViewId.IntegerValue), FamilyManager?.Write());
             foreach (Element e in elements.Values)
             {
                 var x = new XElement("element", new XAttribute("id", e.Id.IntegerValue), new XAttribute("class", e.GetType().Name),

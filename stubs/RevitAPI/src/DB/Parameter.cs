@@ -10,6 +10,8 @@ namespace Autodesk.Revit.DB
     {
         internal Definition(string name) { Name = name; }
         public string Name { get; }
+        public BuiltInParameterGroup ParameterGroup { get; internal set; } = BuiltInParameterGroup.INVALID;
+        public ParameterType ParameterType { get; internal set; }
     }
 
     public class InternalDefinition : Definition
