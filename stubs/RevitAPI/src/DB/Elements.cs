@@ -192,7 +192,6 @@ namespace Autodesk.Revit.DB
         /// <summary>The type's value of each family parameter that has one.</summary>
         internal readonly Dictionary<FamilyParameter, object> values = new Dictionary<FamilyParameter, object>();
 
-        public bool HasValue(FamilyParameter familyParameter) => values.ContainsKey(familyParameter);
         public double? AsDouble(FamilyParameter familyParameter) => Value(familyParameter, StorageType.Double) as double?;
         public int? AsInteger(FamilyParameter familyParameter) => Value(familyParameter, StorageType.Integer) as int?;
         public string AsString(FamilyParameter familyParameter) => Value(familyParameter, StorageType.String) as string;

@@ -28,8 +28,6 @@ namespace Autodesk.Revit.DB
     {
         readonly List<FamilyType> items;
         internal FamilyTypeSet(IEnumerable<FamilyType> types) { items = types.ToList(); }
-        public int Size => items.Count;
-        public bool IsEmpty => items.Count == 0;
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
