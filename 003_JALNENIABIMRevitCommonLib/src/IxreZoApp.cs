@@ -22,5 +22,10 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             get { return UIApp == null ? null : UIApp.ActiveUIDocument; }
         }
+
+        /// <summary>
+        /// 程序特别要求的默认族库路径；未要求时为null。
+        /// </summary>
+        public static string FamilyLibPath { get; set; }
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using JALNENIA.BIM.RevitCommonLib;
+using JALNENIA.BIM.RevitCommonLib.CommonUI;
 using Xunit;
 
 namespace JALNENIA.BIM.Tests
@@ -124,6 +125,71 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(new[] { "Ref. Level" }, file.GetPrintedViews().Select(v => v.Name));
             Assert.True(file.RfaDoc.IsFamilyDocument);
             Assert.True(file.RfaDoc.Close(false));
+        }
+
+        /// <summary>Answers the next folder dialog: picks the folder, or cancels with none.</summary>
+        static void Browse(string folder)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+                if (form == null) return;
+                timer.Stop();
+                timer.Dispose();
+                if (folder == null) { form.Close(); return; }
+                // Mono's dialog form knows its dialog, whose path its OK button hands back.
+                var dialog = (FolderBrowserDialog)form.GetType().GetField("owner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+                dialog.SelectedPath = folder;
+                form.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void ThePathFormStartsFromTheProgramsLibraryAndKeepsTheFolderBrowsedTo()
+        {
+            string lib = Library(), other = Path.GetDirectoryName(lib);
+            // A command of the session opens the form, as in Revit.
+            Assert.Equal(Autodesk.Revit.UI.Result.Succeeded, AddIns.Start().Run("CommandUpdateFile"));
+            IxreZoApp.FamilyLibPath = lib;
+            try
+            {
+                using (var form = new FilePathForm())
+                {
+                    var seen = new List<string>();
+                    AddIns.Answer<FilePathForm>(f =>
+                    {
+                        var text = f.Controls.Find("txtFamilyPath", true)[0];
+                        var browse = (Button)f.Controls.Find("btnFamilyPath", true)[0];
+                        seen.Add(text.Text);
+                        // A cancelled browse keeps the path; a folder picked replaces it.
+                        Browse(null);
+                        browse.PerformClick();
+                        seen.Add(f.FamilyPath + "|" + text.Text);
+                        Browse(other);
+                        browse.PerformClick();
+                        seen.Add(text.Text);
+                        ((Button)f.Controls.Find("btnOK", true)[0]).PerformClick();
+                    });
+                    Assert.Equal(DialogResult.OK, form.ShowDialog());
+                    Assert.Equal(new[] { lib, lib + "|" + lib, other }, seen);
+                    Assert.Equal(other, form.FamilyPath);
+                }
+                // With no library set by the program the form starts empty.
+                IxreZoApp.FamilyLibPath = null;
+                using (var form = new FilePathForm())
+                {
+                    AddIns.Answer<FilePathForm>(f => f.Close());
+                    form.ShowDialog();
+                    Assert.Null(form.FamilyPath);
+                    Assert.Equal("", form.Controls.Find("txtFamilyPath", true)[0].Text);
+                }
+            }
+            finally
+            {
+                IxreZoApp.FamilyLibPath = null;
+            }
         }
 
         [Fact]
