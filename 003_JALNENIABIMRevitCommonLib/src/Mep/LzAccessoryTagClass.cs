@@ -2,7 +2,6 @@
 
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
-using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
@@ -385,7 +384,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                                      * (,30],(30,90],(90,150],(150,180]
                                      * (-30,0],(0,-90],(-90,-150],(-150,-180]
                                      */
-                                    double tempEndAngle = LzMathAngle.getArcToDegree(angle);
+                                    double tempEndAngle = MathTool.r2d(angle);
                                     #endregion
                                     #region 通过角度是否是水平方向来确定标记采用哪种标记族（水平或自定义）
                                     // Horizontal bands within 30 degrees of 0 or 180 take the

@@ -407,7 +407,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                         // text, once for the Chinese.
                         string s = string.Format(
                             "A opening added. Boundary count:{0}【新增一个预留洞，边界数量：{1}】",
-                            o.BoundaryCuves.Size, o.BoundaryCuves.Size);
+                            o.BoundaryCurves.Size, o.BoundaryCurves.Size);
                         BimLog._iLog.LogInfo(s);
                     }
 
@@ -439,7 +439,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                         Opening o = (Opening)op;
                         string s = string.Format(
                             "A opening added. Boundary count:{0}【新增一个预留洞，边界数量：{1}】",
-                            o.BoundaryCuves.Size, o.BoundaryCuves.Size);
+                            o.BoundaryCurves.Size, o.BoundaryCurves.Size);
                         BimLog._iLog.LogInfo(s);
                     }
 

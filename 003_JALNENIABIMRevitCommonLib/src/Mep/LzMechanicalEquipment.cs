@@ -6,7 +6,6 @@ using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using JALNENIA.BIM.Util.Exception;
 using JALNENIA.BIM.Util.Utility;
 
 namespace JALNENIA.BIM.RevitCommonLib.Mep

@@ -6,16 +6,11 @@ using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.ApplicationServices;
-using ComLib;
-using JALNENIA.ExtensibleStorage;
 
-using JALNENIA.BIMPlat.Common;
 
-using JALNENIA.BIMPlat.EventHandling;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
 using ComLib.BC;
-using JALNENIA.BIM.RevitCommonLib.Methods;
 using Schema = Autodesk.Revit.DB.ExtensibleStorage.Schema;
 
 namespace JALNENIA.BIM.RevitCommonLib.Mep

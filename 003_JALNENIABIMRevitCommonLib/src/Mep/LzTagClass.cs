@@ -6,7 +6,6 @@ using System.Windows;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using ComLib.BC;
 using JALNENIA.BIMPlat.Common;
-using Point = System.Windows.Point;
 using Schema = Autodesk.Revit.DB.ExtensibleStorage.Schema;
 
 namespace JALNENIA.BIM.RevitCommonLib.Mep

@@ -28,6 +28,18 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
         /// <summary>
         /// 水暖设备的管片数量
         /// </summary>
-        RadiatorSliceNum = 5
+        RadiatorSliceNum = 5,
+        /// <summary>
+        /// 仅族名
+        /// </summary>
+        FamilyNameOnly = 8,
+        /// <summary>
+        /// 仅类型名
+        /// </summary>
+        TypeNamePreOnly = 16,
+        /// <summary>
+        /// 给定的文字
+        /// </summary>
+        GivenContent = 32
     }
 }

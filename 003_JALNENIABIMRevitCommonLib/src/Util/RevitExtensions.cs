@@ -49,5 +49,21 @@ namespace JALNENIA.BIM.Util.Utility
             }
             return types.GroupBy(t => t.FamilyName).ToDictionary(g => g.Key, g => g.ToList());
         }
+
+        /// <summary>
+        /// 文档中满足条件的 T 类元素。
+        /// </summary>
+        public static IEnumerable<T> Filter<T>(this Document doc, Func<T, bool> predicate) where T : Element
+        {
+            return new FilteredElementCollector(doc).OfClass(typeof(T)).Cast<T>().Where(predicate);
+        }
+
+        /// <summary>
+        /// 族类型的自定义类型代码（类型注释），如窗为 "CH"；没有时为空串。
+        /// </summary>
+        public static string GetCustomType(this FamilySymbol symbol)
+        {
+            return symbol.get_Parameter(BuiltInParameter.ALL_MODEL_TYPE_COMMENTS)?.AsString() ?? "";
+        }
     }
 }

@@ -25,6 +25,12 @@ namespace Autodesk.Revit.ApplicationServices
         public Autodesk.Revit.Creation.Application Create { get; } = new Autodesk.Revit.Creation.Application();
 
         public event EventHandler<Autodesk.Revit.DB.Events.DocumentClosingEventArgs> DocumentClosing;
+        public event EventHandler<Autodesk.Revit.DB.Events.DocumentChangedEventArgs> DocumentChanged;
+
+        /// <summary>Stand-in: the add-in whose code is running; the host names none, so it is the empty id.</summary>
+        public Autodesk.Revit.DB.AddInId ActiveAddInId { get; set; } = new Autodesk.Revit.DB.AddInId(Guid.Empty);
+
+        internal void OnDocumentChanged(Autodesk.Revit.DB.Events.DocumentChangedEventArgs args) => DocumentChanged?.Invoke(this, args);
 
         /// <summary>Stand-in: the host raises DocumentClosing before it closes a document.</summary>
         public void OnDocumentClosing(Autodesk.Revit.DB.Document document) =>

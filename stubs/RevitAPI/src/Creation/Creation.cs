@@ -38,6 +38,26 @@ namespace Autodesk.Revit.Creation
             return g;
         }
 
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Autodesk.Revit.DB.Structure.StructuralType structuralType) =>
+            FamilyInstance.Place(doc, location, symbol, null, structuralType);
+
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Element host, Autodesk.Revit.DB.Structure.StructuralType structuralType)
+        {
+            if (host == null || host.Document != doc) throw new Exceptions.ArgumentException("The host is not an element of the document.");
+            return FamilyInstance.Place(doc, location, symbol, host, structuralType);
+        }
+
+        /// <summary>Stand-in: an opening of the profile in the host (a floor, a roof); the cut itself is Revit's kernel work.</summary>
+        public Opening NewOpening(Element hostElement, CurveArray profile, bool bPerpendicularFace)
+        {
+            if (hostElement == null || profile.Size == 0) throw new Exceptions.ArgumentException("The host or the profile is missing.");
+            var o = (Opening)doc.Add(new Opening());
+            o.hostId = hostElement.Id;
+            o.LevelId = hostElement.LevelId;
+            foreach (Curve c in profile) o.BoundaryCurves.Append(c);
+            return o;
+        }
+
         public DetailCurve NewDetailCurve(View view, Curve geometryCurve)
         {
             var c = (DetailCurve)doc.Add(geometryCurve is Line ? new DetailLine() : new DetailCurve());

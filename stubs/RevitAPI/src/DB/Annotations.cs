@@ -36,6 +36,12 @@ namespace Autodesk.Revit.DB
             doc.AllElements.OfType<FillPatternElement>().FirstOrDefault(f => f.Name == name);
     }
 
+    /// <summary>A named line pattern.</summary>
+    public class LinePatternElement : Element
+    {
+        internal LinePatternElement() { category = BuiltInCategory.OST_LinePatterns; }
+    }
+
     public class TextNote : Element
     {
         internal TextNote()

@@ -108,7 +108,42 @@ namespace Autodesk.Revit.DB
             e.document = this;
             elements.Add(id, e);
             if (id >= nextId) nextId = id + 1;
+            if (!loading) Bind(e);
             return e;
+        }
+
+        /// <summary>After a commit that added or deleted elements: runs the updaters and raises DocumentChanged with them.</summary>
+        internal void Changed(object snapshot)
+        {
+            var before = new HashSet<ElementId>(((List<KeyValuePair<Element, object[]>>)((object[])snapshot)[0]).Select(kv => kv.Key.Id));
+            var added = elements.Values.Select(e => e.Id).Where(id => !before.Remove(id)).ToList();
+            if (added.Count == 0 && before.Count == 0) return;
+            UpdaterRegistry.Run(this, added, before);
+            Application?.OnDocumentChanged(new Events.DocumentChangedEventArgs(this, added, before));
+        }
+
+        /// <summary>Stand-in: the store is always up to date.</summary>
+        public void Regenerate() { }
+
+        /// <summary>A project document has no family manager (null, as in Revit); opening a family for editing needs
+        /// Revit's kernel.</summary>
+        public FamilyManager FamilyManager => null;
+
+        public Document EditFamily(Family loadedFamily)
+        {
+            throw new System.InvalidOperationException("Document.EditFamily: the stand-in cannot open families for editing.");
+        }
+
+        public bool LoadFamilySymbol(string filename, string name)
+        {
+            Family family;
+            return LoadFamily(filename, out family);
+        }
+
+        public bool LoadFamily(string filename)
+        {
+            Family family;
+            return LoadFamily(filename, out family);
         }
 
         internal object TakeSnapshot() =>

@@ -47,6 +47,7 @@ namespace Autodesk.Revit.DB
         /// <summary>Stand-in: the box round the element's location (curve end points or point); null without a location.</summary>
         public BoundingBoxXYZ get_BoundingBox(View view)
         {
+            if (this is IndependentTag) return ((IndependentTag)this).TextBox();
             var pts = location is LocationCurve ? ((LocationCurve)location).Curve.Tessellate()
                 : location is LocationPoint ? new List<XYZ> { ((LocationPoint)location).Point } : null;
             if (pts == null) return null;

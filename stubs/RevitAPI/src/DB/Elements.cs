@@ -144,6 +144,44 @@ namespace Autodesk.Revit.DB
     {
         internal FilledRegion() { category = BuiltInCategory.OST_DetailComponents; }
         public bool IsMasking { get; internal set; }
+        internal List<CurveLoop> boundaries = new List<CurveLoop>();
+
+        public IList<CurveLoop> GetBoundaries() => boundaries.ToList();
+
+        /// <summary>A region of the given type, bounded by the loops, in a view.</summary>
+        public static FilledRegion Create(Document document, ElementId typeId, ElementId viewId, IList<CurveLoop> boundaries)
+        {
+            if (!(document.GetElement(typeId) is FilledRegionType)) throw new Exceptions.ArgumentException("typeId is not a filled region type.");
+            if (!(document.GetElement(viewId) is View)) throw new Exceptions.ArgumentException("viewId is not a view.");
+            if (boundaries.Count == 0 || boundaries.Any(b => !b.Any())) throw new Exceptions.ArgumentException("The boundaries are empty.");
+            var r = (FilledRegion)document.Add(new FilledRegion());
+            r.OwnerViewId = viewId;
+            r.boundaries = boundaries.ToList();
+            r.SetTypeId(typeId);
+            return r;
+        }
+    }
+
+    /// <summary>A type of filled regions: its name and pattern colour.</summary>
+    public class FilledRegionType : ElementType
+    {
+        internal FilledRegionType() { category = BuiltInCategory.OST_DetailComponents; }
+        Color color = new Color(0, 0, 0);
+
+        public Color Color
+        {
+            get { return color; }
+            set { document?.CheckModifiable(); color = value; }
+        }
+
+        internal override object SaveExtra() => new object[] { base.SaveExtra(), color };
+
+        internal override void RestoreExtra(object state)
+        {
+            var s = (object[])state;
+            base.RestoreExtra(s[0]);
+            color = (Color)s[1];
+        }
     }
 
     public class ElementType : Element
@@ -178,6 +216,9 @@ namespace Autodesk.Revit.DB
         internal ElementId familyId = ElementId.InvalidElementId;
         internal FamilySymbol() { }
         public Family Family => document.GetElement(familyId) as Family;
+        /// <summary>Stand-in: every symbol is ready to be placed.</summary>
+        public bool IsActive => true;
+        public void Activate() { }
         public override string FamilyName => Family?.Name ?? "";
     }
 
@@ -197,6 +238,9 @@ namespace Autodesk.Revit.DB
     public class Family : Element
     {
         internal Family() { }
+
+        /// <summary>Stand-in: kept as the model file's placement attribute; a family without one is placed on a level.</summary>
+        public FamilyPlacementType FamilyPlacementType { get; internal set; } = FamilyPlacementType.OneLevelBased;
 
         public FamilySymbolSet Symbols => new FamilySymbolSet(document.AllElements.OfType<FamilySymbol>().Where(t => t.familyId == Id));
         public Category FamilyCategory => Category;

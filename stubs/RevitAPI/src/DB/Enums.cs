@@ -35,6 +35,20 @@ namespace Autodesk.Revit.DB
         OST_MEPSpaces = -2003600,
         OST_HVAC_Zones = -2008107,
         OST_Viewports = -2000510,
+        OST_DuctFitting = -2008010,
+        OST_DuctAccessory = -2008016,
+        OST_DuctTerminal = -2008013,
+        OST_PipeFitting = -2008049,
+        OST_PipeAccessory = -2008055,
+        OST_Sprinklers = -2008099,
+        OST_ConduitFitting = -2008128,
+        OST_CurveBasedFamilyConduit = -2008134,
+        OST_DuctSystem = -2008015,
+        OST_PipingSystem = -2008043,
+        OST_FloorOpening = -2000898,
+        OST_RvtLinks = -2001352,
+        OST_MechanicalEquipmentTags = -2005015,
+        OST_LinePatterns = -2000120,
     }
 
     public enum BuiltInParameter
@@ -69,7 +83,17 @@ namespace Autodesk.Revit.DB
         VIEW_DISCIPLINE,
         VIEWER_SUBDISCIPLINE,
         ELEM_ASSEMBLY_NAME,
+        RBS_DUCT_SYSTEM_ABBREVIATION_PARAM,
+        RBS_CURVE_WIDTH_PARAM,
+        RBS_CURVE_HEIGHT_PARAM,
+        RBS_PIPE_DIAMETER_PARAM,
+        INSTANCE_SILL_HEIGHT_PARAM,
+        ALL_MODEL_TYPE_COMMENTS,
     }
+
+    public enum BuiltInParameterGroup { INVALID = -1, PG_DATA, PG_TITLE, PG_IFC_ANALYTICAL, PG_CONSTRAINTS, PG_GEOMETRY, PG_TEXT }
+
+    public enum ParameterType { Invalid, Text, Integer, Number, Length, Area, Volume, Angle, URL, Material, YesNo }
 
     public enum ElementTypeGroup { ConduitType }
 

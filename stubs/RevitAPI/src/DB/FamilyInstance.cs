@@ -1,4 +1,6 @@
 // Part of the stand-in for Revit's API: family instances, placed symbols of a family.
+using System.Linq;
+
 namespace Autodesk.Revit.DB.Structure
 {
     public enum StructuralType { NonStructural, Beam, Brace, Column, Footing, UnknownFraming }
@@ -6,11 +8,41 @@ namespace Autodesk.Revit.DB.Structure
 
 namespace Autodesk.Revit.DB
 {
+    public enum FamilyPlacementType
+    {
+        Invalid = -1, OneLevelBased, OneLevelBasedHosted, TwoLevelsBased, ViewBased, WorkPlaneBased, CurveBased, CurveBasedDetail,
+        CurveDrivenStructural, Adaptive
+    }
+
     public class FamilyInstance : Element
     {
+        internal ElementId hostId = ElementId.InvalidElementId;
         internal FamilyInstance() { }
 
         public FamilySymbol Symbol => document.GetElement(GetTypeId()) as FamilySymbol;
         public Structure.StructuralType StructuralType { get; internal set; }
+        public Element Host => document.GetElement(hostId);
+
+        /// <summary>Stand-in: a fitting's or equipment's connectors are not modelled, so the MEP model has no connector manager.</summary>
+        public MEPModel MEPModel => new MEPModel(null);
+
+        /// <summary>Stand-in: a new instance of the symbol at the point, on the active view's level, in the family's category,
+        /// with the instance parameters (and values) of the family's first placed instance, standing for the family's defaults.</summary>
+        internal static FamilyInstance Place(Document document, XYZ location, FamilySymbol symbol, Element host, Structure.StructuralType structuralType)
+        {
+            if (symbol == null || !symbol.IsValidObject) throw new Exceptions.ArgumentException("The symbol is not valid.");
+            var model = document.AllElements.OfType<FamilyInstance>().FirstOrDefault(f => f.Symbol?.familyId == symbol.familyId);
+            var fi = new FamilyInstance { category = symbol.category };
+            document.Add(fi);
+            fi.StructuralType = structuralType;
+            fi.location = new LocationPoint(fi, location);
+            fi.LevelId = document.ActiveView?.LevelId ?? ElementId.InvalidElementId;
+            fi.hostId = host?.Id ?? ElementId.InvalidElementId;
+            if (model != null)
+                foreach (var p in model.parameters.Where(p => p.BuiltInParameter != BuiltInParameter.ELEM_TYPE_PARAM && fi.LookupParameter(p.Definition.Name) == null))
+                    fi.AddParameter(p.Definition.Name, p.BuiltInParameter, p.StorageType, p.value).GUID = p.GUID;
+            fi.SetTypeId(symbol.Id);
+            return fi;
+        }
     }
 }

@@ -65,6 +65,15 @@ namespace Autodesk.Revit.DB
             return l == 0 ? 0 : Math.Acos(Math.Max(-1, Math.Min(1, DotProduct(source) / l)));
         }
 
+        /// <summary>The angle from this vector to the right one, both projected on the plane of the normal, turning
+        /// counterclockwise about the normal: 0 to 2 PI.</summary>
+        public double AngleOnPlaneTo(XYZ right, XYZ normal)
+        {
+            XYZ n = normal.Normalize(), a = Subtract(n.Multiply(DotProduct(n))), b = right.Subtract(n.Multiply(right.DotProduct(n)));
+            double angle = Math.Atan2(a.CrossProduct(b).DotProduct(n), a.DotProduct(b));
+            return angle < 0 ? angle + 2 * Math.PI : angle;
+        }
+
         public static XYZ operator +(XYZ a, XYZ b) => a.Add(b);
         public static XYZ operator -(XYZ a, XYZ b) => a.Subtract(b);
         public static XYZ operator -(XYZ a) => a.Negate();

@@ -1,24 +1,38 @@
 // Part of the stand-in for Revit's API: MEP curves (ducts, pipes), connectors, duct sizes, MEP system types, spaces and zones.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
     /// <summary>Stand-in: a duct or pipe with a connector at each end of its location curve.</summary>
     public class MEPCurve : Element
     {
-        internal MEPCurve() { }
+        internal MEPCurve()
+        {
+            AddParameter("System Abbreviation", BuiltInParameter.RBS_DUCT_SYSTEM_ABBREVIATION_PARAM, StorageType.String, "");
+        }
 
+        Connector[] ends;
+
+        /// <summary>The two end connectors, kept with their connections; each stands at its end of the current curve.</summary>
         public ConnectorManager ConnectorManager
         {
             get
             {
                 var set = new ConnectorSet();
-                var c = (location as LocationCurve)?.Curve;
-                if (c != null) { set.items.Add(new Connector(c.GetEndPoint(0))); set.items.Add(new Connector(c.GetEndPoint(1))); }
+                if ((location as LocationCurve)?.Curve != null)
+                {
+                    if (ends == null) ends = new[] { new Connector(this, 0), new Connector(this, 1) };
+                    set.items.AddRange(ends);
+                }
                 return new ConnectorManager(set);
             }
         }
+
+        public double Diameter => get_Parameter(BuiltInParameter.RBS_PIPE_DIAMETER_PARAM)?.AsDouble() ?? 0;
+        public double Width => get_Parameter(BuiltInParameter.RBS_CURVE_WIDTH_PARAM)?.AsDouble() ?? 0;
+        public double Height => get_Parameter(BuiltInParameter.RBS_CURVE_HEIGHT_PARAM)?.AsDouble() ?? 0;
 
         internal static T Create<T>(Document document, T curve, ElementId systemTypeId, ElementId typeId, ElementId levelId, XYZ start, XYZ end) where T : MEPCurve
         {
@@ -31,17 +45,68 @@ namespace Autodesk.Revit.DB
         }
     }
 
+    public enum ConnectorType { Invalid = 0, End = 1, Curve = 2, Physical = 3, Reference = 4, Logical = 8, MasterSurface = 16, NodeReference = 32, AnyEnd = 129 }
+
+    /// <summary>Stand-in: an end connector of a duct or pipe, or a fixed connector of a family instance (a fitting).</summary>
     public class Connector
     {
-        internal Connector(XYZ origin) { Origin = origin; }
-        public XYZ Origin { get; }
+        readonly int end = -1;
+        readonly XYZ origin;
+        internal readonly List<Connector> refs = new List<Connector>();
+
+        internal Connector(XYZ origin) { this.origin = origin; ConnectorType = ConnectorType.End; }
+        internal Connector(Element owner, int end) { Owner = owner; this.end = end; ConnectorType = ConnectorType.End; }
+        internal Connector(Element owner, XYZ origin) : this(origin) { Owner = owner; }
+
+        public XYZ Origin => end < 0 ? origin : ((LocationCurve)Owner.Location).Curve.GetEndPoint(end);
+        public Element Owner { get; }
+        public ConnectorType ConnectorType { get; internal set; }
+        public bool IsConnected => refs.Count > 0;
+
+        /// <summary>The connectors joined to this one.</summary>
+        public ConnectorSet AllRefs
+        {
+            get
+            {
+                var set = new ConnectorSet();
+                set.items.AddRange(refs);
+                return set;
+            }
+        }
+
+        public void ConnectTo(Connector connector)
+        {
+            Owner?.Document?.CheckModifiable();
+            if (refs.Contains(connector)) throw new Exceptions.InvalidOperationException("The connectors are already connected.");
+            refs.Add(connector);
+            connector.refs.Add(this);
+        }
+
+        public void DisconnectFrom(Connector connector)
+        {
+            Owner?.Document?.CheckModifiable();
+            refs.Remove(connector);
+            connector.refs.Remove(this);
+        }
     }
 
     public class ConnectorSet : IEnumerable
     {
         internal readonly List<Connector> items = new List<Connector>();
         public int Size => items.Count;
+        public bool IsEmpty => items.Count == 0;
         public IEnumerator GetEnumerator() => items.GetEnumerator();
+        public ConnectorSetIterator ForwardIterator() => new ConnectorSetIterator(items);
+    }
+
+    public class ConnectorSetIterator : IEnumerator
+    {
+        readonly List<Connector> items;
+        int index = -1;
+        internal ConnectorSetIterator(List<Connector> items) { this.items = items; }
+        public object Current => items[index];
+        public bool MoveNext() => ++index < items.Count;
+        public void Reset() => index = -1;
     }
 
     public class ConnectorManager
@@ -50,10 +115,71 @@ namespace Autodesk.Revit.DB
         public ConnectorSet Connectors { get; }
     }
 
-    /// <summary>Base of the piping and duct system types.</summary>
+    /// <summary>The MEP part of a family instance: its connectors (a fitting's, kept on the instance); null connectors for others.</summary>
+    public class MEPModel
+    {
+        internal MEPModel(ConnectorManager connectorManager) { ConnectorManager = connectorManager; }
+        public ConnectorManager ConnectorManager { get; }
+    }
+
+    public enum MEPSystemClassification
+    {
+        UndefinedSystemClassification = 0, SupplyAir = 1, ReturnAir = 2, ExhaustAir = 3, SupplyHydronic = 7, ReturnHydronic = 8,
+        DomesticHotWater = 9, DomesticColdWater = 10, Sanitary = 11, Vent = 12, Storm = 13, FireProtectWet = 19, FireProtectDry = 20,
+        FireProtectPreaction = 21, FireProtectOther = 22, OtherPipe = 23, PowerCircuit = 24, Fitting = 25, Global = 26,
+        DataCircuit = 27, CommunicationCircuit = 28, Controls = 29, SecurityCircuit = 30, FireAlarmCircuit = 31, NurseCallCircuit = 32,
+        Other = 33
+    }
+
+    /// <summary>Base of the piping and duct system types: classification, abbreviation and graphics, kept as given.
+    /// Stand-in: SystemClassification can be set, as this project's code does.</summary>
     public class MEPSystemType : ElementType
     {
         internal MEPSystemType() { }
+
+        Color lineColor = Color.InvalidColorValue;
+        MEPSystemClassification classification;
+        ElementId linePatternId = ElementId.InvalidElementId;
+        int lineWeight = -1;
+
+        public MEPSystemClassification SystemClassification
+        {
+            get { return classification; }
+            set { document?.CheckModifiable(); classification = value; }
+        }
+
+        public string Abbreviation
+        {
+            get { return LookupParameter("Abbreviation")?.AsString() ?? ""; }
+            set { (LookupParameter("Abbreviation") ?? AddParameter("Abbreviation", BuiltInParameter.INVALID, StorageType.String, "")).Set(value); }
+        }
+
+        public Color LineColor
+        {
+            get { return lineColor; }
+            set { document?.CheckModifiable(); lineColor = value; }
+        }
+
+        public ElementId LinePatternId
+        {
+            get { return linePatternId; }
+            set { document?.CheckModifiable(); linePatternId = value; }
+        }
+
+        public int LineWeight
+        {
+            get { return lineWeight; }
+            set { document?.CheckModifiable(); lineWeight = value; }
+        }
+
+        internal override object SaveExtra() => new object[] { base.SaveExtra(), lineColor, classification, linePatternId, lineWeight };
+
+        internal override void RestoreExtra(object state)
+        {
+            var s = (object[])state;
+            base.RestoreExtra(s[0]);
+            lineColor = (Color)s[1]; classification = (MEPSystemClassification)s[2]; linePatternId = (ElementId)s[3]; lineWeight = (int)s[4];
+        }
     }
 }
 
@@ -73,10 +199,25 @@ namespace Autodesk.Revit.DB.Mechanical
 
     public class Duct : MEPCurve
     {
-        internal Duct() { category = BuiltInCategory.OST_DuctCurves; }
+        internal Duct()
+        {
+            category = BuiltInCategory.OST_DuctCurves;
+            AddParameter("Width", BuiltInParameter.RBS_CURVE_WIDTH_PARAM, StorageType.Double, 0.0);
+            AddParameter("Height", BuiltInParameter.RBS_CURVE_HEIGHT_PARAM, StorageType.Double, 0.0);
+        }
 
         public static Duct Create(Document document, ElementId systemTypeId, ElementId ductTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint) =>
             Create(document, new Duct(), systemTypeId, ductTypeId, levelId, startPoint, endPoint);
+    }
+
+    public class DuctType : MEPCurveType
+    {
+        internal DuctType() { category = BuiltInCategory.OST_DuctCurves; }
+    }
+
+    public class MechanicalSystemType : MEPSystemType
+    {
+        internal MechanicalSystemType() { category = BuiltInCategory.OST_DuctSystem; }
     }
 
     public class DuctSizes : List<double> { internal DuctSizes() { } }
@@ -101,12 +242,26 @@ namespace Autodesk.Revit.DB.Plumbing
 {
     public class Pipe : MEPCurve
     {
-        internal Pipe() { category = BuiltInCategory.OST_PipeCurves; }
+        internal Pipe()
+        {
+            category = BuiltInCategory.OST_PipeCurves;
+            AddParameter("Diameter", BuiltInParameter.RBS_PIPE_DIAMETER_PARAM, StorageType.Double, 0.0);
+        }
 
         public static Pipe Create(Document document, ElementId systemTypeId, ElementId pipeTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint) =>
             Create(document, new Pipe(), systemTypeId, pipeTypeId, levelId, startPoint, endPoint);
 
         public static Pipe Create(Document document, ElementId pipeTypeId, ElementId levelId, Connector startConnector, Connector endConnector) =>
             Create(document, new Pipe(), ElementId.InvalidElementId, pipeTypeId, levelId, startConnector.Origin, endConnector.Origin);
+    }
+
+    public class PipeType : MEPCurveType
+    {
+        internal PipeType() { category = BuiltInCategory.OST_PipeCurves; }
+    }
+
+    public class PipingSystemType : MEPSystemType
+    {
+        internal PipingSystemType() { category = BuiltInCategory.OST_PipingSystem; }
     }
 }

@@ -18,6 +18,9 @@ namespace Autodesk.Revit.DB
             doc.Title = (string)root.Attribute("title") ?? Path.GetFileNameWithoutExtension(path);
             doc.IsFamilyDocument = (string)root.Attribute("family") == "true";
             doc.PathName = Path.GetFullPath(path);
+            foreach (XElement b in root.Elements("binding"))
+                doc.bindings.Add(new KeyValuePair<XElement, BuiltInCategory[]>(b, ((string)b.Attribute("categories")).Split(' ')
+                    .Select(c => (BuiltInCategory)Enum.Parse(typeof(BuiltInCategory), c)).ToArray()));
             foreach (XElement x in root.Elements("element"))
             {
                 string cls = (string)x.Attribute("class");
@@ -35,6 +38,8 @@ namespace Autodesk.Revit.DB
                     ((View)e).hidden = new HashSet<ElementId>(((string)x.Attribute("hidden")).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(i => new ElementId(int.Parse(i))));
                 if (x.Attribute("viewFamily") != null) ((ViewFamilyType)e).ViewFamily = (ViewFamily)Enum.Parse(typeof(ViewFamily), (string)x.Attribute("viewFamily"));
                 if (x.Attribute("masking") != null) ((FilledRegion)e).IsMasking = (string)x.Attribute("masking") == "true";
+                if (x.Attribute("host") != null) ((FamilyInstance)e).hostId = new ElementId((int)x.Attribute("host"));
+                if (x.Attribute("placement") != null) ((Family)e).FamilyPlacementType = (FamilyPlacementType)Enum.Parse(typeof(FamilyPlacementType), (string)x.Attribute("placement"));
                 XElement c = x.Element("curve"), p = x.Element("point"), pl = x.Element("plane");
                 if (c != null)
                     e.location = new LocationCurve(e, (string)c.Attribute("kind") == "arc"
@@ -55,7 +60,7 @@ namespace Autodesk.Revit.DB
         public void SaveModel(string path)
         {
             var root = new XElement("model", new XAttribute("title", Title), new XAttribute("family", IsFamilyDocument ? "true" : "false"),
-                new XAttribute("activeView", activeViewId.IntegerValue));
+                new XAttribute("activeView", activeViewId.IntegerValue), bindings.Select(b => b.Key));
             foreach (Element e in elements.Values)
             {
                 var x = new XElement("element", new XAttribute("id", e.Id.IntegerValue), new XAttribute("class", e.GetType().Name),
@@ -69,6 +74,8 @@ namespace Autodesk.Revit.DB
                 if ((e as View)?.hidden.Count > 0) x.Add(new XAttribute("hidden", string.Join(" ", ((View)e).hidden.Select(i => i.IntegerValue))));
                 if (e is ViewFamilyType) x.Add(new XAttribute("viewFamily", ((ViewFamilyType)e).ViewFamily));
                 if (e is FilledRegion) x.Add(new XAttribute("masking", ((FilledRegion)e).IsMasking ? "true" : "false"));
+                if ((e as FamilyInstance)?.hostId.IntegerValue > 0) x.Add(new XAttribute("host", ((FamilyInstance)e).hostId.IntegerValue));
+                if (e is Family) x.Add(new XAttribute("placement", ((Family)e).FamilyPlacementType));
                 var lc = e.location as LocationCurve;
                 if (lc != null)
                     x.Add(lc.Curve is Arc
@@ -93,6 +100,15 @@ namespace Autodesk.Revit.DB
                 root.Add(x);
             }
             new XDocument(root).Save(path);
+        }
+
+        /// <summary>The model file's project parameters: a binding (a param row with the categories it is bound to) gives each
+        /// new element of those categories the parameter, with the binding's value as its start.</summary>
+        readonly List<KeyValuePair<XElement, BuiltInCategory[]>> bindings = new List<KeyValuePair<XElement, BuiltInCategory[]>>();
+
+        void Bind(Element e)
+        {
+            foreach (var b in bindings.Where(b => b.Value.Contains(e.category) && !(e is ElementType))) ReadParam(e, b.Key);
         }
 
         static void ReadParam(Element e, XElement x)

@@ -10,6 +10,7 @@ namespace Autodesk.Revit.DB
     {
         internal Definition(string name) { Name = name; }
         public string Name { get; }
+        public BuiltInParameterGroup ParameterGroup { get; internal set; } = BuiltInParameterGroup.PG_DATA;
     }
 
     public class InternalDefinition : Definition
@@ -63,6 +64,16 @@ namespace Autodesk.Revit.DB
         public bool Set(double value) => Assign(StorageType.Double, value);
         public bool Set(int value) => Assign(StorageType.Integer, value);
         public bool Set(ElementId value) => Assign(StorageType.ElementId, value);
+
+        /// <summary>Stand-in: numbers are read in internal units (as AsValueString shows them); text and ids are refused.</summary>
+        public bool SetValueString(string valueString)
+        {
+            double d;
+            int i;
+            if (StorageType == StorageType.Double && double.TryParse(valueString, NumberStyles.Float, CultureInfo.InvariantCulture, out d)) return !IsReadOnly && Set(d);
+            if (StorageType == StorageType.Integer && int.TryParse(valueString, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) return !IsReadOnly && Set(i);
+            return false;
+        }
 
         bool Assign(StorageType storage, object v)
         {

@@ -17,6 +17,25 @@ namespace Autodesk.Revit.DB
         {
             throw new System.InvalidOperationException("Face.Intersect needs Revit's kernel.");
         }
+
+        public double Area => throw new System.InvalidOperationException("Face.Area needs Revit's kernel.");
+
+        public XYZ ComputeNormal(UV point)
+        {
+            throw new System.InvalidOperationException("Face.ComputeNormal needs Revit's kernel.");
+        }
+
+        public BoundingBoxUV GetBoundingBox()
+        {
+            throw new System.InvalidOperationException("Face.GetBoundingBox needs Revit's kernel.");
+        }
+    }
+
+    public class BoundingBoxUV
+    {
+        public BoundingBoxUV(double minU, double minV, double maxU, double maxV) { Min = new UV(minU, minV); Max = new UV(maxU, maxV); }
+        public UV Min { get; set; }
+        public UV Max { get; set; }
     }
 
     public class PlanarFace : Face { internal PlanarFace() { } }

@@ -30,7 +30,9 @@ namespace Autodesk.Revit.DB
         {
             CheckStarted();
             document.openTransaction = null;
-            return status = TransactionStatus.Committed;
+            status = TransactionStatus.Committed;
+            document.Changed(snapshot);
+            return status;
         }
 
         public TransactionStatus RollBack()

@@ -41,6 +41,9 @@ namespace Autodesk.Revit.DB
 
         /// <summary>The view's right direction: the X axis of its crop box, as Revit keeps it.</summary>
         public XYZ RightDirection => cropBox.Transform.BasisX;
+        public XYZ UpDirection => cropBox.Transform.BasisY;
+        /// <summary>Towards the viewer: the Z axis of the crop box (up, out of a plan).</summary>
+        public XYZ ViewDirection => cropBox.Transform.BasisZ;
 
         /// <summary>Keeps a copy of the settings, as Revit does.</summary>
         public void SetElementOverrides(ElementId elementId, OverrideGraphicSettings overrideGraphicSettings)

@@ -1,5 +1,7 @@
 // Part of the stand-in for Revit's API: the document event arguments (Autodesk.Revit.DB.Events).
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB.Events
 {
@@ -7,5 +9,21 @@ namespace Autodesk.Revit.DB.Events
     {
         public DocumentClosingEventArgs(Document document) { Document = document; }
         public Document Document { get; }
+    }
+
+    /// <summary>Stand-in: the elements that a committed transaction added and deleted; changes to kept elements are not tracked.</summary>
+    public class DocumentChangedEventArgs : EventArgs
+    {
+        readonly Document document;
+        readonly ICollection<ElementId> added, deleted;
+        internal DocumentChangedEventArgs(Document document, ICollection<ElementId> added, ICollection<ElementId> deleted)
+        {
+            this.document = document; this.added = added; this.deleted = deleted;
+        }
+
+        public Document GetDocument() => document;
+        public ICollection<ElementId> GetAddedElementIds() => added.ToList();
+        public ICollection<ElementId> GetDeletedElementIds() => deleted.ToList();
+        public ICollection<ElementId> GetModifiedElementIds() => new List<ElementId>();
     }
 }

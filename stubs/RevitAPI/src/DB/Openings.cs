@@ -1,0 +1,13 @@
+// Part of the stand-in for Revit's API: openings cut in a host (Opening), made by Document.Create.NewOpening.
+namespace Autodesk.Revit.DB
+{
+    public class Opening : Element
+    {
+        internal ElementId hostId = ElementId.InvalidElementId;
+        internal Opening() { category = BuiltInCategory.OST_FloorOpening; }
+
+        public Element Host => document.GetElement(hostId);
+        public CurveArray BoundaryCurves { get; } = new CurveArray();
+        public bool IsRectBoundary => false;
+    }
+}
