@@ -175,9 +175,19 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                         trans.Commit();
                     }
                     // Skips the point when it is below sill height (measured from the bottom of
-                    // the host wall's bounding box) or above 30 × 12 = 360 internal units.
+                    // the host wall's bounding box) or above 30 × 12 = 360 internal units, and
+                    // deletes the copy placed for the check.
                     if (point.Z < fi.get_Parameter(BuiltInParameter.INSTANCE_SILL_HEIGHT_PARAM).AsDouble() + window.Host.get_BoundingBox(null).Min.Z ||
-                        point.Z > 30 * 12) continue;
+                        point.Z > 30 * 12)
+                    {
+                        using (var trans = new Transaction(doc, "Delete window"))
+                        {
+                            trans.Start();
+                            doc.Delete(fi.Id);
+                            trans.Commit();
+                        }
+                        continue;
+                    }
                     //符合条件，得到放置的必要参数
                     List<Tuple<string, string, string>> parameterInfo = new List<Tuple<string, string, string>>();
                     foreach (Parameter param in fi.Parameters)
