@@ -52,7 +52,6 @@ namespace Autodesk.Revit.Creation
         {
             if (hostElement == null || profile.Size == 0) throw new Exceptions.ArgumentException("The host or the profile is missing.");
             var o = (Opening)doc.Add(new Opening());
-            o.hostId = hostElement.Id;
             o.LevelId = hostElement.LevelId;
             foreach (Curve c in profile) o.BoundaryCurves.Append(c);
             return o;

@@ -118,8 +118,8 @@ namespace Autodesk.Revit.DB
             var before = new HashSet<ElementId>(((List<KeyValuePair<Element, object[]>>)((object[])snapshot)[0]).Select(kv => kv.Key.Id));
             var added = elements.Values.Select(e => e.Id).Where(id => !before.Remove(id)).ToList();
             if (added.Count == 0 && before.Count == 0) return;
-            UpdaterRegistry.Run(this, added, before);
-            Application?.OnDocumentChanged(new Events.DocumentChangedEventArgs(this, added, before));
+            UpdaterRegistry.Run(this, added);
+            Application?.OnDocumentChanged(new Events.DocumentChangedEventArgs(added));
         }
 
         /// <summary>Stand-in: the store is always up to date.</summary>

@@ -217,7 +217,6 @@ namespace Autodesk.Revit.DB
         internal FamilySymbol() { }
         public Family Family => document.GetElement(familyId) as Family;
         /// <summary>Stand-in: every symbol is ready to be placed.</summary>
-        public bool IsActive => true;
         public void Activate() { }
         public override string FamilyName => Family?.Name ?? "";
     }

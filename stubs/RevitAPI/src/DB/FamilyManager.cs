@@ -16,7 +16,6 @@ namespace Autodesk.Revit.DB
     {
         readonly List<FamilyParameter> items;
         internal FamilyParameterSet(IEnumerable<FamilyParameter> parameters) { items = parameters.ToList(); }
-        public int Size => items.Count;
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 

@@ -15,7 +15,7 @@ namespace Autodesk.Revit.DB
 
         Connector[] ends;
 
-        /// <summary>The two end connectors, kept with their connections; each stands at its end of the current curve.</summary>
+        /// <summary>The two end connectors, each at its end of the current curve.</summary>
         public ConnectorManager ConnectorManager
         {
             get
@@ -47,54 +47,28 @@ namespace Autodesk.Revit.DB
 
     public enum ConnectorType { Invalid = 0, End = 1, Curve = 2, Physical = 3, Reference = 4, Logical = 8, MasterSurface = 16, NodeReference = 32, AnyEnd = 129 }
 
-    /// <summary>Stand-in: an end connector of a duct or pipe, or a fixed connector of a family instance (a fitting).</summary>
+    /// <summary>Stand-in: an end connector of a duct or pipe. Joining connectors (and fittings) is not modelled, so a
+    /// connector has no references.</summary>
     public class Connector
     {
         readonly int end = -1;
         readonly XYZ origin;
-        internal readonly List<Connector> refs = new List<Connector>();
 
         internal Connector(XYZ origin) { this.origin = origin; ConnectorType = ConnectorType.End; }
         internal Connector(Element owner, int end) { Owner = owner; this.end = end; ConnectorType = ConnectorType.End; }
-        internal Connector(Element owner, XYZ origin) : this(origin) { Owner = owner; }
 
         public XYZ Origin => end < 0 ? origin : ((LocationCurve)Owner.Location).Curve.GetEndPoint(end);
         public Element Owner { get; }
-        public ConnectorType ConnectorType { get; internal set; }
-        public bool IsConnected => refs.Count > 0;
+        public ConnectorType ConnectorType { get; }
 
-        /// <summary>The connectors joined to this one.</summary>
-        public ConnectorSet AllRefs
-        {
-            get
-            {
-                var set = new ConnectorSet();
-                set.items.AddRange(refs);
-                return set;
-            }
-        }
-
-        public void ConnectTo(Connector connector)
-        {
-            Owner?.Document?.CheckModifiable();
-            if (refs.Contains(connector)) throw new Exceptions.InvalidOperationException("The connectors are already connected.");
-            refs.Add(connector);
-            connector.refs.Add(this);
-        }
-
-        public void DisconnectFrom(Connector connector)
-        {
-            Owner?.Document?.CheckModifiable();
-            refs.Remove(connector);
-            connector.refs.Remove(this);
-        }
+        /// <summary>The connectors joined to this one: none here.</summary>
+        public ConnectorSet AllRefs => new ConnectorSet();
     }
 
     public class ConnectorSet : IEnumerable
     {
         internal readonly List<Connector> items = new List<Connector>();
         public int Size => items.Count;
-        public bool IsEmpty => items.Count == 0;
         public IEnumerator GetEnumerator() => items.GetEnumerator();
         public ConnectorSetIterator ForwardIterator() => new ConnectorSetIterator(items);
     }

@@ -3,11 +3,7 @@ namespace Autodesk.Revit.DB
 {
     public class Opening : Element
     {
-        internal ElementId hostId = ElementId.InvalidElementId;
         internal Opening() { category = BuiltInCategory.OST_FloorOpening; }
-
-        public Element Host => document.GetElement(hostId);
         public CurveArray BoundaryCurves { get; } = new CurveArray();
-        public bool IsRectBoundary => false;
     }
 }

@@ -33,9 +33,9 @@ namespace Autodesk.Revit.DB
 
     public class BoundingBoxUV
     {
-        public BoundingBoxUV(double minU, double minV, double maxU, double maxV) { Min = new UV(minU, minV); Max = new UV(maxU, maxV); }
-        public UV Min { get; set; }
-        public UV Max { get; set; }
+        internal BoundingBoxUV() { }
+        public UV Min { get; }
+        public UV Max { get; }
     }
 
     public class PlanarFace : Face { internal PlanarFace() { } }

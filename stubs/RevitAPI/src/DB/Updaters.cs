@@ -26,18 +26,15 @@ namespace Autodesk.Revit.DB
         FloorsRoofsStructuralWalls, Structure, DoorsOpeningsWindows, RoomsSpacesZones, InteriorWalls, FreeStandingComponents, Views
     }
 
-    /// <summary>What a trigger watches: additions, deletions or any change.</summary>
+    /// <summary>What a trigger watches; only additions are modelled.</summary>
     public class ChangeType
     {
-        internal readonly int kind;
-        internal ChangeType(int kind) { this.kind = kind; }
+        internal ChangeType() { }
     }
 
     public partial class Element
     {
-        public static ChangeType GetChangeTypeElementAddition() => new ChangeType(1);
-        public static ChangeType GetChangeTypeElementDeletion() => new ChangeType(2);
-        public static ChangeType GetChangeTypeAny() => new ChangeType(3);
+        public static ChangeType GetChangeTypeElementAddition() => new ChangeType();
     }
 
     public interface IUpdater
@@ -52,33 +49,25 @@ namespace Autodesk.Revit.DB
     public class UpdaterData
     {
         readonly Document document;
-        readonly ICollection<ElementId> added, deleted;
-        internal UpdaterData(Document document, ICollection<ElementId> added, ICollection<ElementId> deleted)
-        {
-            this.document = document; this.added = added; this.deleted = deleted;
-        }
+        readonly ICollection<ElementId> added;
+        internal UpdaterData(Document document, ICollection<ElementId> added) { this.document = document; this.added = added; }
 
         public Document GetDocument() => document;
         public ICollection<ElementId> GetAddedElementIds() => added.ToList();
-        public ICollection<ElementId> GetDeletedElementIds() => deleted.ToList();
-        /// <summary>Stand-in: changes to kept elements are not tracked, so none is reported.</summary>
-        public ICollection<ElementId> GetModifiedElementIds() => new List<ElementId>();
     }
 
     /// <summary>Stand-in: the session's updaters. A trigger watches the given elements, or those passing a filter, for
-    /// additions or deletions. Revit runs the updaters inside the committing transaction; here they run just after it
+    /// additions. Revit runs the updaters inside the committing transaction; here they run just after it
     /// closes (an updater may then start its own transactions), and not again for what they change themselves.</summary>
     public static class UpdaterRegistry
     {
-        class Trigger { public Document Document; public HashSet<ElementId> Ids; public ElementFilter Filter; public ChangeType Change; }
+        class Trigger { public Document Document; public HashSet<ElementId> Ids; public ElementFilter Filter; }
 
         static readonly Dictionary<UpdaterId, IUpdater> updaters = new Dictionary<UpdaterId, IUpdater>();
         static readonly Dictionary<UpdaterId, List<Trigger>> triggers = new Dictionary<UpdaterId, List<Trigger>>();
         static bool running;
 
         public static bool IsUpdaterRegistered(UpdaterId id) => updaters.ContainsKey(id);
-
-        public static void RegisterUpdater(IUpdater updater) => RegisterUpdater(updater, false);
 
         public static void RegisterUpdater(IUpdater updater, bool isOptional)
         {
@@ -94,13 +83,10 @@ namespace Autodesk.Revit.DB
         }
 
         public static void AddTrigger(UpdaterId id, Document document, ICollection<ElementId> elementIds, ChangeType change) =>
-            Add(id, new Trigger { Document = document, Ids = new HashSet<ElementId>(elementIds), Change = change });
+            Add(id, new Trigger { Document = document, Ids = new HashSet<ElementId>(elementIds) });
 
         public static void AddTrigger(UpdaterId id, Document document, ElementFilter filter, ChangeType change) =>
-            Add(id, new Trigger { Document = document, Filter = filter, Change = change });
-
-        public static void AddTrigger(UpdaterId id, ElementFilter filter, ChangeType change) =>
-            Add(id, new Trigger { Filter = filter, Change = change });
+            Add(id, new Trigger { Document = document, Filter = filter });
 
         static void Add(UpdaterId id, Trigger trigger)
         {
@@ -108,8 +94,8 @@ namespace Autodesk.Revit.DB
             triggers[id].Add(trigger);
         }
 
-        /// <summary>Called by a committed transaction with the elements it added and deleted.</summary>
-        internal static void Run(Document document, ICollection<ElementId> added, ICollection<ElementId> deleted)
+        /// <summary>Called by a committed transaction with the elements it added.</summary>
+        internal static void Run(Document document, ICollection<ElementId> added)
         {
             if (running) return;
             running = true;
@@ -117,12 +103,9 @@ namespace Autodesk.Revit.DB
             {
                 foreach (var kv in updaters.ToList())
                 {
-                    var ts = triggers[kv.Key].Where(t => t.Document == null || t.Document == document).ToList();
-                    Func<ElementId, int, bool> watched = (id, kind) => ts.Any(t => (t.Change.kind & kind) != 0 &&
-                        (t.Ids != null ? t.Ids.Contains(id) : kind == 2 || t.Filter.PassesFilter(document.GetElement(id))));
-                    var a = added.Where(id => watched(id, 1)).ToList();
-                    var d = deleted.Where(id => watched(id, 2)).ToList();
-                    if (a.Count > 0 || d.Count > 0) kv.Value.Execute(new UpdaterData(document, a, d));
+                    var ts = triggers[kv.Key].Where(t => t.Document == document).ToList();
+                    var a = added.Where(id => ts.Any(t => t.Ids != null ? t.Ids.Contains(id) : t.Filter.PassesFilter(document.GetElement(id)))).ToList();
+                    if (a.Count > 0) kv.Value.Execute(new UpdaterData(document, a));
                 }
             }
             finally { running = false; }

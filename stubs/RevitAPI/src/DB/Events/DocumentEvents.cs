@@ -11,19 +11,11 @@ namespace Autodesk.Revit.DB.Events
         public Document Document { get; }
     }
 
-    /// <summary>Stand-in: the elements that a committed transaction added and deleted; changes to kept elements are not tracked.</summary>
+    /// <summary>Stand-in: the elements that a committed transaction added.</summary>
     public class DocumentChangedEventArgs : EventArgs
     {
-        readonly Document document;
-        readonly ICollection<ElementId> added, deleted;
-        internal DocumentChangedEventArgs(Document document, ICollection<ElementId> added, ICollection<ElementId> deleted)
-        {
-            this.document = document; this.added = added; this.deleted = deleted;
-        }
-
-        public Document GetDocument() => document;
+        readonly ICollection<ElementId> added;
+        internal DocumentChangedEventArgs(ICollection<ElementId> added) { this.added = added; }
         public ICollection<ElementId> GetAddedElementIds() => added.ToList();
-        public ICollection<ElementId> GetDeletedElementIds() => deleted.ToList();
-        public ICollection<ElementId> GetModifiedElementIds() => new List<ElementId>();
     }
 }
