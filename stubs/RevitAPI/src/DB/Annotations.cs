@@ -1,4 +1,4 @@
-// Part of the stand-in for Revit's API: line subclasses, the curve-element filter, fill patterns and text notes (with their
+// Part of the stand-in for Revit's API: line subclasses, the curve-element filter, fill and line patterns and text notes (with their
 // alignment, width and leaders).
 using System.Collections.Generic;
 using System.Linq;

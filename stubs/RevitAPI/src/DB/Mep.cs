@@ -1,4 +1,4 @@
-// Part of the stand-in for Revit's API: MEP curves (ducts, pipes), connectors, duct sizes, MEP system types, spaces and zones.
+// Part of the stand-in for Revit's API: MEP curves (ducts, pipes) and their types, connectors, the MEP model of family instances, duct sizes, MEP system types, spaces and zones.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
