@@ -29,6 +29,12 @@ namespace Autodesk.Revit.ApplicationServices
             System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Autodesk", "Revit", VersionName ?? "");
 
         public event EventHandler<Autodesk.Revit.DB.Events.DocumentClosingEventArgs> DocumentClosing;
+        public event EventHandler<Autodesk.Revit.DB.Events.DocumentChangedEventArgs> DocumentChanged;
+
+        /// <summary>Stand-in: the add-in whose code is running; the host names none, so it is the empty id.</summary>
+        public Autodesk.Revit.DB.AddInId ActiveAddInId { get; set; } = new Autodesk.Revit.DB.AddInId(Guid.Empty);
+
+        internal void OnDocumentChanged(Autodesk.Revit.DB.Events.DocumentChangedEventArgs args) => DocumentChanged?.Invoke(this, args);
 
         /// <summary>Stand-in: opens a model file of the stand-in's own format (a family file holds its types and parameters).</summary>
         public Autodesk.Revit.DB.Document OpenDocumentFile(string fileName)

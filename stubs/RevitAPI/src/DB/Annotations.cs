@@ -1,4 +1,4 @@
-// Part of the stand-in for Revit's API: line subclasses, the curve-element filter, fill patterns and text notes (with their
+// Part of the stand-in for Revit's API: line subclasses, the curve-element filter, fill and line patterns and text notes (with their
 // alignment, width and leaders).
 using System.Collections.Generic;
 using System.Linq;
@@ -34,6 +34,12 @@ namespace Autodesk.Revit.DB
 
         public static FillPatternElement GetFillPatternElementByName(Document doc, FillPatternTarget target, string name) =>
             doc.AllElements.OfType<FillPatternElement>().FirstOrDefault(f => f.Name == name);
+    }
+
+    /// <summary>A named line pattern.</summary>
+    public class LinePatternElement : Element
+    {
+        internal LinePatternElement() { category = BuiltInCategory.OST_LinePatterns; }
     }
 
     public class TextNote : Element

@@ -24,6 +24,13 @@ namespace Autodesk.Revit.DB
         public string Formula { get; }
     }
 
+    public class FamilyParameterSet : IEnumerable
+    {
+        readonly List<FamilyParameter> items;
+        internal FamilyParameterSet(IEnumerable<FamilyParameter> parameters) { items = parameters.ToList(); }
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
     public class FamilyTypeSet : IEnumerable
     {
         readonly List<FamilyType> items;
@@ -44,6 +51,22 @@ namespace Autodesk.Revit.DB
 
         public FamilyTypeSet Types => new FamilyTypeSet(types);
         public IList<FamilyParameter> GetParameters() => parameters.ToList();
+        public FamilyParameterSet Parameters => new FamilyParameterSet(parameters);
+
+        public FamilyParameter AddParameter(string parameterName, BuiltInParameterGroup parameterGroup, ParameterType parameterType, bool isInstance)
+        {
+            var p = new FamilyParameter(parameterName, parameterGroup, parameterType,
+                parameterType == ParameterType.Text ? StorageType.String : parameterType == ParameterType.Integer || parameterType == ParameterType.YesNo
+                    ? StorageType.Integer : StorageType.Double, null);
+            parameters.Add(p);
+            return p;
+        }
+
+        /// <summary>Sets the parameter's value in the current type.</summary>
+        public void Set(FamilyParameter familyParameter, string value) => CurrentType.values[familyParameter] = value;
+        public void Set(FamilyParameter familyParameter, double value) => CurrentType.values[familyParameter] = value;
+        public void Set(FamilyParameter familyParameter, int value) => CurrentType.values[familyParameter] = value;
+        public void Set(FamilyParameter familyParameter, ElementId value) => CurrentType.values[familyParameter] = value;
 
         /// <summary>The type whose values the family shows; the first type until another is set.</summary>
         public FamilyType CurrentType
