@@ -12,6 +12,18 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// <summary>
         /// 矩形载入族。
         /// </summary>
-        Rectangle
+        Rectangle,
+        /// <summary>
+        /// 刚性防水套管(管道复制为套管)。
+        /// </summary>
+        CoatedPipe,
+        /// <summary>
+        /// 普通钢套管(管道复制为套管)。
+        /// </summary>
+        SleevePipe,
+        /// <summary>
+        /// 烟囱套管(载入族)。
+        /// </summary>
+        ChimneyPipe
     }
 }

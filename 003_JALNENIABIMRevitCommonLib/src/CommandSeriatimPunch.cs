@@ -6,7 +6,6 @@ using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
 using System.Windows.Forms;
 using JALNENIA.BIM;
-using JALNENIA.BIM.UI.Base;
 using JALNENIA.BIM.RevitCommonLib;
 namespace JALNENIA.BIM.RevitCommonLib
 {
@@ -14,6 +13,13 @@ namespace JALNENIA.BIM.RevitCommonLib
     [Regeneration(RegenerationOption.Manual)]
     public class CommandSeriatimPunch : RevitCommandBase
     {
+        /// <summary>
+        /// 两个开洞选项，在各次运行之间保留
+        /// </summary>
+        private static bool largeroomByOpenFlag;
+
+        private static bool slabRoomBaseFlag;
+
         /// <summary>
         /// 批量开洞切割构件
         /// </summary>

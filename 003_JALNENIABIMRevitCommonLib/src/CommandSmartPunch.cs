@@ -8,7 +8,7 @@ using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Events;
 
-using JALNENIA.BIM.UI.Base;
+using View = Autodesk.Revit.DB.View;
 
 namespace JALNENIA.BIM.RevitCommonLib
 {
@@ -25,6 +25,12 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// </summary>
         private PunchForm _frm;
         private PunchBusinessLogic _pbl;
+
+        /// <summary>
+        /// 碰撞检查方式和是否合并洞口，在各次运行之间保留
+        /// </summary>
+        private static int selectedHit;
+        private static bool isConsolidateOpening;
 
         /// <summary>
         /// 初始化
@@ -46,6 +52,8 @@ namespace JALNENIA.BIM.RevitCommonLib
             _frm.isConsolidateOpening = isConsolidateOpening;
             _frm.FormClosed += (s, e) =>
                 {
+                    selectedHit = _frm.HitBehaviorMode;
+                    isConsolidateOpening = _frm.isConsolidateOpening;
                     LocateElements(uiDoc.Application);
                 };
             // Subscribed on every run and removed only when a view of another type becomes active.

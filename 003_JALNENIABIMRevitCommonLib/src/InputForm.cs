@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Plumbing;
+using Autodesk.Revit.UI;
 
 namespace JALNENIA.BIM.RevitCommonLib
 {
@@ -36,6 +37,10 @@ namespace JALNENIA.BIM.RevitCommonLib
         private double[] m_pipePara;
 
         private int[] m_dimension;
+
+        private IList<Pipe> m_modelContext;
+
+        private IList<Element> m_mepContext;
         #endregion
 
         #region Properties
@@ -350,6 +355,120 @@ namespace JALNENIA.BIM.RevitCommonLib
             m_punchFrm = pf;
         }
 
+        /// <summary>
+        /// 逐个开洞：确定后为AddModelContext给出的管线在它们穿过的墙和楼板上开洞、加套管
+        /// </summary>
+        public InputForm(UIDocument uiDoc, UIApplication uiApp)
+            : this(new PunchBusinessLogic { UiDocument = uiDoc })
+        {
+        }
+
+        #endregion
+
+        #region Seriatim punch
+
+        /// <summary>
+        /// 超大房间按开洞处理
+        /// </summary>
+        public bool largeroomByOpenFlag;
+
+        /// <summary>
+        /// 楼板洞口以房间为基准
+        /// </summary>
+        public bool slabRoomBaseFlag;
+
+        /// <summary>
+        /// MEP上下文：模型中已有的开洞基点族实例；确定后在每个洞口处放置第一个基点的类型。
+        /// 同时在cb_Type中列出可选的套管类型。
+        /// </summary>
+        public void AddMEPContext(List<Element> mepContext)
+        {
+            m_mepContext = mepContext;
+            foreach (var type in new[] { BushingType.CoatedPipe, BushingType.SleevePipe, BushingType.ChimneyPipe })
+            {
+                cb_Type.Items.Add(type);
+            }
+
+            cb_Type.SelectedIndex = 0;
+        }
+
+        /// <summary>
+        /// 要开洞的管线
+        /// </summary>
+        public void AddModelContext(IEnumerable<Pipe> pipes)
+        {
+            m_modelContext = pipes.ToList();
+        }
+
+        private void cb_Type_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            m_bushingType = (BushingType)cb_Type.SelectedItem;
+            SetBushingEnabled();
+        }
+
+        /// <summary>
+        /// 在每根管线穿过墙或楼板处开洞，勾选套管时加套管，并放置开洞基点
+        /// </summary>
+        private void PunchModelContext()
+        {
+            var doc = m_pbl.ActiveDoc;
+            var marker = m_mepContext == null ? null : m_mepContext.OfType<FamilyInstance>().Select(f => f.Symbol).FirstOrDefault();
+            using (var trans = new Transaction(doc, "逐个开洞"))
+            {
+                trans.Start();
+                foreach (var pipe in m_modelContext)
+                {
+                    foreach (var crossing in m_pbl.GetCrossings(pipe))
+                    {
+                        m_pbl.NewOpening(crossing, OpeningShape, UnitConvertHelper.MmToFeet(m_dimension[0]),
+                            UnitConvertHelper.MmToFeet(m_dimension[1]), UnitConvertHelper.MmToFeet(m_dimension[2]));
+                        if (IsBushing)
+                        {
+                            CreateBushing(doc, crossing);
+                        }
+
+                        if (marker != null)
+                        {
+                            doc.Create.NewFamilyInstance(crossing.Point, marker, Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
+                        }
+                    }
+                }
+
+                trans.Commit();
+            }
+        }
+
+        /// <summary>
+        /// 沿管线穿过构件的一段(辅助模型线，用后删除)创建套管
+        /// </summary>
+        private void CreateBushing(Document doc, PunchBusinessLogic.Crossing crossing)
+        {
+            var direction = ((Line)((LocationCurve)crossing.MepCurve.Location).Curve).Direction;
+            var half = direction * (crossing.Depth / 2);
+            var other = Math.Abs(direction.Z) < 0.9 ? XYZ.BasisZ : XYZ.BasisX;
+            var plane = SketchPlane.Create(doc, Plane.CreateByNormalAndOrigin(direction.CrossProduct(other).Normalize(), crossing.Point));
+            var helper = doc.Create.NewModelCurve(Line.CreateBound(crossing.Point - half, crossing.Point + half), plane);
+
+            var bushing = new LzBushing(doc)
+            {
+                BushingType = m_bushingType,
+                MepCurve = crossing.MepCurve,
+                PunchElement = helper,
+                IsMultiplePipe = true,
+                OutRadius = BushingOutRadius,
+                InRadius = BushingInRadius,
+                OutWidth = BushingOutWidth,
+                OutHeight = BushingOutHeight,
+                InWidth = BushingInWidth,
+                InHeight = BushingInHeight,
+                Length = crossing.Depth,
+                Offset = BushingOffset
+            };
+            bushing.CreatBushing();
+
+            doc.Delete(new List<ElementId> { helper.Id, plane.Id });
+        }
+
         #endregion
 
         #region Private Methoods
@@ -464,6 +583,8 @@ namespace JALNENIA.BIM.RevitCommonLib
                 tbBushingThickness.Text = (openningRadius / 6).ToString();
 
                 tbOffset.Text = openningRadius.ToString();
+
+                btnOK.Enabled = true;
             }
             else
             {
@@ -490,6 +611,8 @@ namespace JALNENIA.BIM.RevitCommonLib
                 tbBushingThickness.Text = (openingWidth / 6).ToString();
 
                 tbOffset.Text = openingWidth.ToString();
+
+                btnOK.Enabled = true;
             }
         }
 
@@ -898,6 +1021,11 @@ namespace JALNENIA.BIM.RevitCommonLib
 
             m_dimension = new[] { diameter, width, height, offset };
 
+            if (m_modelContext != null)
+            {
+                PunchModelContext();
+            }
+
             // DialogResult is set before Close so the caller of ShowDialog sees OK.
             DialogResult = DialogResult.OK;
             Close();
@@ -942,7 +1070,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 }
                 catch (Exception ex)
                 {
-                    ErrorLogService.WriteLog(ex.ToString());
+                    Log.WriteLog(ex.ToString());
                 }
             }
             else
@@ -954,7 +1082,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 }
                 catch (Exception ex)
                 {
-                    ErrorLogService.WriteLog(ex.ToString());
+                    Log.WriteLog(ex.ToString());
                 }
             }
         }
@@ -1074,6 +1202,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             this.lbLeftOffset = new System.Windows.Forms.Label();
             this.tbOffset = new System.Windows.Forms.TextBox();
             this.grpBushingPara = new System.Windows.Forms.GroupBox();
+            this.cb_Type = new System.Windows.Forms.ComboBox();
             this.ms = new JALNENIA.BIM.RevitCommonLib.ControlValidator();
             this.pctBoxOpening = new System.Windows.Forms.PictureBox();
             this.errorProvider1 = new System.Windows.Forms.ErrorProvider(this.components);
@@ -1520,6 +1649,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             // 
             // grpBushingPara
             // 
+            this.grpBushingPara.Controls.Add(this.cb_Type);
             this.grpBushingPara.Location = new System.Drawing.Point(3, 105);
             this.grpBushingPara.Name = "grpBushingPara";
             this.grpBushingPara.Size = new System.Drawing.Size(288, 47);
@@ -1527,6 +1657,14 @@ namespace JALNENIA.BIM.RevitCommonLib
             this.grpBushingPara.TabStop = false;
             this.grpBushingPara.Text = "套管";
             this.grpBushingPara.Visible = false;
+            // 
+            // cb_Type
+            // 
+            this.cb_Type.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cb_Type.Location = new System.Drawing.Point(8, 18);
+            this.cb_Type.Name = "cb_Type";
+            this.cb_Type.Size = new System.Drawing.Size(160, 20);
+            this.cb_Type.SelectedIndexChanged += new System.EventHandler(this.cb_Type_SelectedIndexChanged);
             // 
             // ms
             // 
@@ -1646,6 +1784,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         private System.Windows.Forms.GroupBox grpBushingPara;
         private System.Windows.Forms.GroupBox grpBushingOffset;
         private System.Windows.Forms.Label lbUnit6;
+        public System.Windows.Forms.ComboBox cb_Type;
         private System.Windows.Forms.Label lbLeftOffset;
         private System.Windows.Forms.TextBox tbOffset;
         private System.Windows.Forms.TextBox tbBushingThickness;

@@ -6,7 +6,6 @@ using SourceGrid;
 using SourceGrid.Cells.Controllers;
 using JALNENIA.BIM.RevitCommonLib;
 using Document = Autodesk.Revit.DB.Document;
-using JALNENIA.BIM.RevitCommonLib.Localization;
 using Autodesk.Revit.DB.Structure;
 
 namespace JALNENIA.BIM.RevitCommonLib

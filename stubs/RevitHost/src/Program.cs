@@ -14,7 +14,7 @@ namespace RevitHost
         [STAThread]
         public static int Main(string[] args)
         {
-            string model = null, picks = null, save = null;
+            string model = null, picks = null, save = null, select = null;
             var manifests = new List<string>();
             var commands = new List<string>();
             for (int i = 0; i < args.Length; i++)
@@ -22,6 +22,7 @@ namespace RevitHost
                 if (args[i] == "--model" && i + 1 < args.Length) model = args[++i];
                 else if (args[i] == "--picks" && i + 1 < args.Length) picks = args[++i];
                 else if (args[i] == "--save" && i + 1 < args.Length) save = args[++i];
+                else if (args[i] == "--select" && i + 1 < args.Length) select = args[++i];
                 else if (args[i].EndsWith(".addin", StringComparison.OrdinalIgnoreCase)) manifests.Add(args[i]);
                 else if (args[i].StartsWith("--")) return Usage();
                 else commands.Add(args[i]);
@@ -32,6 +33,10 @@ namespace RevitHost
 
             var host = new Host(model);
             if (picks != null) PickQueue.Load(picks);
+            // The user's selection before the first command: element ids separated by commas.
+            if (select != null)
+                host.UIApplication.ActiveUIDocument.Selection.SetElementIds(
+                    select.Split(',').Select(id => new Autodesk.Revit.DB.ElementId(int.Parse(id))).ToList());
             foreach (string m in manifests) host.LoadManifest(m);
             bool ok = host.Startup();
             foreach (string c in commands) ok &= host.Run(c) == Result.Succeeded;
@@ -62,7 +67,7 @@ namespace RevitHost
 
         static int Usage()
         {
-            Console.Error.WriteLine("usage: RevitHost [<file.addin>...] [--model file] [--picks file] [--save file] [Command ...]");
+            Console.Error.WriteLine("usage: RevitHost [<file.addin>...] [--model file] [--picks file] [--select id,id] [--save file] [Command ...]");
             return 2;
         }
     }

@@ -61,8 +61,30 @@ namespace Autodesk.Revit.Creation
             if (hostElement == null || profile.Size == 0) throw new Exceptions.ArgumentException("The host or the profile is missing.");
             var o = (Opening)doc.Add(new Opening());
             o.LevelId = hostElement.LevelId;
+            o.hostId = hostElement.Id;
             foreach (Curve c in profile) o.BoundaryCurves.Append(c);
             return o;
+        }
+
+        /// <summary>Stand-in: a rectangular opening in the wall between the two corners; the cut itself is Revit's kernel work.</summary>
+        public Opening NewOpening(Wall wall, XYZ pntStart, XYZ pntEnd)
+        {
+            if (wall == null) throw new Exceptions.ArgumentException("The wall is missing.");
+            var o = (Opening)doc.Add(new Opening { category = BuiltInCategory.OST_SWallRectOpening });
+            o.LevelId = wall.LevelId;
+            o.hostId = wall.Id;
+            o.BoundaryRect.Add(pntStart);
+            o.BoundaryRect.Add(pntEnd);
+            return o;
+        }
+
+        public ReferencePlane NewReferencePlane(XYZ bubbleEnd, XYZ freeEnd, XYZ cutVec, View pView)
+        {
+            if (bubbleEnd.IsAlmostEqualTo(freeEnd)) throw new Exceptions.ArgumentException("The ends of the reference plane are the same point.");
+            var rp = (ReferencePlane)doc.Add(new ReferencePlane());
+            rp.location = new LocationCurve(rp, Line.CreateBound(bubbleEnd, freeEnd));
+            rp.CutVector = cutVec;
+            return rp;
         }
 
         public DetailCurve NewDetailCurve(View view, Curve geometryCurve)

@@ -83,6 +83,8 @@ namespace Autodesk.Revit.DB
             family = elements.Values.OfType<Family>().FirstOrDefault(f => f.Name == name);
             if (family != null) return false;
             family = (Family)Add(new Family { Name = name, category = source.FamilyManager.category });
+            var types = source.FamilyManager.Types.Cast<FamilyType>().ToList();
+            family.instanceParameters.AddRange(source.FamilyManager.GetParameters().Where(p => types.All(t => !t.values.ContainsKey(p))));
             foreach (FamilyType type in source.FamilyManager.Types)
             {
                 var symbol = (FamilySymbol)Add(new FamilySymbol { Name = type.Name, category = family.category, familyId = family.Id });

@@ -48,6 +48,7 @@ namespace Autodesk.Revit.DB
         public BoundingBoxXYZ get_BoundingBox(View view)
         {
             if (this is IndependentTag) return ((IndependentTag)this).TextBox();
+            if (this is Floor) return ((Floor)this).Box();
             var pts = location is LocationCurve ? ((LocationCurve)location).Curve.Tessellate()
                 : location is LocationPoint ? new List<XYZ> { ((LocationPoint)location).Point } : null;
             if (pts == null) return null;

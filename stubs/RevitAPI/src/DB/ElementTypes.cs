@@ -24,7 +24,9 @@ namespace Autodesk.Revit.DB
 
     public class WallType : ElementType
     {
-        internal WallType() { }
+        internal WallType() { AddParameter("Width", BuiltInParameter.WALL_ATTR_WIDTH_PARAM, StorageType.Double, 0.0); }
+
+        public double Width => get_Parameter(BuiltInParameter.WALL_ATTR_WIDTH_PARAM).AsDouble();
     }
 
     public class FloorType : ElementType
@@ -52,6 +54,16 @@ namespace Autodesk.Revit.DB
         internal readonly List<ElementId> members = new List<ElementId>();
         internal Group() { category = BuiltInCategory.OST_IOSModelGroups; }
         public IList<ElementId> GetMemberIds() => members.ToList();
+
+        /// <summary>Deletes the group (and its type, when no other group uses it) and returns its members.</summary>
+        public ICollection<ElementId> UngroupMembers()
+        {
+            var ids = members.ToList();
+            var typeId = GetTypeId();
+            document.Delete(Id);
+            if (!document.AllElements.OfType<Group>().Any(g => g.GetTypeId() == typeId) && document.GetElement(typeId) != null) document.Delete(typeId);
+            return ids;
+        }
         public GroupType GroupType => document.GetElement(GetTypeId()) as GroupType;
     }
 

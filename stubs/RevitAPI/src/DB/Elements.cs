@@ -220,6 +220,7 @@ namespace Autodesk.Revit.DB
         public Family Family => document.GetElement(familyId) as Family;
         /// <summary>Stand-in: every symbol is ready to be placed.</summary>
         public void Activate() { }
+        public bool IsActive => true;
         public override string FamilyName => Family?.Name ?? "";
     }
 
@@ -253,6 +254,9 @@ namespace Autodesk.Revit.DB
     public class Family : Element
     {
         internal Family() { }
+
+        /// <summary>Stand-in: the loaded family file's parameters that no type gives a value, which its instances carry.</summary>
+        internal readonly List<FamilyParameter> instanceParameters = new List<FamilyParameter>();
 
         /// <summary>Stand-in: kept as the model file's placement attribute; a family without one is placed on a level.</summary>
         public FamilyPlacementType FamilyPlacementType { get; internal set; } = FamilyPlacementType.OneLevelBased;
@@ -327,6 +331,9 @@ namespace Autodesk.Revit.DB
 
     public class Wall : Element
     {
+        /// <summary>The thickness of the wall's type.</summary>
+        public double Width => (document.GetElement(GetTypeId()) as WallType)?.Width ?? 0;
+
         internal Wall()
         {
             category = BuiltInCategory.OST_Walls;

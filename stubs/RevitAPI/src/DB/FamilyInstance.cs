@@ -1,4 +1,5 @@
 // Part of the stand-in for Revit's API: family instances, placed symbols of a family.
+using System.Collections.Generic;
 using System.Linq;
 
 namespace Autodesk.Revit.DB.Structure
@@ -41,6 +42,10 @@ namespace Autodesk.Revit.DB
             if (model != null)
                 foreach (var p in model.parameters.Where(p => p.BuiltInParameter != BuiltInParameter.ELEM_TYPE_PARAM && fi.LookupParameter(p.Definition.Name) == null))
                     fi.AddParameter(p.Definition.Name, p.BuiltInParameter, p.StorageType, p.value).GUID = p.GUID;
+            else
+                foreach (var p in symbol.Family?.instanceParameters ?? new List<FamilyParameter>())
+                    fi.AddParameter(p.Definition.Name, BuiltInParameter.INVALID, p.StorageType,
+                        p.StorageType == StorageType.Double ? 0.0 : p.StorageType == StorageType.Integer ? (object)0 : p.StorageType == StorageType.String ? "" : (object)ElementId.InvalidElementId);
             fi.SetTypeId(symbol.Id);
             return fi;
         }

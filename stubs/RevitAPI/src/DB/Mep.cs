@@ -11,6 +11,7 @@ namespace Autodesk.Revit.DB
         internal MEPCurve()
         {
             AddParameter("System Abbreviation", BuiltInParameter.RBS_DUCT_SYSTEM_ABBREVIATION_PARAM, StorageType.String, "");
+            AddParameter("System Type", BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM, StorageType.ElementId, ElementId.InvalidElementId);
         }
 
         Connector[] ends;
@@ -30,7 +31,23 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        public double Diameter => get_Parameter(BuiltInParameter.RBS_PIPE_DIAMETER_PARAM)?.AsDouble() ?? 0;
+        public double Diameter
+        {
+            get { return get_Parameter(BuiltInParameter.RBS_PIPE_DIAMETER_PARAM)?.AsDouble() ?? 0; }
+            set { get_Parameter(BuiltInParameter.RBS_PIPE_DIAMETER_PARAM).Set(value); }
+        }
+
+        public Level ReferenceLevel => document.GetElement(LevelId) as Level;
+
+        /// <summary>Stand-in: the system the curve belongs to, standing for its system type ("System Type"); null without one.</summary>
+        public MEPSystem MEPSystem
+        {
+            get
+            {
+                var typeId = get_Parameter(BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM).AsElementId();
+                return document.GetElement(typeId) is MEPSystemType ? new MEPSystem(document, typeId) : null;
+            }
+        }
         public double Width => get_Parameter(BuiltInParameter.RBS_CURVE_WIDTH_PARAM)?.AsDouble() ?? 0;
         public double Height => get_Parameter(BuiltInParameter.RBS_CURVE_HEIGHT_PARAM)?.AsDouble() ?? 0;
 
@@ -41,8 +58,17 @@ namespace Autodesk.Revit.DB
             curve.location = new LocationCurve(curve, Line.CreateBound(start, end));
             curve.LevelId = levelId;
             curve.SetTypeId(typeId);
+            curve.get_Parameter(BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM).value = systemTypeId;
             return curve;
         }
+    }
+
+    public enum ConnectorProfileType { Invalid = -1, Round = 0, Rectangular = 1, Oval = 2 }
+
+    /// <summary>Stand-in: the system of an MEP curve, known by its system type.</summary>
+    public class MEPSystem : Element
+    {
+        internal MEPSystem(Document document, ElementId systemTypeId) { this.document = document; SetTypeId(systemTypeId); }
     }
 
     public enum ConnectorType { Invalid = 0, End = 1, Curve = 2, Physical = 3, Reference = 4, Logical = 8, MasterSurface = 16, NodeReference = 32, AnyEnd = 129 }
@@ -60,6 +86,12 @@ namespace Autodesk.Revit.DB
         public XYZ Origin => end < 0 ? origin : ((LocationCurve)Owner.Location).Curve.GetEndPoint(end);
         public Element Owner { get; }
         public ConnectorType ConnectorType { get; }
+
+        /// <summary>Stand-in: a duct with a width is rectangular, other curves are round.</summary>
+        public ConnectorProfileType Shape => (Owner as MEPCurve)?.Width > 0 ? ConnectorProfileType.Rectangular : ConnectorProfileType.Round;
+        public double Width => (Owner as MEPCurve)?.Width ?? 0;
+        public double Height => (Owner as MEPCurve)?.Height ?? 0;
+        public double Radius => ((Owner as MEPCurve)?.Diameter ?? 0) / 2;
 
         /// <summary>The connectors joined to this one: none here.</summary>
         public ConnectorSet AllRefs => new ConnectorSet();
@@ -220,6 +252,14 @@ namespace Autodesk.Revit.DB.Plumbing
         {
             category = BuiltInCategory.OST_PipeCurves;
             AddParameter("Diameter", BuiltInParameter.RBS_PIPE_DIAMETER_PARAM, StorageType.Double, 0.0);
+            AddParameter("Slope", BuiltInParameter.RBS_PIPE_SLOPE, StorageType.Double, 0.0);
+            AddParameter("Assembly Code", BuiltInParameter.UNIFORMAT_CODE, StorageType.String, "");
+        }
+
+        public PipeType PipeType
+        {
+            get { return document.GetElement(GetTypeId()) as PipeType; }
+            set { document.CheckModifiable(); SetTypeId(value.Id); }
         }
 
         public static Pipe Create(Document document, ElementId systemTypeId, ElementId pipeTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint) =>

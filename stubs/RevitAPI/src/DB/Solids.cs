@@ -38,7 +38,12 @@ namespace Autodesk.Revit.DB
         public UV Max { get; }
     }
 
-    public class PlanarFace : Face { internal PlanarFace() { } }
+    public class PlanarFace : Face
+    {
+        internal PlanarFace() { }
+        public XYZ FaceNormal { get; internal set; }
+        public XYZ Origin { get; internal set; }
+    }
 
     public class CylindricalFace : Face { internal CylindricalFace() { } }
 

@@ -98,6 +98,17 @@ namespace Autodesk.Revit.UI.Selection
         internal Selection(UIDocument uidoc) { this.uidoc = uidoc; }
 
         public ICollection<ElementId> GetElementIds() => selected.ToList();
+
+        /// <summary>The selected elements (the old API's selection set).</summary>
+        public ElementSet Elements
+        {
+            get
+            {
+                var set = new ElementSet();
+                foreach (var id in selected) if (uidoc.Document.GetElement(id) != null) set.Insert(uidoc.Document.GetElement(id));
+                return set;
+            }
+        }
         public void SetElementIds(ICollection<ElementId> elementIds) => selected = elementIds.ToList();
 
         public Reference PickObject(ObjectType objectType) => PickObject(objectType, "");

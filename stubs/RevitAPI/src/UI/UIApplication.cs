@@ -40,6 +40,16 @@ namespace Autodesk.Revit.UI
 
         public event EventHandler<Events.IdlingEventArgs> Idling;
 
+        public event EventHandler<Events.ViewActivatedEventArgs> ViewActivated;
+
+        /// <summary>Stand-in: makes the view active, as the user switching views does, and tells the ViewActivated handlers.</summary>
+        public void ActivateView(View view)
+        {
+            var previous = ActiveUIDocument.ActiveView;
+            ActiveUIDocument.RequestViewChange(view);
+            ViewActivated?.Invoke(this, new Events.ViewActivatedEventArgs(view.Document, previous, view));
+        }
+
         /// <summary>Stand-in: the host's idle turn; runs the external events raised so far, then the Idling handlers.</summary>
         public void RunPendingExternalEvents()
         {

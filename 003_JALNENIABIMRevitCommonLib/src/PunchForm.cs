@@ -6,14 +6,16 @@ using System.Text;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using JALNENIA.BIM.RevitCommonLib;
+using Autodesk.Revit.UI;
 using SourceGrid;
 using Control = System.Windows.Forms.Control;
 using System.Linq;
 
-namespace JALNENIA.BIM.RevitToolBox
+namespace JALNENIA.BIM.RevitCommonLib
 {
     /// <summary>
-    /// Window listing the family instances that need openings. Grid layout: rows 0 and 1 are
+    /// Window listing the family instances that need openings, and the options of smart openings
+    /// (CommandSmartPunch) on the tab page below. Grid layout: rows 0 and 1 are
     /// headers, and columns 0 and 1 hold the merged sequence number. Data columns start at index 2.
     /// The last two columns are 安装情况 and 类型标记.
     /// </summary>
@@ -57,6 +59,91 @@ namespace JALNENIA.BIM.RevitToolBox
             m_doc = doc;
             m_punBusLog = pbl;
         }
+
+        /// <summary>
+        /// 智能开洞：操作当前文档
+        /// </summary>
+        public PunchForm(UIApplication uiApp)
+            : this(new PunchBusinessLogic { UiDocument = uiApp.ActiveUIDocument }, uiApp.ActiveUIDocument.Document)
+        {
+            ShrinkPunchForm = new ShrinkHelper(this, uiApp.ActiveUIDocument);
+        }
+
+        #region 智能开洞
+
+        /// <summary>
+        /// 要开洞的管线：选中的第一根管线，没有选中时为当前视图中的第一根管线
+        /// </summary>
+        public MEPCurve MepCurve { get; private set; }
+
+        /// <summary>
+        /// MepCurve的截面尺寸(毫米)
+        /// </summary>
+        public MepCurveDimension DimMepCrv { get; private set; }
+
+        /// <summary>
+        /// 碰撞检查方式：0 不检查，1 实时检查，2 在剖面、立面中用圆弧标出碰撞
+        /// </summary>
+        public int HitBehaviorMode
+        {
+            get { return cmbHitBehavior.SelectedIndex; }
+            set { cmbHitBehavior.SelectedIndex = value; }
+        }
+
+        /// <summary>
+        /// 是否合并相邻洞口
+        /// </summary>
+        public bool isConsolidateOpening
+        {
+            get { return chkConsolidate.Checked; }
+            set { chkConsolidate.Checked = value; }
+        }
+
+        /// <summary>
+        /// 0 关闭窗口时开洞，1 只定位不开洞
+        /// </summary>
+        public int IsLocated
+        {
+            get { return chkLocated.Checked ? 1 : 0; }
+        }
+
+        /// <summary>
+        /// 1 保留实体切割，0 不切割
+        /// </summary>
+        public int ModelCut
+        {
+            get { return chkModelCut.Checked ? 1 : 0; }
+        }
+
+        /// <summary>
+        /// 取得当前视图中要开洞的管线及其尺寸
+        /// </summary>
+        public void AddMEPViewContext()
+        {
+            var selected = m_punBusLog.SelectedMepCurves();
+            MepCurve = selected.Count > 0 ? selected[0]
+                : new FilteredElementCollector(m_doc, m_doc.ActiveView.Id).OfClass(typeof(MEPCurve)).Cast<MEPCurve>().FirstOrDefault();
+            if (MepCurve == null)
+            {
+                lbMepCurve.Text = "没有管线";
+                return;
+            }
+
+            DimMepCrv = new MepCurveDimension(MepCurve);
+            lbMepCurve.Text = DimMepCrv.Shape == ConnectorProfileType.Rectangular
+                ? string.Format("{0}: {1}×{2} mm", MepCurve.Name, DimMepCrv.Width, DimMepCrv.Height)
+                : string.Format("{0}: Ø{1} mm", MepCurve.Name, DimMepCrv.Diameter);
+        }
+
+        /// <summary>
+        /// 当前视图不能开洞时停用该页的功能
+        /// </summary>
+        public void DisableModuleByCurrentView(int tabIndex)
+        {
+            tabControl1.TabPages[tabIndex].Enabled = false;
+        }
+
+        #endregion
 
         /// <summary>
         /// 显示开窗族可开窗族及类型信息
@@ -251,7 +338,7 @@ namespace JALNENIA.BIM.RevitToolBox
         /// <param name="e"></param>
         private void PunchForm_Load(object sender, EventArgs e)
         {
-            Icon = Resources.IconEas;
+            Icon = ContextualHelpUtility.smallIcon;
 
             // The text type combo box is only filled when PunchIds has been assigned.
             if (null == PunchIds) return;
@@ -450,6 +537,13 @@ namespace JALNENIA.BIM.RevitToolBox
             this.btnInput = new System.Windows.Forms.Button();
             this.btnPunch = new System.Windows.Forms.Button();
             this.btnClose = new System.Windows.Forms.Button();
+            this.tabControl1 = new System.Windows.Forms.TabControl();
+            this.tabPunch = new System.Windows.Forms.TabPage();
+            this.lbMepCurve = new System.Windows.Forms.Label();
+            this.cmbHitBehavior = new System.Windows.Forms.ComboBox();
+            this.chkLocated = new System.Windows.Forms.CheckBox();
+            this.chkModelCut = new System.Windows.Forms.CheckBox();
+            this.chkConsolidate = new System.Windows.Forms.CheckBox();
             this.grpTag.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -563,9 +657,63 @@ namespace JALNENIA.BIM.RevitToolBox
             this.btnClose.Text = "关闭";
             this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
             // 
+            // lbMepCurve
+            // 
+            this.lbMepCurve.AutoSize = true;
+            this.lbMepCurve.Location = new System.Drawing.Point(8, 12);
+            this.lbMepCurve.Name = "lbMepCurve";
+            // 
+            // cmbHitBehavior
+            // 
+            this.cmbHitBehavior.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbHitBehavior.Items.AddRange(new object[] { "不检查碰撞", "实时碰撞检查", "圆弧标出碰撞" });
+            this.cmbHitBehavior.Location = new System.Drawing.Point(8, 36);
+            this.cmbHitBehavior.Name = "cmbHitBehavior";
+            this.cmbHitBehavior.Size = new System.Drawing.Size(140, 20);
+            // 
+            // chkLocated
+            // 
+            this.chkLocated.AutoSize = true;
+            this.chkLocated.Location = new System.Drawing.Point(170, 38);
+            this.chkLocated.Name = "chkLocated";
+            this.chkLocated.Text = "只定位不开洞";
+            // 
+            // chkModelCut
+            // 
+            this.chkModelCut.AutoSize = true;
+            this.chkModelCut.Checked = true;
+            this.chkModelCut.Location = new System.Drawing.Point(300, 38);
+            this.chkModelCut.Name = "chkModelCut";
+            this.chkModelCut.Text = "实体切割";
+            // 
+            // chkConsolidate
+            // 
+            this.chkConsolidate.AutoSize = true;
+            this.chkConsolidate.Location = new System.Drawing.Point(400, 38);
+            this.chkConsolidate.Name = "chkConsolidate";
+            this.chkConsolidate.Text = "合并洞口";
+            // 
+            // tabPunch
+            // 
+            this.tabPunch.Controls.Add(this.lbMepCurve);
+            this.tabPunch.Controls.Add(this.cmbHitBehavior);
+            this.tabPunch.Controls.Add(this.chkLocated);
+            this.tabPunch.Controls.Add(this.chkModelCut);
+            this.tabPunch.Controls.Add(this.chkConsolidate);
+            this.tabPunch.Name = "tabPunch";
+            this.tabPunch.Text = "智能开洞";
+            // 
+            // tabControl1
+            // 
+            this.tabControl1.Controls.Add(this.tabPunch);
+            this.tabControl1.Location = new System.Drawing.Point(12, 495);
+            this.tabControl1.Name = "tabControl1";
+            this.tabControl1.Size = new System.Drawing.Size(792, 95);
+            // 
             // PunchForm
             // 
-            this.ClientSize = new System.Drawing.Size(816, 500);
+            this.ClientSize = new System.Drawing.Size(816, 600);
+            this.Controls.Add(this.tabControl1);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.txtFilePath);
             this.Controls.Add(this.btnBrowse);
@@ -603,5 +751,12 @@ namespace JALNENIA.BIM.RevitToolBox
         private AutoSizeComboBox cmbTagType;
         private System.Windows.Forms.GroupBox grpTag;
         private System.Windows.Forms.ListBox lbOpenInfo;
+        public System.Windows.Forms.TabControl tabControl1;
+        private System.Windows.Forms.TabPage tabPunch;
+        private System.Windows.Forms.Label lbMepCurve;
+        private System.Windows.Forms.ComboBox cmbHitBehavior;
+        private System.Windows.Forms.CheckBox chkLocated;
+        private System.Windows.Forms.CheckBox chkModelCut;
+        private System.Windows.Forms.CheckBox chkConsolidate;
     }
 }

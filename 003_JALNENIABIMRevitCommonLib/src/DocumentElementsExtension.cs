@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using System.Linq;
+
+using Autodesk.Revit.DB;
+
+namespace JALNENIA.BIM.RevitCommonLib
+{
+    public static class DocumentElementsExtension
+    {
+        /// <summary>
+        /// 文档中类型为T的全部元素
+        /// </summary>
+        public static IEnumerable<T> GetAllElements<T>(this Document doc) where T : Element
+        {
+            return new FilteredElementCollector(doc).OfClass(typeof(T)).Cast<T>();
+        }
+
+        /// <summary>
+        /// 名为familyName的族的全部族类型
+        /// </summary>
+        public static IEnumerable<FamilySymbol> GetAllFamilySymbol(this Document doc, string familyName)
+        {
+            return doc.GetAllElements<FamilySymbol>().Where(s => s.FamilyName == familyName);
+        }
+
+        /// <summary>
+        /// 文档中类型为T的元素；onlyInActiveView为true时只取当前视图中没有隐藏的
+        /// </summary>
+        public static IEnumerable<T> VisableElements<T>(this Document doc, bool onlyInActiveView) where T : Element
+        {
+            var all = doc.GetAllElements<T>();
+            return onlyInActiveView ? all.Where(e => !e.IsHidden(doc.ActiveView)) : all;
+        }
+    }
+}
