@@ -100,11 +100,11 @@ namespace Autodesk.Revit.UI.Selection
         public ICollection<ElementId> GetElementIds() => selected.ToList();
 
         /// <summary>The selected elements (the old API's selection set).</summary>
-        public ElementSet Elements
+        public SelElementSet Elements
         {
             get
             {
-                var set = new ElementSet();
+                var set = new SelElementSet();
                 foreach (var id in selected) if (uidoc.Document.GetElement(id) != null) set.Insert(uidoc.Document.GetElement(id));
                 return set;
             }
