@@ -19,11 +19,41 @@ namespace JALNENIA.BIM.RevitCommonLib
         public static bool isAvailable = false;
         public abstract Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements);
 
+        protected RevitCommandBase()
+        {
+        }
+
+        // 命令所针对的Revit版本
+        protected RevitCommandBase(VersionNo versionNo)
+        {
+            RevitVersion = versionNo;
+        }
+
+        protected VersionNo RevitVersion { get; }
+
+        // 命令运行时的活动文档；没有打开的文档时为null
+        protected Document Document { get; private set; }
+
+        // 为false时命令不显示界面，以上次界面的值运行
+        protected bool _ShowUI = true;
+
         // Revit调用命令时先记下运行中的UIApplication，工具窗体由此取得Revit主窗口
         Result IExternalCommand.Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
             Tool.SingletonToolForAddIn.ModExFunc.SgtUiapp = commandData.Application;
+            Document = commandData.Application.ActiveUIDocument?.Document;
             return Execute(commandData, ref message, elements);
+        }
+
+        // 显示命令的工具窗体；有工具窗体的命令重写它
+        protected virtual void PROCESS_ShowToolForm()
+        {
+        }
+
+        // 以命令的Revit会话（UIApplication与活动文档）运行body
+        protected void Obtain(CouplingExecution.RevitModelService service, Action<UIApplication, Document> body)
+        {
+            body(service.UIApplication, service.Document);
         }
 
         public virtual bool IsCommandAvailable(UIApplication applicationData, CategorySet selectedCategories)
