@@ -3,8 +3,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.IO;
 using System.Linq;
-using System.Windows;
-using System.Windows.Interop;
 using Microsoft.Win32;
 
 namespace JALNENIA.BIM.RevitToolBox

@@ -3,7 +3,6 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using System.Windows.Controls;
 using JALNENIA.BIM.RevitCommonLib;
 using System.Windows;
 using Autodesk.Revit.DB.Structure;

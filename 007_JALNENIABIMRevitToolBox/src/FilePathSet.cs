@@ -1,11 +1,9 @@
 using JALNENIA.BIM.RevitCommonLib;
-using JALNENIA.BIMPLAT.RevitExtDB;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System.Windows.Forms;
 
-using JALNENIA.BIMPLAT.RevitExtUI;
 using Autodesk.Revit.UI.Events;
 using System.Windows;
 

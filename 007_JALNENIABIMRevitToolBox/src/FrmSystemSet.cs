@@ -1,5 +1,4 @@
 using JALNENIA.BIM.RevitCommonLib;
-using JALNENIA.BIMPLAT.RevitExtDB;
 using RevitToolBox.RFDB;
 using System;
 using System.Collections.Generic;

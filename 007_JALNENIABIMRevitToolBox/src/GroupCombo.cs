@@ -159,6 +159,18 @@ namespace JALNENIA.BIM.RevitToolBox
 
         }
 
+        private ToolTip toolTip = new ToolTip();
+
+        /// <summary>
+        /// 鼠标停在框上时提示当前项的全文（项文字可能比框宽）
+        /// </summary>
+        private void GroupCombo_MouseMove(object sender, MouseEventArgs e)
+        {
+            string text = this.SelectedItem == null ? "" : this.SelectedItem.ToString();
+            if (this.toolTip.GetToolTip(this) != text)
+                this.toolTip.SetToolTip(this, text);
+        }
+
     }
 
     public class GroupComboItem

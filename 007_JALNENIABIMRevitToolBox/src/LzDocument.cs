@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
@@ -69,7 +70,16 @@ namespace JALNENIA.BIM.RevitToolBox
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public LzDocument(ExternalCommandData commandData)
         {
+            m_commandData = commandData;
+            m_uiDocumnet = commandData.Application.ActiveUIDocument;
+            m_document = m_uiDocumnet.Document;
+            m_LengthUnitType = m_document.GetUnits().GetFormatOptions(UnitType.UT_Length).DisplayUnits;
         }
+
+        /// <summary>
+        /// 预览图中文字的字体;
+        /// </summary>
+        public System.Drawing.Font Font { get; } = System.Drawing.SystemFonts.DefaultFont;
 
         /// <summary>
         /// 获得文档中的所有竖梃类型(插入类和竖梃类);
@@ -78,7 +88,7 @@ namespace JALNENIA.BIM.RevitToolBox
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<MullionType> GetAllMuillionTypes()
         {
-            return null;
+            return new FilteredElementCollector(m_document).OfClass(typeof(MullionType)).Cast<MullionType>().ToList();
         }
 
         /// <summary>
@@ -87,7 +97,8 @@ namespace JALNENIA.BIM.RevitToolBox
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<Family> GetFamilies(BuiltInCategory category)
         {
-            return null;
+            return new FilteredElementCollector(m_document).OfClass(typeof(Family)).Cast<Family>()
+                .Where(f => f.FamilyCategory != null && f.FamilyCategory.Id.IntegerValue == (int)category).ToList();
         }
 
         /// <summary>
@@ -97,7 +108,8 @@ namespace JALNENIA.BIM.RevitToolBox
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<WallType> GetWalltypeList()
         {
-            return null;
+            return new FilteredElementCollector(m_document).OfClass(typeof(WallType)).Cast<WallType>()
+                .Where(t => t.Kind == WallKind.Curtain).ToList();
         }
 
         /// <summary>
@@ -106,7 +118,7 @@ namespace JALNENIA.BIM.RevitToolBox
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<ElementType> GetPanelTypes()
         {
-            return null;
+            return new FilteredElementCollector(m_document).OfClass(typeof(PanelType)).Cast<ElementType>().ToList();
         }
 
         /// <summary>
@@ -118,7 +130,7 @@ namespace JALNENIA.BIM.RevitToolBox
         {
             // Returns CurtainPanelType wrappers, each pairing a type with a display name, whereas
             // GetPanelTypes returns the Revit element types themselves.
-            return null;
+            return GetPanelTypes().Select(t => new CurtainPanelType { ElementType = t, Name = t.Name }).ToList();
         }
     }
 }

@@ -29,7 +29,7 @@ namespace JALNENIA.BIM.RevitToolBox
         {
             this.doc = document;
             this.builtinCategorys = builtinCategorys;
-            this.validator = control => true;
+            this.validator = null;
         }
 
         public SelectionFilter(Document doc, ControlValidator validator, params BuiltInCategory[] builtinCategorys)
@@ -58,7 +58,7 @@ namespace JALNENIA.BIM.RevitToolBox
             if(_predicate!=null)
                 return _predicate(element);
 
-            if (!this.validator(this))
+            if (this.validator != null && !this.validator.RevitPerformValidation())
                 return false;
 
             if (element.Category == null)

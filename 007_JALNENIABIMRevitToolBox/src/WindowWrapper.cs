@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using WPF = System.Windows.Controls;
 using Autodesk.Revit.UI;
 
 namespace JALNENIA.BIM.RevitToolBox

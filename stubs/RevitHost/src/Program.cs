@@ -11,7 +11,7 @@ namespace RevitHost
         [STAThread]
         public static int Main(string[] args)
         {
-            string model = null, picks = null, save = null;
+            string model = null, picks = null, save = null, sharedParameters = null;
             var manifests = new List<string>();
             var commands = new List<string>();
             for (int i = 0; i < args.Length; i++)
@@ -19,6 +19,7 @@ namespace RevitHost
                 if (args[i] == "--model" && i + 1 < args.Length) model = args[++i];
                 else if (args[i] == "--picks" && i + 1 < args.Length) picks = args[++i];
                 else if (args[i] == "--save" && i + 1 < args.Length) save = args[++i];
+                else if (args[i] == "--shared-parameters" && i + 1 < args.Length) sharedParameters = args[++i];
                 else if (args[i].EndsWith(".addin", StringComparison.OrdinalIgnoreCase)) manifests.Add(args[i]);
                 else if (args[i].StartsWith("--")) return Usage();
                 else commands.Add(args[i]);
@@ -26,6 +27,7 @@ namespace RevitHost
             if (manifests.Count == 0) return Usage();
 
             var host = new Host(model);
+            if (sharedParameters != null) host.UIApplication.Application.SharedParametersFilename = System.IO.Path.GetFullPath(sharedParameters);
             if (picks != null) PickQueue.Load(picks);
             foreach (string m in manifests) host.LoadManifest(m);
             bool ok = host.Startup();
@@ -47,7 +49,7 @@ namespace RevitHost
 
         static int Usage()
         {
-            Console.Error.WriteLine("usage: RevitHost <file.addin>... [--model file] [--picks file] [--save file] [Command ...]");
+            Console.Error.WriteLine("usage: RevitHost <file.addin>... [--model file] [--picks file] [--save file] [--shared-parameters file] [Command ...]");
             return 2;
         }
     }

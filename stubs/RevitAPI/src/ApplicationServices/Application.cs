@@ -23,6 +23,19 @@ namespace Autodesk.Revit.ApplicationServices
         public LanguageType Language { get; set; } = LanguageType.English_USA;
         public string Username { get; set; } = Environment.UserName;
         public Autodesk.Revit.Creation.Application Create { get; } = new Autodesk.Revit.Creation.Application();
+        /// <summary>Stand-in: a setting of the host; empty when no shared-parameters file is set.</summary>
+        public string SharedParametersFilename { get; set; } = "";
+
+        /// <summary>Stand-in: the template is a stand-in model file; the new project holds its elements and is not yet saved.</summary>
+        public Autodesk.Revit.DB.Document NewProjectDocument(string templateFileName)
+        {
+            if (!System.IO.File.Exists(templateFileName))
+                throw new Autodesk.Revit.Exceptions.FileNotFoundException("The template file " + templateFileName + " does not exist.");
+            var document = Autodesk.Revit.DB.Document.Load(templateFileName);
+            document.MakeUntitled();
+            document.Application = this;
+            return document;
+        }
 
         public event EventHandler<Autodesk.Revit.DB.Events.DocumentClosingEventArgs> DocumentClosing;
 

@@ -93,6 +93,14 @@ namespace Autodesk.Revit.DB
 
         internal IEnumerable<Element> AllElements => elements.Values;
 
+        /// <summary>Stand-in: a document made from a template has never been saved.</summary>
+        internal void MakeUntitled()
+        {
+            PathName = "";
+            Title = "Project1";
+            IsFamilyDocument = false;
+        }
+
         internal void CheckModifiable()
         {
             if (!IsModifiable && !loading)

@@ -22,9 +22,12 @@ namespace Autodesk.Revit.DB
         }
     }
 
+    public enum WallKind { Unknown = -1, Basic = 0, Curtain = 1, Stacked = 2 }
+
     public class WallType : ElementType
     {
         internal WallType() { }
+        public WallKind Kind { get; internal set; } = WallKind.Basic;
     }
 
     public class FloorType : ElementType

@@ -30,4 +30,9 @@ namespace Autodesk.Revit.Exceptions
     {
         public ArgumentOutOfRangeException(string message) : base(message) { }
     }
+
+    public class FileNotFoundException : ApplicationException
+    {
+        public FileNotFoundException(string message) : base(message) { }
+    }
 }
