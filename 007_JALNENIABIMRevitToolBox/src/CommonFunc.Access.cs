@@ -24,11 +24,7 @@ namespace JALNENIA.BIM.RevitToolBox
         /// </summary>
         public static string GetConnectStringByCollection(string strFilePath)
         {
-            OleDbConnectionStringBuilder builder = new OleDbConnectionStringBuilder();
-            builder.Provider = "Microsoft.ACE.OLEDB.12.0";
-            builder.DataSource = strFilePath;
-            builder["Persist Security Info"] = false;
-            return builder.ConnectionString;
+            return "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + strFilePath + ";Persist Security Info=False;";
         }
 
         /// <summary>

@@ -23,6 +23,7 @@ namespace Autodesk.Revit.ApplicationServices
         public LanguageType Language { get; set; } = LanguageType.English_USA;
         public string Username { get; set; } = Environment.UserName;
         public Autodesk.Revit.Creation.Application Create { get; } = new Autodesk.Revit.Creation.Application();
+        internal Autodesk.Revit.UI.UIDocument activeUIDocument;
         /// <summary>Stand-in: a setting of the host; empty when no shared-parameters file is set.</summary>
         public string SharedParametersFilename { get; set; } = "";
 

@@ -9,19 +9,17 @@ namespace Autodesk.Revit.UI
 {
     public class UIApplication
     {
-        UIDocument active;
-
         public UIApplication(Application application) { Application = application; }
 
         public Application Application { get; }
 
-        /// <summary>The setter is the stand-in's: the host makes a document active.</summary>
+        /// <summary>The setter is the stand-in's: the host makes a document active. Every UIApplication of the session sees it.</summary>
         public UIDocument ActiveUIDocument
         {
-            get { return active; }
+            get { return Application.activeUIDocument; }
             set
             {
-                active = value;
+                Application.activeUIDocument = value;
                 if (value != null) { value.Document.Application = Application; value.Application = this; }
             }
         }
