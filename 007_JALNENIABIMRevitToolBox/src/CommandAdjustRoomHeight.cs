@@ -6,6 +6,7 @@ namespace JALNENIA.BIM.RevitToolBox
     using Autodesk.Revit.DB;
     using Autodesk.Revit.UI;
     using Autodesk.Revit.UI.Selection;
+    using JALNENIA.BIM.RevitCommonLib;
 
     [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]

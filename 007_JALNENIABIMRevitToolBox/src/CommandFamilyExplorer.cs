@@ -7,6 +7,7 @@ namespace JALNENIA.BIM.RevitToolBox
     using Autodesk.Revit.DB;
     using Autodesk.Revit.UI;
     using JALNENIA.BIMPlat.Forms.Ctrl;
+    using JALNENIA.BIM.RevitCommonLib;
 
     /// <summary>
     /// 族浏览器

@@ -9,6 +9,7 @@ namespace JALNENIA.BIM.RevitToolBox
     using Autodesk.Revit.DB.ExtensibleStorage;
     using Autodesk.Revit.UI;
     using Autodesk.Revit.UI.Selection;
+    using JALNENIA.BIM.RevitCommonLib;
 
     /// <summary>
     /// 自由选择房间前往该房间自由号码编辑器面板

@@ -3,6 +3,7 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using JALNENIA.BIM.RevitApplication.CommonFunction;
+using JALNENIA.BIM.RevitCommonLib;
 
 namespace JALNENIA.BIM.RevitToolBox
 {

@@ -8,7 +8,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 
 using JALNENIA.BIM.RevitCommonLib;
-using JALNENIA.BIM.RevitCommonLib.Log;
 
 using GeoIntersection = JALNENIA.BIM.RevitCommonLib.GeomUtil;
 

@@ -10,6 +10,7 @@ using JALNENIA.BIM.RevitApplication.CommonFunction;
 using JALNENIA.BIMPLAT.GeometryMath2D;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB.Architecture;
+using JALNENIA.BIM.RevitCommonLib;
 
 namespace JALNENIA.BIM.RevitToolBox
 {

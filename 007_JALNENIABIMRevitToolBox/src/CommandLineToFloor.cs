@@ -7,6 +7,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
 using JALNENIA.BIM.RevitApplication.CommonFunction;
 using JALNENIA.BIMPLAT.GeometryMath2D;
+using JALNENIA.BIM.RevitCommonLib;
 
 namespace JALNENIA.BIM.RevitToolBox
 {

@@ -6,7 +6,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using JALNENIA.BIM.RevitToolBox.Language;
 using JALNENIA.BIM.RevitCommonLib;
-using JALNENIA.BIM.RevitCommonLib.Log;
 using JALNENIA.BIM.RevitCommonLib.CouplingExecution;
 using JALNENIA.BIM.RevitCommonLib.ExtendedRevitAPI;
 using JALNENIA.BIM.RevitCommonLib.Exceptions;

@@ -6,6 +6,7 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using JALNENIA.BIM.RevitApplication.CommonFunction;
+using JALNENIA.BIM.RevitCommonLib;
 
 
 namespace JALNENIA.BIM.RevitToolBox

@@ -10,6 +10,7 @@ namespace JALNENIA.BIM.RevitToolBox
 
     using JALNENIA.BIMPlat.Math;
     using JALNENIA.BIMPlat.Enum;
+    using JALNENIA.BIM.RevitCommonLib;
 
     /// <summary>
     /// Renumbers rooms whose name equals "Name", ignoring case, in order of their center. Rooms

@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using JALNENIA.BIM.RevitCommonLib;
 using JALNENIA.BIM.RevitCommonLib.Localization;
-using JALNENIA.BIM.RevitCommonLib.LogManager;
 using SourceGrid;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using RevitTools;
 using JALNENIA.BIM.RevitCommonLib.LogUtility;
 
 namespace JALNENIA.BIM.RevitToolBox.DrawSysmbol
