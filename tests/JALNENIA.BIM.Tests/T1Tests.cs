@@ -121,6 +121,7 @@ namespace JALNENIA.BIM.Tests
             Assert.Single(messages);
             Assert.Contains("新建项目失败", messages[0]);
             var made = Document.Load(project);
+            Assert.Equal("new", made.Title);
             Assert.Equal(new[] { "Storey 0" }, new FilteredElementCollector(made).OfClass(typeof(Level)).Select(l => l.Name));
             // The open model is not touched.
             Assert.Equal("Project1", host.Document().Title);

@@ -86,9 +86,10 @@ namespace Autodesk.Revit.DB
         public void SaveAs(string filepath)
         {
             if (IsModifiable) throw new Exceptions.InvalidOperationException("Saving is not allowed while a transaction is open.");
+            // The file carries the title that the document takes from its new name.
+            Title = Path.GetFileNameWithoutExtension(filepath);
             SaveModel(filepath);
             PathName = Path.GetFullPath(filepath);
-            Title = Path.GetFileNameWithoutExtension(filepath);
         }
 
         internal IEnumerable<Element> AllElements => elements.Values;
