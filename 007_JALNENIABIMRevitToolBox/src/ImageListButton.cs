@@ -44,6 +44,10 @@ namespace JALNENIA.BIM.RevitToolBox
         /// goes back to SystemColors.Control.
         /// </summary>
         static Color SELECTED_COLOR = Color.FromArgb(0xc1, 0xd2, 0xee);
+        /// <summary>
+        /// 选中按钮的索引，-1为没有选中
+        /// </summary>
+        private int m_selectNo = -1;
         #endregion
 
         #region 2 属性
@@ -111,6 +115,29 @@ namespace JALNENIA.BIM.RevitToolBox
             set { m_tips = value; SetButtons(); }
         }
 
+        /// <summary>
+        /// 选中按钮的索引，-1为没有选中；点击按钮即选中它，选中的按钮高亮
+        /// </summary>
+        [DefaultValue(-1)]
+        public int SelectNo
+        {
+            get { return m_selectNo; }
+            set { m_selectNo = value; SetButtonColor(value); }
+        }
+
+        /// <summary>
+        /// 选中按钮的图象在ImageList中的名称；没有选中时为空串
+        /// </summary>
+        public string CheckedString
+        {
+            get
+            {
+                if (m_imageList == null || m_selectNo < 0 || m_selectNo >= m_imageList.Images.Count)
+                    return "";
+                return m_imageList.Images.Keys[m_selectNo];
+            }
+        }
+
         #endregion
 
         #region 3 构造函数
@@ -155,6 +182,7 @@ namespace JALNENIA.BIM.RevitToolBox
                         {
                             //引发按钮点击事件
                             ImgButton clicked = (ImgButton)sender;
+                            SelectNo = clicked.Index;
                             OnClick(
                                 new ImageListButtonEventArgs((int)clicked.Tag, clicked));
                         }
@@ -200,6 +228,16 @@ namespace JALNENIA.BIM.RevitToolBox
             }
 
             SetControlSize();            
+            SetButtonColor(m_selectNo);
+        }
+
+        /// <summary>
+        /// 取消选中，返回本控件
+        /// </summary>
+        public ImageListButton GenNoSelect()
+        {
+            SelectNo = -1;
+            return this;
         }
 
         /// <summary>
@@ -238,9 +276,14 @@ namespace JALNENIA.BIM.RevitToolBox
         }
 
         /// <summary>
+        /// "按钮点击" 事件的处理方法
+        /// </summary>
+        public delegate void ImageListButtonEventHandler(object sender, ImageListButtonEventArgs e);
+
+        /// <summary>
         /// 自定义 "按钮点击" 事件
         /// </summary>
-        public event EventHandler<ImageListButtonEventArgs> Click;
+        public event ImageListButtonEventHandler Click;
 
         /// <summary>
         /// 引发用户自定义的 "按钮点击" 事件

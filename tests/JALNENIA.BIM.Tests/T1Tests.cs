@@ -237,6 +237,26 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
+        public void ImageListButtonsSelectTheClickedButtonByIndexAndImageName()
+        {
+            var images = new ImageList();
+            images.Images.Add("iglBeam", new System.Drawing.Bitmap(16, 16));
+            images.Images.Add("iglZone", new System.Drawing.Bitmap(16, 16));
+            using (var bar = new ImageListButton { ButtonSize = 16, ImageList = images, ButtonCount = 2 })
+            {
+                var seen = new List<string>();
+                bar.Click += (s, e) => seen.Add(e.Index + ":" + bar.SelectNo + ":" + bar.CheckedString);
+                Assert.Equal("", bar.CheckedString);
+                bar[1].PerformClick();
+                Assert.Equal(new[] { "1:1:iglZone" }, seen);
+                Assert.NotEqual(bar[0].BackColor, bar[1].BackColor);
+                Assert.Equal(-1, bar.GenNoSelect().SelectNo);
+                Assert.Equal("", bar.CheckedString);
+                Assert.Equal(bar[0].BackColor, bar[1].BackColor);
+            }
+        }
+
+        [Fact]
         public void SelectionFilterAllowsItsCategoriesOrWhatThePredicateAllows()
         {
             string model = Path.Combine(NewFolder(), "m.xml");
