@@ -108,9 +108,10 @@ namespace Autodesk.Revit.DB
         public void SaveAs(string filepath)
         {
             if (IsModifiable) throw new Exceptions.InvalidOperationException("Saving is not allowed while a transaction is open.");
+            // The file carries the title that the document takes from its new name.
+            Title = Path.GetFileNameWithoutExtension(filepath);
             SaveModel(filepath);
             PathName = Path.GetFullPath(filepath);
-            Title = Path.GetFileNameWithoutExtension(filepath);
         }
 
         /// <summary>Closes a document that the application opened, saving it first when asked and it has a file.</summary>
@@ -124,6 +125,14 @@ namespace Autodesk.Revit.DB
         public ThumbnailImage get_Thumbnail(int size) => new ThumbnailImage();
 
         internal IEnumerable<Element> AllElements => elements.Values;
+
+        /// <summary>Stand-in: a document made from a template has never been saved.</summary>
+        internal void MakeUntitled()
+        {
+            PathName = "";
+            Title = "Project1";
+            IsFamilyDocument = false;
+        }
 
         internal void CheckModifiable()
         {
