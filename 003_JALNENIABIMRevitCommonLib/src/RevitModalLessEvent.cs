@@ -17,6 +17,10 @@ namespace JALNENIA.BIM.RevitCommonLib
         private int m_CurCmdID;
         private bool m_bdisposed;
 
+        /// <summary>
+        /// 拆分墙标记: true when the split-wall window closed with at least one level chosen.
+        /// </summary>
+        public bool SplitWallTag { get; set; }
 
         public RevitModalLessEvent()
         {

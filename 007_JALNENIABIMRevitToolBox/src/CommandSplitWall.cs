@@ -9,7 +9,6 @@ using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB.Structure;
 using JALNENIA.BIM.RevitCommonLib;
 using JALNENIA.BIM.RevitCommonLib.ExtendedRevitAPI;
-using JALNENIA.BIM.RevitToolBox.Language;
 
 namespace JALNENIA.BIM.RevitToolBox
 {

@@ -3,7 +3,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using TELRETIA.Geometry;
 using Application = Autodesk.Revit.ApplicationServices.Application;
 using JALNENIA.BIM.RevitCommonLib;
 using JALNENIA.BIM.RevitCommonLib.ExtendedRevitAPI;

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using JALNENIA.BIM.RevitCommonLib;
 using JALNENIA.BIM.RevitToolBox.WallCut;
 using Application = Autodesk.Revit.ApplicationServices.Application;
-using JALNENIA.BIM.RevitCommonLib.Log;
 
 namespace JALNENIA.BIM.RevitToolBox
 {

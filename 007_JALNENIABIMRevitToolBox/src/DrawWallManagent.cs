@@ -4,10 +4,9 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.UI;
-using JALNENIA.BIM.AutoLz;
+using JALNENIA.BIMPLAT.Core;
 using JALNENIA.BIM.RevitCommonLib;
 using JALNENIA.BIMPLAT.GeometryMath2D;
-using JALNENIA.BIMPLAT.Geometry;
 
 namespace JALNENIA.BIM.RevitToolBox
 {

@@ -1,5 +1,4 @@
 using JALNENIA.BIM.RevitToolBox.WallCut;
-using JALNENIA.BIMPLAT.RevitExtDB;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using JALNENIA.BIM.RevitCommonLib;

@@ -1,6 +1,4 @@
 using JALNENIA.BIM.RevitCommonLib;
-using JALNENIA.BIM.RevitCommonLib.Localization;
-using JALNENIA.BIM.RevitCommonLib.LogManager;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System;

@@ -245,7 +245,7 @@ namespace JALNENIA.BIM.RevitToolBox
             this.grpSortLable = new System.Windows.Forms.GroupBox();
             this.cmbUpDown = new System.Windows.Forms.ComboBox();
             this.cmbLeftRight = new System.Windows.Forms.ComboBox();
-            this.autoCMBGridType = new JALNENIA.BIM.RevitToolBox.AutoSizeComboBox();
+            this.autoCMBGridType = new JALNENIA.BIM.RevitCommonLib.AutoSizeComboBox();
             this.lbGridType = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.errorProviderTb)).BeginInit();
             this.grbStartlable.SuspendLayout();

@@ -1,11 +1,11 @@
-using JALNENIA.BIMPLAT.RevitExtDB;
 using System;
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
 using System.Windows.Forms;
 using JALNENIA.BIM.RevitCommonLib;
 
 using System.Resources;
 
-using JALNENIA.LzReportQueue;
 
 namespace JALNENIA.BIM.RevitToolBox.WallCut
 {
@@ -29,6 +29,16 @@ namespace JALNENIA.BIM.RevitToolBox.WallCut
                 m_wallCutSetting = value;
             }
         }
+
+        /// <summary>
+        /// 要切割的墙
+        /// </summary>
+        public List<Wall> WallList { get; set; }
+
+        /// <summary>
+        /// 切割轮廓数
+        /// </summary>
+        public int OutlineNum { get; set; }
 
         public bool SelfEsc
         {

@@ -54,6 +54,24 @@ namespace Autodesk.Revit.DB
 
         public Curve Clone() => CreateTransformed(Transform.Identity);
 
+        /// <summary>Period of a cyclic curve: 2π for an arc.</summary>
+        public double Period => this is Arc ? 2 * Math.PI : throw new Exceptions.InvalidOperationException("The curve is not cyclic.");
+
+        /// <summary>Stand-in: lines and arcs whose plane is normal to the reference vector; the offset side is tangent × reference.</summary>
+        public Curve CreateOffset(double offsetDist, XYZ referenceVector)
+        {
+            var line = this as Line;
+            if (line != null)
+                return CreateTransformed(Transform.CreateTranslation(line.Direction.CrossProduct(referenceVector).Normalize() * offsetDist));
+            var arc = this as Arc;
+            if (arc != null)
+            {
+                double radius = arc.Radius + (arc.Normal.DotProduct(referenceVector) > 0 ? offsetDist : -offsetDist);
+                return Arc.Create(arc.Center, radius, arc.GetEndParameter(0), arc.GetEndParameter(1), arc.XDirection, arc.YDirection);
+            }
+            throw new System.InvalidOperationException("Curve.CreateOffset: offsetting a " + GetType().Name + " needs Revit's kernel.");
+        }
+
         public XYZ GetEndPoint(int index)
         {
             if (!IsBound) throw new Exceptions.InvalidOperationException("The curve is unbound.");
@@ -244,6 +262,8 @@ namespace Autodesk.Revit.DB
         public XYZ XDirection { get; }
         public XYZ YDirection { get; }
         public XYZ Normal => XDirection.CrossProduct(YDirection);
+        /// <summary>True when the arc turns counter-clockwise seen from above (its normal points up).</summary>
+        public bool IsCounterclockwise => Normal.Z > 0;
         public override bool IsBound => true;
         public override double Length => Radius * (end - start);
 
@@ -260,6 +280,9 @@ namespace Autodesk.Revit.DB
             if (a1 <= 0) a1 += 2 * Math.PI;
             return new Arc(center, end0.DistanceTo(center), 0, a1, x, y);
         }
+
+        public static Arc Create(Plane plane, double radius, double startAngle, double endAngle) =>
+            Create(plane.Origin, radius, startAngle, endAngle, plane.XVec, plane.YVec);
 
         public static Arc Create(XYZ center, double radius, double startAngle, double endAngle, XYZ xAxis, XYZ yAxis)
         {
@@ -309,6 +332,7 @@ namespace Autodesk.Revit.DB
         public Curve get_Item(int index) => items[index];
         [IndexerName("Items")] public Curve this[int index] => items[index];
         public IEnumerator GetEnumerator() => items.GetEnumerator();
+        public void RemoveAt(int index) => items.RemoveAt(index);
     }
 
     public class CurveLoop : IEnumerable<Curve>

@@ -90,6 +90,10 @@ namespace Autodesk.Revit.DB
         RBS_PIPE_DIAMETER_PARAM,
         INSTANCE_SILL_HEIGHT_PARAM,
         ALL_MODEL_TYPE_COMMENTS,
+        WALL_TOP_OFFSET,
+        WALL_HEIGHT_TYPE,
+        WALL_STRUCTURAL_USAGE_PARAM,
+        WALL_ATTR_WIDTH_PARAM,
     }
 
     public enum BuiltInParameterGroup

@@ -164,6 +164,13 @@ namespace Autodesk.Revit.DB
     {
         Plane(XYZ origin, XYZ x, XYZ y) { Origin = origin; XVec = x; YVec = y; Normal = x.CrossProduct(y).Normalize(); }
 
+        /// <summary>The pre-2017 constructor: the same plane as CreateByNormalAndOrigin.</summary>
+        public Plane(XYZ normal, XYZ origin)
+        {
+            Plane p = CreateByNormalAndOrigin(normal, origin);
+            Origin = p.Origin; XVec = p.XVec; YVec = p.YVec; Normal = p.Normal;
+        }
+
         public XYZ Origin { get; }
         public XYZ Normal { get; }
         public XYZ XVec { get; }

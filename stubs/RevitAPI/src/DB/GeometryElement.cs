@@ -10,7 +10,10 @@ namespace Autodesk.Revit.DB
         public bool ComputeReferences { get; set; }
         public bool IncludeNonVisibleObjects { get; set; }
         public View View { get; set; }
+        public ViewDetailLevel DetailLevel { get; set; }
     }
+
+    public enum ViewDetailLevel { Undefined, Coarse, Medium, Fine }
 
     public class GeometryElement : GeometryObject, IEnumerable<GeometryObject>
     {

@@ -55,6 +55,7 @@ namespace Autodesk.Revit.DB
     {
         internal Solid() { }
         public FaceArray Faces => new FaceArray();
+        public double Volume => throw new System.InvalidOperationException("Solid.Volume needs Revit's kernel.");
     }
 
     public enum BooleanOperationsType { Union, Difference, Intersect }

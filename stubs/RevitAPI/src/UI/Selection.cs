@@ -132,6 +132,8 @@ namespace Autodesk.Revit.UI.Selection
             return r;
         }
 
+        public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter) => PickObjects(objectType, selectionFilter, "");
+
         public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt) =>
             PickObjects(objectType, statusPrompt).Where(r => Allowed(selectionFilter, r)).ToList();
 

@@ -4,7 +4,9 @@ using System.Windows.Forms;
 
 namespace Autodesk.Revit.UI
 {
-    public enum TaskDialogResult { None = 0, Ok = 1, Cancel = 2, Retry = 4, Yes = 6, No = 7, Close = 8 }
+    public enum TaskDialogResult { None = 0, Ok = 1, Cancel = 2, Retry = 4, Yes = 6, No = 7, Close = 8, CommandLink1 = 1001, CommandLink2 = 1002, CommandLink3 = 1003, CommandLink4 = 1004 }
+
+    public enum TaskDialogCommandLinkId { CommandLink1 = 1001, CommandLink2 = 1002, CommandLink3 = 1003, CommandLink4 = 1004 }
 
     [Flags]
     public enum TaskDialogCommonButtons { None = 0, Ok = 1, Yes = 2, No = 4, Cancel = 8, Retry = 16, Close = 32 }
@@ -21,13 +23,50 @@ namespace Autodesk.Revit.UI
         public TaskDialogCommonButtons CommonButtons { get; set; } = TaskDialogCommonButtons.Close;
         public TaskDialogResult DefaultButton { get; set; }
 
-        /// <summary>Shown as a message box; its OK or Close answer comes back as the dialog's button.</summary>
+        readonly System.Collections.Generic.List<TaskDialogCommandLinkId> links = new System.Collections.Generic.List<TaskDialogCommandLinkId>();
+        readonly System.Collections.Generic.List<string> linkTexts = new System.Collections.Generic.List<string>();
+
+        public void AddCommandLink(TaskDialogCommandLinkId id, string mainContent)
+        {
+            links.Add(id);
+            linkTexts.Add(mainContent);
+        }
+
+        /// <summary>Shown as a message box; its OK or Close answer comes back as the dialog's button.
+        /// With command links, a window of one button per link (and Cancel when asked for) answers the clicked one.</summary>
         public TaskDialogResult Show()
         {
+            if (links.Count > 0) return ShowCommandLinks();
             string text = string.IsNullOrEmpty(MainInstruction) ? MainContent : MainInstruction + "\n" + MainContent;
             Console.WriteLine("TaskDialog: " + Title + ": " + text);
             MessageBox.Show(text, Title);
             return (CommonButtons & TaskDialogCommonButtons.Ok) != 0 ? TaskDialogResult.Ok : TaskDialogResult.Close;
+        }
+
+        TaskDialogResult ShowCommandLinks()
+        {
+            Console.WriteLine("TaskDialog: " + Title + ": " + MainInstruction + " [" + string.Join(" | ", linkTexts) + "]");
+            bool cancel = (CommonButtons & TaskDialogCommonButtons.Cancel) != 0;
+            TaskDialogResult result = cancel ? TaskDialogResult.Cancel : TaskDialogResult.Close;
+            using (var form = new Form { Text = Title, Width = 320, Height = 90 + 30 * (links.Count + 1) })
+            {
+                form.Controls.Add(new Label { Text = MainInstruction, Left = 10, Top = 10, Width = 290 });
+                for (int i = 0; i < links.Count; i++)
+                {
+                    var id = links[i];
+                    var button = new Button { Text = linkTexts[i], Left = 10, Top = 40 + 30 * i, Width = 290 };
+                    button.Click += (s, e) => { result = (TaskDialogResult)id; form.Close(); };
+                    form.Controls.Add(button);
+                }
+                if (cancel)
+                {
+                    var button = new Button { Text = "Cancel", Left = 10, Top = 40 + 30 * links.Count, Width = 290 };
+                    button.Click += (s, e) => form.Close();
+                    form.Controls.Add(button);
+                }
+                form.ShowDialog();
+            }
+            return result;
         }
 
         /// <summary>Has only a Close button, so it answers Close.</summary>
