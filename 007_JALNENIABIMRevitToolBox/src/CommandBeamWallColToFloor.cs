@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows;
+using System.Windows.Forms;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -83,6 +83,17 @@ namespace JALNENIA.BIM.RevitToolBox
         /// <returns></returns>
         public override Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
+            m_uiDoc = commandData.Application.ActiveUIDocument;
+            m_doc = m_uiDoc.Document;
+            m_app = commandData.Application.Application;
+            m_level = m_doc.ActiveView.GenLevel;
+            m_beams = new List<FamilyInstance>();
+            m_coloumns = new List<FamilyInstance>();
+            m_selWall = new List<Wall>();
+            m_wallsByBeams = new List<Wall>();
+            m_wallTypes = new FilteredElementCollector(m_doc).OfClass(typeof(WallType)).Cast<WallType>().ToList();
+            // 房间内的填充区域标出要生成楼板的房间
+            m_filledRegions = CommandRegionToFloor.GetSelected<FilledRegion>(m_uiDoc, "选择房间内的填充区域");
             // 1.清除之前创建的元素。
             for (int i = 0; i < m_filledRegions.Count - 1; i++)
             {
@@ -116,11 +127,18 @@ namespace JALNENIA.BIM.RevitToolBox
                 // room.
                 XYZ point = GetPointFromRegion();
                 CreatFloorByRoom(point);
-                for (int i = 0; i < this.m_filledRegions.Count; i++)
+                using (Transaction trans = new Transaction(m_doc, "删除填充区域"))
                 {
-                    // Deleting the regions needs an open transaction, and this happens after
-                    // CreatFloorByRoom has already committed its own.
-                    m_doc.Delete(this.m_filledRegions[i].Id);
+                    trans.Start();
+                    // 没有墙时 CreatFloorByRoom 已删去填充区域
+                    for (int i = 0; i < this.m_filledRegions.Count; i++)
+                    {
+                        if (this.m_filledRegions[i].IsValidObject)
+                        {
+                            m_doc.Delete(this.m_filledRegions[i].Id);
+                        }
+                    }
+                    trans.Commit();
                 }
             }
             return Result.Succeeded;
@@ -178,7 +196,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     MessageBox.Show(
                         "当前选中边界没有墙类型",
                         CustomerConfigure.Information,
-                        System.Windows.MessageBoxButton.OK, MessageBoxImage.Warning);
+                        MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;
                 }
                 //判断墙类型是否具有创建楼板的参数，按参数创建，并且按墙的类型进行分组，

@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows;
+using System.Windows.Forms;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
 using JALNENIA.BIM.RevitApplication.CommonFunction;
+using JALNENIA.BIM.RevitCommonLib;
 using JALNENIA.BIMPLAT.GeometryMath2D;
 
 namespace JALNENIA.BIM.RevitToolBox
@@ -97,8 +98,8 @@ namespace JALNENIA.BIM.RevitToolBox
                 MessageBox.Show(
                     ex.Message,
                     CustomerConfigure.Information,
-                    System.Windows.MessageBoxButton.OK,
-                    System.Windows.MessageBoxImage.Error);
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Error);
                 // The exception is rethrown after the message box, so Revit also sees the failure.
                 throw;
             }
@@ -206,6 +207,24 @@ namespace JALNENIA.BIM.RevitToolBox
         private List<List<CSegment2D>> GetMultiBoundarySegments(List<Curve> curves)
         {
             List<List<CSegment2D>> selectCurves = new List<List<CSegment2D>>();
+            List<CSegment2D> loop = null;
+            XYZ loopStart = null, lastEnd = null;
+            foreach (Curve curve in curves)
+            {
+                // 与上一条接不上时另起一环；回到环的起点时环闭合
+                if (loop == null || !curve.GetEndPoint(0).IsAlmostEqualTo(lastEnd, 1e-6))
+                {
+                    loop = new List<CSegment2D>();
+                    selectCurves.Add(loop);
+                    loopStart = curve.GetEndPoint(0);
+                }
+                loop.Add(GetSegment(curve));
+                lastEnd = curve.GetEndPoint(1);
+                if (lastEnd.IsAlmostEqualTo(loopStart, 1e-6))
+                {
+                    loop = null;
+                }
+            }
             return selectCurves;
         }
 

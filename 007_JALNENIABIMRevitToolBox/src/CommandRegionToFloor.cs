@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using JALNENIA.BIM.RevitApplication.CommonFunction;
+using JALNENIA.BIM.RevitCommonLib;
 
 
 namespace JALNENIA.BIM.RevitToolBox
@@ -47,6 +49,31 @@ namespace JALNENIA.BIM.RevitToolBox
         public override Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
             //1.将根据FilledRegion确定区域创建楼板。
+            m_uiDoc = commandData.Application.ActiveUIDocument;
+            m_doc = m_uiDoc.Document;
+            m_filledRegions = GetSelected<FilledRegion>(m_uiDoc, "选择填充区域");
+            if (m_filledRegions.Count == 0)
+            {
+                return Result.Cancelled;
+            }
+            using (Transaction trans = new Transaction(m_doc, "填充层生成楼板"))
+            {
+                trans.Start();
+                // 每个边界环一块楼板，在视图的标高上
+                foreach (FilledRegion region in m_filledRegions)
+                {
+                    foreach (CurveLoop loop in region.GetBoundaries())
+                    {
+                        CurveArray profile = new CurveArray();
+                        foreach (Curve curve in loop)
+                        {
+                            profile.Append(curve);
+                        }
+                        m_doc.Create.NewFloor(profile, false);
+                    }
+                }
+                trans.Commit();
+            }
             for (int i = 0; i < m_filledRegions.Count-1; i++)
             {
                 if (m_filledRegions[i] != null)
@@ -68,6 +95,24 @@ namespace JALNENIA.BIM.RevitToolBox
                 }
             }
             return Result.Succeeded;
+        }
+
+        /// <summary>
+        /// 选中的 T 类图元；未选中时由用户拾取，按 Esc 时为空
+        /// </summary>
+        internal static List<T> GetSelected<T>(UIDocument uiDoc, string prompt) where T : Element
+        {
+            ICollection<ElementId> ids = uiDoc.Selection.GetElementIds();
+            try
+            {
+                IEnumerable<ElementId> picked = ids.Count > 0 ? ids
+                    : uiDoc.Selection.PickObjects(Autodesk.Revit.UI.Selection.ObjectType.Element, prompt).Select(r => r.ElementId);
+                return picked.Select(id => uiDoc.Document.GetElement(id)).OfType<T>().ToList();
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+                return new List<T>();
+            }
         }
 
         /// <summary>

@@ -48,8 +48,23 @@ namespace JALNENIA.BIM.RevitToolBox
         /// <returns></returns>
         public override Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
-           
-            
+            m_uiDoc = commandData.Application.ActiveUIDocument;
+            m_doc = m_uiDoc.Document;
+            List<Room> rooms = CommandRegionToFloor.GetSelected<Room>(m_uiDoc, "选择房间");
+            if (rooms.Count == 0)
+            {
+                return Result.Cancelled;
+            }
+            using (Transaction trans = new Transaction(m_doc, "房间生成楼板"))
+            {
+                trans.Start();
+                // 每个房间以其边界生成一块楼板，在房间的标高上
+                foreach (Room room in rooms)
+                {
+                    m_doc.Create.NewFloor(GetRoomBoundary(room), null, m_doc.GetElement(room.LevelId) as Level, false);
+                }
+                trans.Commit();
+            }
             return Result.Succeeded;
         }
 

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
-using JALNENIA.BIM.RevitCommonLib.Extension;
 
 
 namespace JALNENIA.BIM.RevitToolBox

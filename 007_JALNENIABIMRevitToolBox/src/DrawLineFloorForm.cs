@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Windows.Media;
 using Autodesk.Revit.DB;
 using JALNENIA.BIM.RevitCommonLib;
 

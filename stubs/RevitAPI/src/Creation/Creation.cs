@@ -9,6 +9,7 @@ namespace Autodesk.Revit.Creation
     {
         internal Application() { }
 
+        public CurveArray NewCurveArray() => new CurveArray();
         public Line NewLineBound(XYZ start, XYZ end) => Line.CreateBound(start, end);
         public Line NewLineUnbound(XYZ origin, XYZ dir) => Line.CreateUnbound(origin, dir);
         public Line NewLine(XYZ start, XYZ end, bool bound) => bound ? Line.CreateBound(start, end) : Line.CreateUnbound(start, end - start);
@@ -64,6 +65,11 @@ namespace Autodesk.Revit.Creation
             foreach (Curve c in profile) o.BoundaryCurves.Append(c);
             return o;
         }
+
+        public Floor NewFloor(CurveArray profile, FloorType floorType, Level level, bool structural) =>
+            Floor.Create(doc, profile, floorType, level, structural);
+
+        public Floor NewFloor(CurveArray profile, bool structural) => Floor.Create(doc, profile, null, null, structural);
 
         public DetailCurve NewDetailCurve(View view, Curve geometryCurve)
         {

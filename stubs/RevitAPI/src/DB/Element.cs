@@ -92,11 +92,15 @@ namespace Autodesk.Revit.DB
             (get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM)
              ?? AddParameter("Type", BuiltInParameter.ELEM_TYPE_PARAM, StorageType.ElementId, null)).value = typeId;
 
-        /// <summary>Stand-in: a curve element's or a grid's geometry is its curve; the solids of other elements need Revit's
-        /// kernel, so they have none here (null, as Revit gives for an element without geometry).</summary>
+        /// <summary>Stand-in: a curve element's or a grid's geometry is its curve, a filled region's its boundary curves; the solids
+        /// of other elements need Revit's kernel, so they have none here (null, as Revit gives for an element without geometry).</summary>
         public GeometryElement get_Geometry(Options options) =>
             (this is CurveElement || this is Grid) && location is LocationCurve
-                ? new GeometryElement(new GeometryObject[] { ((LocationCurve)location).Curve }) : null;
+                ? new GeometryElement(new GeometryObject[] { ((LocationCurve)location).Curve })
+                : this is FilledRegion ? new GeometryElement(((FilledRegion)this).boundaries.SelectMany(l => l)) : null;
+
+        /// <summary>Stand-in: the managed wrapper holds nothing to release.</summary>
+        public void Dispose() { }
 
         public GeometryObject GetGeometryObjectFromReference(Reference reference)
         {

@@ -28,11 +28,15 @@ namespace Autodesk.Revit.DB
     {
         internal WallType() { }
         public WallKind Kind { get; internal set; } = WallKind.Basic;
+        public double Width => get_Parameter(BuiltInParameter.WALL_ATTR_WIDTH_PARAM)?.AsDouble() ?? 0;
     }
 
     public class FloorType : ElementType
     {
         internal FloorType() { }
+
+        /// <summary>Stand-in: every floor type is a layered (basic) one.</summary>
+        public CompoundStructure GetCompoundStructure() => new CompoundStructure();
     }
 
     public class LevelType : ElementType

@@ -42,11 +42,14 @@ namespace Autodesk.Revit.DB
                 if (x.Attribute("host") != null) ((FamilyInstance)e).hostId = new ElementId((int)x.Attribute("host"));
                 if (x.Attribute("placement") != null) ((Family)e).FamilyPlacementType = (FamilyPlacementType)Enum.Parse(typeof(FamilyPlacementType), (string)x.Attribute("placement"));
                 XElement c = x.Element("curve"), p = x.Element("point"), pl = x.Element("plane");
-                if (c != null)
-                    e.location = new LocationCurve(e, (string)c.Attribute("kind") == "arc"
-                        ? (Curve)Arc.Create(Xyz(c, "cx", "cy", "cz"), (double)c.Attribute("radius"), (double)c.Attribute("start"),
-                            (double)c.Attribute("end"), Xyz(c, "xx", "xy", "xz"), Xyz(c, "yx", "yy", "yz"))
-                        : Line.CreateBound(Xyz(c, "x0", "y0", "z0"), Xyz(c, "x1", "y1", "z1")));
+                if (c != null) e.location = new LocationCurve(e, ReadCurve(c));
+                foreach (XElement loop in x.Elements("loop"))
+                {
+                    if (e is FilledRegion) ((FilledRegion)e).boundaries.Add(CurveLoop.Create(loop.Elements("curve").Select(ReadCurve).ToList()));
+                    else if (e is Floor) ((Floor)e).Profile = loop.Elements("curve").Select(ReadCurve).ToList();
+                    else ((SpatialElement)e).boundary.Add(loop.Elements("curve").Select(lc => new BoundarySegment(ReadCurve(lc),
+                        lc.Attribute("element") == null ? ElementId.InvalidElementId : new ElementId((int)lc.Attribute("element")))).ToList());
+                }
                 if (p != null) e.location = new LocationPoint(e, Xyz(p, "x", "y", "z"));
                 if (pl != null) ((SketchPlane)e).plane = Plane.CreateByOriginAndBasis(Xyz(pl, "ox", "oy", "oz"), Xyz(pl, "xx", "xy", "xz"), Xyz(pl, "yx", "yy", "yz"));
                 foreach (XElement px in x.Elements("param")) ReadParam(e, px);
@@ -78,14 +81,16 @@ namespace Autodesk.Revit.DB
                 if ((e as FamilyInstance)?.hostId.IntegerValue > 0) x.Add(new XAttribute("host", ((FamilyInstance)e).hostId.IntegerValue));
                 if (e is Family) x.Add(new XAttribute("placement", ((Family)e).FamilyPlacementType));
                 var lc = e.location as LocationCurve;
-                if (lc != null)
-                    x.Add(lc.Curve is Arc
-                        ? new XElement("curve", new XAttribute("kind", "arc"), Attrs(((Arc)lc.Curve).Center, "cx", "cy", "cz"),
-                            new XAttribute("radius", ((Arc)lc.Curve).Radius), new XAttribute("start", lc.Curve.GetEndParameter(0)),
-                            new XAttribute("end", lc.Curve.GetEndParameter(1)), Attrs(((Arc)lc.Curve).XDirection, "xx", "xy", "xz"),
-                            Attrs(((Arc)lc.Curve).YDirection, "yx", "yy", "yz"))
-                        : new XElement("curve", new XAttribute("kind", "line"), Attrs(lc.Curve.GetEndPoint(0), "x0", "y0", "z0"),
-                            Attrs(lc.Curve.GetEndPoint(1), "x1", "y1", "z1")));
+                if (lc != null) x.Add(WriteCurve(lc.Curve));
+                if (e is FilledRegion) x.Add(((FilledRegion)e).boundaries.Select(l => new XElement("loop", l.Select(WriteCurve))));
+                if (e is Floor) x.Add(new XElement("loop", ((Floor)e).Profile.Select(WriteCurve)));
+                if (e is SpatialElement)
+                    x.Add(((SpatialElement)e).boundary.Select(l => new XElement("loop", l.Select(s =>
+                    {
+                        XElement cx = WriteCurve(s.GetCurve());
+                        if (s.ElementId != ElementId.InvalidElementId) cx.Add(new XAttribute("element", s.ElementId.IntegerValue));
+                        return cx;
+                    }))));
                 var lp = e.location as LocationPoint;
                 if (lp != null) x.Add(new XElement("point", Attrs(lp.Point, "x", "y", "z")));
                 var sp = e as SketchPlane;
@@ -127,6 +132,19 @@ namespace Autodesk.Revit.DB
                 default: p.value = text; break;
             }
         }
+
+        static Curve ReadCurve(XElement c) => (string)c.Attribute("kind") == "arc"
+            ? (Curve)Arc.Create(Xyz(c, "cx", "cy", "cz"), (double)c.Attribute("radius"), (double)c.Attribute("start"),
+                (double)c.Attribute("end"), Xyz(c, "xx", "xy", "xz"), Xyz(c, "yx", "yy", "yz"))
+            : Line.CreateBound(Xyz(c, "x0", "y0", "z0"), Xyz(c, "x1", "y1", "z1"));
+
+        static XElement WriteCurve(Curve curve) => curve is Arc
+            ? new XElement("curve", new XAttribute("kind", "arc"), Attrs(((Arc)curve).Center, "cx", "cy", "cz"),
+                new XAttribute("radius", ((Arc)curve).Radius), new XAttribute("start", curve.GetEndParameter(0)),
+                new XAttribute("end", curve.GetEndParameter(1)), Attrs(((Arc)curve).XDirection, "xx", "xy", "xz"),
+                Attrs(((Arc)curve).YDirection, "yx", "yy", "yz"))
+            : new XElement("curve", new XAttribute("kind", "line"), Attrs(curve.GetEndPoint(0), "x0", "y0", "z0"),
+                Attrs(curve.GetEndPoint(1), "x1", "y1", "z1"));
 
         static string Text(Parameter p)
         {
