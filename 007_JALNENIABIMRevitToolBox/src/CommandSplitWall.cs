@@ -8,7 +8,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB.Structure;
 using JALNENIA.BIM.RevitCommonLib;
-using JALNENIA.BIM.RevitCommonLib.ExtendedRevitAPI;
 
 namespace JALNENIA.BIM.RevitToolBox
 {

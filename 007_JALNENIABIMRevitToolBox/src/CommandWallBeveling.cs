@@ -5,7 +5,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using Application = Autodesk.Revit.ApplicationServices.Application;
 using JALNENIA.BIM.RevitCommonLib;
-using JALNENIA.BIM.RevitCommonLib.ExtendedRevitAPI;
 
 namespace JALNENIA.BIM.RevitToolBox
 {

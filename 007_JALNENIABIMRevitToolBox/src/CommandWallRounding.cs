@@ -4,7 +4,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI.Selection;
 using JALNENIA.BIM.RevitCommonLib;
-using JALNENIA.BIM.RevitCommonLib.ExtendedRevitAPI;
 using Application = Autodesk.Revit.ApplicationServices.Application;
 
 namespace JALNENIA.BIM.RevitToolBox

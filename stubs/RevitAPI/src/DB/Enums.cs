@@ -74,6 +74,11 @@ namespace Autodesk.Revit.DB
         DATUM_TEXT,
         WALL_USER_HEIGHT_PARAM,
         WALL_BASE_OFFSET,
+        FLOOR_HEIGHTABOVELEVEL_PARAM,
+        FLOOR_PARAM_IS_STRUCTURAL,
+        WALL_ATTR_WIDTH_PARAM,
+        STRUCTURAL_SECTION_WIDTH,
+        DOOR_WIDTH,
         VIEW_SCALE,
         TEXT_SIZE,
         LEADER_ARROWHEAD,
@@ -93,7 +98,6 @@ namespace Autodesk.Revit.DB
         WALL_TOP_OFFSET,
         WALL_HEIGHT_TYPE,
         WALL_STRUCTURAL_USAGE_PARAM,
-        WALL_ATTR_WIDTH_PARAM,
     }
 
     public enum BuiltInParameterGroup
