@@ -121,6 +121,7 @@ namespace JALNENIA.BIM.Tests
             Assert.Single(messages);
             Assert.Contains("新建项目失败", messages[0]);
             var made = Document.Load(project);
+            Assert.Equal("new", made.Title);
             Assert.Equal(new[] { "Storey 0" }, new FilteredElementCollector(made).OfClass(typeof(Level)).Select(l => l.Name));
             // The open model is not touched.
             Assert.Equal("Project1", host.Document().Title);
@@ -233,6 +234,26 @@ namespace JALNENIA.BIM.Tests
             Assert.True(comparer.Equals(points[0], points[1]));
             Assert.Equal(comparer.GetHashCode(points[0]), comparer.GetHashCode(points[1]));
             Assert.False(comparer.Equals(points[0], points[2]));
+        }
+
+        [Fact]
+        public void ImageListButtonsSelectTheClickedButtonByIndexAndImageName()
+        {
+            var images = new ImageList();
+            images.Images.Add("iglBeam", new System.Drawing.Bitmap(16, 16));
+            images.Images.Add("iglZone", new System.Drawing.Bitmap(16, 16));
+            using (var bar = new ImageListButton { ButtonSize = 16, ImageList = images, ButtonCount = 2 })
+            {
+                var seen = new List<string>();
+                bar.Click += (s, e) => seen.Add(e.Index + ":" + bar.SelectNo + ":" + bar.CheckedString);
+                Assert.Equal("", bar.CheckedString);
+                bar[1].PerformClick();
+                Assert.Equal(new[] { "1:1:iglZone" }, seen);
+                Assert.NotEqual(bar[0].BackColor, bar[1].BackColor);
+                Assert.Equal(-1, bar.GenNoSelect().SelectNo);
+                Assert.Equal("", bar.CheckedString);
+                Assert.Equal(bar[0].BackColor, bar[1].BackColor);
+            }
         }
 
         [Fact]
