@@ -9,6 +9,7 @@ namespace Autodesk.Revit.Creation
     {
         internal Application() { }
 
+        public CurveArray NewCurveArray() => new CurveArray();
         public Line NewLineBound(XYZ start, XYZ end) => Line.CreateBound(start, end);
         public Line NewLineUnbound(XYZ origin, XYZ dir) => Line.CreateUnbound(origin, dir);
         public Line NewLine(XYZ start, XYZ end, bool bound) => bound ? Line.CreateBound(start, end) : Line.CreateUnbound(start, end - start);
@@ -17,6 +18,7 @@ namespace Autodesk.Revit.Creation
         public Arc NewArc(Plane plane, double radius, double startAngle, double endAngle) =>
             Arc.Create(plane.Origin, radius, startAngle, endAngle, plane.XVec, plane.YVec);
         public Arc NewArc(XYZ end0, XYZ end1, XYZ pointOnArc) => Arc.Create(end0, end1, pointOnArc);
+        public Plane NewPlane(XYZ normal, XYZ origin) => new Plane(normal, origin);
         public NurbSpline NewNurbSpline(IList<XYZ> controlPoints, IList<double> weights, IList<double> knots, int degree, bool closed, bool rational) =>
             NurbSpline.Create(controlPoints, weights, knots, degree, closed, rational);
         public NurbSpline NewNurbSpline(IList<XYZ> controlPoints, IList<double> weights) =>
@@ -86,6 +88,11 @@ namespace Autodesk.Revit.Creation
             rp.CutVector = cutVec;
             return rp;
         }
+
+        public Floor NewFloor(CurveArray profile, FloorType floorType, Level level, bool structural) =>
+            Floor.Create(doc, profile, floorType, level, structural);
+
+        public Floor NewFloor(CurveArray profile, bool structural) => Floor.Create(doc, profile, null, null, structural);
 
         public DetailCurve NewDetailCurve(View view, Curve geometryCurve)
         {

@@ -44,6 +44,8 @@ namespace Autodesk.Revit.DB
         public bool CanBePrinted => !IsTemplate && ViewType != ViewType.Undefined;
         public string ViewName => Name;
         public Level GenLevel => document.GetElement(LevelId) as Level;
+        /// <summary>Stand-in: the view's work plane, as set (none at first).</summary>
+        public SketchPlane SketchPlane { get; set; }
 
         internal readonly HashSet<int> hiddenCategories = new HashSet<int>();
 
@@ -343,6 +345,12 @@ namespace Autodesk.Revit.DB
             AddParameter("Mark", BuiltInParameter.ALL_MODEL_MARK, StorageType.String, "");
         }
 
+        public WallType WallType
+        {
+            get { return document.GetElement(GetTypeId()) as WallType; }
+            set { document.CheckModifiable(); SetTypeId(value.Id); }
+        }
+
         public static Wall Create(Document document, Curve curve, ElementId wallTypeId, ElementId levelId, double height, double offset, bool flip, bool structural)
         {
             if (!(document.GetElement(wallTypeId) is WallType)) throw new Exceptions.ArgumentException("wallTypeId is not a wall type.");
@@ -350,6 +358,9 @@ namespace Autodesk.Revit.DB
             wall.SetTypeId(wallTypeId);
             wall.AddParameter("Unconnected Height", BuiltInParameter.WALL_USER_HEIGHT_PARAM, StorageType.Double, height);
             wall.AddParameter("Base Offset", BuiltInParameter.WALL_BASE_OFFSET, StorageType.Double, offset);
+            wall.AddParameter("Top Constraint", BuiltInParameter.WALL_HEIGHT_TYPE, StorageType.ElementId, ElementId.InvalidElementId);
+            wall.AddParameter("Top Offset", BuiltInParameter.WALL_TOP_OFFSET, StorageType.Double, 0.0);
+            wall.AddParameter("Structural Usage", BuiltInParameter.WALL_STRUCTURAL_USAGE_PARAM, StorageType.Integer, 0);
             return wall;
         }
 

@@ -44,6 +44,13 @@ namespace Autodesk.Revit.DB
                 XElement c = x.Element("curve"), p = x.Element("point"), pl = x.Element("plane");
                 if (e is Floor) ((Floor)e).boundary.AddRange(x.Elements("curve").Select(ReadCurve));
                 else if (c != null) e.location = new LocationCurve(e, ReadCurve(c));
+                foreach (XElement loop in x.Elements("loop"))
+                {
+                    if (e is FilledRegion) ((FilledRegion)e).boundaries.Add(CurveLoop.Create(loop.Elements("curve").Select(ReadCurve).ToList()));
+                    else if (e is Floor) ((Floor)e).Profile = loop.Elements("curve").Select(ReadCurve).ToList();
+                    else ((SpatialElement)e).boundary.Add(loop.Elements("curve").Select(lc => new BoundarySegment(ReadCurve(lc),
+                        lc.Attribute("element") == null ? ElementId.InvalidElementId : new ElementId((int)lc.Attribute("element")))).ToList());
+                }
                 if (p != null) e.location = new LocationPoint(e, Xyz(p, "x", "y", "z"));
                 if (pl != null) ((SketchPlane)e).plane = Plane.CreateByOriginAndBasis(Xyz(pl, "ox", "oy", "oz"), Xyz(pl, "xx", "xy", "xz"), Xyz(pl, "yx", "yy", "yz"));
                 foreach (XElement px in x.Elements("param")) ReadParam(e, px);
@@ -77,6 +84,14 @@ namespace Autodesk.Revit.DB
                 var lc = e.location as LocationCurve;
                 if (lc != null) x.Add(WriteCurve(lc.Curve));
                 if (e is Floor) x.Add(((Floor)e).boundary.Select(WriteCurve));
+                if (e is FilledRegion) x.Add(((FilledRegion)e).boundaries.Select(l => new XElement("loop", l.Select(WriteCurve))));
+                if (e is SpatialElement)
+                    x.Add(((SpatialElement)e).boundary.Select(l => new XElement("loop", l.Select(s =>
+                    {
+                        XElement cx = WriteCurve(s.GetCurve());
+                        if (s.ElementId != ElementId.InvalidElementId) cx.Add(new XAttribute("element", s.ElementId.IntegerValue));
+                        return cx;
+                    }))));
                 var lp = e.location as LocationPoint;
                 if (lp != null) x.Add(new XElement("point", Attrs(lp.Point, "x", "y", "z")));
                 var sp = e as SketchPlane;
