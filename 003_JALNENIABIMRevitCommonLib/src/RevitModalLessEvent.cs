@@ -93,6 +93,14 @@ namespace JALNENIA.BIM.RevitCommonLib
             m_exEvent.Raise();
         }
 
+        /// <summary>
+        /// 再次执行当前命令（未调用过 CallCommand 时为命令 0）
+        /// </summary>
+        public void Raise()
+        {
+            CallCommand(m_CurCmdID);
+        }
+
         public void Execute(UIApplication uiapp)
         {
             if (m_mapCmdIDToFunction == null)

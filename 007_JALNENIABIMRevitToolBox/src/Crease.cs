@@ -8,7 +8,7 @@ namespace JALNENIA.BIM.RevitToolBox
     /// <summary>
     /// 折点,折线上用于调节标高的点。
     /// </summary>
-    public class Crease
+    public partial class Crease
     {
         /// <summary>
         /// Widths are write-only here and are read back only by GetLeftLine/GetRightLine and by

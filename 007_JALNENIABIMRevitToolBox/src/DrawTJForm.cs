@@ -722,12 +722,12 @@ namespace JALNENIA.BIM.RevitToolBox
         {
             this.components = new System.ComponentModel.Container();
             this.label1 = new System.Windows.Forms.Label();
-            this.cmbTJBottomLevel = new JALNENIA.BIM.RevitToolBox.AutoSizeComboBox();
+            this.cmbTJBottomLevel = new JALNENIA.BIM.RevitCommonLib.AutoSizeComboBox();
             this.label2 = new System.Windows.Forms.Label();
-            this.cmbTJTopLevel = new JALNENIA.BIM.RevitToolBox.AutoSizeComboBox();
+            this.cmbTJTopLevel = new JALNENIA.BIM.RevitCommonLib.AutoSizeComboBox();
             this.txtTJBottomLevel = new System.Windows.Forms.TextBox();
             this.label3 = new System.Windows.Forms.Label();
-            this.cmbFloorType = new JALNENIA.BIM.RevitToolBox.AutoSizeComboBox();
+            this.cmbFloorType = new JALNENIA.BIM.RevitCommonLib.AutoSizeComboBox();
             this.label4 = new System.Windows.Forms.Label();
             this.txtFlatWidth = new System.Windows.Forms.TextBox();
             this.txtTaBuWidth = new System.Windows.Forms.TextBox();

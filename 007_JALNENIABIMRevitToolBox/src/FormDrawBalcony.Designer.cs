@@ -72,8 +72,8 @@ namespace JALNENIA.BIM.RevitToolBox
 			this.errorProviderTB = new System.Windows.Forms.ErrorProvider(this.components);
 			this.grbBalconyType = new System.Windows.Forms.GroupBox();
 			this.tpBalconyType = new System.Windows.Forms.ToolTip(this.components);
-			this.cmbFloor = new JALNENIA.BIM.RevitToolBox.AutoSizeComboBox();
-			this.cmbWall = new JALNENIA.BIM.RevitToolBox.AutoSizeComboBox();
+			this.cmbFloor = new JALNENIA.BIM.RevitCommonLib.AutoSizeComboBox();
+			this.cmbWall = new JALNENIA.BIM.RevitCommonLib.AutoSizeComboBox();
 			((System.ComponentModel.ISupportInitialize)(this.errorProviderTB)).BeginInit();
 			this.SuspendLayout();
 			// 
@@ -241,7 +241,7 @@ namespace JALNENIA.BIM.RevitToolBox
 			// 
 			// cmbFloor
 			// 
-			this.cmbFloor.AutoSizeMode = JALNENIA.BIM.RevitToolBox.AutoSizeMode.Current;
+			this.cmbFloor.AutoSizeMode = JALNENIA.BIM.RevitCommonLib.AutoSizeMode.Current;
 			this.cmbFloor.BackColor = System.Drawing.Color.White;
 			this.cmbFloor.DataSource = null;
 			this.cmbFloor.DisplayMember = null;
@@ -256,7 +256,7 @@ namespace JALNENIA.BIM.RevitToolBox
 			// 
 			// cmbWall
 			// 
-			this.cmbWall.AutoSizeMode = JALNENIA.BIM.RevitToolBox.AutoSizeMode.Current;
+			this.cmbWall.AutoSizeMode = JALNENIA.BIM.RevitCommonLib.AutoSizeMode.Current;
 			this.cmbWall.BackColor = System.Drawing.Color.White;
 			this.cmbWall.DataSource = null;
 			this.cmbWall.DisplayMember = null;

@@ -12,5 +12,21 @@ namespace JALNENIA.BIM.RevitToolBox
         {
             return millimeter / 304.8;
         }
+
+        /// <summary>
+        /// 英尺转毫米
+        /// </summary>
+        public static double toMM(this double feet)
+        {
+            return feet * 304.8;
+        }
+
+        /// <summary>
+        /// 英尺转米
+        /// </summary>
+        public static double toMeter(this double feet)
+        {
+            return feet * 0.3048;
+        }
     }
 }

@@ -61,7 +61,15 @@ namespace JALNENIA.BIM.RevitToolBox
     public enum CurveType
     {
         Line,
-        Arc
+        Arc,
+        /// <summary>
+        /// Segment's definition state: the left and right flags add up to DEFINED.
+        /// </summary>
+        NOTFINISHED = 0,
+        LEFTDEFINED = 1,
+        RIGHTDEFINED = 2,
+        DEFINED = LEFTDEFINED | RIGHTDEFINED,
+        NOTDEFINE = 4
     }
 
     /// <summary>

@@ -2,10 +2,8 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System.Windows.Forms;
 using Autodesk.Revit.ApplicationServices;
-using MessageBox = System.Windows.MessageBox;
 using Application = Autodesk.Revit.ApplicationServices.Application;
 using Line = Autodesk.Revit.DB.Line;
-using Polygon = System.Windows.Shapes.Polygon;
 
 namespace JALNENIA.BIM.RevitToolBox
 {
@@ -38,5 +36,13 @@ namespace JALNENIA.BIM.RevitToolBox
         /// 右上象限
         /// </summary>
         RightUp,
+        /// <summary>
+        /// 左
+        /// </summary>
+        Left,
+        /// <summary>
+        /// 右
+        /// </summary>
+        Right,
     }
 }

@@ -8,7 +8,7 @@ using System.Security.AccessControl;
 
 namespace JALNENIA.BIM.RevitToolBox
 {
-    public class Ramp
+    public partial class Ramp
     {
         /// <summary>
         /// 标识字段

@@ -7,7 +7,7 @@ namespace JALNENIA.BIM.RevitToolBox
     /// One edge of a ramp: a centre curve with optional left and right curves, linked to
     /// neighbouring segments and carrying its own sub-ramp and crease chain.
     /// </summary>
-    public class Segment
+    public partial class Segment
     {
         private Ramp subRamp;
         private CurveType curveType;

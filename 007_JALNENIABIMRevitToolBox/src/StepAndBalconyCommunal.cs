@@ -115,6 +115,25 @@ namespace JALNENIA.BIM.RevitToolBox
             this.curveId = eleId;
             this.curve = cve;
         }
+        public CurveStruct(Curve cve)
+            : this(-1, cve)
+        {
+        }
+        public XYZ StarPoint
+        {
+            get { return curve.GetEndPoint(0); }
+        }
+        public XYZ EndPoint
+        {
+            get { return curve.GetEndPoint(1); }
+        }
+        /// <summary>
+        /// 点是否在曲线上（容差为Revit的短曲线容差）
+        /// </summary>
+        public bool ContainedIn(XYZ point)
+        {
+            return curve.Distance(point) <= 0.00256026;
+        }
         public int CurveID
         {
             get { return curveId; }

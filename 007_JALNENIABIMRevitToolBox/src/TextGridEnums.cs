@@ -23,7 +23,16 @@ namespace JALNENIA.BIM.RevitToolBox
         /// </summary>
         ArcStep,
         DrawStepByPath,
-        ArbitraryDraw
+        ArbitraryDraw,
+        /// <summary>
+        /// 直线单跑、直线三跑、直角双跑、圆弧双跑、基于路径、任意平台 (DrawTJForm's radio buttons)
+        /// </summary>
+        RectSingleStep,
+        Rect3Step,
+        RectDoubleStep,
+        ArcDoubleStep,
+        PathStep,
+        ArbitraryStep
     }
     /// <summary>
     /// None is the default (0); the other values only say whether text sits above or below the

@@ -19,6 +19,7 @@ namespace Autodesk.Revit.ApplicationServices
         }
 
         public string VersionName { get; }
+        public double ShortCurveTolerance => Autodesk.Revit.DB.Line.ShortCurveTolerance;
         public string VersionNumber { get; }
         public LanguageType Language { get; set; } = LanguageType.English_USA;
         public string Username { get; set; } = Environment.UserName;

@@ -94,6 +94,18 @@ namespace Autodesk.Revit.Creation
 
         public Floor NewFloor(CurveArray profile, bool structural) => Floor.Create(doc, profile, null, null, structural);
 
+        /// <summary>A dimension in the view along the line, measuring between the references (at least two).</summary>
+        public Dimension NewDimension(View view, Line line, ReferenceArray references)
+        {
+            if (references == null || references.Size < 2 || references.items.Contains(null))
+                throw new Exceptions.ArgumentException("The references are not geometric references.");
+            var d = (Dimension)doc.Add(new Dimension());
+            d.location = new LocationCurve(d, line);
+            d.OwnerViewId = view.Id;
+            d.References.items.AddRange(references.items);
+            return d;
+        }
+
         public DetailCurve NewDetailCurve(View view, Curve geometryCurve)
         {
             var c = (DetailCurve)doc.Add(geometryCurve is Line ? new DetailLine() : new DetailCurve());

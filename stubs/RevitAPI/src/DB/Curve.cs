@@ -80,6 +80,22 @@ namespace Autodesk.Revit.DB
 
         public XYZ get_EndPoint(int index) => GetEndPoint(index);
 
+        /// <summary>The reference of the curve when it is an element's geometry; null for a free curve.</summary>
+        public Reference Reference { get; internal set; }
+
+        /// <summary>Stand-in: the point (Origin) and the first and second derivatives (BasisX, BasisY), by central differences.</summary>
+        public Transform ComputeDerivatives(double parameter, bool normalized)
+        {
+            double t = normalized ? GetEndParameter(0) + parameter * (GetEndParameter(1) - GetEndParameter(0)) : parameter, h = 1e-4 * (GetEndParameter(1) - GetEndParameter(0));
+            XYZ p = PointAt(t), a = PointAt(t - h), b = PointAt(t + h);
+            var tf = Transform.Identity;
+            tf.Origin = p;
+            tf.BasisX = (b - a) / (2 * h);
+            tf.BasisY = (b - 2 * p + a) / (h * h);
+            tf.BasisZ = XYZ.Zero;
+            return tf;
+        }
+
         public XYZ Evaluate(double parameter, bool normalized) =>
             PointAt(normalized ? GetEndParameter(0) + parameter * (GetEndParameter(1) - GetEndParameter(0)) : parameter);
 

@@ -93,10 +93,14 @@ namespace Autodesk.Revit.DB
             (get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM)
              ?? AddParameter("Type", BuiltInParameter.ELEM_TYPE_PARAM, StorageType.ElementId, null)).value = typeId;
 
-        /// <summary>Stand-in: a curve element's or a grid's geometry is its curve, a filled region's its boundary curves; the solids
+        /// <summary>The parameters of the element with the name.</summary>
+        public IList<Parameter> GetParameters(string name) => Parameters.Cast<Parameter>().Where(p => p.Definition.Name == name).ToList();
+
+        /// <summary>Stand-in: a floor's geometry is the prism of its boundary and thickness, a curve element's or a grid's geometry is its curve, a filled region's its boundary curves; the solids
         /// of other elements need Revit's kernel, so they have none here (null, as Revit gives for an element without geometry).</summary>
         public GeometryElement get_Geometry(Options options) =>
-            (this is CurveElement || this is Grid) && location is LocationCurve
+            this is Floor && ((Floor)this).boundary.Count > 0 ? new GeometryElement(new GeometryObject[] { ((Floor)this).Prism() })
+            : (this is CurveElement || this is Grid) && location is LocationCurve
                 ? new GeometryElement(new GeometryObject[] { ((LocationCurve)location).Curve })
                 : this is FilledRegion ? new GeometryElement(((FilledRegion)this).boundaries.SelectMany(l => l)) : null;
 
@@ -154,6 +158,15 @@ namespace Autodesk.Revit.DB
 
         public ElementId Id { get; }
         public string Name { get; }
+
+        /// <summary>Stand-in: the line categories (lines, sketches) are annotations, the others model categories.</summary>
+        public CategoryType CategoryType =>
+            (BuiltInCategory)Id.IntegerValue == BuiltInCategory.OST_Lines || (BuiltInCategory)Id.IntegerValue == BuiltInCategory.OST_SketchLines
+                ? CategoryType.Annotation : CategoryType.Model;
+        public Color LineColor { get; set; } = new Color(0, 0, 0);
+
+        /// <summary>Stand-in: the category's own (unnamed) line style.</summary>
+        public GraphicsStyle GetGraphicsStyle(GraphicsStyleType type) => new GraphicsStyle { category = (BuiltInCategory)Id.IntegerValue };
 
         /// <summary>Stand-in: the categories are Revit's built-in top-level ones, without subcategories.</summary>
         public Category Parent => null;

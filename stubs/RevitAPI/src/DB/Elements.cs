@@ -299,9 +299,17 @@ namespace Autodesk.Revit.DB
             AddParameter("Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String, "");
         }
 
+        internal ElementId lineStyleId = ElementId.InvalidElementId;
+        /// <summary>The line style (a GraphicsStyle; the model file's lineStyle attribute).</summary>
+        public Element LineStyle
+        {
+            get { return document.GetElement(lineStyleId); }
+            set { lineStyleId = value.Id; }
+        }
+
         public Curve GeometryCurve
         {
-            get { return ((LocationCurve)location).Curve; }
+            get { Curve c = ((LocationCurve)location).Curve; c.Reference = new Reference(this); return c; }
             set { ((LocationCurve)location).Curve = value; }
         }
     }
@@ -333,6 +341,16 @@ namespace Autodesk.Revit.DB
 
     public class Wall : Element
     {
+        /// <summary>The exterior side of a straight wall: left of its location line.</summary>
+        public XYZ Orientation
+        {
+            get
+            {
+                Curve c = ((LocationCurve)location).Curve;
+                return XYZ.BasisZ.CrossProduct((c.GetEndPoint(1) - c.GetEndPoint(0)).Normalize());
+            }
+        }
+
         /// <summary>The thickness of the wall's type.</summary>
         public double Width => (document.GetElement(GetTypeId()) as WallType)?.Width ?? 0;
 

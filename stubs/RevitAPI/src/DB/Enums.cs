@@ -5,6 +5,9 @@ namespace Autodesk.Revit.DB
     {
         INVALID = -1,
         OST_Walls = -2000011,
+        OST_StairsRailing = -2000126,
+        OST_SketchLines = -2000045,
+        OST_Dimensions = -2000260,
         OST_Windows = -2000014,
         OST_Doors = -2000023,
         OST_Floors = -2000032,

@@ -20,6 +20,8 @@ namespace Autodesk.Revit.DB
 
         public Definition Definition { get; }
         public StorageType StorageType { get; }
+        /// <summary>An instance parameter (the model file's instance="true"), else a type parameter.</summary>
+        public bool IsInstance { get; internal set; }
         /// <summary>The formula, or null when the parameter has none.</summary>
         public string Formula { get; }
     }
@@ -57,7 +59,7 @@ namespace Autodesk.Revit.DB
         {
             var p = new FamilyParameter(parameterName, parameterGroup, parameterType,
                 parameterType == ParameterType.Text ? StorageType.String : parameterType == ParameterType.Integer || parameterType == ParameterType.YesNo
-                    ? StorageType.Integer : StorageType.Double, null);
+                    ? StorageType.Integer : StorageType.Double, null) { IsInstance = isInstance };
             parameters.Add(p);
             return p;
         }
@@ -87,7 +89,7 @@ namespace Autodesk.Revit.DB
             foreach (XElement x in root.Elements("familyParameter"))
                 fm.parameters.Add(new FamilyParameter((string)x.Attribute("name"),
                     Parse((string)x.Attribute("group"), BuiltInParameterGroup.INVALID), Parse((string)x.Attribute("type"), ParameterType.Invalid),
-                    Parse((string)x.Attribute("storage"), StorageType.String), (string)x.Attribute("formula")));
+                    Parse((string)x.Attribute("storage"), StorageType.String), (string)x.Attribute("formula")) { IsInstance = (string)x.Attribute("instance") == "true" });
             foreach (XElement x in root.Elements("familyType"))
             {
                 var type = new FamilyType((string)x.Attribute("name"));
@@ -105,7 +107,8 @@ namespace Autodesk.Revit.DB
         internal IEnumerable<XObject> Write() =>
             new XObject[] { new XAttribute("category", category) }.Concat(parameters.Select(p => new XElement("familyParameter", new XAttribute("name", p.Definition.Name),
                     new XAttribute("group", p.Definition.ParameterGroup), new XAttribute("type", p.Definition.ParameterType),
-                    new XAttribute("storage", p.StorageType), p.Formula == null ? null : new XAttribute("formula", p.Formula)))
+                    new XAttribute("storage", p.StorageType), p.Formula == null ? null : new XAttribute("formula", p.Formula),
+                    p.IsInstance ? new XAttribute("instance", "true") : null))
                 .Concat(types.Select(t => new XElement("familyType", new XAttribute("name", t.Name),
                     t.values.Select(v => new XElement("value", new XAttribute("param", v.Key.Definition.Name), new XAttribute("value", Text(v.Value))))))));
 

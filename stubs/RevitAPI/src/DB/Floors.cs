@@ -31,6 +31,39 @@ namespace Autodesk.Revit.DB
             };
         }
 
+        SlabShapeEditor slabShapeEditor;
+        /// <summary>The floor's shape editor (one per floor).</summary>
+        public SlabShapeEditor GetSlabShapeEditor() => slabShapeEditor ?? (slabShapeEditor = new SlabShapeEditor());
+
+        /// <summary>The prism of the boundary from the top down by the thickness: a top, a bottom and a side face per boundary curve, each
+        /// with one loop of edges.</summary>
+        internal Solid Prism()
+        {
+            double top = ((document.GetElement(LevelId) as Level)?.Elevation ?? 0) + get_Parameter(BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM).AsDouble();
+            double bottom = top - get_Parameter(BuiltInParameter.FLOOR_ATTR_THICKNESS_PARAM).AsDouble();
+            Curve At(Curve c, double z) => Line.CreateBound(new XYZ(c.GetEndPoint(0).X, c.GetEndPoint(0).Y, z), new XYZ(c.GetEndPoint(1).X, c.GetEndPoint(1).Y, z));
+            PlanarFace Face(IEnumerable<Curve> loop, XYZ normal)
+            {
+                var f = new PlanarFace { FaceNormal = normal, Origin = loop.First().GetEndPoint(0) };
+                var edges = new EdgeArray();
+                edges.items.AddRange(loop.Select(c => new Edge(c)));
+                f.EdgeLoops.items.Add(edges);
+                return f;
+            }
+            var solid = new Solid();
+            solid.faces.items.Add(Face(boundary.Select(c => At(c, top)), XYZ.BasisZ));
+            solid.faces.items.Add(Face(boundary.Select(c => At(c, bottom)), XYZ.BasisZ.Negate()));
+            foreach (Curve c in boundary)
+            {
+                XYZ a = c.GetEndPoint(0), b = c.GetEndPoint(1);
+                XYZ a0 = new XYZ(a.X, a.Y, bottom), b0 = new XYZ(b.X, b.Y, bottom), a1 = new XYZ(a.X, a.Y, top), b1 = new XYZ(b.X, b.Y, top);
+                if (top - bottom < Line.ShortCurveTolerance) continue;
+                solid.faces.items.Add(Face(new Curve[] { Line.CreateBound(a0, b0), Line.CreateBound(b0, b1), Line.CreateBound(b1, a1), Line.CreateBound(a1, a0) },
+                    (b - a).CrossProduct(XYZ.BasisZ).Normalize()));
+            }
+            return solid;
+        }
+
         /// <summary>Stand-in: the profile the floor was made from.</summary>
         public IList<Curve> Profile { get => boundary; internal set { boundary.Clear(); boundary.AddRange(value); } }
 

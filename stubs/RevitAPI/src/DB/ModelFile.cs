@@ -40,6 +40,7 @@ namespace Autodesk.Revit.DB
                 if (x.Attribute("viewFamily") != null) ((ViewFamilyType)e).ViewFamily = (ViewFamily)Enum.Parse(typeof(ViewFamily), (string)x.Attribute("viewFamily"));
                 if (x.Attribute("masking") != null) ((FilledRegion)e).IsMasking = (string)x.Attribute("masking") == "true";
                 if (x.Attribute("host") != null) ((FamilyInstance)e).hostId = new ElementId((int)x.Attribute("host"));
+                if (x.Attribute("lineStyle") != null) ((CurveElement)e).lineStyleId = new ElementId((int)x.Attribute("lineStyle"));
                 if (x.Attribute("placement") != null) ((Family)e).FamilyPlacementType = (FamilyPlacementType)Enum.Parse(typeof(FamilyPlacementType), (string)x.Attribute("placement"));
                 XElement c = x.Element("curve"), p = x.Element("point"), pl = x.Element("plane");
                 if (e is Floor) ((Floor)e).boundary.AddRange(x.Elements("curve").Select(ReadCurve));
@@ -81,6 +82,7 @@ namespace Autodesk.Revit.DB
                 if (e is FilledRegion) x.Add(new XAttribute("masking", ((FilledRegion)e).IsMasking ? "true" : "false"));
                 if ((e as FamilyInstance)?.hostId.IntegerValue > 0) x.Add(new XAttribute("host", ((FamilyInstance)e).hostId.IntegerValue));
                 if (e is Family) x.Add(new XAttribute("placement", ((Family)e).FamilyPlacementType));
+                if ((e as CurveElement)?.lineStyleId.IntegerValue > 0) x.Add(new XAttribute("lineStyle", ((CurveElement)e).lineStyleId.IntegerValue));
                 var lc = e.location as LocationCurve;
                 if (lc != null) x.Add(WriteCurve(lc.Curve));
                 if (e is Floor) x.Add(((Floor)e).boundary.Select(WriteCurve));

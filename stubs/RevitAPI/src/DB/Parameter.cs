@@ -12,6 +12,8 @@ namespace Autodesk.Revit.DB
         public string Name { get; }
         public BuiltInParameterGroup ParameterGroup { get; internal set; } = BuiltInParameterGroup.INVALID;
         public ParameterType ParameterType { get; internal set; }
+        /// <summary>The group under its older name (ParameterGroup).</summary>
+        public BuiltInParameterGroup BuiltInParameterGroup => ParameterGroup;
     }
 
     public class InternalDefinition : Definition

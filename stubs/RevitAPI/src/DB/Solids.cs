@@ -8,6 +8,9 @@ namespace Autodesk.Revit.DB
     {
         internal Face() { }
 
+        /// <summary>The loops of edges round the face.</summary>
+        public EdgeArrayArray EdgeLoops { get; } = new EdgeArrayArray();
+
         public SetComparisonResult Intersect(Curve curve)
         {
             throw new System.InvalidOperationException("Face.Intersect needs Revit's kernel.");
@@ -49,7 +52,7 @@ namespace Autodesk.Revit.DB
 
     public class FaceArray : IEnumerable
     {
-        readonly List<Face> items = new List<Face>();
+        internal readonly List<Face> items = new List<Face>();
         public int Size => items.Count;
         public bool IsEmpty => items.Count == 0;
         public Face get_Item(int index) => items[index];
@@ -59,7 +62,9 @@ namespace Autodesk.Revit.DB
     public class Solid : GeometryObject
     {
         internal Solid() { }
-        public FaceArray Faces => new FaceArray();
+        internal readonly FaceArray faces = new FaceArray();
+        /// <summary>Stand-in: the faces of a prism the stand-in made (a floor's); other solids have none here.</summary>
+        public FaceArray Faces => faces;
         public double Volume => throw new System.InvalidOperationException("Solid.Volume needs Revit's kernel.");
     }
 

@@ -74,4 +74,25 @@ namespace Autodesk.Revit.DB
         public Units GetUnits() => units;
         public void SetUnits(Units units) { CheckModifiable(); this.units = units; }
     }
+
+    public static class UnitUtils
+    {
+        /// <summary>Feet per display unit, for the length units.</summary>
+        static double Factor(DisplayUnitType unit)
+        {
+            switch (unit)
+            {
+                case DisplayUnitType.DUT_MILLIMETERS: return 1 / 304.8;
+                case DisplayUnitType.DUT_CENTIMETERS: return 1 / 30.48;
+                case DisplayUnitType.DUT_METERS: return 1 / 0.3048;
+                case DisplayUnitType.DUT_DECIMAL_FEET: return 1;
+                case DisplayUnitType.DUT_DECIMAL_INCHES: case DisplayUnitType.DUT_FRACTIONAL_INCHES: return 1 / 12.0;
+                case DisplayUnitType.DUT_DECIMAL_DEGREES: return System.Math.PI / 180;
+                default: throw new Exceptions.ArgumentException("UnitUtils: the stand-in converts lengths and degrees only.");
+            }
+        }
+
+        public static double ConvertToInternalUnits(double value, DisplayUnitType displayUnit) => value * Factor(displayUnit);
+        public static double ConvertFromInternalUnits(double value, DisplayUnitType displayUnit) => value / Factor(displayUnit);
+    }
 }
