@@ -247,19 +247,15 @@ namespace JALNENIA.BIM.RevitToolBox
                 }
                 else
                 {
-                    if (i == (curves.Count - 1))
-                    {
-                        // The closing curves are taken from the segment before the last one is
-                        // created.
-                        last = tempSeg.CreateFinalCurve();
-                    }
-
                     seg = CreateSegment(curvesArr[i]);
                     tempSeg.next = seg;
                     seg.previous = tempSeg;
                     tempSeg = seg;
                 }
             }
+
+            // The closing curves are taken from the last segment.
+            last = tempSeg.CreateFinalCurve();
 
             // The chain is closed back onto the top segment, so iteration over segments must rely
             // on GeometryHelper's stop rule rather than on a null next.
@@ -429,8 +425,9 @@ namespace JALNENIA.BIM.RevitToolBox
             currentSegment.LinkSegment[startOrEnd] = segmentLink;
 
             next.LinkSegment[Change(startOrEnd)] = segmentLink;
-            // With startOrEnd 1, as used in CreateSegment, bottom is cleared to null.
-            bottom = startOrEnd == 0 ? next : null;
+            // With startOrEnd 1, as used in CreateSegment, the partner becomes the bottom segment, so
+            // after the last curve bottom starts the reversed side at the ramp's end.
+            bottom = startOrEnd == 0 ? null : next;
 
             /// Seg2->上(BasicCurve) | Seg1->下(BasicCurve)   Seg2->下 | Seg1->上
             /// -----------------S1--------------------     ----------------S1--------------

@@ -145,11 +145,13 @@ namespace JALNENIA.BIM.RevitToolBox
         }
 
         /// <summary>
-        /// 终点处的左右半宽线
+        /// 终点处的左右半宽线（终点到左端点、右端点到终点），各自退后半个宽度：坡道再按半宽平移回终点处
         /// </summary>
         public Curve[] CreateFinalCurve()
         {
-            return new Curve[] { Line.CreateBound(End, leftCurve.GetEndPoint(1)), Line.CreateBound(rightCurve.GetEndPoint(1), End) };
+            Curve left = Line.CreateBound(End, leftCurve.GetEndPoint(1));
+            Curve right = Line.CreateBound(rightCurve.GetEndPoint(1), End);
+            return new Curve[] { GeometryHelper.GetCurveWithWidth(left, LeftWidth / 2), GeometryHelper.GetCurveWithWidth(right, -(RightWidth / 2)) };
         }
 
         /// <summary>

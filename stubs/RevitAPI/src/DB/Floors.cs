@@ -14,6 +14,8 @@ namespace Autodesk.Revit.DB
             AddParameter("Thickness", BuiltInParameter.FLOOR_ATTR_THICKNESS_PARAM, StorageType.Double, 0.0);
             AddParameter("Height Offset From Level", BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM, StorageType.Double, 0.0);
             AddParameter("Structural", BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL, StorageType.Integer, 0);
+            // The mark, under the name Revit's Chinese interface (the add-in's) gives it.
+            AddParameter("标记", BuiltInParameter.ALL_MODEL_MARK, StorageType.String, "");
         }
 
         public FloorType FloorType => document.GetElement(GetTypeId()) as FloorType;
