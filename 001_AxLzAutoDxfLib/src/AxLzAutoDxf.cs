@@ -1005,6 +1005,19 @@ namespace AxLzAutoDxfLib
 			}
 			ocx.ClearSelectList();
 		}
+		/// <summary>
+		/// Releases what the viewer holds before the control is disposed: the selection list and
+		/// the drawing of the current view.
+		/// </summary>
+		public virtual void ReleaseResource()
+		{
+			if ((object)ocx == null)
+			{
+				throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("ReleaseResource", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
+			}
+			ocx.ClearSelectList();
+			ocx.ClearView();
+		}
 		public virtual int LzAxisLineEx(float x0, float y0, float para1, float para2, string strText, short bPolar, short bZhouFuStart, short bZhouFuEnd)
 		{
 			if ((object)ocx == null)

@@ -219,7 +219,7 @@ namespace JALNENIA.BIM.RevitToolBox
 
                 if (levels != null)
                 {
-                    SetDgvCellValByStory(levels);
+                    SetDGVValueByStoryText(levels);
                     frm.NewCreateName = true;
                 }
 
@@ -229,7 +229,7 @@ namespace JALNENIA.BIM.RevitToolBox
             // The first row is rebuilt only when LevelSet closes with OK; any other result leaves
             // it as it is.
             if (frm.DialogResult == DialogResult.OK)
-                this.IntialFristRowData();
+                this.IntialFirsrRowData();
         }
 
         /// <summary>
@@ -605,7 +605,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     {
                         Single getValue = Convert.ToSingle(this.lzDGV_LevelData[lzCell.Row.Index - 1, lzCell.Column.Index].Value)
                         + Convert.ToSingle(lzCell.View.ValueText);
-                        Rectangle rect= new Rectangle(300, 200, 100, 30);
+                        System.Drawing.Rectangle rect= new System.Drawing.Rectangle(300, 200, 100, 30);
                         TipWindow tipWindow = new TipWindow(rect);
                         tipWindow.ShowWindow(new List<TipString>()
                         {
@@ -623,20 +623,22 @@ namespace JALNENIA.BIM.RevitToolBox
 
                     // Moves the editor from the first selected column to the next column, wrapping
                     // to column 0 after the last one. The loop stops after its first pass.
+                    // The DataGridView has one editing control for the whole grid: a column's editor
+                    // is kept in its Tag.
                     foreach (int ij in dgv.CurrentSelection.SelectionColumns)
                     {
                         ii.Add(ij);
-                        this.LzDGVLevel.Columns[ij].Editor = null;
+                        this.LzDGVLevel.Columns[ij].Tag = null;
                     }
-                    // The selection was cleared just above, so if no columns are selected, ii[0]
-                    // throws.
+                    // The selection was cleared just above: SelectionColumns then holds the current
+                    // cell's column.
                     int iNext = ii[0] + 1 >= this.LzDGVLevel.ColumnsCount ? 0 : ii[0] + 1;
                     foreach (var tt in ii)
                     {
                         iNext = ii[0] + 1 >= this.LzDGVLevel.ColumnsCount ? 0 : ii[0] + 1;
-                        this.LzDGVLevel.Columns[iNext].Editor=
-                            this.LzDGVLevel.Columns[tt].Editor;
-                        dgv.Columns[tt].Editor=null;
+                        this.LzDGVLevel.Columns[iNext].Tag=
+                            this.LzDGVLevel.Columns[tt].Tag;
+                        dgv.Columns[tt].Tag=null;
                         break;
                     }
 

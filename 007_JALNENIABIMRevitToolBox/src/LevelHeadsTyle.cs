@@ -1,6 +1,3 @@
-using System.Windows;
-using System.Windows.Controls;
-
 namespace JALNENIA.BIM.RevitToolBox
 {
     /// <summary>
@@ -23,7 +20,15 @@ namespace JALNENIA.BIM.RevitToolBox
         /// <summary>
         /// 下
         /// </summary>
-        Down
+        Down,
+        /// <summary>
+        /// 右侧标高（简单楼层符号）
+        /// </summary>
+        HeightRight,
+        /// <summary>
+        /// 复杂楼层符号
+        /// </summary>
+        levelHDseven
     }
 
 }

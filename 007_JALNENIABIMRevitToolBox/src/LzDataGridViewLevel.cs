@@ -131,6 +131,12 @@ namespace JALNENIA.BIM.RevitToolBox
         /// </summary>
         private void LzDataGridViewLevel_DeleteClick(object sender, EventArgs e)
         {
+            // 不绑定DataTable的标高表（DrawLevel）由表的窗口删除行
+            if (this.DataSource == null)
+            {
+                ColumnDelete?.Invoke(this, e);
+                return;
+            }
             if (HaveNullValue())
             {
                 // DataSource must be a DataTable; otherwise dtBind is null and the removal throws.
@@ -152,6 +158,12 @@ namespace JALNENIA.BIM.RevitToolBox
         /// </summary>
         private void LzDataGridViewLevel_AddClick(object sender, EventArgs e)
         {
+            // 不绑定DataTable的标高表（DrawLevel）由表的窗口增加行
+            if (this.DataSource == null)
+            {
+                ColumnEdit?.Invoke(this, e);
+                return;
+            }
             DataTable dtBind = this.DataSource as DataTable;
             if (this.SelectedRows.Count < 1)
                 return;
@@ -264,6 +276,223 @@ namespace JALNENIA.BIM.RevitToolBox
                 }
             }
             return true;
+        }
+
+        /// <summary>
+        /// 标高表的列：标高名称、层高（始终）、标高值（米）
+        /// </summary>
+        public enum EDataGridViewColumns
+        {
+            LevelHead,
+            storyNumber,
+            LevelValues
+        }
+
+        /// <summary>
+        /// 增加行（右键菜单“增加”）
+        /// </summary>
+        public event EventHandler ColumnEdit;
+
+        /// <summary>
+        /// 删除行（右键菜单“删除”）
+        /// </summary>
+        public event EventHandler ColumnDelete;
+
+        /// <summary>
+        /// 标高值改变（由InvokeColumnValueChanged引发，行索引为-1）
+        /// </summary>
+        public event DataGridViewCellEventHandler ColumnValueChanged;
+
+        public event DataGridViewCellCancelEventHandler LzCellBeginEdit { add { CellBeginEdit += value; } remove { CellBeginEdit -= value; } }
+        public event DataGridViewCellEventHandler LzCellEndEdit { add { CellEndEdit += value; } remove { CellEndEdit -= value; } }
+        public event DataGridViewCellValidatingEventHandler LzCellValidating { add { CellValidating += value; } remove { CellValidating -= value; } }
+        public event DataGridViewEditingControlShowingEventHandler LzEditingControlShowing { add { EditingControlShowing += value; } remove { EditingControlShowing -= value; } }
+        public event KeyEventHandler LzKeyUp { add { KeyUp += value; } remove { KeyUp -= value; } }
+
+        /// <summary>
+        /// 按行、列取单元格
+        /// </summary>
+        public new DataGridViewCell this[int rowIndex, int columnIndex]
+        {
+            get { return base[columnIndex, rowIndex]; }
+        }
+
+        /// <summary>
+        /// 表格本身（开始、结束初始化）
+        /// </summary>
+        public DataGridView View
+        {
+            get { return this; }
+        }
+
+        public int ColumnsCount
+        {
+            get { return this.ColumnCount; }
+        }
+
+        public int ColumHeadWith
+        {
+            get { return this.RowHeadersWidth; }
+        }
+
+        /// <summary>
+        /// 设置所有列的宽度
+        /// </summary>
+        public int DefaultColumnWidth
+        {
+            set
+            {
+                foreach (DataGridViewColumn column in this.Columns)
+                    column.Width = Math.Max(value, column.MinimumWidth);
+            }
+        }
+
+        /// <summary>
+        /// 当前单元格所在的行；没有当前单元格时为0
+        /// </summary>
+        public int FocusRowIndex
+        {
+            get { return this.CurrentCellAddress.Y < 0 ? 0 : this.CurrentCellAddress.Y; }
+        }
+
+        public LzSelection CurrentSelection
+        {
+            get { return new LzSelection(this); }
+        }
+
+        public LzSelection Selection
+        {
+            get { return this.CurrentSelection; }
+        }
+
+        /// <summary>
+        /// 使某个单元格成为当前单元格
+        /// </summary>
+        public void FocusCell(int rowIndex, int columnIndex)
+        {
+            if (rowIndex >= 0 && rowIndex < this.RowCount && columnIndex >= 0 && columnIndex < this.ColumnCount)
+                this.CurrentCell = base[columnIndex, rowIndex];
+        }
+
+        /// <summary>
+        /// 新增行先显示上一行的层高
+        /// </summary>
+        public void SetCellValueToPreviewText(int rowIndex)
+        {
+            if (rowIndex > 0)
+                this[rowIndex, (int)EDataGridViewColumns.storyNumber].Value = this[rowIndex - 1, (int)EDataGridViewColumns.storyNumber].Value;
+        }
+
+        /// <summary>
+        /// 设置一行的标高名称与标高值（args: 名称, 标高值），并由标高值重算上下的层高
+        /// </summary>
+        public void UpdateRow(int rowIndex, string[] args)
+        {
+            this[rowIndex, (int)EDataGridViewColumns.LevelHead].Value = args[0];
+            this[rowIndex, (int)EDataGridViewColumns.LevelValues].Value = Convert.ToDouble(args[1]);
+            this.UpdateStoryByLevelValues();
+        }
+
+        /// <summary>
+        /// 删除行后，由余下各行的标高值重算层高
+        /// </summary>
+        public void RemoveRowByView(LzCellView view)
+        {
+            this.UpdateStoryByLevelValues();
+        }
+
+        /// <summary>
+        /// 引发标高值改变事件
+        /// </summary>
+        public void InvokeColumnValueChanged()
+        {
+            ColumnValueChanged?.Invoke(this, new DataGridViewCellEventArgs((int)EDataGridViewColumns.LevelValues, -1));
+        }
+
+        /// <summary>
+        /// 层高 = 上一层的标高值 - 本层的标高值；最高一层保留原层高
+        /// </summary>
+        private void UpdateStoryByLevelValues()
+        {
+            int count = this.AllowUserToAddRows ? this.RowCount - 1 : this.RowCount;
+            for (int i = 0; i + 1 < count; i++)
+            {
+                double story = Convert.ToDouble(this[i + 1, (int)EDataGridViewColumns.LevelValues].Value) - Convert.ToDouble(this[i, (int)EDataGridViewColumns.LevelValues].Value);
+                this[i, (int)EDataGridViewColumns.storyNumber].Value = Math.Round(story, 3);
+            }
+        }
+
+        /// <summary>
+        /// 表格的选择：选中的单元格，及其所在的列
+        /// </summary>
+        public class LzSelection
+        {
+            private readonly LzDataGridViewLevel m_dgv;
+
+            public LzSelection(LzDataGridViewLevel dgv)
+            {
+                this.m_dgv = dgv;
+            }
+
+            public bool EnableMultiSelection
+            {
+                set { m_dgv.MultiSelect = value; }
+            }
+
+            /// <summary>
+            /// 为false时不选中没有数据的新行
+            /// </summary>
+            public bool SelectRowWithNoData
+            {
+                set
+                {
+                    if (!value && m_dgv.AllowUserToAddRows)
+                        foreach (DataGridViewCell cell in m_dgv.Rows[m_dgv.RowCount - 1].Cells)
+                            cell.Selected = false;
+                }
+            }
+
+            /// <summary>
+            /// 选中的单元格，按行、列的顺序
+            /// </summary>
+            public List<LzCell> GetSelectionCells()
+            {
+                return m_dgv.SelectedCells.OfType<LzCell>().OrderBy(c => c.RowIndex).ThenBy(c => c.ColumnIndex).ToList();
+            }
+
+            /// <summary>
+            /// 选中单元格所在的列；没有选中时为当前单元格的列（清除选择不移走当前单元格）
+            /// </summary>
+            public List<int> SelectionColumns
+            {
+                get
+                {
+                    List<int> columns = GetSelectionCells().Select(c => c.ColumnIndex).Distinct().ToList();
+                    if (columns.Count == 0 && m_dgv.CurrentCell != null)
+                        columns.Add(m_dgv.CurrentCell.ColumnIndex);
+                    return columns;
+                }
+            }
+
+            public void Clear()
+            {
+                m_dgv.ClearSelection();
+            }
+
+            public bool BeginEdit(bool selectAll)
+            {
+                return m_dgv.CurrentCell != null && m_dgv.BeginEdit(selectAll);
+            }
+
+            /// <summary>
+            /// 只选中一个单元格
+            /// </summary>
+            public void SetSelection(int rowIndex, int columnIndex)
+            {
+                m_dgv.ClearSelection();
+                if (rowIndex >= 0 && rowIndex < m_dgv.RowCount && columnIndex >= 0 && columnIndex < m_dgv.ColumnCount)
+                    m_dgv[rowIndex, columnIndex].Selected = true;
+            }
         }
     }
 }

@@ -102,7 +102,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     {
                         // Rows are matched on the level element id held in sub-item 1; a row with
                         // no matching wrapper yields null in the result.
-                        if (item.SubItems[1].Text == lzlevel.Level.Id.IntegerValue.ToString())
+                        if (item.SubItems[1].Text == ItemKey(lzlevel))
                         {
                             // Sub-item 2 holds the preview name that the preview button or label
                             // editing put in the row.
@@ -340,14 +340,14 @@ namespace JALNENIA.BIM.RevitToolBox
                 this.m_validator.Add(this.lvwLevels, ControlValidationLevel.Error, "请确保项目中存在标高");
             }
 
-            // A wrapper without a Level throws here, so every wrapper passed in must come from a
-            // real level.
             this.m_lzLevels.ForEach(level =>
             {
                 // Sub-item 0 is empty text, sub-item 1 the element id, and sub-items 2 and 3 both
                 // start as the current name, 2 being the editable preview.
                 var item = new ListViewItem(string.Empty);
-                item.SubItems.Add(level.Level.Id.IntegerValue.ToString());
+                // A wrapper made from a level value (the storey table's) shows that value, which
+                // SelectLzLevels matches.
+                item.SubItems.Add(ItemKey(level));
                 item.SubItems.Add(level.Name);
                 item.SubItems.Add(level.Name);
                 this.lvwLevels.Items.Add(item);
@@ -356,6 +356,14 @@ namespace JALNENIA.BIM.RevitToolBox
             // The level count feeds the numeric start value in the preview, which is count minus
             // one.
             m_levelCount = m_lzLevels.Count;
+        }
+
+        /// <summary>
+        /// 列表中一项的标识：标高的元素id；由标高值建立的（标高表中的）标高为其标高值
+        /// </summary>
+        private static string ItemKey(LzLevel level)
+        {
+            return level.Level != null ? level.Level.Id.IntegerValue.ToString() : level.Value.ToString();
         }
 
         /// <summary>
