@@ -46,6 +46,15 @@ namespace JALNENIA.BIM.Tests
             typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyPressEventArgs(key) });
         }
 
+        /// <summary>A value typed into a cell of the table.</summary>
+        static void Edit(DataGridView grid, int row, int column, string text)
+        {
+            grid.CancelEdit();
+            grid.CurrentCell = grid[column, row];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = text;
+        }
+
         /// <summary>Rows of the table: name, storey height, elevation.</summary>
         static List<string> Rows(DrawLevel form) => form.LzDGVLevel.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
             .Select(r => string.Join(" ", r.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)))).ToList();
@@ -134,6 +143,16 @@ namespace JALNENIA.BIM.Tests
                         Assert.Equal("A,B,C", level.Text);
                     }
                     Assert.Equal(new[] { "Level 1 3 0", "2F 3.5 3", "3F 3 6.5" }, Rows(f));
+
+                    // In the table, a storey height that is no positive number keeps the cell; a good one moves the
+                    // levels above it, and the rows take the names of the level text again.
+                    var grid = f.LzDGVLevel;
+                    Edit(grid, 1, 1, "0");
+                    try { grid.CurrentCell = grid[2, 1]; } catch (InvalidOperationException) { }
+                    Assert.Equal(1, grid.CurrentCell.RowIndex);
+                    Edit(grid, 1, 1, "4");
+                    grid.CurrentCell = grid[2, 1];
+                    Assert.Equal(new[] { "A 3 0", "B 4 3", "C 3 7" }, Rows(f));
                     f.Close();
                 });
             }
