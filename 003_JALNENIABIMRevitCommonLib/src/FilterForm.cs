@@ -60,6 +60,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// </summary>
         private void FilterForm_Load(object sender, EventArgs e)
         {
+            shrink = new Toggle(groupBox2, chkDoShow);
             lvParameter.DoubleBuffered(true);
             // Clicking any sub-item reselects the checked elements in the model.
             tlvSelection.SubItemClicked +=
@@ -758,6 +759,46 @@ namespace JALNENIA.BIM.RevitCommonLib
             return rets;
         }
 
+
+        /// <summary>
+        /// 点击树表单元格时按勾选项重新选择图元。
+        /// </summary>
+        private void SelectElementEvent(object sender, EventArgs e)
+        {
+            SelectEle();
+        }
+
+        /// <summary>
+        /// 参数列表布局变化时按1:3分配两列宽度。
+        /// </summary>
+        private void FilterFormForm_Layout(object sender, LayoutEventArgs e)
+        {
+            AdjustLVWidth(1, 3);
+        }
+
+        /// <summary>
+        /// 刷新时的分组键：图元的类型Id。
+        /// </summary>
+        private ElementId GetGroupKey(Element ele)
+        {
+            return ele.GetTypeId();
+        }
+
+        /// <summary>
+        /// 统计时的分组：图元的类型，没有类型的图元自成一组。
+        /// </summary>
+        private Element GetGroupType(Element ele)
+        {
+            return uiDoc.Document.GetElement(ele.GetTypeId()) ?? ele;
+        }
+
+        /// <summary>
+        /// 非族类型（系统族类型）所属的族：以类型本身代表。
+        /// </summary>
+        private Element fetchSootFam(ElementType etype)
+        {
+            return etype;
+        }
 
         #endregion
 

@@ -12,6 +12,14 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// <summary>
         /// 按设置过滤。
         /// </summary>
-        ByParameter = 1
+        ByParameter = 1,
+        /// <summary>
+        /// 按类型分组（同BySymbol）。
+        /// </summary>
+        ByClass = BySymbol,
+        /// <summary>
+        /// 按族名分组（同ByParameter）。
+        /// </summary>
+        ByName = ByParameter
     }
 }

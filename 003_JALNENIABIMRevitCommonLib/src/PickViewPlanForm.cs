@@ -18,6 +18,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         private System.Windows.Forms.Button btnCancle;
         private System.Windows.Forms.Button btnSure;
         private System.ComponentModel.IContainer components = null;
+        private string m_pickedViewName;
 
         public string PickedViewName
         {

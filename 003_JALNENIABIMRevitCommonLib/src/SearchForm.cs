@@ -472,6 +472,27 @@ namespace JALNENIA.BIM.RevitCommonLib
 
         #endregion
 
+        /// <summary>
+        /// 输入关键字后，搜索按关键字进行。
+        /// </summary>
+        private void txtContent_TextChanged(object sender, EventArgs e)
+        {
+            firstAccess = false;
+        }
+
+        /// <summary>
+        /// 结果排序：按类别名、名称，再按Id。
+        /// </summary>
+        public static int Compare(Element x, Element y)
+        {
+            int ret = string.Compare(x.Category == null ? "" : x.Category.Name, y.Category == null ? "" : y.Category.Name, StringComparison.Ordinal);
+            if (ret == 0)
+            {
+                ret = string.Compare(x.Name, y.Name, StringComparison.Ordinal);
+            }
+            return ret != 0 ? ret : x.Id.IntegerValue.CompareTo(y.Id.IntegerValue);
+        }
+
         private void SearchForm_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Escape)

@@ -114,6 +114,15 @@ namespace Autodesk.Revit.DB
         internal object TakeSnapshot() =>
             new object[] { elements.Values.Select(e => new KeyValuePair<Element, object[]>(e, e.SaveState())).ToList(), nextId, activeViewId };
 
+        /// <summary>Tells the application's DocumentChanged handlers which ids appeared and went since the snapshot.</summary>
+        internal void RaiseDocumentChanged(object snapshot)
+        {
+            var before = ((List<KeyValuePair<Element, object[]>>)((object[])snapshot)[0]).Select(kv => kv.Key.Id.IntegerValue).ToList();
+            var added = elements.Keys.Except(before).Select(i => new ElementId(i)).ToList();
+            var deleted = before.Except(elements.Keys).Select(i => new ElementId(i)).ToList();
+            Application?.OnDocumentChanged(new Events.DocumentChangedEventArgs(this, added, deleted));
+        }
+
         internal void RestoreSnapshot(object snapshot)
         {
             var s = (object[])snapshot;

@@ -58,6 +58,8 @@ namespace Autodesk.Revit.DB
         }
 
         public ParameterSet Parameters => new ParameterSet(parameters);
+        public ParameterMap ParametersMap => new ParameterMap(parameters);
+        public Parameter get_Parameter(Definition definition) => parameters.FirstOrDefault(p => p.Definition.Name == definition.Name);
 
         public Parameter LookupParameter(string name) => parameters.FirstOrDefault(p => p.Definition.Name == name);
 
@@ -148,6 +150,20 @@ namespace Autodesk.Revit.DB
 
         public ElementId Id { get; }
         public string Name { get; }
+
+        /// <summary>Stand-in: the datum, view and annotation categories are annotation ones, the others model ones.</summary>
+        public CategoryType CategoryType
+        {
+            get
+            {
+                switch ((BuiltInCategory)Id.IntegerValue)
+                {
+                    case BuiltInCategory.OST_Grids: case BuiltInCategory.OST_Levels: case BuiltInCategory.OST_Views: case BuiltInCategory.OST_TextNotes:
+                    case BuiltInCategory.OST_Elev: case BuiltInCategory.OST_Viewports: return CategoryType.Annotation;
+                    default: return CategoryType.Model;
+                }
+            }
+        }
 
         /// <summary>Stand-in: the categories are Revit's built-in top-level ones, without subcategories.</summary>
         public Category Parent => null;

@@ -69,6 +69,7 @@ namespace Autodesk.Revit.DB
         VIEW_DISCIPLINE,
         VIEWER_SUBDISCIPLINE,
         ELEM_ASSEMBLY_NAME,
+        STRUCTURAL_MATERIAL_PARAM,
     }
 
     public enum ElementTypeGroup { ConduitType }

@@ -38,6 +38,13 @@ namespace Autodesk.Revit.DB
         public override bool PassesFilter(Element element) => (int)element.category == category && category != -1;
     }
 
+    public class ElementIdSetFilter : ElementFilter
+    {
+        readonly HashSet<int> ids;
+        public ElementIdSetFilter(ICollection<ElementId> idsToInclude) { ids = new HashSet<int>(idsToInclude.Select(id => id.IntegerValue)); }
+        public override bool PassesFilter(Element element) => ids.Contains(element.Id.IntegerValue);
+    }
+
     public class ElementIsElementTypeFilter : ElementFilter
     {
         readonly bool inverted;

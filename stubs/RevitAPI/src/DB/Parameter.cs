@@ -10,6 +10,8 @@ namespace Autodesk.Revit.DB
     {
         internal Definition(string name) { Name = name; }
         public string Name { get; }
+        /// <summary>Stand-in: from the storage type; an id parameter named for a material is a Material parameter.</summary>
+        public ParameterType ParameterType { get; internal set; }
     }
 
     public class InternalDefinition : Definition
@@ -25,6 +27,9 @@ namespace Autodesk.Revit.DB
         internal Parameter(Element element, string name, BuiltInParameter id, StorageType storage, object value)
         {
             Element = element; Definition = new InternalDefinition(name, id); StorageType = storage; this.value = value;
+            Definition.ParameterType = storage == StorageType.String ? ParameterType.Text : storage == StorageType.Integer ? ParameterType.Integer
+                : storage == StorageType.Double ? ParameterType.Number
+                : name.Contains("Material") || id.ToString().Contains("MATERIAL") ? ParameterType.Material : ParameterType.Invalid;
         }
 
         public Element Element { get; }
@@ -81,6 +86,19 @@ namespace Autodesk.Revit.DB
         internal ParameterSet(IEnumerable<Parameter> parameters) { items = new List<Parameter>(parameters); }
         public int Size => items.Count;
         public bool IsEmpty => items.Count == 0;
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public enum ParameterType { Invalid, Text, Integer, Number, Length, Material }
+
+    /// <summary>An element's parameters by name.</summary>
+    public class ParameterMap : IEnumerable
+    {
+        readonly List<Parameter> items;
+        internal ParameterMap(IEnumerable<Parameter> parameters) { items = new List<Parameter>(parameters); }
+        public int Size => items.Count;
+        public bool Contains(string key) => items.Exists(p => p.Definition.Name == key);
+        public Parameter get_Item(string key) => items.Find(p => p.Definition.Name == key);
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 }

@@ -30,6 +30,7 @@ namespace Autodesk.Revit.DB
         {
             CheckStarted();
             document.openTransaction = null;
+            document.RaiseDocumentChanged(snapshot);
             return status = TransactionStatus.Committed;
         }
 
