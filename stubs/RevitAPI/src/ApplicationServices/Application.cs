@@ -23,17 +23,44 @@ namespace Autodesk.Revit.ApplicationServices
         public LanguageType Language { get; set; } = LanguageType.English_USA;
         public string Username { get; set; } = Environment.UserName;
         public Autodesk.Revit.Creation.Application Create { get; } = new Autodesk.Revit.Creation.Application();
+        internal Autodesk.Revit.UI.UIDocument activeUIDocument;
+        /// <summary>Stand-in: a setting of the host; empty when no shared-parameters file is set.</summary>
+        public string SharedParametersFilename { get; set; } = "";
+
+        /// <summary>Stand-in: the template is a stand-in model file; the new project holds its elements and is not yet saved.</summary>
+        public Autodesk.Revit.DB.Document NewProjectDocument(string templateFileName)
+        {
+            if (!System.IO.File.Exists(templateFileName))
+                throw new Autodesk.Revit.Exceptions.FileNotFoundException("The template file " + templateFileName + " does not exist.");
+            var document = Autodesk.Revit.DB.Document.Load(templateFileName);
+            document.MakeUntitled();
+            document.Application = this;
+            return document;
+        }
+
+        /// <summary>Stand-in: the user's Revit folder under the application-data folder, named after the product.</summary>
+        public string CurrentUsersDataFolderPath =>
+            System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Autodesk", "Revit", VersionName ?? "");
 
         public event EventHandler<Autodesk.Revit.DB.Events.DocumentClosingEventArgs> DocumentClosing;
+        public event EventHandler<Autodesk.Revit.DB.Events.DocumentChangedEventArgs> DocumentChanged;
+
+        /// <summary>Stand-in: the add-in whose code is running; the host names none, so it is the empty id.</summary>
+        public Autodesk.Revit.DB.AddInId ActiveAddInId { get; set; } = new Autodesk.Revit.DB.AddInId(Guid.Empty);
+
+        internal void OnDocumentChanged(Autodesk.Revit.DB.Events.DocumentChangedEventArgs args) => DocumentChanged?.Invoke(this, args);
+
+        /// <summary>Stand-in: opens a model file of the stand-in's own format (a family file holds its types and parameters).</summary>
+        public Autodesk.Revit.DB.Document OpenDocumentFile(string fileName)
+        {
+            var document = Autodesk.Revit.DB.Document.Load(fileName);
+            document.Application = this;
+            return document;
+        }
 
         /// <summary>Stand-in: the host raises DocumentClosing before it closes a document.</summary>
         public void OnDocumentClosing(Autodesk.Revit.DB.Document document) =>
             DocumentClosing?.Invoke(document, new Autodesk.Revit.DB.Events.DocumentClosingEventArgs(document));
-
-        public event EventHandler<Autodesk.Revit.DB.Events.DocumentChangedEventArgs> DocumentChanged;
-
-        /// <summary>Stand-in: a committed transaction reports what it added and deleted.</summary>
-        internal void OnDocumentChanged(Autodesk.Revit.DB.Events.DocumentChangedEventArgs args) => DocumentChanged?.Invoke(this, args);
     }
 
     public class ControlledApplication

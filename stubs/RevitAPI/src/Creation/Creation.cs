@@ -35,7 +35,56 @@ namespace Autodesk.Revit.Creation
             var g = (Group)doc.Add(new Group());
             g.members.AddRange(elementIds);
             g.Name = "Group " + doc.AllElements.OfType<Group>().Count();
+            // Members that are all owned by one view make a detail group of that view, as in Revit.
+            var views = elementIds.Select(id => doc.GetElement(id).OwnerViewId).Distinct().ToList();
+            bool detail = views.Count == 1 && views[0] != ElementId.InvalidElementId;
+            if (detail) { g.OwnerViewId = views[0]; g.category = BuiltInCategory.OST_IOSDetailGroups; }
+            var type = (GroupType)doc.Add(new GroupType());
+            type.category = g.category;
+            type.Name = g.Name;
+            g.SetTypeId(type.Id);
             return g;
+        }
+
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Autodesk.Revit.DB.Structure.StructuralType structuralType) =>
+            FamilyInstance.Place(doc, location, symbol, null, structuralType);
+
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Element host, Autodesk.Revit.DB.Structure.StructuralType structuralType)
+        {
+            if (host == null || host.Document != doc) throw new Exceptions.ArgumentException("The host is not an element of the document.");
+            return FamilyInstance.Place(doc, location, symbol, host, structuralType);
+        }
+
+        /// <summary>Stand-in: an opening of the profile in the host (a floor, a roof); the cut itself is Revit's kernel work.</summary>
+        public Opening NewOpening(Element hostElement, CurveArray profile, bool bPerpendicularFace)
+        {
+            if (hostElement == null || profile.Size == 0) throw new Exceptions.ArgumentException("The host or the profile is missing.");
+            var o = (Opening)doc.Add(new Opening());
+            o.LevelId = hostElement.LevelId;
+            o.hostId = hostElement.Id;
+            foreach (Curve c in profile) o.BoundaryCurves.Append(c);
+            return o;
+        }
+
+        /// <summary>Stand-in: a rectangular opening in the wall between the two corners; the cut itself is Revit's kernel work.</summary>
+        public Opening NewOpening(Wall wall, XYZ pntStart, XYZ pntEnd)
+        {
+            if (wall == null) throw new Exceptions.ArgumentException("The wall is missing.");
+            var o = (Opening)doc.Add(new Opening { category = BuiltInCategory.OST_SWallRectOpening });
+            o.LevelId = wall.LevelId;
+            o.hostId = wall.Id;
+            o.BoundaryRect.Add(pntStart);
+            o.BoundaryRect.Add(pntEnd);
+            return o;
+        }
+
+        public ReferencePlane NewReferencePlane(XYZ bubbleEnd, XYZ freeEnd, XYZ cutVec, View pView)
+        {
+            if (bubbleEnd.IsAlmostEqualTo(freeEnd)) throw new Exceptions.ArgumentException("The ends of the reference plane are the same point.");
+            var rp = (ReferencePlane)doc.Add(new ReferencePlane());
+            rp.location = new LocationCurve(rp, Line.CreateBound(bubbleEnd, freeEnd));
+            rp.CutVector = cutVec;
+            return rp;
         }
 
         public DetailCurve NewDetailCurve(View view, Curve geometryCurve)

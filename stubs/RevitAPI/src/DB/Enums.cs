@@ -35,6 +35,23 @@ namespace Autodesk.Revit.DB
         OST_MEPSpaces = -2003600,
         OST_HVAC_Zones = -2008107,
         OST_Viewports = -2000510,
+        OST_IOSDetailGroups = -2000096,
+        OST_DuctFitting = -2008010,
+        OST_DuctAccessory = -2008016,
+        OST_DuctTerminal = -2008013,
+        OST_PipeFitting = -2008049,
+        OST_PipeAccessory = -2008055,
+        OST_Sprinklers = -2008099,
+        OST_ConduitFitting = -2008128,
+        OST_CurveBasedFamilyConduit = -2008134,
+        OST_DuctSystem = -2008015,
+        OST_PipingSystem = -2008043,
+        OST_FloorOpening = -2000898,
+        OST_SWallRectOpening = -2000999,
+        OST_CLines = -2000530,
+        OST_RvtLinks = -2001352,
+        OST_MechanicalEquipmentTags = -2005015,
+        OST_LinePatterns = -2000120,
     }
 
     public enum BuiltInParameter
@@ -69,8 +86,28 @@ namespace Autodesk.Revit.DB
         VIEW_DISCIPLINE,
         VIEWER_SUBDISCIPLINE,
         ELEM_ASSEMBLY_NAME,
+        RBS_DUCT_SYSTEM_ABBREVIATION_PARAM,
+        RBS_CURVE_WIDTH_PARAM,
+        RBS_CURVE_HEIGHT_PARAM,
+        RBS_PIPE_DIAMETER_PARAM,
+        RBS_PIPE_SLOPE,
+        RBS_PIPING_SYSTEM_TYPE_PARAM,
+        UNIFORMAT_CODE,
+        WALL_ATTR_WIDTH_PARAM,
+        FLOOR_ATTR_THICKNESS_PARAM,
+        FLOOR_HEIGHTABOVELEVEL_PARAM,
+        INSTANCE_SILL_HEIGHT_PARAM,
+        ALL_MODEL_TYPE_COMMENTS,
         STRUCTURAL_MATERIAL_PARAM,
     }
+
+    public enum BuiltInParameterGroup
+    {
+        INVALID = -1, PG_DATA, PG_TITLE, PG_IFC_ANALYTICAL, PG_CONSTRAINTS, PG_GEOMETRY, PG_TEXT, PG_CONSTRUCTION, PG_GRAPHICS, PG_IDENTITY_DATA,
+        PG_MATERIALS, PG_GENERAL
+    }
+
+    public enum ParameterType { Invalid, Text, Integer, Number, Length, Area, Volume, Angle, URL, Material, YesNo, FamilyType }
 
     public enum ElementTypeGroup { ConduitType }
 

@@ -17,7 +17,11 @@ namespace Autodesk.Revit.DB
             var doc = new Document(false) { loading = true };
             doc.Title = (string)root.Attribute("title") ?? Path.GetFileNameWithoutExtension(path);
             doc.IsFamilyDocument = (string)root.Attribute("family") == "true";
+            if (doc.IsFamilyDocument) doc.FamilyManager = FamilyManager.Read(root);
             doc.PathName = Path.GetFullPath(path);
+            foreach (XElement b in root.Elements("binding"))
+                doc.bindings.Add(new KeyValuePair<XElement, BuiltInCategory[]>(b, ((string)b.Attribute("categories")).Split(' ')
+                    .Select(c => (BuiltInCategory)Enum.Parse(typeof(BuiltInCategory), c)).ToArray()));
             foreach (XElement x in root.Elements("element"))
             {
                 string cls = (string)x.Attribute("class");
@@ -35,12 +39,11 @@ namespace Autodesk.Revit.DB
                     ((View)e).hidden = new HashSet<ElementId>(((string)x.Attribute("hidden")).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(i => new ElementId(int.Parse(i))));
                 if (x.Attribute("viewFamily") != null) ((ViewFamilyType)e).ViewFamily = (ViewFamily)Enum.Parse(typeof(ViewFamily), (string)x.Attribute("viewFamily"));
                 if (x.Attribute("masking") != null) ((FilledRegion)e).IsMasking = (string)x.Attribute("masking") == "true";
+                if (x.Attribute("host") != null) ((FamilyInstance)e).hostId = new ElementId((int)x.Attribute("host"));
+                if (x.Attribute("placement") != null) ((Family)e).FamilyPlacementType = (FamilyPlacementType)Enum.Parse(typeof(FamilyPlacementType), (string)x.Attribute("placement"));
                 XElement c = x.Element("curve"), p = x.Element("point"), pl = x.Element("plane");
-                if (c != null)
-                    e.location = new LocationCurve(e, (string)c.Attribute("kind") == "arc"
-                        ? (Curve)Arc.Create(Xyz(c, "cx", "cy", "cz"), (double)c.Attribute("radius"), (double)c.Attribute("start"),
-                            (double)c.Attribute("end"), Xyz(c, "xx", "xy", "xz"), Xyz(c, "yx", "yy", "yz"))
-                        : Line.CreateBound(Xyz(c, "x0", "y0", "z0"), Xyz(c, "x1", "y1", "z1")));
+                if (e is Floor) ((Floor)e).boundary.AddRange(x.Elements("curve").Select(ReadCurve));
+                else if (c != null) e.location = new LocationCurve(e, ReadCurve(c));
                 if (p != null) e.location = new LocationPoint(e, Xyz(p, "x", "y", "z"));
                 if (pl != null) ((SketchPlane)e).plane = Plane.CreateByOriginAndBasis(Xyz(pl, "ox", "oy", "oz"), Xyz(pl, "xx", "xy", "xz"), Xyz(pl, "yx", "yy", "yz"));
                 foreach (XElement px in x.Elements("param")) ReadParam(e, px);
@@ -55,7 +58,7 @@ namespace Autodesk.Revit.DB
         public void SaveModel(string path)
         {
             var root = new XElement("model", new XAttribute("title", Title), new XAttribute("family", IsFamilyDocument ? "true" : "false"),
-                new XAttribute("activeView", activeViewId.IntegerValue));
+                new XAttribute("activeView", activeViewId.IntegerValue), FamilyManager?.Write(), bindings.Select(b => b.Key));
             foreach (Element e in elements.Values)
             {
                 var x = new XElement("element", new XAttribute("id", e.Id.IntegerValue), new XAttribute("class", e.GetType().Name),
@@ -69,15 +72,11 @@ namespace Autodesk.Revit.DB
                 if ((e as View)?.hidden.Count > 0) x.Add(new XAttribute("hidden", string.Join(" ", ((View)e).hidden.Select(i => i.IntegerValue))));
                 if (e is ViewFamilyType) x.Add(new XAttribute("viewFamily", ((ViewFamilyType)e).ViewFamily));
                 if (e is FilledRegion) x.Add(new XAttribute("masking", ((FilledRegion)e).IsMasking ? "true" : "false"));
+                if ((e as FamilyInstance)?.hostId.IntegerValue > 0) x.Add(new XAttribute("host", ((FamilyInstance)e).hostId.IntegerValue));
+                if (e is Family) x.Add(new XAttribute("placement", ((Family)e).FamilyPlacementType));
                 var lc = e.location as LocationCurve;
-                if (lc != null)
-                    x.Add(lc.Curve is Arc
-                        ? new XElement("curve", new XAttribute("kind", "arc"), Attrs(((Arc)lc.Curve).Center, "cx", "cy", "cz"),
-                            new XAttribute("radius", ((Arc)lc.Curve).Radius), new XAttribute("start", lc.Curve.GetEndParameter(0)),
-                            new XAttribute("end", lc.Curve.GetEndParameter(1)), Attrs(((Arc)lc.Curve).XDirection, "xx", "xy", "xz"),
-                            Attrs(((Arc)lc.Curve).YDirection, "yx", "yy", "yz"))
-                        : new XElement("curve", new XAttribute("kind", "line"), Attrs(lc.Curve.GetEndPoint(0), "x0", "y0", "z0"),
-                            Attrs(lc.Curve.GetEndPoint(1), "x1", "y1", "z1")));
+                if (lc != null) x.Add(WriteCurve(lc.Curve));
+                if (e is Floor) x.Add(((Floor)e).boundary.Select(WriteCurve));
                 var lp = e.location as LocationPoint;
                 if (lp != null) x.Add(new XElement("point", Attrs(lp.Point, "x", "y", "z")));
                 var sp = e as SketchPlane;
@@ -94,6 +93,31 @@ namespace Autodesk.Revit.DB
             }
             new XDocument(root).Save(path);
         }
+
+        /// <summary>The model file's project parameters: a binding (a param row with the categories it is bound to) gives each
+        /// new element of those categories the parameter, with the binding's value as its start.</summary>
+        readonly List<KeyValuePair<XElement, BuiltInCategory[]>> bindings = new List<KeyValuePair<XElement, BuiltInCategory[]>>();
+
+        void Bind(Element e)
+        {
+            foreach (var b in bindings.Where(b => b.Value.Contains(e.category) && !(e is ElementType))) ReadParam(e, b.Key);
+        }
+
+        /// <summary>A curve row: kind="line" with its ends, or kind="arc" with centre, radius, angles and axes.</summary>
+        static Curve ReadCurve(XElement c) =>
+            (string)c.Attribute("kind") == "arc"
+                ? (Curve)Arc.Create(Xyz(c, "cx", "cy", "cz"), (double)c.Attribute("radius"), (double)c.Attribute("start"),
+                    (double)c.Attribute("end"), Xyz(c, "xx", "xy", "xz"), Xyz(c, "yx", "yy", "yz"))
+                : Line.CreateBound(Xyz(c, "x0", "y0", "z0"), Xyz(c, "x1", "y1", "z1"));
+
+        static XElement WriteCurve(Curve curve) =>
+            curve is Arc
+                ? new XElement("curve", new XAttribute("kind", "arc"), Attrs(((Arc)curve).Center, "cx", "cy", "cz"),
+                    new XAttribute("radius", ((Arc)curve).Radius), new XAttribute("start", curve.GetEndParameter(0)),
+                    new XAttribute("end", curve.GetEndParameter(1)), Attrs(((Arc)curve).XDirection, "xx", "xy", "xz"),
+                    Attrs(((Arc)curve).YDirection, "yx", "yy", "yz"))
+                : new XElement("curve", new XAttribute("kind", "line"), Attrs(curve.GetEndPoint(0), "x0", "y0", "z0"),
+                    Attrs(curve.GetEndPoint(1), "x1", "y1", "z1"));
 
         static void ReadParam(Element e, XElement x)
         {

@@ -10,6 +10,7 @@ namespace Autodesk.Revit.DB
     {
         internal Definition(string name) { Name = name; }
         public string Name { get; }
+        public BuiltInParameterGroup ParameterGroup { get; internal set; } = BuiltInParameterGroup.INVALID;
         /// <summary>Stand-in: from the storage type; an id parameter named for a material is a Material parameter.</summary>
         public ParameterType ParameterType { get; internal set; }
     }
@@ -69,6 +70,16 @@ namespace Autodesk.Revit.DB
         public bool Set(int value) => Assign(StorageType.Integer, value);
         public bool Set(ElementId value) => Assign(StorageType.ElementId, value);
 
+        /// <summary>Stand-in: numbers are read in internal units (as AsValueString shows them); text and ids are refused.</summary>
+        public bool SetValueString(string valueString)
+        {
+            double d;
+            int i;
+            if (StorageType == StorageType.Double && double.TryParse(valueString, NumberStyles.Float, CultureInfo.InvariantCulture, out d)) return !IsReadOnly && Set(d);
+            if (StorageType == StorageType.Integer && int.TryParse(valueString, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) return !IsReadOnly && Set(i);
+            return false;
+        }
+
         bool Assign(StorageType storage, object v)
         {
             Element.document?.CheckModifiable();
@@ -88,8 +99,6 @@ namespace Autodesk.Revit.DB
         public bool IsEmpty => items.Count == 0;
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
-
-    public enum ParameterType { Invalid, Text, Integer, Number, Length, Material }
 
     /// <summary>An element's parameters by name.</summary>
     public class ParameterMap : IEnumerable

@@ -9,19 +9,17 @@ namespace Autodesk.Revit.UI
 {
     public class UIApplication
     {
-        UIDocument active;
-
         public UIApplication(Application application) { Application = application; }
 
         public Application Application { get; }
 
-        /// <summary>The setter is the stand-in's: the host makes a document active.</summary>
+        /// <summary>The setter is the stand-in's: the host makes a document active. Every UIApplication of the session sees it.</summary>
         public UIDocument ActiveUIDocument
         {
-            get { return active; }
+            get { return Application.activeUIDocument; }
             set
             {
-                active = value;
+                Application.activeUIDocument = value;
                 if (value != null) { value.Document.Application = Application; value.Application = this; }
             }
         }
@@ -39,6 +37,16 @@ namespace Autodesk.Revit.UI
         public IntPtr MainWindowHandle { get; set; } = IntPtr.Zero;
 
         public event EventHandler<Events.IdlingEventArgs> Idling;
+
+        public event EventHandler<Events.ViewActivatedEventArgs> ViewActivated;
+
+        /// <summary>Stand-in: makes the view active, as the user switching views does, and tells the ViewActivated handlers.</summary>
+        public void ActivateView(View view)
+        {
+            var previous = ActiveUIDocument.ActiveView;
+            ActiveUIDocument.RequestViewChange(view);
+            ViewActivated?.Invoke(this, new Events.ViewActivatedEventArgs(view.Document, previous, view));
+        }
 
         /// <summary>Stand-in: the host's idle turn; runs the external events raised so far, then the Idling handlers.</summary>
         public void RunPendingExternalEvents()

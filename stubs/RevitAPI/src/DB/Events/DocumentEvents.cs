@@ -1,6 +1,7 @@
 // Part of the stand-in for Revit's API: the document event arguments (Autodesk.Revit.DB.Events).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB.Events
 {
@@ -10,22 +11,13 @@ namespace Autodesk.Revit.DB.Events
         public Document Document { get; }
     }
 
-    /// <summary>Raised by the stand-in when a transaction commits: the elements it added and deleted (the stand-in tracks no modifications).</summary>
+    /// <summary>Stand-in: the elements that a committed transaction added and deleted (modifications are not tracked).</summary>
     public class DocumentChangedEventArgs : EventArgs
     {
         readonly ICollection<ElementId> added, deleted;
-
-        public DocumentChangedEventArgs(Document document, ICollection<ElementId> added, ICollection<ElementId> deleted)
-        {
-            Document = document;
-            this.added = added;
-            this.deleted = deleted;
-        }
-
-        public Document GetDocument() => Document;
-        Document Document { get; }
-        public ICollection<ElementId> GetAddedElementIds() => new List<ElementId>(added);
-        public ICollection<ElementId> GetDeletedElementIds() => new List<ElementId>(deleted);
+        internal DocumentChangedEventArgs(ICollection<ElementId> added, ICollection<ElementId> deleted) { this.added = added; this.deleted = deleted; }
+        public ICollection<ElementId> GetAddedElementIds() => added.ToList();
+        public ICollection<ElementId> GetDeletedElementIds() => deleted.ToList();
         public ICollection<ElementId> GetModifiedElementIds() => new List<ElementId>();
     }
 }
