@@ -50,5 +50,18 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             return familyManager.Parameters.Cast<FamilyParameter>().Any(p => p.Definition.Name == name);
         }
+
+        /// <summary>
+        /// 图元的“族: 类型”名，没有类型的图元取其自身名称。
+        /// </summary>
+        public static string GetNameValue(Document doc, Element ele)
+        {
+            ElementType type = doc.GetElement(ele.GetTypeId()) as ElementType;
+            if (type == null)
+            {
+                return ele.Name;
+            }
+            return type.FamilyName.Length == 0 ? type.Name : type.FamilyName + ": " + type.Name;
+        }
     }
 }

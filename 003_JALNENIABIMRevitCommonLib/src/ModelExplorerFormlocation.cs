@@ -132,6 +132,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             // change, so the form follows the same view after edits.
             m_viewUniqueId = view.UniqueId;          
             this._modelessEvent = new RevitModalLessEvent(uidoc);
+            this._modelessEvent.AddCommandHandler(0, uiapp => InTransaction("切换显示", ChangeElementStatus, uiapp));
             // Both subscriptions are removed in FormClosed. Without that, Revit would keep calling
             // into a closed form.
             IxreZoApp.UIApp.ViewActivated += Application_ViewActivated;
@@ -252,7 +253,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 
                 _idSet = BuildSet(pass);//结果中包含视图内所有图元和图元类型
                 // 获取所有修改、删除、新增的图元
-                IList<ElementId> modified = e.GetModifiedElementIds();
+                ICollection<ElementId> modified = e.GetModifiedElementIds();
 
                 added = e.GetAddedElementIds().ToList();
 
@@ -386,7 +387,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// <param name="tree"></param>
         /// <param name="doc"></param>
         /// <param name="groupNames"></param>
-        private void InitTreeViewEx(TreeView tree, Document doc, string[] groupNames)
+        private void InitTreeViewEx(TreeView tree, Document doc, Func<Element, string>[] groupNames)
         {
             // Each image is keyed by its insertion index, from "0" to "11". Nodes refer to images
             // by index, so this order must not change. The icon paths are relative, so they
@@ -418,16 +419,16 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// </summary>
         /// <param name="node"></param>
         /// <param name="groupNames"></param>
-        private void FillTreeDatas(TreeNode node, string[] groupNames)
+        private void FillTreeDatas(TreeNode node, Func<Element, string>[] groupNames)
         {
             // 分级规则
             if (groupNames.Length > 0)
             {
                 //构造SubGrouper
                 ElementGrouper subGrouper = new ElementGrouper();
-                // Builds one grouping level from a fresh read of ElesToGroup. The recursion below
-                // drops the first grouping rule each time, until none are left.
-                subGrouper.Create(ElesToGroup, groupNames[1], groupNames[0]);
+                // Groups a fresh read of ElesToGroup by category, then by the rules from the last
+                // to the first, down to one node per element.
+                subGrouper.Create(ElesToGroup, groupNames.Reverse().ToArray());
 
                 // 遍历生成SubGrouper概要
                 foreach (var subDataSet in subGrouper)
@@ -441,9 +442,6 @@ namespace JALNENIA.BIM.RevitCommonLib
                     subNode.ImageIndex = 0;
                     subNode.SelectedImageIndex = 0;
                     subNode.ForeColor = System.Drawing.Color.Black;
-
-                    // 递归遍历下一级
-                    FillTreeDatas(subNode, groupNames.Skip(1).ToArray());
                 }
             }
             else
@@ -487,6 +485,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             // The node that the hide/show and position commands act on.
             _CurSelNode = (sender as TreeView).SelectedNode;
+            _modelessEvent.CallCommand(0);
         }
 
         #endregion

@@ -112,7 +112,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                     continue; // 只过滤3D视图
                 }
                 // Views are matched by ElementId, and the loop stops at the first match.
-                if (view.Id == e.CurrentActiveViewId)
+                if (view.Id == e.CurrentActiveView.Id)
                 {
                     this.Text = "多层选取三维[" + curView + "]";
                     m_viewUniqueId = view.UniqueId;
@@ -208,6 +208,45 @@ namespace JALNENIA.BIM.RevitCommonLib
 
 
         #region ui
+        /// <summary>
+        /// 窗体是否置顶于Revit之上。
+        /// </summary>
+        public bool PinControl
+        {
+            get { return TopMost; }
+            set { TopMost = value; }
+        }
+
+        UIApplication own3DApplication;
+
+        /// <summary>
+        /// 显示当前标高、偏移和详细程度（默认中等）。
+        /// </summary>
+        void OnLoadForm()
+        {
+            Level level = m_uidoc.ActiveView.GenLevel;
+            lbLevel.Text = level == null ? "" : level.Name;
+            txtUp.Text = UpOffset.ToString();
+            txtDown.Text = DownOffset.ToString();
+            cmbDetailLevel.SelectedIndex = 1;
+        }
+
+        /// <summary>
+        /// 释放外部事件。
+        /// </summary>
+        void OnClosedForm()
+        {
+            if (RevitEvent != null)
+            {
+                RevitEvent.Dispose();
+            }
+        }
+
+        void Validator_FatalValidationErrorOccurred(System.Windows.Forms.Control control, string message)
+        {
+            errorProvider1.SetError(control, message);
+        }
+
         public ControlValidator Validator { get; set; }
         public RevitModalLessEvent RevitEvent { get; set; }
         public BoundaryBox2D m_box2d { get; set; }

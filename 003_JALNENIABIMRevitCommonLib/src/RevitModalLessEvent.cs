@@ -36,6 +36,22 @@ namespace JALNENIA.BIM.RevitCommonLib
                 AddCommandHandler(0, executefunc);
         }
 
+        /// <summary>
+        /// 非模态窗体与Revit的联系，窗体关闭时将其关闭。
+        /// </summary>
+        public RevitModalLessEvent modelMreCross
+        {
+            get { return this; }
+        }
+
+        /// <summary>
+        /// 关闭联系：释放外部事件。
+        /// </summary>
+        public void Close()
+        {
+            Dispose();
+        }
+
         public void Dispose()
         {
             Dispose(true);

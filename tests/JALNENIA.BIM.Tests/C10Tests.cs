@@ -26,7 +26,7 @@ namespace JALNENIA.BIM.Tests
             "<curve kind=\"line\" x0=\"0\" y0=\"" + id + "\" z0=\"0\" x1=\"10\" y1=\"" + id + "\" z1=\"0\"/>" +
             P("Mark", "String", mark, "ALL_MODEL_MARK") + P("族名与类型", "String", "基本墙: " + type) + "</element>";
 
-        /// <summary>Levels 100 (0) and 101 (10), plans 3 (active) and 4, wall types 10 and 11, walls 20–22 on level 100 (two of
+        /// <summary>Levels 100 (0) and 101 (10), plans 3 (active) and 4, a 3D view 5, wall types 10 and 11, walls 20–22 on level 100 (two of
         /// type 10) and 23, 24 on level 101 (type 11), a door family 30 with type 31 and door 32, a detail line 40 in plan 3.</summary>
         static UIDocument Open(params int[] selected)
         {
@@ -34,6 +34,7 @@ namespace JALNENIA.BIM.Tests
                 "<element id=\"100\" class=\"Level\" name=\"L1\">" + P("Elevation", "Double", 0, "LEVEL_ELEV") + "</element>" +
                 "<element id=\"101\" class=\"Level\" name=\"L2\">" + P("Elevation", "Double", 10, "LEVEL_ELEV") + "</element>" +
                 "<element id=\"3\" class=\"ViewPlan\" name=\"Level 1\" level=\"100\"/><element id=\"4\" class=\"ViewPlan\" name=\"Level 2\" level=\"101\"/>" +
+                "<element id=\"5\" class=\"View3D\" name=\"3D\"/>" +
                 "<element id=\"10\" class=\"WallType\" name=\"WT-200\" category=\"OST_Walls\"/><element id=\"11\" class=\"WallType\" name=\"WT-100\" category=\"OST_Walls\"/>" +
                 Wall(20, 10, 100, "W-1") + Wall(21, 10, 100, "W-2") + Wall(22, 11, 100, "X-3") + Wall(23, 11, 101, "W-4") + Wall(24, 11, 101, "W-5") +
                 "<element id=\"30\" class=\"Family\" name=\"Door A\" category=\"OST_Doors\"/>" +
@@ -176,6 +177,81 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(new[] { "Level 1", "Level 2" }, offered);
             Assert.Equal("Level 2", type.GetProperty("PickedViewName").GetValue(form));
             Assert.Equal(new[] { "命令执行完毕！" }, messages);
+        }
+
+        static string[] Texts(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+
+        static string[] Keys(TreeNode node) => node.Nodes.Cast<TreeNode>().Select(n => n.Name).ToArray();
+
+        [Fact]
+        public void ExplorerGroupsTheViewsElementsByCategoryLevelAndTypeAndHidesADoubleClickedGroup()
+        {
+            var uidoc = Open();
+            Environment.CurrentDirectory = AddIns.Folder;
+            View plan = uidoc.ActiveView;
+            var form = new ModelExplorerForm(uidoc, plan);
+            form.Show();
+            Application.DoEvents();
+            try
+            {
+                var byCategory = Field<TreeView>(form, "treeCatagory").Nodes[0];
+                Assert.Equal(new[] { "Doors", "Walls" }, Texts(byCategory.Nodes));
+                Assert.Equal(new[] { "20", "21", "22", "23", "24" }, Keys(byCategory.Nodes[1].Nodes[0]));
+
+                var tree = Field<TreeView>(form, "treeLevel");
+                var walls = tree.Nodes[0].Nodes[1];
+                Assert.Equal(new[] { "L1", "L2" }, Texts(walls.Nodes));
+                Assert.Equal(new[] { "WT-100", "WT-200" }, Texts(walls.Nodes[0].Nodes));
+                Assert.Equal(new[] { "20", "21" }, Keys(walls.Nodes[0].Nodes[1]));
+                Assert.Equal(new[] { "23", "24" }, Keys(walls.Nodes[1].Nodes[0]));
+                Assert.Equal("Door A: 900", tree.Nodes[0].Nodes[0].Nodes[0].Nodes[0].Text);
+
+                // A double-click on the level's walls hides them in the view through the external event, a second shows them.
+                Func<int, bool> hidden = i => uidoc.Document.GetElement(new ElementId(i)).IsHidden(plan);
+                var doubleClick = typeof(ModelExplorerForm).GetMethod("DoubleClick_Handler", BindingFlags.NonPublic | BindingFlags.Instance);
+                tree.SelectedNode = walls.Nodes[0];
+                doubleClick.Invoke(form, new object[] { tree, EventArgs.Empty });
+                Assert.False(hidden(20));
+                uidoc.Application.RunPendingExternalEvents();
+                Assert.Equal(new[] { 20, 21, 22 }, new[] { 20, 21, 22, 23, 32 }.Where(hidden));
+                doubleClick.Invoke(form, new object[] { tree, EventArgs.Empty });
+                uidoc.Application.RunPendingExternalEvents();
+                Assert.DoesNotContain(new[] { 20, 21, 22 }, i => hidden(i));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void Partial3DShowsTheStoreyRangeTakesTheOffsetsAndResetsThemOnA3DView()
+        {
+            var uidoc = Open();
+            uidoc.ActiveView = (View)uidoc.Document.GetElement(new ElementId(4));
+            var form = new Partial3DForm(uidoc, 10, 3);
+            form.SetBoundaryBox2D(null);
+            string range = null, level = null, text = null, reset = null;
+            ShowDialog(form, () =>
+            {
+                range = Field<Label>(form, "lbDisplayRangLevel").Text;
+                level = Field<Label>(form, "lbLevel").Text;
+                Assert.Equal(new[] { 7.0, -7.0 }, new[] { form.Up, form.Down });
+                Assert.Equal(ViewDetailLevel.Medium, form.M_3DViewDetailLevel);
+                Field<TextBox>(form, "txtUp").Text = "4";
+                Field<TextBox>(form, "txtDown").Text = "-2.5";
+                Field<Button>(form, "btnRefresh").PerformClick();
+                Assert.Equal(new[] { 4, -2.5 }, new[] { form.Up, form.Down });
+                uidoc.Application.ActivateView((View)uidoc.Document.GetElement(new ElementId(5)));
+                text = form.Text;
+                reset = Field<Label>(form, "lbDisplayRangLevel").Text;
+            });
+            Assert.Equal("显示标高(3 至 10)", range);
+            Assert.Equal("L2", level);
+            Assert.Equal("多层选取三维[3D]", text);
+            // The base is the plan's level at SetBoundaryBox2D: 10.
+            Assert.Equal("显示标高(10 至 10)", reset);
+            Assert.Equal(new[] { 0.0, 0.0 }, new[] { form.Up, form.Down });
         }
     }
 }

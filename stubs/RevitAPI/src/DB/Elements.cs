@@ -44,6 +44,8 @@ namespace Autodesk.Revit.DB
         public bool CanBePrinted => !IsTemplate && ViewType != ViewType.Undefined;
         public string ViewName => Name;
         public Level GenLevel => document.GetElement(LevelId) as Level;
+        /// <summary>Stand-in: a plan's origin lies at its level's elevation, other views' at the model's origin.</summary>
+        public XYZ Origin => new XYZ(0, 0, GenLevel?.Elevation ?? 0);
 
         internal readonly HashSet<int> hiddenCategories = new HashSet<int>();
 

@@ -111,6 +111,8 @@ namespace Autodesk.Revit.DB
 
     public enum ElementTypeGroup { ConduitType }
 
+    public enum ViewDetailLevel { Undefined, Coarse, Medium, Fine }
+
     public enum StorageType { None, Integer, Double, String, ElementId }
 
     public enum ViewType

@@ -90,6 +90,11 @@ namespace Autodesk.Revit.UI
                 throw new Exceptions.ArgumentException("An element of elementIds does not exist in the document.");
             ShownElementIds = elementIds.ToList();
         }
+
+        public void ShowElements(ElementId elementId) => ShowElements(new List<ElementId> { elementId });
+
+        /// <summary>Stand-in: there is no window to redraw.</summary>
+        public void RefreshActiveView() { }
     }
 
     public class UIControlledApplication
@@ -155,6 +160,8 @@ namespace Autodesk.Revit.UI
             public Document Document { get; }
             public View PreviousActiveView { get; }
             public View CurrentActiveView { get; }
+            /// <summary>Stand-in: a view change always succeeds.</summary>
+            public Autodesk.Revit.DB.Events.RevitAPIEventStatus Status => Autodesk.Revit.DB.Events.RevitAPIEventStatus.Succeeded;
         }
     }
 }

@@ -5,6 +5,8 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB.Events
 {
+    public enum RevitAPIEventStatus { Cancelled = -1, Failed = 0, Succeeded = 1 }
+
     public class DocumentClosingEventArgs : EventArgs
     {
         public DocumentClosingEventArgs(Document document) { Document = document; }
