@@ -26,14 +26,15 @@ namespace JALNENIA.BIM.Tests
             "<curve kind=\"line\" x0=\"0\" y0=\"" + id + "\" z0=\"0\" x1=\"10\" y1=\"" + id + "\" z1=\"0\"/>" +
             P("Mark", "String", mark, "ALL_MODEL_MARK") + P("族名与类型", "String", "基本墙: " + type) + "</element>";
 
-        /// <summary>Levels 100 (0) and 101 (10), plans 3 (active) and 4, a 3D view 5, wall types 10 and 11, walls 20–22 on level 100 (two of
+        /// <summary>Levels 100 (0) and 101 (10), plans 3 (active) and 4 of type 6, a 3D view 5, wall types 10 and 11, walls 20–22 on level 100 (two of
         /// type 10) and 23, 24 on level 101 (type 11), a door family 30 with type 31 and door 32, a detail line 40 in plan 3.</summary>
         static UIDocument Open(params int[] selected)
         {
             string xml = "<model title=\"House\" activeView=\"3\">" +
                 "<element id=\"100\" class=\"Level\" name=\"L1\">" + P("Elevation", "Double", 0, "LEVEL_ELEV") + "</element>" +
                 "<element id=\"101\" class=\"Level\" name=\"L2\">" + P("Elevation", "Double", 10, "LEVEL_ELEV") + "</element>" +
-                "<element id=\"3\" class=\"ViewPlan\" name=\"Level 1\" level=\"100\"/><element id=\"4\" class=\"ViewPlan\" name=\"Level 2\" level=\"101\"/>" +
+                "<element id=\"6\" class=\"ViewFamilyType\" name=\"Floor Plan\" viewFamily=\"FloorPlan\"/>" +
+                "<element id=\"3\" class=\"ViewPlan\" name=\"Level 1\" level=\"100\" type=\"6\"/><element id=\"4\" class=\"ViewPlan\" name=\"Level 2\" level=\"101\" type=\"6\"/>" +
                 "<element id=\"5\" class=\"View3D\" name=\"3D\"/>" +
                 "<element id=\"10\" class=\"WallType\" name=\"WT-200\" category=\"OST_Walls\"/><element id=\"11\" class=\"WallType\" name=\"WT-100\" category=\"OST_Walls\"/>" +
                 Wall(20, 10, 100, "W-1") + Wall(21, 10, 100, "W-2") + Wall(22, 11, 100, "X-3") + Wall(23, 11, 101, "W-4") + Wall(24, 11, 101, "W-5") +
@@ -184,7 +185,7 @@ namespace JALNENIA.BIM.Tests
         static string[] Keys(TreeNode node) => node.Nodes.Cast<TreeNode>().Select(n => n.Name).ToArray();
 
         [Fact]
-        public void ExplorerGroupsTheViewsElementsByCategoryLevelAndTypeAndHidesADoubleClickedGroup()
+        public void ExplorerGroupsTheViewsElementsByCategoryLevelAndTypeHidesADoubleClickedGroupAndDropsDeletedOnes()
         {
             var uidoc = Open();
             Environment.CurrentDirectory = AddIns.Folder;
@@ -217,6 +218,17 @@ namespace JALNENIA.BIM.Tests
                 doubleClick.Invoke(form, new object[] { tree, EventArgs.Empty });
                 uidoc.Application.RunPendingExternalEvents();
                 Assert.DoesNotContain(new[] { 20, 21, 22 }, i => hidden(i));
+
+                // A wall that it knows deleted: the next activation takes its node out of the level tree.
+                form.AllElement = new HashSet<ElementId>(new[] { 23, 24 }.Select(i => new ElementId(i)));
+                using (var t = new Transaction(uidoc.Document, "delete"))
+                {
+                    t.Start();
+                    uidoc.Document.Delete(new ElementId(24));
+                    t.Commit();
+                }
+                typeof(ModelExplorerForm).GetMethod("ModelExplorerForm_Activated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+                Assert.Equal(new[] { "23" }, Keys(tree.Nodes[0].Nodes[1].Nodes[1].Nodes[0]));
             }
             finally
             {
@@ -252,6 +264,44 @@ namespace JALNENIA.BIM.Tests
             // The base is the plan's level at SetBoundaryBox2D: 10.
             Assert.Equal("显示标高(10 至 10)", reset);
             Assert.Equal(new[] { 0.0, 0.0 }, new[] { form.Up, form.Down });
+        }
+
+        [Fact]
+        public void TreeListViewShowsExpandedRowsFindsKeepsChecksOfHiddenRowsAndGroupsByRules()
+        {
+            using (var form = new Form())
+            {
+                var tree = new TreeListView();
+                tree.Columns.Add("name");
+                form.Controls.Add(tree);
+                form.Show();
+                int checkedEvents = 0;
+                tree.ItemChecked += (s, e) => checkedEvents++;
+                var root = tree.Items.Add(new TreeListViewItem("全部类别"));
+                var a = root.Items.Add(new TreeListViewItem("a"));
+                var c = a.Items.Add(new TreeListViewItem("c") { Tag = "tag-x", Checked = true });
+                ListView rows = tree;
+                Assert.Equal(1, rows.Items.Count);
+                tree.ExpandAll();
+                Assert.Equal(new[] { 0, 1, 2 }, rows.Items.Cast<ListViewItem>().Select(r => r.IndentCount));
+                Assert.Same(root, tree.FindNode(FindType.NameOrTag | FindType.IncludePartial, "类别"));
+                Assert.Null(tree.FindNode(FindType.NameOrTag, "类别"));
+                Assert.Same(c, tree.FindNode(FindType.NameOrTag, "tag-x"));
+                root.Expanded = false;
+                Assert.Equal(1, rows.Items.Count);
+                Assert.Equal(new[] { c }, tree.CheckedItems);
+                Assert.Equal(0, checkedEvents);
+                tree.UnCheckAll();
+                Assert.Empty(tree.CheckedItems);
+            }
+            Assert.Throws<ArgumentException>(() => GrouperFactory.CreateGrouper("elementGrouper"));
+            var doc = Open().Document;
+            var grouper = GrouperFactory.CreateGrouper("ElementGrouper");
+            grouper.Create(new[] { 32, 22, 20 }.Select(i => doc.GetElement(new ElementId(i))), e => e.LevelId.ToString(), e => e.GetTypeId().ToString());
+            var walls = grouper.Last();
+            Assert.Equal(new[] { "Doors", "Walls" }, grouper.Select(g => g.Name));
+            Assert.Equal(new[] { "10", "11" }, walls.SubGroups.Single().SubGroups.Select(g => g.Key));
+            Assert.True(walls.SubGroups.Single().SubGroups.All(g => g.IsLast));
         }
     }
 }
