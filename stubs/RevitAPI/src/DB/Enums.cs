@@ -47,6 +47,8 @@ namespace Autodesk.Revit.DB
         OST_DuctSystem = -2008015,
         OST_PipingSystem = -2008043,
         OST_FloorOpening = -2000898,
+        OST_SWallRectOpening = -2000999,
+        OST_CLines = -2000530,
         OST_RvtLinks = -2001352,
         OST_MechanicalEquipmentTags = -2005015,
         OST_LinePatterns = -2000120,
@@ -88,8 +90,15 @@ namespace Autodesk.Revit.DB
         RBS_CURVE_WIDTH_PARAM,
         RBS_CURVE_HEIGHT_PARAM,
         RBS_PIPE_DIAMETER_PARAM,
+        RBS_PIPE_SLOPE,
+        RBS_PIPING_SYSTEM_TYPE_PARAM,
+        UNIFORMAT_CODE,
+        WALL_ATTR_WIDTH_PARAM,
+        FLOOR_ATTR_THICKNESS_PARAM,
+        FLOOR_HEIGHTABOVELEVEL_PARAM,
         INSTANCE_SILL_HEIGHT_PARAM,
         ALL_MODEL_TYPE_COMMENTS,
+        STRUCTURAL_MATERIAL_PARAM,
     }
 
     public enum BuiltInParameterGroup
@@ -101,6 +110,8 @@ namespace Autodesk.Revit.DB
     public enum ParameterType { Invalid, Text, Integer, Number, Length, Area, Volume, Angle, URL, Material, YesNo, FamilyType }
 
     public enum ElementTypeGroup { ConduitType }
+
+    public enum ViewDetailLevel { Undefined, Coarse, Medium, Fine }
 
     public enum StorageType { None, Integer, Double, String, ElementId }
 

@@ -9,19 +9,17 @@ namespace Autodesk.Revit.UI
 {
     public class UIApplication
     {
-        UIDocument active;
-
         public UIApplication(Application application) { Application = application; }
 
         public Application Application { get; }
 
-        /// <summary>The setter is the stand-in's: the host makes a document active.</summary>
+        /// <summary>The setter is the stand-in's: the host makes a document active. Every UIApplication of the session sees it.</summary>
         public UIDocument ActiveUIDocument
         {
-            get { return active; }
+            get { return Application.activeUIDocument; }
             set
             {
-                active = value;
+                Application.activeUIDocument = value;
                 if (value != null) { value.Document.Application = Application; value.Application = this; }
             }
         }
@@ -39,6 +37,16 @@ namespace Autodesk.Revit.UI
         public IntPtr MainWindowHandle { get; set; } = IntPtr.Zero;
 
         public event EventHandler<Events.IdlingEventArgs> Idling;
+
+        public event EventHandler<Events.ViewActivatedEventArgs> ViewActivated;
+
+        /// <summary>Stand-in: makes the view active, as the user switching views does, and tells the ViewActivated handlers.</summary>
+        public void ActivateView(View view)
+        {
+            var previous = ActiveUIDocument.ActiveView;
+            ActiveUIDocument.RequestViewChange(view);
+            ViewActivated?.Invoke(this, new Events.ViewActivatedEventArgs(view.Document, previous, view));
+        }
 
         /// <summary>Stand-in: the host's idle turn; runs the external events raised so far, then the Idling handlers.</summary>
         public void RunPendingExternalEvents()
@@ -82,6 +90,11 @@ namespace Autodesk.Revit.UI
                 throw new Exceptions.ArgumentException("An element of elementIds does not exist in the document.");
             ShownElementIds = elementIds.ToList();
         }
+
+        public void ShowElements(ElementId elementId) => ShowElements(new List<ElementId> { elementId });
+
+        /// <summary>Stand-in: there is no window to redraw.</summary>
+        public void RefreshActiveView() { }
     }
 
     public class UIControlledApplication
@@ -147,6 +160,8 @@ namespace Autodesk.Revit.UI
             public Document Document { get; }
             public View PreviousActiveView { get; }
             public View CurrentActiveView { get; }
+            /// <summary>Stand-in: a view change always succeeds.</summary>
+            public Autodesk.Revit.DB.Events.RevitAPIEventStatus Status => Autodesk.Revit.DB.Events.RevitAPIEventStatus.Succeeded;
         }
     }
 }
