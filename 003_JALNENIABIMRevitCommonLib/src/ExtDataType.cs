@@ -12,6 +12,12 @@ namespace JALNENIA.BIM.RevitCommonLib
         Double,
         String,
         ElementId,
-        Image
+        Image,
+        LongSID,
+        CatName,
+        Floor,
+        FloorUp,
+        FloorDown,
+        Other
     }
 }

@@ -16,5 +16,12 @@ namespace JALNENIA.BIM.RevitCommonLib
         LAMBDAEXP = 4,
         SUBTABLE = 5,
         CUSTOM = 6,
+        Number = 7,
+        Text = 8,
+        Formula = 9,
+        CalcStatistics_Simple = 10,
+        CalcStatistics_Statistics = 11,
+        CalcStatistics_Expression = 12,
+        CalcCustomCol = 13,
     }
 }

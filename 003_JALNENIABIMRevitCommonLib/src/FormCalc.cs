@@ -60,6 +60,13 @@ namespace JALNENIA.BIM.RevitCommonLib
 
             _bCanUsedFieldSelectByUser = false;
         }
+        /// <summary>
+        /// 表格定义窗口调用：候选字段为该表格已定义的列。
+        /// </summary>
+        public FormCalc(LZTableDefine tableDefine) : this()
+        {
+            SelColumnList = tableDefine.lzColDefineList;
+        }
         public List<LZColumnDefine> SelColumnList { get; set; }
         /// <summary>
         /// 文本框初始字符串
@@ -292,7 +299,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                     if (SelColumnList[j].FieldName == strVal)
                     {
                         LZColumnDefine colTemp = LZColumnDefine.Clone(SelColumnList[j]);
-                        colTemp.PointNum = pointNum;
+                        colTemp.PointNumber = pointNum;
                         calcFieldList.Add(colTemp);
                         isCandidate = true;
                         break;

@@ -29,7 +29,23 @@ namespace JALNENIA.BIM.RevitCommonLib
             _bEdit = false;
         }
 
+        /// <summary>
+        /// 表格定义窗口调用：编辑给定的自定义列。
+        /// </summary>
+        public FormCustom(LZColumnDefine column) : this()
+        {
+            CustomColumn = column;
+        }
+
         public LZColumnDefine CustomColumn { get; set; }
+
+        /// <summary>
+        /// 确定后的自定义列。
+        /// </summary>
+        public CustomFieldDef UserDef
+        {
+            get { return LitJsonUtility.CopyAs<CustomFieldDef>(CustomColumn); }
+        }
 
         #region EVENT
 

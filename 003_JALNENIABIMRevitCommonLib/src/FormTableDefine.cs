@@ -721,7 +721,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             if (frmJS.ShowDialog() == DialogResult.OK)
             {
-                LZColumnDefine lzCol = frmJS.CalcProp;
+                LZColumnDefine lzCol = frmJS.CalcColumn;
                 RemoveColumnFromGrid(lzSourceGridUseField,field);
                 // No form is passed, so the calculated column is always appended at the end.
                 InsertColumnToGrid(lzSourceGridUseField,lzCol);
@@ -1074,13 +1074,13 @@ namespace JALNENIA.BIM.RevitCommonLib
                             // 要兼容原有的定义，解码是计算
                             field.IsManualInput = headList.IsManualInput;
                             field.ManualDataList = headList.ManualDataList;
-                            field.Formuls = headList.Formula;
+                            field.Formula = headList.Formula;
                             field.ColumnCalcType = headList.CalcType;
                             field.PointNumber = headList.PointNumberType;
                             field.ColumnComments = headList.Comments;
-                            frmJS.CalcProp = field;
+                            frmJS.CalcColumn = field;
 
-                            if (frmJS.CalcProp != null)
+                            if (frmJS.CalcColumn != null)
                             {
                                 EditJSField(frmJS, field);
                                 selnode.Checked = false;
@@ -1247,9 +1247,9 @@ namespace JALNENIA.BIM.RevitCommonLib
             FormCalc frmJS = new FormCalc(LZTableDefine);
             LZColumnDefine newField = new LZColumnDefine();
             newField.ColumnSourceType = EnumColumnSoureType.Calc;
-            newField.Formuls = string.Empty;
-            frmJS.CalcProp = newField;
-            if (frmJS.CalcProp != null) { EditJSField(frmJS, newField); }
+            newField.Formula = string.Empty;
+            frmJS.CalcColumn = newField;
+            if (frmJS.CalcColumn != null) { EditJSField(frmJS, newField); }
         }
         
         /// <summary>

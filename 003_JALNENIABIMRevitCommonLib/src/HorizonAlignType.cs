@@ -6,6 +6,10 @@ namespace JALNENIA.BIM.RevitCommonLib
     public enum HorizonAlignType
     {
         /// <summary>
+        /// 默认值。
+        /// </summary>
+        Default = 0,
+        /// <summary>
         /// 左对齐。
         /// </summary>
         Left = 1,

@@ -21,6 +21,50 @@ namespace JALNENIA.BIM.RevitCommonLib
         public int PointNumber { get; set; }    //转换为文本时，保留的小数位数
         public bool IsVisible { get; set; }
 
+        // 表格定义窗口（FormTableDefine）及计算、自定义列窗口使用的成员
+        /// <summary>
+        /// 字段名：与 ColumnName 是同一个值。
+        /// </summary>
+        public string FieldName { get { return ColumnName; } set { ColumnName = value; } }
+        /// <summary>
+        /// 显示名：与 ColumnName 是同一个值（表格定义中列的标题即列名）。
+        /// </summary>
+        public string DisplayName { get { return ColumnName; } set { ColumnName = value; } }
+        public EnumColumnSoureType ColumnSourceType { get; set; }   //列的来源
+        public string SourceType { get; set; }          //来源的属性名或参数标识
+        public FieldType ColumnType { get; set; }       //计算、自定义列的类型
+        public FieldDataType ColumnDataType { get; set; }
+        public string DataType { get; set; }            //参数的数据类型名称，如“数值型”
+        public EnumColumnHorAlign ColumnHorAlign;       //列的水平对齐
+        public bool ColumnIsHide { get; set; }
+        public bool ColumnIsNeedHide { get; set; }      //是否可以隐藏（表格中有隐藏复选框）
+        public bool ColumnVisual { get; set; }
+        public int ColumnAloneWidth { get; set; }
+        public TJType ColumnTongji { get; set; }
+        public EnumCalcType ColumnCalcType { get; set; }
+        public string ColumnComments { get; set; }
+        public string ColumnUid { get; set; }           //参数标识
+        public string ColumnScheduleUid { get; set; }   //所属类别的 ID
+        public string Formula { get; set; }             //计算公式
+        public bool IsAscendant { get; set; } = true;   //分组时升序
+        public bool IsManualInput { get; set; }
+        public List<string> ManualDataList { get; set; }
+        public string JsonData { get; set; }            //手动数据列表的 JSON 文本
+        public object FieldValue { get; set; }          //测试公式时字段的取值
+
+        /// <summary>
+        /// 浅复制全部成员。
+        /// </summary>
+        public object Copy()
+        {
+            return MemberwiseClone();
+        }
+
+        public static LZColumnDefine Clone(LZColumnDefine column)
+        {
+            return (LZColumnDefine)column.Copy();
+        }
+
         public LZColumnDefine()
         {
             ParameterId = 0;

@@ -14,6 +14,14 @@ namespace JALNENIA.BIM.RevitCommonLib
         Average,
         Max,
         Min,
-        Exists
+        Exists,
+        /// <summary>
+        /// 不统计：与 None 同值，新列的默认值。
+        /// </summary>
+        TJ_Nothing = None,
+        /// <summary>
+        /// 表格统计。
+        /// </summary>
+        TJ_TABLE = 9
     }
 }

@@ -15,5 +15,23 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             return commandData.Application.ActiveUIDocument?.Document;
         }
+
+        /// <summary>
+        /// 在当前视图中画一条详图线。
+        /// </summary>
+        public static ElementId CreatLine(Document doc, XYZ start, XYZ end)
+        {
+            return doc.Create.NewDetailCurve(doc.ActiveView, Line.CreateBound(start, end)).Id;
+        }
+
+        /// <summary>
+        /// 文字用给定的文字类型写在当前视图中的宽度（模型单位）。
+        /// </summary>
+        public static double GetTextNoteWidth(Document doc, ElementId textTypeId, string text)
+        {
+            Element type = doc.GetElement(textTypeId);
+            double oneWord = type.get_Parameter(BuiltInParameter.TEXT_SIZE).AsDouble() * type.get_Parameter(BuiltInParameter.TEXT_WIDTH_SCALE).AsDouble();
+            return oneWord * LZString.CaculateLength(text) * doc.ActiveView.Scale;
+        }
     }
 }

@@ -35,6 +35,9 @@ namespace Autodesk.Revit.Creation
             var g = (Group)doc.Add(new Group());
             g.members.AddRange(elementIds);
             g.Name = "Group " + doc.AllElements.OfType<Group>().Count();
+            var type = (GroupType)doc.Add(new GroupType());
+            type.Name = g.Name;
+            g.SetTypeId(type.Id);
             return g;
         }
 

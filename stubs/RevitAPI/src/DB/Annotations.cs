@@ -116,6 +116,24 @@ namespace Autodesk.Revit.DB
             t.width = (text ?? "").Split('\r', '\n').Max(l => l.Length) * type.get_Parameter(BuiltInParameter.TEXT_SIZE).AsDouble() * scale;
             return t;
         }
+
+        /// <summary>A note of the given width (paper feet) with the options' type and alignment.</summary>
+        public static TextNote Create(Document document, ElementId viewId, XYZ position, double width, string text, TextNoteOptions options)
+        {
+            var t = Create(document, viewId, position, text, options.TypeId);
+            t.width = width;
+            t.horizontal = options.HorizontalAlignment;
+            t.vertical = options.VerticalAlignment;
+            return t;
+        }
+    }
+
+    public class TextNoteOptions
+    {
+        public TextNoteOptions(ElementId typeId) { TypeId = typeId; }
+        public ElementId TypeId { get; set; }
+        public HorizontalTextAlignment HorizontalAlignment { get; set; } = HorizontalTextAlignment.Left;
+        public VerticalTextAlignment VerticalAlignment { get; set; } = VerticalTextAlignment.Top;
     }
 
     public enum HorizontalTextAlignment { Left, Center, Right }

@@ -52,6 +52,12 @@ namespace Autodesk.Revit.DB
         internal readonly List<ElementId> members = new List<ElementId>();
         internal Group() { category = BuiltInCategory.OST_IOSModelGroups; }
         public IList<ElementId> GetMemberIds() => members.ToList();
+        public GroupType GroupType => document.GetElement(GetTypeId()) as GroupType;
+    }
+
+    public class GroupType : ElementType
+    {
+        internal GroupType() { category = BuiltInCategory.OST_IOSModelGroups; }
     }
 
     public class MultiSegmentGrid : Element

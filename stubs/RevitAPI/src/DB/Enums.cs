@@ -31,6 +31,7 @@ namespace Autodesk.Revit.DB
         OST_IOSModelGroups = -2000095,
         OST_Elev = -2000535,
         OST_Areas = -2003200,
+        OST_Mass = -2003400,
         OST_Topography = -2001340,
         OST_MEPSpaces = -2003600,
         OST_HVAC_Zones = -2008107,

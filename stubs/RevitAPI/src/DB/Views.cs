@@ -42,6 +42,9 @@ namespace Autodesk.Revit.DB
         /// <summary>The view's right direction: the X axis of its crop box, as Revit keeps it.</summary>
         public XYZ RightDirection => cropBox.Transform.BasisX;
 
+        /// <summary>The view's up direction: the Y axis of its crop box.</summary>
+        public XYZ UpDirection => cropBox.Transform.BasisY;
+
         /// <summary>Keeps a copy of the settings, as Revit does.</summary>
         public void SetElementOverrides(ElementId elementId, OverrideGraphicSettings overrideGraphicSettings)
         {
