@@ -123,6 +123,10 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
 
         public bool CalcIsOK { get; private set; }
+        /// <summary>
+        /// The field names that the formula uses.
+        /// </summary>
+        public List<string> ParameterNameList { get { return _csCodeParse.Parameters; } }
         public string ErrorMessage { get { return _strErrorInner; } private set { _strErrorInner = value; } }
 
         /// <summary>
@@ -180,7 +184,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                         {
                             var ret2 = arg.Parameters[1].Evaluate();
                             var test2 = Nd.INt(ret2.ToStringTrimed());
-                            arg.Result = Math.Round(test1 ,test2);
+                            arg.Result = Math.Round(test1, (int)test2);
                         }
                     }
                     break;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
@@ -17,7 +19,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
 
         /// <summary>
-        /// 在当前视图中画一条详图线。
+        /// 在当前视图中画一条详图线，返回其 Id。须在事务中调用。
         /// </summary>
         public static ElementId CreatLine(Document doc, XYZ start, XYZ end)
         {
@@ -25,13 +27,25 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
 
         /// <summary>
-        /// 文字用给定的文字类型写在当前视图中的宽度（模型单位）。
+        /// 把元素编成组（当前视图的详图组），组类型名以 groupTypeName 开头；没有元素时返回 null。须在事务中调用。
+        /// </summary>
+        public static Group CreateGroupAndAttachToActiveView(Document doc, ICollection<ElementId> ids, string groupTypeName)
+        {
+            if (ids == null || ids.Count == 0) return null;
+            Group group = doc.Create.NewGroup(ids);
+            group.GroupType.Name = groupTypeName + group.GroupType.Name;
+            return group;
+        }
+
+        /// <summary>
+        /// 用该文字类型写出 text 时文字注释的宽度：在当前视图中临时建一个注释，量完即删。须在事务中调用。
         /// </summary>
         public static double GetTextNoteWidth(Document doc, ElementId textTypeId, string text)
         {
-            Element type = doc.GetElement(textTypeId);
-            double oneWord = type.get_Parameter(BuiltInParameter.TEXT_SIZE).AsDouble() * type.get_Parameter(BuiltInParameter.TEXT_WIDTH_SCALE).AsDouble();
-            return oneWord * LZString.CaculateLength(text) * doc.ActiveView.Scale;
+            TextNote note = TextNote.Create(doc, doc.ActiveView.Id, XYZ.Zero, text, textTypeId);
+            double width = note.Width;
+            doc.Delete(note.Id);
+            return width;
         }
     }
 }

@@ -17,9 +17,33 @@ namespace Autodesk.Revit.DB
         {
             throw new System.InvalidOperationException("Face.Intersect needs Revit's kernel.");
         }
+
+        public double Area => throw new System.InvalidOperationException("Face.Area needs Revit's kernel.");
+
+        public XYZ ComputeNormal(UV point)
+        {
+            throw new System.InvalidOperationException("Face.ComputeNormal needs Revit's kernel.");
+        }
+
+        public BoundingBoxUV GetBoundingBox()
+        {
+            throw new System.InvalidOperationException("Face.GetBoundingBox needs Revit's kernel.");
+        }
     }
 
-    public class PlanarFace : Face { internal PlanarFace() { } }
+    public class BoundingBoxUV
+    {
+        internal BoundingBoxUV() { }
+        public UV Min { get; }
+        public UV Max { get; }
+    }
+
+    public class PlanarFace : Face
+    {
+        internal PlanarFace() { }
+        public XYZ FaceNormal { get; internal set; }
+        public XYZ Origin { get; internal set; }
+    }
 
     public class CylindricalFace : Face { internal CylindricalFace() { } }
 
