@@ -7,8 +7,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
-using IxbeRio;
-using JALNENIA.BIMPlat;
 using SourceGrid;
 using Application = Autodesk.Revit.ApplicationServices.Application;
 using Cell = SourceGrid.Cells.Cell;
@@ -96,6 +94,9 @@ namespace JALNENIA.BIM.RevitCommonLib
                 }
             });
             
+            // 文档中可列表的类别和参数
+            _scm = new ScheduleManage(RevitDoc);
+
             // 初始化类别列表
             InitCategoryTabPage();
 
@@ -610,6 +611,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             grid.Selection
                 .Focus(new Position(grid.Rows.Count - 1, 0), true);
             grid.Rows[grid.Rows.Count - 1].Tag = column;
+            grid.Rows[grid.Rows.Count - 1].Cells.Add(new Cell(column.ColumnName, typeof(System.String)));
             // The alignment cell is added only while the row has fewer than 5 cells. The hide
             // checkbox is added only for columns with ColumnIsNeedHide, so column 2 does not
             // always exist.
@@ -660,6 +662,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             Row oldRow = grid.Rows[rowIndex];
             grid.Rows[rowIndex] = new Row();
             grid.Rows[rowIndex].Tag = column;
+            grid.Rows[rowIndex].Cells.Add(new Cell(column.ColumnName, typeof(System.String)));
             
             // The alignment cell is added only when the fresh row has fewer cells than the row it
             // replaced.
@@ -704,7 +707,8 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             // Only OK replaces the column. Passing this makes the new row follow the
             // single-row-selection insert in InsertColumnToGrid. The dialog is disposed on either
-            // result.
+            // result. The dialog offers the columns chosen so far.
+            frmTJ.SelColumnList = new List<LZColumnDefine>(_selUsedColumnList);
             if (frmTJ.ShowDialog() == DialogResult.OK)
             {
                 RemoveColumnFromGrid(lzSourceGridUseField,field);
@@ -892,10 +896,11 @@ namespace JALNENIA.BIM.RevitCommonLib
                         }
                         else
                         {
-                            RevitParamComponent param = (RevitParamComponent)selnode.Tag;
+                            // The leaf's column has the parameter's name (the parent's text after '~') as its uid.
+                            string fieldId = selnode.Parent.Text.Split('~')[1].Replace("\r", "").Replace("\n", "");
                             List<LZColumnDefine> defList = lzSourceGridUseField.Rows.Select(
                                 row => row.Tag).Cast<LZColumnDefine>().ToList();
-                            LZColumnDefine lzcol = defList.FirstOrDefault(lx => lx.ColumnUid == param.FieldId);
+                            LZColumnDefine lzcol = defList.FirstOrDefault(lx => lx.ColumnUid == fieldId);
                             if (lzcol != null)
                                     RemoveColumnFromGrid(lzSourceGridUseField, lzcol);
                         }
@@ -1688,7 +1693,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                     Tag as LZColumnDefine;
 
             if (col != null)
-                col.PointNumber = (EnumPointNumber)comboBox_Field_PointNumber.SelectedIndex;
+                col.PointNumber = comboBox_Field_PointNumber.SelectedIndex;
         }
 
         private void checkBox_HideField_CheckedChanged(object sender, EventArgs e)

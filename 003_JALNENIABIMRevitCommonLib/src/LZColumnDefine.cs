@@ -7,7 +7,8 @@ namespace JALNENIA.BIM.RevitCommonLib
     /// </summary>
     public class LZColumnDefine
     {
-        public string Caption { get; set; }     //需显示在表格中的最后名称。
+        private string _caption;
+        public string Caption { get { return _caption ?? ColumnName; } set { _caption = value; } }     //需显示在表格中的最后名称。未设时为列名。
         public string ColumnName { get; set; }
         public FieldType FieldType { get; set; }//所有数据的类型
         public ExtDataType ExtDataType { get; set; }//特殊数据的类型

@@ -39,6 +39,23 @@ namespace JALNENIA.BIM.RevitCommonLib
             InitializeComponent();
         }
         /// <summary>
+        /// 表格定义窗口调用：column 为预选的统计列（新建时为 null）。
+        /// </summary>
+        public FormTongji(Autodesk.Revit.DB.Document doc, LZColumnDefine column)
+        {
+            InitializeComponent();
+            TongjiColumn = column;
+        }
+
+        /// <summary>
+        /// 确定后的统计列。
+        /// </summary>
+        public TongjiFieldDef UserDef
+        {
+            get { return LitJsonUtility.CopyAs<TongjiFieldDef>(TongjiColumn); }
+        }
+
+        /// <summary>
         /// Must be set before the dialog loads: both Load and OK filter it, and OK appends the new
         /// column to it.
         /// </summary>
@@ -130,6 +147,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 col.ExtDataType = ExtDataType.Other;
             }
             col.FieldType = FieldType.Formula;
+            col.Caption = col.CalcExpression;
             col.ColumnName = Nd.ECNameToEN(col.Caption);
             col.TongjiType = TJType.TJ_Nothing;
             // On a ColumnName clash, the first six of the 32 hex digits of a new GUID are

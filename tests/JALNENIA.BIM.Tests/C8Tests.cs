@@ -70,6 +70,119 @@ namespace JALNENIA.BIM.Tests
             public void Dispose() { timer.Stop(); timer.Dispose(); }
         }
 
+        static void Call(object target, string method, params object[] args) =>
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+
+        /// <summary>The user ticks (or clears) a node of the designer's field tree.</summary>
+        static void Tick(FormTableDefine form, TreeNode node, bool check = true)
+        {
+            node.Checked = check;
+            Call(form, "treeViewAllField_AfterCheck", node.TreeView, new TreeViewEventArgs(node, TreeViewAction.ByMouse));
+        }
+
+        static TreeNode Node(TreeNodeCollection nodes, string text) => nodes.Cast<TreeNode>().Single(n => n.Text == text);
+
+        static string[] Captions(LZSourceGrid grid) => grid.Rows.Select(r => r[0].DisplayText).ToArray();
+
+        [Fact]
+        public void TableDesignerDefinesAWallTableWithItsFieldsGroupingAndAStatisticColumn()
+        {
+            var doc = WallModel();
+            var table = new DetailTableDefine();
+            var form = new FormTableDefine { RevitDoc = doc, LZTableDefine = table };
+            string[] afterTicks = null, afterUntick = null, groupChoices = null, statisticFields = null;
+            var result = Show(form, f =>
+            {
+                var cats = Ctl<CheckedListBox>(f, "checkedListBoxCategory");
+                int walls = cats.Items.IndexOf("Walls");
+                cats.SetItemChecked(walls, true);
+                cats.SelectedIndex = walls;
+                var tree = Ctl<TreeView>(f, "treeViewAllField").Nodes;
+                var grid = Ctl<LZSourceGrid>(f, "lzSourceGridUseField");
+                Tick(f, Node(Node(Node(tree, "公用属性-实例属性").Nodes, "公用属性-实例属性~类型").Nodes, "Walls"));
+                TreeNode comments = Node(Node(Node(tree, "Walls").Nodes, "实例属性-属性类型~Comments").Nodes, "Comments");
+                Tick(f, comments);
+                Tick(f, Node(Node(Node(tree, "Walls").Nodes, "类型属性-属性类型~Width").Nodes, "Width"));
+                afterTicks = Captions(grid);
+                Tick(f, comments, false);
+                afterUntick = Captions(grid);
+
+                // A statistic column over Width, added from the + menu with no row selected.
+                grid.Selection.ResetSelection(false);
+                AddIns.Answer<FormTongji>(t =>
+                {
+                    var fields = Ctl<ComboBox>(t, "comboBoxTongjiField");
+                    statisticFields = fields.Items.Cast<string>().ToArray();
+                    Ctl<ComboBox>(t, "comboBoxTongjiType").SelectedIndex = 0;
+                    fields.SelectedItem = "Width";
+                    Click(t, "btnOK");
+                });
+                Call(f, "MenuItemTongji_Click", null, EventArgs.Empty);
+
+                var tabs = Ctl<TabControl>(f, "tabControlMain");
+                tabs.SelectedIndex = 1;
+                var group1 = Ctl<ComboBox>(f, "combo_group1");
+                groupChoices = group1.Items.Cast<string>().ToArray();
+                group1.SelectedIndex = 1;
+                Ctl<RadioButton>(f, "radio_group1_sortdesc").Checked = true;
+                tabs.SelectedIndex = 2;
+                Ctl<ListBox>(f, "listBox_TableAllField").SelectedIndex = 1;
+                Ctl<TextBox>(f, "textBox_FieldCaption").Text = "墙宽";
+                Click(f, "btnOK");
+            });
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(new[] { "类型", "Comments", "Width" }, afterTicks);
+            Assert.Equal(new[] { "类型", "Width" }, afterUntick);
+            Assert.Equal(new[] { "类型", "Width" }, statisticFields);
+            Assert.Equal(new[] { "不分组", "类型", "Width", "Width" }, groupChoices.Take(3).Concat(new[] { groupChoices[3].Substring(0, 5) }));
+
+            Assert.Equal(new[] { "Walls" }, table.Catlist);
+            var cols = table.lzColDefineList;
+            Assert.Equal(new[] { "类型", "墙宽" }, cols.Take(2).Select(c => c.ColumnName));
+            Assert.Equal(EnumColumnSoureType.Instance, cols[0].ColumnSourceType);
+            Assert.Equal(new object[] { EnumColumnSoureType.Data, "数值型", "Width" }, new object[] { cols[1].ColumnSourceType, cols[1].DataType, cols[1].ColumnUid });
+            Assert.Equal(new object[] { FieldType.Formula, "Width", "Width" }, new object[] { cols[2].FieldType, cols[2].CalcExpression, cols[2].CalcParametersList.Single() });
+            Assert.StartsWith("Width", cols[2].ColumnName);
+            Assert.NotEqual("Width", cols[2].ColumnName);
+            Assert.Same(cols[0], table.GroupColumns.Single());
+            Assert.Empty(table.SortList);
+        }
+
+        [Fact]
+        public void GridTableIsDrawnIntoTheViewAsLinesAndTexts()
+        {
+            var doc = WallModel();
+            var grid = new LZSourceGrid();
+            grid.InitGridExcelStyle();
+            Assert.Equal(new[] { "A", "Z" }, new[] { grid[0, 0].Value, grid[0, 25].Value });
+            Assert.Equal(new[] { "AA", "AZ", "ZZ", "AAA" }, new[] { 27, 52, 702, 703 }.Select(LZSourceGrid.GetAlphaColumnHeader));
+
+            grid = new LZSourceGrid { ColumnsCount = 2, RowsCount = 2 };
+            grid[0, 0] = new SourceGrid.Cells.Cell("类型");
+            grid[0, 1] = new SourceGrid.Cells.Cell("数量");
+            grid[1, 0] = new SourceGrid.Cells.Cell("砖墙 200");
+            grid[1, 1] = new SourceGrid.Cells.Cell(2);
+            foreach (SourceGrid.Column c in grid.Columns) c.Width = 10;
+            foreach (SourceGrid.Row r in grid.Rows) r.Height = 2;
+            using (var t = new Transaction(doc, "table"))
+            {
+                t.Start();
+                new LzSourceGridToRevit(doc, grid).DrawToRevit(new XYZ(0, 0, 0), (TextNoteType)doc.GetElement(new ElementId(6)));
+                t.Commit();
+            }
+            var lines = new FilteredElementCollector(doc).OfClass(typeof(DetailLine)).Cast<DetailLine>().Select(l => l.GeometryCurve).ToList();
+            Assert.Equal(10, lines.Count);
+            Assert.Equal(3 * 20 + 3 * 4, lines.Sum(l => l.Length), 6);
+            Assert.Contains(lines, l => l.GetEndPoint(0).IsAlmostEqualTo(new XYZ(0, -4, 0)) && l.GetEndPoint(1).IsAlmostEqualTo(new XYZ(10, -4, 0)));
+            var texts = new FilteredElementCollector(doc).OfClass(typeof(TextNote)).Cast<TextNote>().ToList();
+            Assert.Equal(new[] { "类型", "数量", "砖墙 200", "2" }, texts.Select(n => n.Text));
+            Assert.True(texts[3].Coord.X > 10 && texts[3].Coord.Y < -2);
+            var groups = new FilteredElementCollector(doc).OfClass(typeof(Group)).Cast<Group>().ToList();
+            Assert.Equal(new[] { 10, 4 }, groups.Select(g => g.GetMemberIds().Count));
+            Assert.StartsWith(LZString.Common_GridTextGroupType, groups[0].GroupType.Name);
+            Assert.StartsWith(LZString.Common_GridDataGroupType, groups[1].GroupType.Name);
+        }
+
         [Fact]
         public void TheDesignersModelListsTheWallCategoryItsParametersAndTheFieldTree()
         {
