@@ -22,11 +22,14 @@ namespace Autodesk.Revit.DB
         }
     }
 
+    public enum WallKind { Unknown = -1, Basic = 0, Curtain = 1, Stacked = 2 }
+
     public class WallType : ElementType
     {
         internal WallType() { AddParameter("Width", BuiltInParameter.WALL_ATTR_WIDTH_PARAM, StorageType.Double, 0.0); }
 
         public double Width => get_Parameter(BuiltInParameter.WALL_ATTR_WIDTH_PARAM).AsDouble();
+        public WallKind Kind { get; internal set; } = WallKind.Basic;
     }
 
     public class FloorType : ElementType
