@@ -6,7 +6,7 @@ namespace JALNENIA.BIM.RevitCommonLib
     public enum FieldType
     {
         /// <summary>
-        /// Values are set explicitly from 0 to 6. INNER is 0, so it is the default of an unset
+        /// Values are set explicitly from 0 to 13. INNER is 0, so it is the default of an unset
         /// field.
         /// </summary>
         INNER = 0,

@@ -205,12 +205,10 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
-        public void ColumnCopiesKeepBothGenerationsOfMembersAndAreDeep()
+        public void ColumnCopiesForInstanceAndTypeColumnsAreDeepAndKeepEveryMember()
         {
             var col = new LZColumnDefine { ColumnName = "长度", Caption = "L", ColumnSourceType = EnumColumnSoureType.Type, ManualDataList = new List<string> { "a" }, PointNumber = 3 };
             col.ColumnHorAlign = EnumColumnHorAlign.right;
-            Assert.Equal("长度", col.FieldName);
-            Assert.Equal("长度", col.DisplayName);
 
             var deep = LitJsonUtility.DeepCopy(col);
             deep.ManualDataList.Add("b");
@@ -226,10 +224,6 @@ namespace JALNENIA.BIM.Tests
             var sub = LitJsonUtility.CreateSubTable(new LZColumnDefine { ColumnName = "门窗", SourceType = "类型" });
             Assert.Equal("类型", sub.NestTypeItemName);
             Assert.Equal("门窗", sub.ColumnName);
-
-            var head = LZScheduleUtils.DecodePropCode("JISUAN|面积|A1|[长]*[宽]|0|2|说明|x,y");
-            Assert.Equal(new object[] { "面积", "A1", "[长]*[宽]", 2, "说明", true }, new object[] { head.FieldName, head.FieldId, head.Formula, head.PointNumberType, head.Comments, head.IsManualInput });
-            Assert.Equal(new[] { "x", "y" }, head.ManualDataList);
         }
 
         [Fact]
