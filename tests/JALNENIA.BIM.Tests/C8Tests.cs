@@ -90,7 +90,7 @@ namespace JALNENIA.BIM.Tests
             var doc = WallModel();
             var table = new DetailTableDefine();
             var form = new FormTableDefine { RevitDoc = doc, LZTableDefine = table };
-            string[] afterTicks = null, afterUntick = null, groupChoices = null, statisticFields = null;
+            string[] afterTicks = null, afterUntick = null, afterUp = null, groupChoices = null, statisticFields = null;
             var result = Show(form, f =>
             {
                 var cats = Ctl<CheckedListBox>(f, "checkedListBoxCategory");
@@ -106,6 +106,10 @@ namespace JALNENIA.BIM.Tests
                 afterTicks = Captions(grid);
                 Tick(f, comments, false);
                 afterUntick = Captions(grid);
+                grid.Selection.Focus(new SourceGrid.Position(1, 0), true);
+                Click(f, "btnUp");
+                afterUp = Captions(grid);
+                Click(f, "btnDown");
 
                 // A statistic column over Width, added from the + menu with no row selected.
                 grid.Selection.ResetSelection(false);
@@ -133,6 +137,7 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(DialogResult.OK, result);
             Assert.Equal(new[] { "类型", "Comments", "Width" }, afterTicks);
             Assert.Equal(new[] { "类型", "Width" }, afterUntick);
+            Assert.Equal(new[] { "Width", "类型" }, afterUp);
             Assert.Equal(new[] { "类型", "Width" }, statisticFields);
             Assert.Equal(new[] { "不分组", "类型", "Width", "Width" }, groupChoices.Take(3).Concat(new[] { groupChoices[3].Substring(0, 5) }));
 
@@ -146,6 +151,32 @@ namespace JALNENIA.BIM.Tests
             Assert.NotEqual("Width", cols[2].ColumnName);
             Assert.Same(cols[0], table.GroupColumns.Single());
             Assert.Empty(table.SortList);
+        }
+
+        [Fact]
+        public void CountAndListTablesRefuseTheWrongNumberOrKindOfColumns()
+        {
+            var doc = WallModel();
+            foreach (var use in new[] { UseFieldType.Count, UseFieldType.List })
+            {
+                var table = new LZTableDefine { UseFieldType = use };
+                var form = new FormTableDefine { RevitDoc = doc, LZTableDefine = table };
+                int headers = 0;
+                using (var answer = new MessageAnswer<FormTableDefine>())
+                {
+                    Show(form, f =>
+                    {
+                        var tree = Ctl<TreeView>(f, "treeViewAllField").Nodes;
+                        headers = Ctl<LZSourceGrid>(f, "lzSourceGridUseField").Columns.Count;
+                        Tick(f, Node(Node(Node(tree, "Walls").Nodes, "实例属性-属性类型~Comments").Nodes, "Comments"));
+                        Tick(f, Node(Node(Node(tree, "Walls").Nodes, "类型属性-属性类型~Width").Nodes, "Width"));
+                        Click(f, "btnOK");
+                    });
+                    Assert.Equal(use == UseFieldType.Count ? "统计表格只能包括一列，请确认选择对应列！" : "第二列不能为数值型，请重新选择！", answer.Messages.Single());
+                }
+                Assert.Equal(2, headers);
+                Assert.Empty(table.lzColDefineList);
+            }
         }
 
         [Fact]
