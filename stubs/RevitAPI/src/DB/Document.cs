@@ -160,7 +160,7 @@ namespace Autodesk.Revit.DB
             var added = elements.Values.Select(e => e.Id).Where(id => !before.Remove(id)).ToList();
             if (added.Count == 0 && before.Count == 0) return;
             UpdaterRegistry.Run(this, added);
-            Application?.OnDocumentChanged(new Events.DocumentChangedEventArgs(added));
+            Application?.OnDocumentChanged(new Events.DocumentChangedEventArgs(added, before.ToList()));
         }
 
         /// <summary>Stand-in: the store is always up to date.</summary>

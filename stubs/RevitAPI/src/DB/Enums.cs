@@ -99,6 +99,7 @@ namespace Autodesk.Revit.DB
         FLOOR_HEIGHTABOVELEVEL_PARAM,
         INSTANCE_SILL_HEIGHT_PARAM,
         ALL_MODEL_TYPE_COMMENTS,
+        STRUCTURAL_MATERIAL_PARAM,
     }
 
     public enum BuiltInParameterGroup
@@ -110,6 +111,8 @@ namespace Autodesk.Revit.DB
     public enum ParameterType { Invalid, Text, Integer, Number, Length, Area, Volume, Angle, URL, Material, YesNo, FamilyType }
 
     public enum ElementTypeGroup { ConduitType }
+
+    public enum ViewDetailLevel { Undefined, Coarse, Medium, Fine }
 
     public enum StorageType { None, Integer, Double, String, ElementId }
 
