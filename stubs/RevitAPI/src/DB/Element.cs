@@ -60,6 +60,8 @@ namespace Autodesk.Revit.DB
         }
 
         public ParameterSet Parameters => new ParameterSet(parameters);
+        public ParameterMap ParametersMap => new ParameterMap(parameters);
+        public Parameter get_Parameter(Definition definition) => parameters.FirstOrDefault(p => p.Definition.Name == definition.Name);
 
         public Parameter LookupParameter(string name) => parameters.FirstOrDefault(p => p.Definition.Name == name);
 
@@ -159,10 +161,19 @@ namespace Autodesk.Revit.DB
         public ElementId Id { get; }
         public string Name { get; }
 
-        /// <summary>Stand-in: the line categories (lines, sketches) are annotations, the others model categories.</summary>
-        public CategoryType CategoryType =>
-            (BuiltInCategory)Id.IntegerValue == BuiltInCategory.OST_Lines || (BuiltInCategory)Id.IntegerValue == BuiltInCategory.OST_SketchLines
-                ? CategoryType.Annotation : CategoryType.Model;
+        /// <summary>Stand-in: the datum, view and annotation categories are annotation ones, the others model ones.</summary>
+        public CategoryType CategoryType
+        {
+            get
+            {
+                switch ((BuiltInCategory)Id.IntegerValue)
+                {
+                    case BuiltInCategory.OST_Grids: case BuiltInCategory.OST_Levels: case BuiltInCategory.OST_Views: case BuiltInCategory.OST_TextNotes:
+                    case BuiltInCategory.OST_Elev: case BuiltInCategory.OST_Viewports: return CategoryType.Annotation;
+                    default: return CategoryType.Model;
+                }
+            }
+        }
         public Color LineColor { get; set; } = new Color(0, 0, 0);
 
         /// <summary>Stand-in: the category's own (unnamed) line style.</summary>

@@ -34,6 +34,7 @@ namespace Autodesk.Revit.DB
         OST_IOSModelGroups = -2000095,
         OST_Elev = -2000535,
         OST_Areas = -2003200,
+        OST_Mass = -2003400,
         OST_Topography = -2001340,
         OST_MEPSpaces = -2003600,
         OST_HVAC_Zones = -2008107,
@@ -107,6 +108,7 @@ namespace Autodesk.Revit.DB
         WALL_TOP_OFFSET,
         WALL_HEIGHT_TYPE,
         WALL_STRUCTURAL_USAGE_PARAM,
+        STRUCTURAL_MATERIAL_PARAM,
     }
 
     public enum BuiltInParameterGroup
@@ -118,6 +120,8 @@ namespace Autodesk.Revit.DB
     public enum ParameterType { Invalid, Text, Integer, Number, Length, Area, Volume, Angle, URL, Material, YesNo, FamilyType }
 
     public enum ElementTypeGroup { ConduitType }
+
+    public enum ViewDetailLevel { Undefined, Coarse, Medium, Fine }
 
     public enum StorageType { None, Integer, Double, String, ElementId }
 
