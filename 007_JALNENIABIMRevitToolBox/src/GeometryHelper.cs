@@ -10,13 +10,11 @@ namespace JALNENIA.BIM.RevitToolBox
     public static class GeometryHelper
     {
         /// <summary>
-        /// 曲线在水平面内平移 width（正值向右，负值向左）
+        /// 曲线在水平面内偏移 width（正值向右，负值向左）
         /// </summary>
         public static Curve GetCurveWithWidth(Curve curve, double width)
         {
-            XYZ direction = (curve.GetEndPoint(1) - curve.GetEndPoint(0)).Normalize();
-            XYZ right = direction.CrossProduct(XYZ.BasisZ);
-            return curve.CreateTransformed(Transform.CreateTranslation(right * width));
+            return curve.CreateOffset(width, XYZ.BasisZ);
         }
 
         /// <summary>

@@ -97,17 +97,18 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(Result.Cancelled, result);
         }
 
-        [Fact]
-        public void ABulgyBalconyFromThreePointsIsAFloorWithThreeRailingWalls()
+        /// <summary>Draws a balcony of the kind from three picks: the edge (0,0)-(10,0), then a point towards +Y near the start.</summary>
+        static Document Balcony(string kind)
         {
             var host = AddIns.Start(Model(""));
             Document doc = host.Document();
+            JALNENIA.BIM.RevitCommonLib.Tool.SingletonToolForAddIn.ModExFunc.SgtUiapp = host.UIApplication;
             using (var form = new FormDrawBalcony())
             {
                 form.listWallTypesStr = new FilteredElementCollector(doc).OfClass(typeof(WallType)).Cast<WallType>().ToList();
                 form.listFloorTypesStr = new FilteredElementCollector(doc).OfClass(typeof(FloorType)).Cast<FloorType>().ToList();
                 form.Show();
-                ((RadioButton)form.Controls.Find("rdbbulgy", true)[0]).Checked = true;
+                ((RadioButton)form.Controls.Find(kind, true)[0]).Checked = true;
                 form.Controls.Find("tbExtendDis", true)[0].Text = "1524";
                 form.Controls.Find("tbHandRailingHeight", true)[0].Text = "1100";
                 form.Controls.Find("tbFloorLevel", true)[0].Text = "0";
@@ -117,9 +118,56 @@ namespace JALNENIA.BIM.Tests
                 Autodesk.Revit.UI.Selection.PickQueue.Enqueue(new XYZ(3, 4, 0));
                 new LzBalcony(host.UIApplication.ActiveUIDocument, form).CreateSimpleBalcony(host.UIApplication);
             }
+            return doc;
+        }
+
+        [Fact]
+        public void BalconiesFromThreePointsAreAFloorWithTheirKindsRailings()
+        {
+            Document doc = Balcony("rdbbulgy");
             Floor floor = new FilteredElementCollector(doc).OfClass(typeof(Floor)).Cast<Floor>().Single();
             Assert.Equal(5.0, floor.Profile.Max(c => c.GetEndPoint(0).Y), 6);
-            Assert.Equal(3, new FilteredElementCollector(doc).OfClass(typeof(Wall)).GetElementCount());
+            Assert.Equal(10.0, floor.Profile.Max(c => c.GetEndPoint(0).X), 6);
+            var walls = new FilteredElementCollector(doc).OfClass(typeof(Wall)).Cast<Wall>().ToList();
+            Assert.Equal(3, walls.Count);
+            Assert.All(walls, w => Assert.Equal(1100 / 304.8, w.get_Parameter(BuiltInParameter.WALL_USER_HEIGHT_PARAM).AsDouble(), 6));
+
+            // Eaves: the outer edge and the side far from the third point (the end side); concave: the outer edge only.
+            var eaves = new FilteredElementCollector(Balcony("rdbShade")).OfClass(typeof(Wall)).Cast<Wall>().Select(w => ((LocationCurve)w.Location).Curve).ToList();
+            Assert.Equal(2, eaves.Count);
+            Assert.Contains(eaves, c => Math.Abs(c.GetEndPoint(0).X - 10) < 1e-6 && Math.Abs(c.GetEndPoint(1).X - 10) < 1e-6);
+            Assert.Equal(1, new FilteredElementCollector(Balcony("rdbConcave")).OfClass(typeof(Wall)).GetElementCount());
+            // The offset-wall kind is not drawn from three points.
+            Assert.Equal(0, new FilteredElementCollector(Balcony("rdboffSet")).OfClass(typeof(Floor)).GetElementCount());
+        }
+
+        [Fact]
+        public void StepsCountAndHeightFollowTheLayout()
+        {
+            var host = AddIns.Start(Model("<element id=\"101\" class=\"Level\" name=\"Level 2\"><param name=\"Elevation\" bip=\"LEVEL_ELEV\" type=\"Double\" value=\"" + 3500 / 304.8 + "\"/></element>"));
+            Document doc = host.Document();
+            var levels = new FilteredElementCollector(doc).OfClass(typeof(Level)).Cast<Level>().OrderBy(l => l.Elevation).ToList();
+            var types = new FilteredElementCollector(doc).OfClass(typeof(FloorType)).Cast<FloorType>().ToList();
+            JALNENIA.BIM.RevitCommonLib.Tool.SingletonToolForAddIn.ModExFunc.SgtUiapp = host.UIApplication;
+            using (var form = new DrawTJForm(levels, types, null))
+            {
+                form.Show();
+                form.Controls.Find("txtTJTopLevel", true)[0].Text = "3500";
+                form.Controls.Find("txtTJBottomLevel", true)[0].Text = "0";
+                ((RadioButton)form.Controls.Find("radRectYJTJ", true)[0]).Checked = true;
+                Assert.Equal(1750, form.TaBuHeight, 6);
+                ((RadioButton)form.Controls.Find("radRecSinTJ", true)[0]).Checked = true;
+                Assert.Equal(Math.Round(Math.Sqrt(2 * 3500.0 * 3500) / 0.28), form.TaBuNum);
+                Assert.Equal(1166.6667, form.TaBuHeight, 6);
+                ((RadioButton)form.Controls.Find("radArcTJ", true)[0]).Checked = true;
+                Assert.Equal(Math.Round(Math.Sqrt(7 * 3500.0 * 3500) / 0.28), form.TaBuNum);
+                Assert.Equal(3500, form.TaBuHeight, 6);
+                Assert.True(form.DataIsRight);
+                form.Controls.Find("txtTJBottomLevel", true)[0].Text = "4000";
+                Assert.False(form.DataIsRight);
+                form.Controls.Find("txtTJBottomLevel", true)[0].Text = "x";
+                Assert.Equal(0, form.TaBuNum);
+            }
         }
     }
 }
