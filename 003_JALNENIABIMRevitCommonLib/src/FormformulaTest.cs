@@ -92,6 +92,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             col.ColumnName = "Text";
             col.DisplayName = "测试结果";
             grid.Rows.Insert(0);
+            grid[0, 0] = new SourceGrid.Cells.Cell(null);
         }
 
         private void btntest_Click(object sender, EventArgs e)
@@ -142,7 +143,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                     {
                         // Numeric fields are rounded to the column's PointNum before they enter
                         // the expression.
-                        p_args.Result = GetValueByPointNum(Convert.ToDouble(colcalc.FieldValue), colcalc.PointNum);
+                        p_args.Result = GetValueByPointNum(Convert.ToDouble(colcalc.FieldValue), colcalc.PointNumber);
                     }
                     else
                     {

@@ -63,5 +63,23 @@ namespace JALNENIA.BIM.Tests
             Assert.False(wrong.AutoTest(out result, out error));
             Assert.Equal("参数个数有误", error);
         }
+        /// <summary>The formula test screen evaluates its formula, rounding each numeric field to the column's decimals, into its grid.</summary>
+        [Fact]
+        public void FormulaTestScreenShowsTheResultInItsGrid()
+        {
+            using (var form = new FormformulaTest())
+            {
+                form.CalcFieldsList = new List<LZColumnDefine>
+                {
+                    new LZColumnDefine { ColumnName = "长度", ColumnDataType = FieldDataType.数字类型, FieldValue = "1.236", PointNumber = 2 },
+                    new LZColumnDefine { ColumnName = "名称", FieldValue = "墙" }
+                };
+                form.CalcFormula = "[长度] * 2 + [value]";
+                form.Show();
+                form.TestCalcExpress();
+                var grid = (LZSourceGrid)form.GetType().GetField("lzgrid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+                Assert.Equal(125.48, System.Convert.ToDouble(grid[0, 0].Value), 6);
+            }
+        }
     }
 }
