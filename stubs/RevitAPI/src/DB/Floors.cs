@@ -1,4 +1,5 @@
-// Part of the stand-in for Revit's API: floors, made from a closed profile of curves on a level.
+// Part of the stand-in for Revit's API: floors, kept as their boundary (the model file's curve rows, or the profile they
+// were made from), level, offset and thickness.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -6,19 +7,36 @@ namespace Autodesk.Revit.DB
 {
     public class Floor : Element
     {
+        internal readonly List<Curve> boundary = new List<Curve>();
+
         internal Floor()
         {
             category = BuiltInCategory.OST_Floors;
+            AddParameter("Thickness", BuiltInParameter.FLOOR_ATTR_THICKNESS_PARAM, StorageType.Double, 0.0);
             AddParameter("Height Offset From Level", BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM, StorageType.Double, 0.0);
             AddParameter("Structural", BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL, StorageType.Integer, 0);
         }
 
-        /// <summary>Stand-in: the profile the floor was made from.</summary>
-        public IList<Curve> Profile { get; internal set; } = new List<Curve>();
+        /// <summary>Stand-in: the floor's boundary curves.</summary>
+        public IList<Curve> Profile => boundary.ToList();
 
         public FloorType FloorType => document.GetElement(GetTypeId()) as FloorType;
 
-        /// <summary>A floor of the profile, of the type (the document's first floor type when null), on the level.</summary>
+        /// <summary>The box round the boundary, from the top (level elevation plus offset) down by the thickness.</summary>
+        internal BoundingBoxXYZ Box()
+        {
+            if (boundary.Count == 0) return null;
+            var pts = boundary.SelectMany(c => c.Tessellate()).ToList();
+            double top = ((document.GetElement(LevelId) as Level)?.Elevation ?? 0) + get_Parameter(BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM).AsDouble();
+            return new BoundingBoxXYZ
+            {
+                Min = new XYZ(pts.Min(q => q.X), pts.Min(q => q.Y), top - get_Parameter(BuiltInParameter.FLOOR_ATTR_THICKNESS_PARAM).AsDouble()),
+                Max = new XYZ(pts.Max(q => q.X), pts.Max(q => q.Y), top),
+            };
+        }
+
+        /// <summary>A floor of the profile, of the type (the document's first floor type when null), on the level (else the
+        /// active view's).</summary>
         internal static Floor Create(Document doc, CurveArray profile, FloorType floorType, Level level, bool structural)
         {
             doc.CheckModifiable();
@@ -27,7 +45,7 @@ namespace Autodesk.Revit.DB
             List<Curve> curves = profile.Cast<Curve>().ToList();
             if (curves.Count < 2 || !Closed(curves)) throw new Exceptions.ArgumentException("The input curves do not form a closed loop.");
             var floor = (Floor)doc.Add(new Floor());
-            floor.Profile = curves;
+            floor.boundary.AddRange(curves);
             floor.SetTypeId(floorType.Id);
             floor.LevelId = (level ?? doc.ActiveView?.GenLevel)?.Id ?? ElementId.InvalidElementId;
             floor.get_Parameter(BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL).value = structural ? 1 : 0;

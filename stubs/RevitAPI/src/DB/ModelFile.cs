@@ -42,11 +42,11 @@ namespace Autodesk.Revit.DB
                 if (x.Attribute("host") != null) ((FamilyInstance)e).hostId = new ElementId((int)x.Attribute("host"));
                 if (x.Attribute("placement") != null) ((Family)e).FamilyPlacementType = (FamilyPlacementType)Enum.Parse(typeof(FamilyPlacementType), (string)x.Attribute("placement"));
                 XElement c = x.Element("curve"), p = x.Element("point"), pl = x.Element("plane");
-                if (c != null) e.location = new LocationCurve(e, ReadCurve(c));
+                if (e is Floor) ((Floor)e).boundary.AddRange(x.Elements("curve").Select(ReadCurve));
+                else if (c != null) e.location = new LocationCurve(e, ReadCurve(c));
                 foreach (XElement loop in x.Elements("loop"))
                 {
                     if (e is FilledRegion) ((FilledRegion)e).boundaries.Add(CurveLoop.Create(loop.Elements("curve").Select(ReadCurve).ToList()));
-                    else if (e is Floor) ((Floor)e).Profile = loop.Elements("curve").Select(ReadCurve).ToList();
                     else ((SpatialElement)e).boundary.Add(loop.Elements("curve").Select(lc => new BoundarySegment(ReadCurve(lc),
                         lc.Attribute("element") == null ? ElementId.InvalidElementId : new ElementId((int)lc.Attribute("element")))).ToList());
                 }
@@ -82,8 +82,8 @@ namespace Autodesk.Revit.DB
                 if (e is Family) x.Add(new XAttribute("placement", ((Family)e).FamilyPlacementType));
                 var lc = e.location as LocationCurve;
                 if (lc != null) x.Add(WriteCurve(lc.Curve));
+                if (e is Floor) x.Add(((Floor)e).boundary.Select(WriteCurve));
                 if (e is FilledRegion) x.Add(((FilledRegion)e).boundaries.Select(l => new XElement("loop", l.Select(WriteCurve))));
-                if (e is Floor) x.Add(new XElement("loop", ((Floor)e).Profile.Select(WriteCurve)));
                 if (e is SpatialElement)
                     x.Add(((SpatialElement)e).boundary.Select(l => new XElement("loop", l.Select(s =>
                     {
@@ -117,6 +117,22 @@ namespace Autodesk.Revit.DB
             foreach (var b in bindings.Where(b => b.Value.Contains(e.category) && !(e is ElementType))) ReadParam(e, b.Key);
         }
 
+        /// <summary>A curve row: kind="line" with its ends, or kind="arc" with centre, radius, angles and axes.</summary>
+        static Curve ReadCurve(XElement c) =>
+            (string)c.Attribute("kind") == "arc"
+                ? (Curve)Arc.Create(Xyz(c, "cx", "cy", "cz"), (double)c.Attribute("radius"), (double)c.Attribute("start"),
+                    (double)c.Attribute("end"), Xyz(c, "xx", "xy", "xz"), Xyz(c, "yx", "yy", "yz"))
+                : Line.CreateBound(Xyz(c, "x0", "y0", "z0"), Xyz(c, "x1", "y1", "z1"));
+
+        static XElement WriteCurve(Curve curve) =>
+            curve is Arc
+                ? new XElement("curve", new XAttribute("kind", "arc"), Attrs(((Arc)curve).Center, "cx", "cy", "cz"),
+                    new XAttribute("radius", ((Arc)curve).Radius), new XAttribute("start", curve.GetEndParameter(0)),
+                    new XAttribute("end", curve.GetEndParameter(1)), Attrs(((Arc)curve).XDirection, "xx", "xy", "xz"),
+                    Attrs(((Arc)curve).YDirection, "yx", "yy", "yz"))
+                : new XElement("curve", new XAttribute("kind", "line"), Attrs(curve.GetEndPoint(0), "x0", "y0", "z0"),
+                    Attrs(curve.GetEndPoint(1), "x1", "y1", "z1"));
+
         static void ReadParam(Element e, XElement x)
         {
             string name = (string)x.Attribute("name"), text = (string)x.Attribute("value") ?? "";
@@ -132,19 +148,6 @@ namespace Autodesk.Revit.DB
                 default: p.value = text; break;
             }
         }
-
-        static Curve ReadCurve(XElement c) => (string)c.Attribute("kind") == "arc"
-            ? (Curve)Arc.Create(Xyz(c, "cx", "cy", "cz"), (double)c.Attribute("radius"), (double)c.Attribute("start"),
-                (double)c.Attribute("end"), Xyz(c, "xx", "xy", "xz"), Xyz(c, "yx", "yy", "yz"))
-            : Line.CreateBound(Xyz(c, "x0", "y0", "z0"), Xyz(c, "x1", "y1", "z1"));
-
-        static XElement WriteCurve(Curve curve) => curve is Arc
-            ? new XElement("curve", new XAttribute("kind", "arc"), Attrs(((Arc)curve).Center, "cx", "cy", "cz"),
-                new XAttribute("radius", ((Arc)curve).Radius), new XAttribute("start", curve.GetEndParameter(0)),
-                new XAttribute("end", curve.GetEndParameter(1)), Attrs(((Arc)curve).XDirection, "xx", "xy", "xz"),
-                Attrs(((Arc)curve).YDirection, "yx", "yy", "yz"))
-            : new XElement("curve", new XAttribute("kind", "line"), Attrs(curve.GetEndPoint(0), "x0", "y0", "z0"),
-                Attrs(curve.GetEndPoint(1), "x1", "y1", "z1"));
 
         static string Text(Parameter p)
         {
