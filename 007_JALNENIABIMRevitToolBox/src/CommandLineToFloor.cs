@@ -8,6 +8,7 @@ using Autodesk.Revit.Attributes;
 using JALNENIA.BIM.RevitApplication.CommonFunction;
 using JALNENIA.BIM.RevitCommonLib;
 using JALNENIA.BIMPLAT.GeometryMath2D;
+using JALNENIA.BIM.RevitCommonLib;
 
 namespace JALNENIA.BIM.RevitToolBox
 {
