@@ -6,7 +6,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
 using JALNENIA.BIM.RevitApplication.CommonFunction;
-using JALNENIA.BIM.RevitCommonLib;
 using JALNENIA.BIMPLAT.GeometryMath2D;
 using JALNENIA.BIM.RevitCommonLib;
 

@@ -266,11 +266,11 @@ namespace JALNENIA.BIM.RevitToolBox
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DrawFloorForm));
             this.label1 = new System.Windows.Forms.Label();
-            this.cmbFloorType = new JALNENIA.BIM.RevitToolBox.AutoSizeComboBox();
+            this.cmbFloorType = new JALNENIA.BIM.RevitCommonLib.AutoSizeComboBox();
             this.label2 = new System.Windows.Forms.Label();
-            this.cmbFloorLevel = new JALNENIA.BIM.RevitToolBox.AutoSizeComboBox();
+            this.cmbFloorLevel = new JALNENIA.BIM.RevitCommonLib.AutoSizeComboBox();
             this.label3 = new System.Windows.Forms.Label();
-            this.txtOffset = new JALNENIA.BIM.RevitToolBox.WaterMarkTextBox();
+            this.txtOffset = new JALNENIA.BIM.RevitCommonLib.WaterMarkTextBox();
             this.btnOK = new System.Windows.Forms.Button();
             this.errorProvider1 = new System.Windows.Forms.ErrorProvider(this.components);
             this.chkTip = new System.Windows.Forms.CheckBox();
@@ -437,7 +437,7 @@ namespace JALNENIA.BIM.RevitToolBox
             this.ilbInsertMode.SelectNo = -1;
             this.ilbInsertMode.Size = new System.Drawing.Size(93, 55);
             this.ilbInsertMode.TabIndex = 12;
-            this.ilbInsertMode.Click += new JALNENIA.BIM.RevitToolBox.RiUsedEventHand(this.ilbInsertMode_Click);
+            this.ilbInsertMode.Click += new JALNENIA.BIM.RevitToolBox.ImageListButton.ImageListButtonEventHandler(this.ilbInsertMode_Click);
             // 
             // iglSelectType
             // 

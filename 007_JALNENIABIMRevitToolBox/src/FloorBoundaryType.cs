@@ -23,6 +23,18 @@ namespace JALNENIA.BIM.RevitToolBox
         /// <summary>
         /// 洞口偏外
         /// </summary>
-        Out
+        Out,
+        /// <summary>
+        /// 墙内侧
+        /// </summary>
+        InnerWall,
+        /// <summary>
+        /// 墙中心
+        /// </summary>
+        MiddleWall,
+        /// <summary>
+        /// 墙外侧
+        /// </summary>
+        OutWall
     }
 }

@@ -19,6 +19,18 @@ namespace JALNENIA.BIM.RevitToolBox
         /// <summary>
         /// 手动绘制生成板
         /// </summary>
-        UserDefinedToFloor
+        UserDefinedToFloor,
+        /// <summary>
+        /// 始终提示选择放置方式
+        /// </summary>
+        AlwaysPrompt,
+        /// <summary>
+        /// 指定楼层标高
+        /// </summary>
+        SpecifiedFloorLevel,
+        /// <summary>
+        /// 房间面积边界
+        /// </summary>
+        RoomAreaBoundary
     }
 }
