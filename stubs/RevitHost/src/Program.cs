@@ -14,7 +14,7 @@ namespace RevitHost
         [STAThread]
         public static int Main(string[] args)
         {
-            string model = null, picks = null, save = null, sharedParameters = null, select = null;
+            string model = null, picks = null, save = null, select = null, sharedParameters = null;
             var manifests = new List<string>();
             var commands = new List<string>();
             for (int i = 0; i < args.Length; i++)
@@ -22,8 +22,8 @@ namespace RevitHost
                 if (args[i] == "--model" && i + 1 < args.Length) model = args[++i];
                 else if (args[i] == "--picks" && i + 1 < args.Length) picks = args[++i];
                 else if (args[i] == "--save" && i + 1 < args.Length) save = args[++i];
-                else if (args[i] == "--shared-parameters" && i + 1 < args.Length) sharedParameters = args[++i];
                 else if (args[i] == "--select" && i + 1 < args.Length) select = args[++i];
+                else if (args[i] == "--shared-parameters" && i + 1 < args.Length) sharedParameters = args[++i];
                 else if (args[i].EndsWith(".addin", StringComparison.OrdinalIgnoreCase)) manifests.Add(args[i]);
                 else if (args[i].StartsWith("--")) return Usage();
                 else commands.Add(args[i]);

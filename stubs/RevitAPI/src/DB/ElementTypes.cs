@@ -27,8 +27,9 @@ namespace Autodesk.Revit.DB
     public class WallType : ElementType
     {
         internal WallType() { AddParameter("Width", BuiltInParameter.WALL_ATTR_WIDTH_PARAM, StorageType.Double, 0.0); }
-        public WallKind Kind { get; internal set; } = WallKind.Basic;
+
         public double Width => get_Parameter(BuiltInParameter.WALL_ATTR_WIDTH_PARAM).AsDouble();
+        public WallKind Kind { get; internal set; } = WallKind.Basic;
     }
 
     public class FloorType : ElementType
