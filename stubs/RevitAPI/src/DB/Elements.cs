@@ -46,6 +46,8 @@ namespace Autodesk.Revit.DB
         public Level GenLevel => document.GetElement(LevelId) as Level;
         /// <summary>Stand-in: the view's work plane, as set (none at first).</summary>
         public SketchPlane SketchPlane { get; set; }
+        /// <summary>Stand-in: a plan's origin lies at its level's elevation, other views' at the model's origin.</summary>
+        public XYZ Origin => new XYZ(0, 0, GenLevel?.Elevation ?? 0);
 
         internal readonly HashSet<int> hiddenCategories = new HashSet<int>();
 
