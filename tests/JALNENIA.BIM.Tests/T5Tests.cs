@@ -237,5 +237,27 @@ namespace JALNENIA.BIM.Tests
                 Assert.False(form.IsCreateStructural);
             }
         }
+
+        [Fact]
+        public void DrawFloorFormListsTheLayeredFloorTypesAndTheLevelsAboveTheViewAndChecksTheOffset()
+        {
+            var host = Start(Model(""));
+            bool refused = false;
+            using (var form = new DrawFloorForm(host.UIApplication.ActiveUIDocument, "绘制楼板"))
+            {
+                AddIns.Answer<DrawFloorForm>(f =>
+                {
+                    var fields = typeof(DrawFloorForm).GetFields(BindingFlags.NonPublic | BindingFlags.Instance);
+                    ((TextBox)fields.Single(x => x.Name == "txtOffset").GetValue(f)).Text = "-5";
+                    ((Button)fields.Single(x => x.Name == "btnOK").GetValue(f)).PerformClick();
+                    refused = f.Validator.HasError;
+                    f.Close();
+                });
+                form.ShowDialog();
+                Assert.Equal(":常规 - 150mm", form.FloorType);
+                Assert.Equal("Level 2", form.FloorLevel);
+                Assert.True(refused);
+            }
+        }
     }
 }
