@@ -9,6 +9,7 @@ namespace Autodesk.Revit.Creation
     {
         internal Application() { }
 
+        public CurveArray NewCurveArray() => new CurveArray();
         public Line NewLineBound(XYZ start, XYZ end) => Line.CreateBound(start, end);
         public Line NewLineUnbound(XYZ origin, XYZ dir) => Line.CreateUnbound(origin, dir);
         public Line NewLine(XYZ start, XYZ end, bool bound) => bound ? Line.CreateBound(start, end) : Line.CreateUnbound(start, end - start);
@@ -65,6 +66,11 @@ namespace Autodesk.Revit.Creation
             foreach (Curve c in profile) o.BoundaryCurves.Append(c);
             return o;
         }
+
+        public Floor NewFloor(CurveArray profile, FloorType floorType, Level level, bool structural) =>
+            Floor.Create(doc, profile, floorType, level, structural);
+
+        public Floor NewFloor(CurveArray profile, bool structural) => Floor.Create(doc, profile, null, null, structural);
 
         /// <summary>Stand-in: a rectangular opening in the wall between the two corners; the cut itself is Revit's kernel work.</summary>
         public Opening NewOpening(Wall wall, XYZ pntStart, XYZ pntEnd)

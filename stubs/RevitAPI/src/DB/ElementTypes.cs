@@ -35,6 +35,9 @@ namespace Autodesk.Revit.DB
     public class FloorType : ElementType
     {
         internal FloorType() { }
+
+        /// <summary>Stand-in: every floor type is a layered (basic) one.</summary>
+        public CompoundStructure GetCompoundStructure() => new CompoundStructure();
     }
 
     public class LevelType : ElementType

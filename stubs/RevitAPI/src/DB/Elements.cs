@@ -44,6 +44,8 @@ namespace Autodesk.Revit.DB
         public bool CanBePrinted => !IsTemplate && ViewType != ViewType.Undefined;
         public string ViewName => Name;
         public Level GenLevel => document.GetElement(LevelId) as Level;
+        /// <summary>Stand-in: the view's work plane, as set (none at first).</summary>
+        public SketchPlane SketchPlane { get; set; }
         /// <summary>Stand-in: a plan's origin lies at its level's elevation, other views' at the model's origin.</summary>
         public XYZ Origin => new XYZ(0, 0, GenLevel?.Elevation ?? 0);
 
@@ -343,6 +345,12 @@ namespace Autodesk.Revit.DB
             AddParameter("Structural", BuiltInParameter.WALL_STRUCTURAL_SIGNIFICANT, StorageType.Integer, 0);
             AddParameter("Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String, "");
             AddParameter("Mark", BuiltInParameter.ALL_MODEL_MARK, StorageType.String, "");
+        }
+
+        public WallType WallType
+        {
+            get { return document.GetElement(GetTypeId()) as WallType; }
+            set { document.CheckModifiable(); SetTypeId(value.Id); }
         }
 
         public static Wall Create(Document document, Curve curve, ElementId wallTypeId, ElementId levelId, double height, double offset, bool flip, bool structural)
