@@ -1,4 +1,5 @@
-// Part of the stand-in for Revit's API: floors, kept as their boundary (the model file's curve rows, or the profile they were made from), level, offset and thickness.
+// Part of the stand-in for Revit's API: floors, kept as their boundary (the model file's curve rows, or the profile they
+// were made from), level, offset and thickness.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -17,6 +18,9 @@ namespace Autodesk.Revit.DB
             // The mark, under the name Revit's Chinese interface (the add-in's) gives it.
             AddParameter("标记", BuiltInParameter.ALL_MODEL_MARK, StorageType.String, "");
         }
+
+        /// <summary>Stand-in: the floor's boundary curves.</summary>
+        public IList<Curve> Profile => boundary.ToList();
 
         public FloorType FloorType => document.GetElement(GetTypeId()) as FloorType;
 
@@ -66,10 +70,8 @@ namespace Autodesk.Revit.DB
             return solid;
         }
 
-        /// <summary>Stand-in: the profile the floor was made from.</summary>
-        public IList<Curve> Profile { get => boundary; internal set { boundary.Clear(); boundary.AddRange(value); } }
-
-        /// <summary>A floor of the profile, of the type (the document's first floor type when null), on the level.</summary>
+        /// <summary>A floor of the profile, of the type (the document's first floor type when null), on the level (else the
+        /// active view's).</summary>
         internal static Floor Create(Document doc, CurveArray profile, FloorType floorType, Level level, bool structural)
         {
             doc.CheckModifiable();
@@ -78,7 +80,7 @@ namespace Autodesk.Revit.DB
             List<Curve> curves = profile.Cast<Curve>().ToList();
             if (curves.Count < 2 || !Closed(curves)) throw new Exceptions.ArgumentException("The input curves do not form a closed loop.");
             var floor = (Floor)doc.Add(new Floor());
-            floor.Profile = curves;
+            floor.boundary.AddRange(curves);
             floor.SetTypeId(floorType.Id);
             floor.LevelId = (level ?? doc.ActiveView?.GenLevel)?.Id ?? ElementId.InvalidElementId;
             floor.get_Parameter(BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL).value = structural ? 1 : 0;

@@ -48,7 +48,6 @@ namespace Autodesk.Revit.DB
                 foreach (XElement loop in x.Elements("loop"))
                 {
                     if (e is FilledRegion) ((FilledRegion)e).boundaries.Add(CurveLoop.Create(loop.Elements("curve").Select(ReadCurve).ToList()));
-                    else if (e is Floor) ((Floor)e).Profile = loop.Elements("curve").Select(ReadCurve).ToList();
                     else ((SpatialElement)e).boundary.Add(loop.Elements("curve").Select(lc => new BoundarySegment(ReadCurve(lc),
                         lc.Attribute("element") == null ? ElementId.InvalidElementId : new ElementId((int)lc.Attribute("element")))).ToList());
                 }
