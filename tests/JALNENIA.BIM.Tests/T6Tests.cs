@@ -68,6 +68,11 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(Tuple.Create(0.0, Math.Round(side, 6)), extents[1]);
             Assert.All(floors, f => Assert.Equal(20.0, f.Profile.Max(c => c.GetEndPoint(0).X) - f.Profile.Min(c => c.GetEndPoint(0).X), 6));
             Assert.Equal(new[] { "URampBottomFloor", "URampTopFloor" }, floors.Select(f => f.LookupParameter("标记").AsString()).OrderBy(m => m));
+            // Each slab keeps the ramp's tag: start and end points, curve count, width and side.
+            Floor top = floors.Single(f => f.LookupParameter("标记").AsString() == "URampTopFloor");
+            string[] tag = top.GetEntity(Autodesk.Revit.DB.ExtensibleStorage.Schema.Lookup(Ramp.RampFileldGuid)).Get<string>("Data").Split(',');
+            Assert.Equal(new[] { "20", "0", "0", "1", "0", "0", "0", "1" }, tag.Take(8));
+            Assert.Equal("Top", tag[9]);
         }
 
         [Fact]
