@@ -20,7 +20,7 @@ namespace JALNENIA.BIM.RevitToolBox
 
             public bool AllowReference(Reference reference, XYZ position)
             {
-                return false;
+                return true;
             }
         }
     }

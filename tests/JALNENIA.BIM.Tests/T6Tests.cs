@@ -102,10 +102,12 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(Result.Cancelled, result);
         }
 
-        /// <summary>Draws a balcony of the kind from three picks: the edge (0,0)-(10,0), then a point towards +Y near the start.</summary>
+        /// <summary>Draws a balcony of the kind from three picks: the edge (0,0)-(10,0), then a point towards +Y near the start; or,
+        /// for the offset kind, from a point on the +Y face of the wall (0,0)-(10,0) and that wall.</summary>
         static Document Balcony(string kind)
         {
-            var host = AddIns.Start(Model(""));
+            var host = AddIns.Start(Model("<element id=\"11\" class=\"Wall\" category=\"OST_Walls\" level=\"100\" type=\"10\">" +
+                "<curve kind=\"line\" x0=\"0\" y0=\"0\" z0=\"0\" x1=\"10\" y1=\"0\" z1=\"0\"/></element>"));
             Document doc = host.Document();
             JALNENIA.BIM.RevitCommonLib.Tool.SingletonToolForAddIn.ModExFunc.SgtUiapp = host.UIApplication;
             using (var form = new FormDrawBalcony())
@@ -118,6 +120,14 @@ namespace JALNENIA.BIM.Tests
                 form.Controls.Find("tbHandRailingHeight", true)[0].Text = "1100";
                 form.Controls.Find("tbFloorLevel", true)[0].Text = "0";
                 Autodesk.Revit.UI.Selection.PickQueue.Clear();
+                if (kind == "rdboffSet")
+                {
+                    Autodesk.Revit.UI.Selection.PickQueue.Enqueue(new ElementId(11), new XYZ(5, 0.3, 0));
+                    Autodesk.Revit.UI.Selection.PickQueue.Enqueue(new ElementId(11));
+                    Autodesk.Revit.UI.Selection.PickQueue.EnqueueDone();
+                    new LzBalcony(host.UIApplication.ActiveUIDocument, form).CreateBalconyByWallOffset(host.UIApplication);
+                    return doc;
+                }
                 Autodesk.Revit.UI.Selection.PickQueue.Enqueue(new XYZ(0, 0, 0));
                 Autodesk.Revit.UI.Selection.PickQueue.Enqueue(new XYZ(10, 0, 0));
                 Autodesk.Revit.UI.Selection.PickQueue.Enqueue(new XYZ(3, 4, 0));
@@ -126,24 +136,33 @@ namespace JALNENIA.BIM.Tests
             return doc;
         }
 
+        /// <summary>The walls the balcony made (the model's wall 11 aside).</summary>
+        static List<Wall> Railings(Document doc) =>
+            new FilteredElementCollector(doc).OfClass(typeof(Wall)).Cast<Wall>().Where(w => w.Id.IntegerValue != 11).ToList();
+
         [Fact]
-        public void BalconiesFromThreePointsAreAFloorWithTheirKindsRailings()
+        public void BalconiesAreAFloorWithTheirKindsRailings()
         {
             Document doc = Balcony("rdbbulgy");
             Floor floor = new FilteredElementCollector(doc).OfClass(typeof(Floor)).Cast<Floor>().Single();
             Assert.Equal(5.0, floor.Profile.Max(c => c.GetEndPoint(0).Y), 6);
             Assert.Equal(10.0, floor.Profile.Max(c => c.GetEndPoint(0).X), 6);
-            var walls = new FilteredElementCollector(doc).OfClass(typeof(Wall)).Cast<Wall>().ToList();
+            var walls = Railings(doc);
             Assert.Equal(3, walls.Count);
             Assert.All(walls, w => Assert.Equal(1100 / 304.8, w.get_Parameter(BuiltInParameter.WALL_USER_HEIGHT_PARAM).AsDouble(), 6));
 
             // Eaves: the outer edge and the side far from the third point (the end side); concave: the outer edge only.
-            var eaves = new FilteredElementCollector(Balcony("rdbShade")).OfClass(typeof(Wall)).Cast<Wall>().Select(w => ((LocationCurve)w.Location).Curve).ToList();
+            var eaves = Railings(Balcony("rdbShade")).Select(w => ((LocationCurve)w.Location).Curve).ToList();
             Assert.Equal(2, eaves.Count);
             Assert.Contains(eaves, c => Math.Abs(c.GetEndPoint(0).X - 10) < 1e-6 && Math.Abs(c.GetEndPoint(1).X - 10) < 1e-6);
-            Assert.Equal(1, new FilteredElementCollector(Balcony("rdbConcave")).OfClass(typeof(Wall)).GetElementCount());
-            // The offset-wall kind is not drawn from three points.
-            Assert.Equal(0, new FilteredElementCollector(Balcony("rdboffSet")).OfClass(typeof(Floor)).GetElementCount());
+            Assert.Single(Railings(Balcony("rdbConcave")));
+
+            // Offset from a wall: the floor runs from the picked face out by the distance, railed on three sides.
+            doc = Balcony("rdboffSet");
+            floor = new FilteredElementCollector(doc).OfClass(typeof(Floor)).Cast<Floor>().Single();
+            Assert.Equal(0.3, floor.Profile.Min(c => c.GetEndPoint(0).Y), 6);
+            Assert.Equal(5.3, floor.Profile.Max(c => c.GetEndPoint(0).Y), 6);
+            Assert.Equal(3, Railings(doc).Count);
         }
 
         [Fact]
