@@ -27,14 +27,16 @@ namespace Autodesk.Revit.DB
     public class WallType : ElementType
     {
         internal WallType() { AddParameter("Width", BuiltInParameter.WALL_ATTR_WIDTH_PARAM, StorageType.Double, 0.0); }
-
-        public double Width => get_Parameter(BuiltInParameter.WALL_ATTR_WIDTH_PARAM).AsDouble();
         public WallKind Kind { get; internal set; } = WallKind.Basic;
+        public double Width => get_Parameter(BuiltInParameter.WALL_ATTR_WIDTH_PARAM).AsDouble();
     }
 
     public class FloorType : ElementType
     {
         internal FloorType() { }
+
+        /// <summary>Stand-in: every floor type is a layered (basic) one.</summary>
+        public CompoundStructure GetCompoundStructure() => new CompoundStructure();
     }
 
     public class LevelType : ElementType

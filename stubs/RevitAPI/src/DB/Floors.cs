@@ -1,4 +1,5 @@
-// Part of the stand-in for Revit's API: floors, kept as their boundary (the model file's curve rows), level, offset and thickness.
+// Part of the stand-in for Revit's API: floors, kept as their boundary (the model file's curve rows, or the profile they
+// were made from), level, offset and thickness.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -13,7 +14,11 @@ namespace Autodesk.Revit.DB
             category = BuiltInCategory.OST_Floors;
             AddParameter("Thickness", BuiltInParameter.FLOOR_ATTR_THICKNESS_PARAM, StorageType.Double, 0.0);
             AddParameter("Height Offset From Level", BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM, StorageType.Double, 0.0);
+            AddParameter("Structural", BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL, StorageType.Integer, 0);
         }
+
+        /// <summary>Stand-in: the floor's boundary curves.</summary>
+        public IList<Curve> Profile => boundary.ToList();
 
         public FloorType FloorType => document.GetElement(GetTypeId()) as FloorType;
 
@@ -30,5 +35,34 @@ namespace Autodesk.Revit.DB
             };
         }
 
+        /// <summary>A floor of the profile, of the type (the document's first floor type when null), on the level (else the
+        /// active view's).</summary>
+        internal static Floor Create(Document doc, CurveArray profile, FloorType floorType, Level level, bool structural)
+        {
+            doc.CheckModifiable();
+            floorType = floorType ?? doc.AllElements.OfType<FloorType>().FirstOrDefault();
+            if (floorType == null) throw new Exceptions.ArgumentException("The document has no floor type.");
+            List<Curve> curves = profile.Cast<Curve>().ToList();
+            if (curves.Count < 2 || !Closed(curves)) throw new Exceptions.ArgumentException("The input curves do not form a closed loop.");
+            var floor = (Floor)doc.Add(new Floor());
+            floor.boundary.AddRange(curves);
+            floor.SetTypeId(floorType.Id);
+            floor.LevelId = (level ?? doc.ActiveView?.GenLevel)?.Id ?? ElementId.InvalidElementId;
+            floor.get_Parameter(BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL).value = structural ? 1 : 0;
+            return floor;
+        }
+
+        /// <summary>Each end point of the curves meets another end point: the curves close into loops.</summary>
+        static bool Closed(List<Curve> curves)
+        {
+            var ends = curves.SelectMany(c => new[] { c.GetEndPoint(0), c.GetEndPoint(1) }).ToList();
+            return ends.All(p => ends.Count(q => q.IsAlmostEqualTo(p)) % 2 == 0);
+        }
+    }
+
+    /// <summary>Stand-in: the layers of a wall, floor or roof type (none are kept here).</summary>
+    public class CompoundStructure
+    {
+        internal CompoundStructure() { }
     }
 }
