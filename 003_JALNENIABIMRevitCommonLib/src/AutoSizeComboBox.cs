@@ -61,14 +61,14 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// </summary>
         public void SetItem(IEnumerable items, string displayMember)
         {
-            BeginUpdate();
-            Items.Clear();
-            DisplayMember = displayMember;
+            // Bound as the data source, so that SelectedValue is the chosen object.
+            var list = new List<object>();
             if (!string.IsNullOrEmpty(NoneItemName))
-                Items.Add(NoneItemName);
+                list.Add(NoneItemName);
             foreach (var item in items)
-                Items.Add(item);
-            EndUpdate();
+                list.Add(item);
+            DisplayMember = displayMember;
+            DataSource = list;
             if (Items.Count > 0)
                 SelectedIndex = 0;
         }

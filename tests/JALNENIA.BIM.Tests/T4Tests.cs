@@ -175,6 +175,7 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal("1", form.HorGridLab);
             Assert.Equal("A", form.VerGridLab);
             Assert.Equal(new[] { "6.5mm Bubble", "Circle Head" }, Field<ComboBox>(form, "autoCMBGridType").Items.Cast<GridType>().Select(t => t.Name));
+            Assert.Equal("6.5mm Bubble", form.GridType.Name);
             Assert.Equal(2, Field<ComboBox>(form, "cmbUpDown").Items.Count);
             Field<ComboBox>(form, "cmbLeftRight").SelectedIndex = 0;
             Assert.True(form.IsLeftRight);
