@@ -101,6 +101,9 @@ namespace Autodesk.Revit.DB
         FLOOR_HEIGHTABOVELEVEL_PARAM,
         INSTANCE_SILL_HEIGHT_PARAM,
         ALL_MODEL_TYPE_COMMENTS,
+        WALL_TOP_OFFSET,
+        WALL_HEIGHT_TYPE,
+        WALL_STRUCTURAL_USAGE_PARAM,
     }
 
     public enum BuiltInParameterGroup
