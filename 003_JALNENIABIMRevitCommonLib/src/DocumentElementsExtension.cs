@@ -10,9 +10,9 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// <summary>
         /// 文档中类型为T的全部元素
         /// </summary>
-        public static IEnumerable<T> GetAllElements<T>(this Document doc) where T : Element
+        public static List<T> GetAllElements<T>(this Document doc) where T : Element
         {
-            return new FilteredElementCollector(doc).OfClass(typeof(T)).Cast<T>();
+            return new FilteredElementCollector(doc).OfClass(typeof(T)).Cast<T>().ToList();
         }
 
         /// <summary>

@@ -425,6 +425,24 @@ namespace JALNENIA.BIM.RevitCommonLib
             set { m_categoryValue = (int)value; m_rules = et => m_categoryValue == et.Category.Id.IntegerValue; }
         }
 
+        private IImageTypeParameterFilter m_typeFilter;
+
+        /// <summary>
+        /// 类型过滤：设置后列出其类别的族类型（已有文档时立即刷新并选中第一项）。
+        /// </summary>
+        public IImageTypeParameterFilter ImageTypeParameterFilter
+        {
+            get { return m_typeFilter; }
+            set
+            {
+                m_typeFilter = value;
+                familyCategory = value.Category;
+                if (m_doc == null) return;
+                FillImgGrpCmb();
+                imageGroupComboBox1.FirstSelectedIndex();
+            }
+        }
+
         /// <summary>
         /// 族是否来自项目资源文件。
         /// </summary>

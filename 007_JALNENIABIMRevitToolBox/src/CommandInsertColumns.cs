@@ -169,7 +169,7 @@ namespace JALNENIA.BIM.RevitToolBox
         {
             if (this.m_insertColumnForm == null || this.m_insertColumnForm.IsDisposed)
                 return;
-            FamilySymbol columnSymbol = this.m_insertColumnForm.selectSymbol;
+            FamilySymbol columnSymbol = this.m_insertColumnForm.ColumnSymbol;
 
             if (columnSymbol == null)
             {
@@ -177,7 +177,7 @@ namespace JALNENIA.BIM.RevitToolBox
             }
 
             Level bottomLevel = this.m_insertColumnForm.BottomLevel;
-            Level topLevel = this.m_insertColumnForm.TopLevel;
+            Level topLevel = this.m_insertColumnForm.TopColLevel;
             double bottomOffset = this.m_insertColumnForm.BottomOffset;
             double topOffset = this.m_insertColumnForm.TopOffset;
             if (bottomLevel == null || topLevel == null)
@@ -352,6 +352,14 @@ namespace JALNENIA.BIM.RevitToolBox
                     });
                 }
             });
+        }
+
+        /// <summary>
+        /// 图元与其定位曲线：轴线为其曲线，其它图元没有曲线（null）
+        /// </summary>
+        private static IEnumerable<MapCurveResult> MapCurve(Document doc, IEnumerable<Element> elements)
+        {
+            return elements.Select(e => new MapCurveResult(e, (e as Grid)?.Curve));
         }
 
         /// <summary>

@@ -77,6 +77,10 @@ namespace JALNENIA.BIM.RevitToolBox
         /// <returns></returns>
         public Result InsertBeams(Autodesk.Revit.ApplicationServices.Application rvtApp)
         {
+            m_uiDoc = new UIApplication(rvtApp).ActiveUIDocument;
+            m_doc = m_uiDoc.Document;
+            index = 0;
+            UserPickPoint();
             return Result.Succeeded;
         }
 
@@ -102,8 +106,8 @@ namespace JALNENIA.BIM.RevitToolBox
             Curve selectionCurve;
             //判断用户选择的是线条，而不是其它元素
             points = new List<XYZ>();
-            // Keeps asking until a beam has been made. A cancel or a bad pick sets the index back
-            // to 0, so the user is asked again.
+            // Keeps asking until a beam has been made or the user cancels. A bad pick sets the
+            // index back to 0, so the user is asked again.
             while (index != 2)
             {
                 switch (index)
@@ -115,6 +119,10 @@ namespace JALNENIA.BIM.RevitToolBox
                                 m_doc.GetElement(m_uiDoc.Selection.PickObject(ObjectType.Element, "梁的梁插入点")) as ModelCurve;
                             selectionCurve = mc.GeometryCurve;
                             CreatBeams(selectionCurve);
+                            index = 2;
+                        }
+                        catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+                        {
                             index = 2;
                         }
                         catch (Exception)

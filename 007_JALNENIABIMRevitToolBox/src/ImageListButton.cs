@@ -241,6 +241,16 @@ namespace JALNENIA.BIM.RevitToolBox
         }
 
         /// <summary>
+        /// 选中第一个按钮并引发其点击事件（默认模式）
+        /// </summary>
+        public void DefaultCheck()
+        {
+            if (m_buttonList.Count == 0) return;
+            SelectNo = 0;
+            OnClick(new ImageListButtonEventArgs(0, m_buttonList[0]));
+        }
+
+        /// <summary>
         /// 设置按钮颜色
         /// </summary>
         /// <param name="currentIndex"></param>

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using JALNENIA.BIM.RevitCommonLib;
+using JALNENIA.BIM.RevitApplication.CommonFunction;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB.Events;
 

@@ -16,6 +16,8 @@ namespace JALNENIA.BIM.RevitToolBox
         GridsOfIntersection,
         TwoPointOfGrid,
         OneAllGrid,
-        OneLineOfGrid
+        OneLineOfGrid,
+        Line,
+        Zone
     }
 }

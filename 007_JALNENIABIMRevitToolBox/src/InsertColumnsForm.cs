@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using JALNENIA.BIM.RevitCommonLib;
+using JALNENIA.BIM.RevitApplication.CommonFunction;
 
 namespace JALNENIA.BIM.RevitToolBox
 {

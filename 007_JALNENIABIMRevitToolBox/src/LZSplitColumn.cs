@@ -7,7 +7,6 @@ using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.UI;
 using JALNENIA.BIM.RevitCommonLib;
-using JALNENIA.BIM.RevitCommonLib.Localization;
 
 namespace JALNENIA.BIM.RevitToolBox
 {

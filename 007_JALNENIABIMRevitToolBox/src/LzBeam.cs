@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using Tools;
+using static JALNENIA.BIM.RevitApplication.CommonFunction.Tools;
 using System.Collections;
 using Autodesk.Revit.UI;
 using System.Windows.Forms;
 using Autodesk.Revit.DB.Events;
-using MessageBox = System.Windows.MessageBox;
 
 
 namespace JALNENIA.BIM.RevitToolBox
@@ -29,7 +28,41 @@ namespace JALNENIA.BIM.RevitToolBox
         public LzBeam(Document doc)
         {
         }
+
+        private Document m_doc;
+        private UIDocument m_uiDoc;
+        private InsertBeamForm m_insertBeamForm;
+        /// <summary>
+        /// 为true时，下一次GetLZBeam先打开插入梁窗体
+        /// </summary>
+        public bool isNewForm = true;
+
+        public LzBeam(Document doc, UIDocument uiDoc)
+        {
+            m_doc = doc;
+            m_uiDoc = uiDoc;
+        }
         #endregion
+
+        /// <summary>
+        /// 沿曲线在窗体勾选的各标高上生成梁：先（新窗体时）由用户选定梁类型、外伸宽、Z偏移和标高，取消时不生成
+        /// </summary>
+        public void GetLZBeam(Curve curve)
+        {
+            if (isNewForm || m_insertBeamForm == null)
+            {
+                List<Level> levels = new FilteredElementCollector(m_doc).OfClass(typeof(Level)).Cast<Level>().OrderBy(l => l.Elevation).ToList();
+                m_insertBeamForm = new InsertBeamForm(levels, m_doc.ActiveView.GenLevel, m_uiDoc.Application);
+                if (m_insertBeamForm.ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
+            }
+            foreach (Level level in m_insertBeamForm.CheckedLevels)
+            {
+                CreatBeamFamilyInstance(m_doc, m_insertBeamForm.BeamSymbol, new List<Curve> { curve }, level, m_insertBeamForm.OutBeamOutboardWidth, m_insertBeamForm.ZOffset);
+            }
+        }
 
         #region 方法
         /// <summary>
@@ -64,8 +97,8 @@ namespace JALNENIA.BIM.RevitToolBox
                                 failureHandlingOptions.SetFailuresPreprocessor(new WarningSwallower());
                                 a.SetFailureHandlingOptions(failureHandlingOptions);
                                 m_beamFamilyInstance = doc.Create.NewFamilyInstance(curve, beamSymbol, level, StructuralType.Beam);
-                                SetOutBeamOutboardWidth(doc, m_beamFamilyInstance, outerBeamOutboardWidth);
                                 a.Commit();
+                                SetOutBeamOutboardWidth(doc, m_beamFamilyInstance, outerBeamOutboardWidth);
                                 // The newly created beam becomes the current selection, replacing
                                 // whatever was selected before.
                                 new UIDocument(doc).Selection.SetElementIds(new List<ElementId> { m_beamFamilyInstance.Id });
@@ -92,8 +125,8 @@ namespace JALNENIA.BIM.RevitToolBox
                             try
                             {
                                 m_beamFamilyInstance = doc.Create.NewFamilyInstance(curve2, beamSymbol, level, StructuralType.Beam);
-                                SetOutBeamOutboardWidth(doc, m_beamFamilyInstance, outerBeamOutboardWidth);
                                 a.Commit();
+                                SetOutBeamOutboardWidth(doc, m_beamFamilyInstance, outerBeamOutboardWidth);
                                 new UIDocument(doc).Selection.SetElementIds(new List<ElementId> { m_beamFamilyInstance.Id });
                             }
                             catch
@@ -136,8 +169,8 @@ namespace JALNENIA.BIM.RevitToolBox
                                 failureHandlingOptions.SetFailuresPreprocessor(new WarningSwallower());
                                 a.SetFailureHandlingOptions(failureHandlingOptions);
                                 m_beamFamilyInstance = doc.Create.NewFamilyInstance(curve, beamSymbol, level, StructuralType.Beam);
-                                SetOutBeamOutboardWidth(doc, m_beamFamilyInstance, outerBeamOutboardWidth, userPoint);
                                 a.Commit();
+                                SetOutBeamOutboardWidth(doc, m_beamFamilyInstance, outerBeamOutboardWidth, userPoint);
                                 new UIDocument(doc).Selection.SetElementIds(new List<ElementId> { m_beamFamilyInstance.Id });
                             }
                             catch (Exception)
@@ -162,8 +195,8 @@ namespace JALNENIA.BIM.RevitToolBox
                                 failureHandlingOptions.SetFailuresPreprocessor(new WarningSwallower());
                                 a.SetFailureHandlingOptions(failureHandlingOptions);
                                 m_beamFamilyInstance = doc.Create.NewFamilyInstance(curve2, beamSymbol, level, StructuralType.Beam);
-                                SetOutBeamOutboardWidth(doc, m_beamFamilyInstance, outerBeamOutboardWidth, userPoint);
                                 a.Commit();
+                                SetOutBeamOutboardWidth(doc, m_beamFamilyInstance, outerBeamOutboardWidth, userPoint);
                                 new UIDocument(doc).Selection.SetElementIds(new List<ElementId> { m_beamFamilyInstance.Id });
                             }
                             catch (Exception)
@@ -254,10 +287,9 @@ namespace JALNENIA.BIM.RevitToolBox
             Curve result = null;
 
             double elevation = level.Elevation;
-            // The lift is the start point's height above the level plus half of ZOffset. For
-            // example, start Z 12 ft, level 10 ft and ZOffset 0.328 ft give a lift of about 2.164
-            // ft.
-            double Z = startP.Z - elevation;
+            // The lift brings the start point to the level, plus half of ZOffset. For example,
+            // start Z 0 ft, level 10 ft and ZOffset 0.328 ft give a lift of about 10.164 ft.
+            double Z = elevation - startP.Z;
             zab = new XYZ(0, 0, Z + (ZOffset / 2));
             Transform transform = CrackBasePointCache.Instance.GetBTCache(doc);
             // The cast throws InvalidCastException for any curve that is not a Line, for example

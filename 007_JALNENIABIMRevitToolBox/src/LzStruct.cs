@@ -86,6 +86,8 @@ namespace JALNENIA.BIM.RevitToolBox
     {
         InsertPoint,
         OneGridPointOfIntersection,
-        MulitGridiPointOfIntersection
+        MulitGridiPointOfIntersection,
+        Point,
+        Zone
     }
 }

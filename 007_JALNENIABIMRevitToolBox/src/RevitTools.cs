@@ -8,7 +8,7 @@ namespace JALNENIA.BIM.RevitApplication.CommonFunction
     /// <summary>
     /// Revit 图元、类型与参数的查找和设置
     /// </summary>
-    public static class RevitTools
+    public static partial class RevitTools
     {
         /// <summary>
         /// 圆弧细分控制值：圆心角乘以它（1 为原弧）

@@ -10,7 +10,7 @@ namespace JALNENIA.BIM.RevitApplication.CommonFunction
     /// <summary>
     /// 楼板边线、房间边界与墙洞口的几何工具
     /// </summary>
-    public static class Tools
+    public static partial class Tools
     {
         /// <summary>
         /// 两端点视为相连的距离（英尺）

@@ -44,6 +44,11 @@ namespace Autodesk.Revit.ApplicationServices
 
         public event EventHandler<Autodesk.Revit.DB.Events.DocumentClosingEventArgs> DocumentClosing;
         public event EventHandler<Autodesk.Revit.DB.Events.DocumentChangedEventArgs> DocumentChanged;
+        /// <summary>Stand-in: raised by no transaction, since the stand-in posts no failures.</summary>
+        public event EventHandler<Autodesk.Revit.DB.Events.FailuresProcessingEventArgs> FailuresProcessing;
+
+        /// <summary>Revit's short curve tolerance (feet).</summary>
+        public double ShortCurveTolerance => 0.00256026;
 
         /// <summary>Stand-in: the add-in whose code is running; the host names none, so it is the empty id.</summary>
         public Autodesk.Revit.DB.AddInId ActiveAddInId { get; set; } = new Autodesk.Revit.DB.AddInId(Guid.Empty);

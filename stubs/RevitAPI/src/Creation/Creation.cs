@@ -51,6 +51,12 @@ namespace Autodesk.Revit.Creation
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Autodesk.Revit.DB.Structure.StructuralType structuralType) =>
             FamilyInstance.Place(doc, location, symbol, null, structuralType);
 
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Level level, Autodesk.Revit.DB.Structure.StructuralType structuralType) =>
+            FamilyInstance.PlaceOnLevel(doc, new LocationPoint(null, location), symbol, level, structuralType);
+
+        public FamilyInstance NewFamilyInstance(Curve curve, FamilySymbol symbol, Level level, Autodesk.Revit.DB.Structure.StructuralType structuralType) =>
+            FamilyInstance.PlaceOnLevel(doc, new LocationCurve(null, curve), symbol, level, structuralType);
+
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Element host, Autodesk.Revit.DB.Structure.StructuralType structuralType)
         {
             if (host == null || host.Document != doc) throw new Exceptions.ArgumentException("The host is not an element of the document.");

@@ -196,6 +196,15 @@ namespace Autodesk.Revit.DB
     {
         internal Element owner;
         internal virtual object Value { get; set; }
+
+        /// <summary>Turns the element's point or curve about the axis by the angle (radians).</summary>
+        public bool Rotate(Line axis, double angle)
+        {
+            owner.document?.CheckModifiable();
+            Transform t = Transform.CreateRotationAtPoint(axis.Direction, angle, axis.Origin);
+            Value = Value is XYZ ? (object)t.OfPoint((XYZ)Value) : ((Curve)Value).CreateTransformed(t);
+            return true;
+        }
     }
 
     public class LocationPoint : Location

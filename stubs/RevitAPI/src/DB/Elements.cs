@@ -18,6 +18,9 @@ namespace Autodesk.Revit.DB
             set { get_Parameter(BuiltInParameter.LEVEL_ELEV).Set(value); }
         }
 
+        /// <summary>Stand-in: every level of the stand-in's models is bounded.</summary>
+        public bool IsUnbounded => false;
+
         public static Level Create(Document document, double elevation)
         {
             var level = (Level)document.Add(new Level());

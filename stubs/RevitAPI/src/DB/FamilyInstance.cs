@@ -49,5 +49,37 @@ namespace Autodesk.Revit.DB
             fi.SetTypeId(symbol.Id);
             return fi;
         }
+
+        /// <summary>Stand-in: an instance on the level, at the point or along the curve (a beam); a column stands from the level
+        /// to the next level above (the same level when there is none), with its base and top levels and offsets as parameters.</summary>
+        internal static FamilyInstance PlaceOnLevel(Document document, Location location, FamilySymbol symbol, Level level, Structure.StructuralType structuralType)
+        {
+            if (level == null || level.Document != document) throw new Exceptions.ArgumentException("The level is not a level of the document.");
+            var point = location as LocationPoint;
+            FamilyInstance fi = Place(document, point?.Point ?? XYZ.Zero, symbol, null, structuralType);
+            fi.LevelId = level.Id;
+            if (point == null)
+            {
+                fi.location = new LocationCurve(fi, ((LocationCurve)location).Curve);
+                fi.Set(BuiltInParameter.INSTANCE_REFERENCE_LEVEL_PARAM, "Reference Level", StorageType.ElementId, level.Id);
+                return fi;
+            }
+            if (structuralType == Structure.StructuralType.Column)
+            {
+                Level top = document.AllElements.OfType<Level>().Where(l => l.Elevation > level.Elevation).OrderBy(l => l.Elevation).FirstOrDefault() ?? level;
+                fi.Set(BuiltInParameter.FAMILY_BASE_LEVEL_PARAM, "Base Level", StorageType.ElementId, level.Id);
+                fi.Set(BuiltInParameter.FAMILY_BASE_LEVEL_OFFSET_PARAM, "Base Offset", StorageType.Double, point.Point.Z - level.Elevation);
+                fi.Set(BuiltInParameter.FAMILY_TOP_LEVEL_PARAM, "Top Level", StorageType.ElementId, top.Id);
+                fi.Set(BuiltInParameter.FAMILY_TOP_LEVEL_OFFSET_PARAM, "Top Offset", StorageType.Double, 0.0);
+                fi.Set(BuiltInParameter.INSTANCE_ELEVATION_PARAM, "Elevation", StorageType.Double, point.Point.Z);
+                fi.Set(BuiltInParameter.INSTANCE_HEAD_LEVEL_PARAM, "Head Level", StorageType.ElementId, top.Id);
+                fi.Set(BuiltInParameter.INSTANCE_HEAD_OFFSET_PARAM, "Head Offset", StorageType.Double, 0.0);
+                fi.Set(BuiltInParameter.STRUCTURAL_BEND_DIR_ANGLE, "Cross-Section Rotation", StorageType.Double, 0.0);
+            }
+            return fi;
+        }
+
+        void Set(BuiltInParameter id, string name, StorageType storage, object value) =>
+            (get_Parameter(id) ?? AddParameter(name, id, storage, value)).value = value;
     }
 }

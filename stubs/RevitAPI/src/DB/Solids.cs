@@ -43,6 +43,11 @@ namespace Autodesk.Revit.DB
         internal PlanarFace() { }
         public XYZ FaceNormal { get; internal set; }
         public XYZ Origin { get; internal set; }
+
+        public System.Collections.Generic.IList<CurveLoop> GetEdgesAsCurveLoops()
+        {
+            throw new System.InvalidOperationException("PlanarFace.GetEdgesAsCurveLoops needs Revit's kernel.");
+        }
     }
 
     public class CylindricalFace : Face { internal CylindricalFace() { } }

@@ -20,6 +20,28 @@ namespace Autodesk.Revit.DB
         DUT_CUBIC_INCHES_PER_MINUTE, DUT_CUBIC_INCHES_PER_SECOND,
     }
 
+    /// <summary>Conversions between display units and Revit's internal units (feet, radians).</summary>
+    public static class UnitUtils
+    {
+        public static double ConvertToInternalUnits(double value, DisplayUnitType displayUnit) => value / Factor(displayUnit);
+
+        public static double ConvertFromInternalUnits(double value, DisplayUnitType displayUnit) => value * Factor(displayUnit);
+
+        /// <summary>Display units per internal unit.</summary>
+        static double Factor(DisplayUnitType unit)
+        {
+            switch (unit)
+            {
+                case DisplayUnitType.DUT_METERS: return 0.3048;
+                case DisplayUnitType.DUT_CENTIMETERS: return 30.48;
+                case DisplayUnitType.DUT_MILLIMETERS: return 304.8;
+                case DisplayUnitType.DUT_DECIMAL_INCHES: case DisplayUnitType.DUT_FRACTIONAL_INCHES: return 12.0;
+                case DisplayUnitType.DUT_DECIMAL_DEGREES: return 180.0 / System.Math.PI;
+                default: return 1.0;
+            }
+        }
+    }
+
     public class ForgeTypeId
     {
         public ForgeTypeId(string typeId) { TypeId = typeId; }

@@ -3,7 +3,7 @@ using System;
 
 namespace Autodesk.Revit.DB.Events
 {
-    public class FailuresProcessingEventArgs : EventArgs
+    public partial class FailuresProcessingEventArgs : EventArgs
     {
     }
 }
