@@ -35,8 +35,8 @@ namespace JALNENIA.BIM.RevitToolBox
         private Dictionary<XYZ, double> m_insertPoints;
         private List<Grid> m_allGrid;
         /// <summary>
-        /// Elevations that GetTopBottomLevelBySplit snaps to levels. Nothing shown assigns them, so
-        /// they stay 0.0 unless set elsewhere.
+        /// Elevations that GetTopBottomLevelBySplit snaps to levels: the chosen bottom and top
+        /// levels' elevations plus their offsets, set by CreatColumns.
         /// </summary>
         private double m_topOffsetBySplit;
         private double m_bottomOffsetBySplit;
@@ -188,6 +188,8 @@ namespace JALNENIA.BIM.RevitToolBox
             // When the split elevations fall between levels, this overrides the levels chosen in
             // the form. The list has exactly two entries when it is not null, so indexing [1] is
             // safe.
+            this.m_bottomOffsetBySplit = bottomLevel.Elevation + bottomOffset;
+            this.m_topOffsetBySplit = topLevel.Elevation + topOffset;
             List<Level> levels = this.GetTopBottomLevelBySplit();
             if (levels != null && levels.Count > 0)
             {

@@ -138,18 +138,8 @@ namespace JALNENIA.BIM.RevitToolBox
                         columns.ForEach(i => {
                             if (i != null)
                             {
-                                List<FamilyInstance> newCols = SplitColumn(i);
-
-                                if (newCols != null && newCols.Count > 0)
-                                {
-                                    foreach (var item in newCols)
-                                    {
-                                        if (item.Id != i.Id)
-                                        {
-                                            m_doc.Delete(item.Id);
-                                        }
-                                    }
-                                }
+                                // The copies and the column are the pieces, from bottom to top.
+                                SplitColumn(i);
                             }
                         });
                         subTrans.Commit();
@@ -273,10 +263,11 @@ namespace JALNENIA.BIM.RevitToolBox
 
                 Level nextLevel = null;
 
-                // nextLevel is only tested for null and never assigned to the column.
+                // nextLevel, the level at the top of this piece, is only tested for null and never
+                // assigned to the column; the last piece has none.
                 if (newCols.Count - i > 1)
                 {
-                    nextLevel = levels[i + 1];
+                    nextLevel = levels[i];
                 }
 
                 if (newCol != null)
