@@ -6,7 +6,7 @@ namespace JALNENIA.BIM.RevitCommonLib
     public enum FieldType
     {
         /// <summary>
-        /// Values are set explicitly from 0 to 6. INNER is 0, so it is the default of an unset
+        /// Values are set explicitly from 0 to 13. INNER is 0, so it is the default of an unset
         /// field.
         /// </summary>
         INNER = 0,
@@ -16,5 +16,12 @@ namespace JALNENIA.BIM.RevitCommonLib
         LAMBDAEXP = 4,
         SUBTABLE = 5,
         CUSTOM = 6,
+        Number = 7,
+        Text = 8,
+        Formula = 9,
+        CalcStatistics_Simple = 10,
+        CalcStatistics_Statistics = 11,
+        CalcStatistics_Expression = 12,
+        CalcCustomCol = 13,
     }
 }

@@ -31,6 +31,7 @@ namespace Autodesk.Revit.DB
         OST_IOSModelGroups = -2000095,
         OST_Elev = -2000535,
         OST_Areas = -2003200,
+        OST_Mass = -2003400,
         OST_Topography = -2001340,
         OST_MEPSpaces = -2003600,
         OST_HVAC_Zones = -2008107,
@@ -114,6 +115,7 @@ namespace Autodesk.Revit.DB
         INSTANCE_HEAD_OFFSET_PARAM,
         STRUCTURAL_BEND_DIR_ANGLE,
         INSTANCE_REFERENCE_LEVEL_PARAM,
+        STRUCTURAL_MATERIAL_PARAM,
     }
 
     public enum BuiltInParameterGroup
@@ -125,6 +127,8 @@ namespace Autodesk.Revit.DB
     public enum ParameterType { Invalid, Text, Integer, Number, Length, Area, Volume, Angle, URL, Material, YesNo, FamilyType }
 
     public enum ElementTypeGroup { ConduitType }
+
+    public enum ViewDetailLevel { Undefined, Coarse, Medium, Fine }
 
     public enum StorageType { None, Integer, Double, String, ElementId }
 
