@@ -108,7 +108,7 @@ namespace JALNENIA.BIM.RevitToolBox
             this.grpLevel.Controls.Add(this.labUnitMM4);
             this.grpLevel.Location = new System.Drawing.Point(12, 258);
             this.grpLevel.Name = "grpLevel";
-            this.grpLevel.Size = new System.Drawing.Size(325, 110);
+            this.grpLevel.Size = new System.Drawing.Size(325, 135);
             this.grpLevel.Text = "标高";
             this.labBottomLevel.AutoSize = true;
             this.labBottomLevel.Location = new System.Drawing.Point(6, 22);
@@ -136,25 +136,24 @@ namespace JALNENIA.BIM.RevitToolBox
             this.cmbTopLevel.Name = "cmbTopLevel";
             this.cmbTopLevel.SelectedIndexChanged += new System.EventHandler(this.cmbTopLevel_SelectedIndexChanged);
             this.lbTopOffset.AutoSize = true;
-            this.lbTopOffset.Location = new System.Drawing.Point(200, 76);
+            this.lbTopOffset.Location = new System.Drawing.Point(6, 103);
             this.lbTopOffset.Text = "顶部偏移";
-            this.tbTopOffset.Location = new System.Drawing.Point(200, 46);
+            this.tbTopOffset.Location = new System.Drawing.Point(70, 100);
             this.tbTopOffset.Name = "tbTopOffset";
-            this.tbTopOffset.Size = new System.Drawing.Size(80, 21);
             this.tbTopOffset.Validated += new System.EventHandler(this.tbTopOffset_Validated);
             this.labUnitMM4.AutoSize = true;
-            this.labUnitMM4.Location = new System.Drawing.Point(285, 49);
+            this.labUnitMM4.Location = new System.Drawing.Point(180, 103);
             this.labUnitMM4.Text = "mm";
             // 
             // btnInsert / btnClose
             // 
-            this.btnInsert.Location = new System.Drawing.Point(181, 378);
+            this.btnInsert.Location = new System.Drawing.Point(181, 403);
             this.btnInsert.Name = "btnInsert";
             this.btnInsert.Size = new System.Drawing.Size(75, 23);
             this.btnInsert.Text = "插入";
             this.btnInsert.Click += new System.EventHandler(this.btnInsert_Click);
             this.btnClose.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.btnClose.Location = new System.Drawing.Point(262, 378);
+            this.btnClose.Location = new System.Drawing.Point(262, 403);
             this.btnClose.Name = "btnClose";
             this.btnClose.Size = new System.Drawing.Size(75, 23);
             this.btnClose.Text = "关闭";
@@ -162,7 +161,7 @@ namespace JALNENIA.BIM.RevitToolBox
             // 
             // InsertColumnsForm
             // 
-            this.ClientSize = new System.Drawing.Size(349, 413);
+            this.ClientSize = new System.Drawing.Size(349, 438);
             this.Controls.Add(this.ilbInsertMode);
             this.Controls.Add(this.radArchitecture);
             this.Controls.Add(this.radStructure);
