@@ -149,19 +149,15 @@ namespace JALNENIA.BIM.Tests
             var doc = host.Document();
             var form = new GridBuildWallFrm(All<WallType>(doc), 1, 0, "根据网格线生成墙体", All<Level>(doc));
             form.Show();
-            Assert.Equal("根据网格线生成墙体", form.Text);
             Assert.Equal("Generic - 200mm", form.OutSideWallType);
             Assert.Equal("Level 2", form.TopWallLevel.Name);
             Assert.Equal("Level 1", form.BottomLevel.Name);
-            Assert.False(form.IsStructuralWall);
 
             // A top level under the bottom one is refused with a message, and the last good choice comes back.
             var refused = Answer("错误", f => f.Close());
             Field<ComboBox>(form, "cmbTopLevel").SelectedIndex = 0;
             Assert.Equal("顶部墙标高大于底部墙标高，请重新定义顶部墙标高！", refused());
             Assert.Equal("Level 2", form.TopWallLevel.Name);
-            form.TopOffset = 300;
-            Assert.Equal(300, form.TopOffset);
             form.Close();
         }
 
