@@ -1,5 +1,4 @@
 using JALNENIA.BIM.RevitCommonLib;
-using JALNENIA.BIM.RevitCommonLib.Localization;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System;

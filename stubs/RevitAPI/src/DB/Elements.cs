@@ -18,6 +18,9 @@ namespace Autodesk.Revit.DB
             set { get_Parameter(BuiltInParameter.LEVEL_ELEV).Set(value); }
         }
 
+        /// <summary>Stand-in: every level of the stand-in's models is bounded.</summary>
+        public bool IsUnbounded => false;
+
         public static Level Create(Document document, double elevation)
         {
             var level = (Level)document.Add(new Level());
@@ -360,6 +363,9 @@ namespace Autodesk.Revit.DB
             wall.SetTypeId(wallTypeId);
             wall.AddParameter("Unconnected Height", BuiltInParameter.WALL_USER_HEIGHT_PARAM, StorageType.Double, height);
             wall.AddParameter("Base Offset", BuiltInParameter.WALL_BASE_OFFSET, StorageType.Double, offset);
+            wall.AddParameter("Top Constraint", BuiltInParameter.WALL_HEIGHT_TYPE, StorageType.ElementId, ElementId.InvalidElementId);
+            wall.AddParameter("Top Offset", BuiltInParameter.WALL_TOP_OFFSET, StorageType.Double, 0.0);
+            wall.AddParameter("Structural Usage", BuiltInParameter.WALL_STRUCTURAL_USAGE_PARAM, StorageType.Integer, 0);
             return wall;
         }
 

@@ -10,6 +10,7 @@ namespace Autodesk.Revit.DB
         public bool ComputeReferences { get; set; }
         public bool IncludeNonVisibleObjects { get; set; }
         public View View { get; set; }
+        public ViewDetailLevel DetailLevel { get; set; }
     }
 
     public class GeometryElement : GeometryObject, IEnumerable<GeometryObject>
