@@ -94,6 +94,8 @@ namespace JALNENIA.BIM.RevitToolBox
     {
         InsertPoint,
         OneGridPointOfIntersection,
-        MulitGridiPointOfIntersection
+        MulitGridiPointOfIntersection,
+        Point,
+        Zone
     }
 }
