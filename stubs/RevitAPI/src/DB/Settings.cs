@@ -23,6 +23,9 @@ namespace Autodesk.Revit.DB
 
         public Category get_Item(BuiltInCategory categoryId) => Category.GetCategory(null, categoryId);
 
+        /// <summary>The category with the name; null when there is none.</summary>
+        public Category get_Item(string name) => this.Cast<Category>().FirstOrDefault(c => c.Name == name);
+
         public IEnumerator GetEnumerator() =>
             Enum.GetValues(typeof(BuiltInCategory)).Cast<BuiltInCategory>().Where(c => c != BuiltInCategory.INVALID).Select(c => Category.GetCategory(null, c)).GetEnumerator();
     }
