@@ -26,6 +26,8 @@ namespace Autodesk.Revit.ApplicationServices
         internal Autodesk.Revit.UI.UIDocument activeUIDocument;
         /// <summary>Stand-in: a setting of the host; empty when no shared-parameters file is set.</summary>
         public string SharedParametersFilename { get; set; } = "";
+        /// <summary>Revit's shortest curve (feet).</summary>
+        public double ShortCurveTolerance => 0.00256026;
 
         /// <summary>Stand-in: the template is a stand-in model file; the new project holds its elements and is not yet saved.</summary>
         public Autodesk.Revit.DB.Document NewProjectDocument(string templateFileName)

@@ -336,6 +336,19 @@ namespace Autodesk.Revit.DB
         /// <summary>The thickness of the wall's type.</summary>
         public double Width => (document.GetElement(GetTypeId()) as WallType)?.Width ?? 0;
 
+        CurtainGrid curtainGrid;
+        /// <summary>The grid of a curtain wall (its type's kind is Curtain); null for other walls.</summary>
+        public CurtainGrid CurtainGrid => (document.GetElement(GetTypeId()) as WallType)?.Kind == WallKind.Curtain ? curtainGrid ?? (curtainGrid = new CurtainGrid(this)) : null;
+        /// <summary>The wall's exterior side: its line's direction turned a quarter to the left.</summary>
+        public XYZ Orientation
+        {
+            get
+            {
+                XYZ d = ((LocationCurve)location).Curve is Line line ? line.Direction : (((LocationCurve)location).Curve.GetEndPoint(1) - ((LocationCurve)location).Curve.GetEndPoint(0)).Normalize();
+                return new XYZ(-d.Y, d.X, 0);
+            }
+        }
+
         internal Wall()
         {
             category = BuiltInCategory.OST_Walls;

@@ -38,6 +38,7 @@ namespace Autodesk.Revit.DB
                 if (x.Attribute("hidden") != null)
                     ((View)e).hidden = new HashSet<ElementId>(((string)x.Attribute("hidden")).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(i => new ElementId(int.Parse(i))));
                 if (x.Attribute("viewFamily") != null) ((ViewFamilyType)e).ViewFamily = (ViewFamily)Enum.Parse(typeof(ViewFamily), (string)x.Attribute("viewFamily"));
+                if (x.Attribute("kind") != null) ((WallType)e).Kind = (WallKind)Enum.Parse(typeof(WallKind), (string)x.Attribute("kind"));
                 if (x.Attribute("masking") != null) ((FilledRegion)e).IsMasking = (string)x.Attribute("masking") == "true";
                 if (x.Attribute("host") != null) ((FamilyInstance)e).hostId = new ElementId((int)x.Attribute("host"));
                 if (x.Attribute("placement") != null) ((Family)e).FamilyPlacementType = (FamilyPlacementType)Enum.Parse(typeof(FamilyPlacementType), (string)x.Attribute("placement"));
@@ -69,6 +70,7 @@ namespace Autodesk.Revit.DB
                 if (e.GetTypeId().IntegerValue != -1) x.Add(new XAttribute("type", e.GetTypeId().IntegerValue));
                 if (e is FamilySymbol) x.Add(new XAttribute("familyId", ((FamilySymbol)e).familyId.IntegerValue));
                 if (e.pinned) x.Add(new XAttribute("pinned", "true"));
+                if ((e as WallType)?.Kind > WallKind.Basic) x.Add(new XAttribute("kind", ((WallType)e).Kind));
                 if ((e as View)?.hidden.Count > 0) x.Add(new XAttribute("hidden", string.Join(" ", ((View)e).hidden.Select(i => i.IntegerValue))));
                 if (e is ViewFamilyType) x.Add(new XAttribute("viewFamily", ((ViewFamilyType)e).ViewFamily));
                 if (e is FilledRegion) x.Add(new XAttribute("masking", ((FilledRegion)e).IsMasking ? "true" : "false"));
