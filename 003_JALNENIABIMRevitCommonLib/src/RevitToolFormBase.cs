@@ -217,6 +217,25 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
 
         /// <summary>
+        /// 模态显示, 属于句柄为 owner 的窗口(为零时无主窗口); centerOwner 时居中于主窗口
+        /// </summary>
+        public DialogResult ShowModalForm(IntPtr owner, bool centerOwner)
+        {
+            if (owner == IntPtr.Zero)
+            {
+                return this.ShowDialog();
+            }
+            this.StartPosition = centerOwner ? FormStartPosition.CenterParent : this.StartPosition;
+            return this.ShowDialog(new NativeWindowOwner(owner));
+        }
+
+        private class NativeWindowOwner : IWin32Window
+        {
+            public NativeWindowOwner(IntPtr handle) { Handle = handle; }
+            public IntPtr Handle { get; }
+        }
+
+        /// <summary>
         /// Hides by opacity rather than Control.Hide, so the window stays open with its owner and
         /// position. m_isHidden makes Escape a no-op until ShowBack or Show.
         /// </summary>

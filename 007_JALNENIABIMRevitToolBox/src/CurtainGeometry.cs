@@ -88,6 +88,12 @@ namespace JALNENIA.BIM.RevitToolBox
         }
 
         /// <summary>
+        /// 第二、三行(墙面内的竖向与法向分量)
+        /// </summary>
+        public XYZ Row1Value { get { return new XYZ(m_matrix[1, 0], m_matrix[1, 1], m_matrix[1, 2]); } }
+        public XYZ Row2Value { get { return new XYZ(m_matrix[2, 0], m_matrix[2, 1], m_matrix[2, 2]); } }
+
+        /// <summary>
         /// 变换一个点
         /// </summary>
         public XYZ XYZConvert(XYZ point)

@@ -5,7 +5,6 @@ using Autodesk.Revit.DB;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Lz.DataConvertor;
 using JALNENIA.BIM.RevitCommonLib;
 
 namespace JALNENIA.BIM.RevitToolBox
@@ -39,6 +38,16 @@ namespace JALNENIA.BIM.RevitToolBox
         public ElementType CurrentElementType { get { return (m_panelTypes == null || autoCmbPanelType.SelectedIndex < 0) ? null : m_panelTypes.FirstOrDefault(t => t.Name == autoCmbPanelType.SelectedItem.ToString()); } }
 
         public RevitCurtain RevitCurtain { get { return m_revitCurtain; } }
+
+        /// <summary>
+        /// 确定或取消
+        /// </summary>
+        public ModalResult ModalResult { get; private set; }
+
+        /// <summary>
+        /// 幕墙所在的文档
+        /// </summary>
+        public Document Document { get { return m_lzDocument.Doc; } }
 
         private LzDocument m_lzDocument;
         private bool m_lineMoveSelected;
@@ -232,6 +241,23 @@ namespace JALNENIA.BIM.RevitToolBox
             return isValid;
         }
         #endregion
+        /// <summary>
+        /// 整数或留空
+        /// </summary>
+        private static bool IsInterger(string text)
+        {
+            int value;
+            return string.IsNullOrWhiteSpace(text) || int.TryParse(text, out value);
+        }
+
+        /// <summary>
+        /// 正数或留空
+        /// </summary>
+        private static bool IsPositiveDecimal(string text)
+        {
+            double value;
+            return string.IsNullOrWhiteSpace(text) || (double.TryParse(text, out value) && value > 0);
+        }
         #region 事件
         private void DesignCurtainForm_Load(object sender, EventArgs e)
         {
@@ -471,7 +497,7 @@ namespace JALNENIA.BIM.RevitToolBox
 
         private void btnDesignGrid_Click(object sender, EventArgs e)
         {
-            DesignGridForm designGridForm = new DesignGridForm(m_selCurtainGrid);
+            DesignGridForm designGridForm = new DesignGridForm(m_revitCurtain, CurrentElementType);
             designGridForm.GridsDataChangedEvent += designGridForm_GridsDataChangedEvent;
             // The modal child form is owned by Revit's foreground window; this form is shown again
             // afterwards whatever the result.
@@ -486,7 +512,7 @@ namespace JALNENIA.BIM.RevitToolBox
 
         private void btnDesignMillion_Click(object sender, EventArgs e)
         {
-            DesignMuillionForm designMullionForm = new DesignMuillionForm(m_revitCurtain);
+            DesignMullionForm designMullionForm = new DesignMullionForm(m_mullionFamilies, m_operateCurtainData, null);
             designMullionForm.SetMullionTypeEvent += this.designMullionForm_SetMullionTypeEvent;
             designMullionForm.ShowModalForm(Autodesk.Windows.ComponentManager.ForegroundWindow, true);
             SetSelBtn(this.btnSelected);

@@ -159,6 +159,83 @@ namespace JALNENIA.BIM.RevitToolBox
 
         }
 
+        #region 分组与子项 (DesignCurtainForm)
+        private ComboBox m_cmbSubItem;
+        private GroupComboDataAdapter m_dataAdapter;
+
+        /// <summary>
+        /// 分组的下拉框(本框)
+        /// </summary>
+        public ComboBox CmbGroup { get { return this; } }
+
+        /// <summary>
+        /// 所选分组的子项下拉框, 放在本框下方
+        /// </summary>
+        public ComboBox CmbSubItem
+        {
+            get
+            {
+                if (m_cmbSubItem == null)
+                {
+                    m_cmbSubItem = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+                    PlaceSubItem();
+                    this.ParentChanged += (sender, e) => PlaceSubItem();
+                    this.LocationChanged += (sender, e) => PlaceSubItem();
+                }
+                return m_cmbSubItem;
+            }
+        }
+
+        /// <summary>
+        /// 以适配器的分组填充本框, 选择分组时以其子项填充子项框; 选中第一组
+        /// </summary>
+        public void SetDataAdapter(GroupComboDataAdapter dataAdapter)
+        {
+            m_dataAdapter = dataAdapter;
+            this.Items.Clear();
+            foreach (var info in dataAdapter.Infos)
+            {
+                this.Items.Add(info.Group);
+            }
+            this.SelectedIndexChanged -= FillSubItems;
+            this.SelectedIndexChanged += FillSubItems;
+            if (this.Items.Count > 0)
+            {
+                this.SelectedIndex = 0;
+            }
+            FillSubItems(this, System.EventArgs.Empty);
+        }
+
+        private void FillSubItems(object sender, System.EventArgs e)
+        {
+            var info = m_dataAdapter?.Infos.Find(i => i.Group == this.SelectedItem);
+            CmbSubItem.Items.Clear();
+            if (info == null)
+            {
+                return;
+            }
+            CmbSubItem.Items.AddRange(info.List.ToArray());
+            if (CmbSubItem.Items.Count > 0)
+            {
+                CmbSubItem.SelectedIndex = 0;
+            }
+        }
+
+        private void PlaceSubItem()
+        {
+            if (m_cmbSubItem == null)
+            {
+                return;
+            }
+            if (this.Parent != null && m_cmbSubItem.Parent != this.Parent)
+            {
+                this.Parent.Controls.Add(m_cmbSubItem);
+            }
+            m_cmbSubItem.Location = new Point(this.Left, this.Bottom + 4);
+            m_cmbSubItem.Width = this.Width;
+        }
+        #endregion
+
         private ToolTip toolTip = new ToolTip();
 
         /// <summary>
@@ -232,6 +309,20 @@ namespace JALNENIA.BIM.RevitToolBox
         {
             get { return this.tag; }
             set { this.tag = value; }
+        }
+
+        /// <summary>
+        /// 分组所代表元素的 Id
+        /// </summary>
+        public Autodesk.Revit.DB.ElementId Id { get; set; }
+
+        /// <summary>
+        /// 名称: 与 Text、DisplayText 相同
+        /// </summary>
+        public string Name
+        {
+            get { return this.Text; }
+            set { this.Text = this.DisplayText = value; }
         }
         public string Text
         {

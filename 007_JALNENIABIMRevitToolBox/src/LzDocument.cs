@@ -54,6 +54,17 @@ namespace JALNENIA.BIM.RevitToolBox
         }
 
         /// <summary>
+        /// 文档(与 Doc 相同);
+        /// </summary>
+        public Document Document
+        {
+            get
+            {
+                return m_document;
+            }
+        }
+
+        /// <summary>
         /// 图形尺寸;
         /// </summary> 
         public DisplayUnitType LengthUnitType

@@ -55,7 +55,20 @@ namespace JALNENIA.BIM.RevitToolBox
         AddSegMullion,
         DeleteMullion,
         SetSinglePanelType,
-        SetAllPanelType
+        SetAllPanelType,
+        /// <summary>
+        /// DesignCurtainForm 的名称: 与上面的操作相同, 另有显示和隐藏墙板
+        /// </summary>
+        SelectLine = Waiting,
+        AddLine = AddGridLine,
+        MoveLine = MoveGridLine,
+        DeleteLine = DeleteGridLine,
+        HoverGridLine = AddLineMullion,
+        HoverSegment = AddSegMullion,
+        ChangeSinglePanelType = SetSinglePanelType,
+        ChangeAllPanelType = SetAllPanelType,
+        DisplayPanel,
+        HidePanel
     }
 
     public enum CurveType
@@ -87,7 +100,13 @@ namespace JALNENIA.BIM.RevitToolBox
     {
         Down,
         Mid,
-        Up
+        Up,
+        /// <summary>
+        /// 幕墙网格的对齐: 左、居中、右 (DesignCurtainForm, RevitCurtain)
+        /// </summary>
+        Left,
+        Middle,
+        Right
     }
 
     public enum InsertColumunMode

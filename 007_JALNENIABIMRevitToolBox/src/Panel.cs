@@ -68,6 +68,46 @@ namespace JALNENIA.BIM.RevitToolBox
         /// </summary>
         public List<SegmentLine2D> Segments { get => m_segments; set => m_segments = value; }
 
+        /// <summary>
+        /// 是否组合在一起(与 Unite 为同一值)
+        /// </summary>
+        public bool IsUnite { get => m_unite; set => m_unite = value; }
+
+        /// <summary>
+        /// 组合的编号(-1 为未组合)与组合中的格子数
+        /// </summary>
+        public int UniteIndex { get; set; } = -1;
+        public int UniteCount { get; set; }
+
+        public int Index { get; set; }
+
+        /// <summary>
+        /// 四个角点
+        /// </summary>
+        public System.Drawing.PointF TopLeft { get; set; }
+        public System.Drawing.PointF TopRight { get; set; }
+        public System.Drawing.PointF BottomRight { get; set; }
+        public System.Drawing.PointF BottomLeft { get; set; }
+
+        /// <summary>
+        /// 横向与竖向的边
+        /// </summary>
+        public SegmentLine2D FapLine { get; set; }
+        public SegmentLine2D FspLine { get; set; }
+
+        /// <summary>
+        /// 嵌板的轮廓、宽、高(毫米)和所在高度
+        /// </summary>
+        public Curve Shape { get; set; }
+        public double Width { get; set; }
+        public double Height { get; set; }
+        public double Level { get; set; }
+
+        /// <summary>
+        /// Revit 中嵌板原来的类型
+        /// </summary>
+        public ElementType RevitPanelType { get; set; }
+
         public Panel2D(int uIndex, int vIndex, GridLine2D uGridLine, GridLine2D vGridLine, ElementType panelType)
         {
             m_uIndex = uIndex;

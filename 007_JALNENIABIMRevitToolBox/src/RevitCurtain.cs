@@ -11,7 +11,7 @@ namespace JALNENIA.BIM.RevitToolBox
     /// Wraps one curtain grid of a wall: caches its grid lines, mullions and panels and derives the
     /// grid outline and spacing points.
     /// </summary>
-    public class RevitCurtain
+    public partial class RevitCurtain
     {
         #region 字段
         private LzDocument m_lzDocument;
@@ -115,6 +115,7 @@ namespace JALNENIA.BIM.RevitToolBox
         public List<Element> Panels
         {
             get { return m_panels; }
+            set { m_panels = value; }
         }
         public List<XYZ> GridVertexesXYZ
         {

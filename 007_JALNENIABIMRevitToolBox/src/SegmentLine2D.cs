@@ -1,10 +1,11 @@
 using System;
 using System.Drawing;
+using Autodesk.Revit.DB;
 
 namespace JALNENIA.BIM.RevitToolBox
 {
     /// <summary>
-    /// 幕墙预览中网格线的一段: 画布上从 P1 到 P2 的线段。
+    /// 幕墙预览中网格线的一段: 画布上从 P1 到 P2 的线段, 及其竖梃类型和两侧的嵌板。
     /// </summary>
     public class SegmentLine2D
     {
@@ -28,10 +29,72 @@ namespace JALNENIA.BIM.RevitToolBox
         /// </summary>
         public bool VDirection { get { return P1 != null && P2 != null && Math.Abs(P1.Value.X - P2.Value.X) < 1e-3; } }
 
+        /// <summary>
+        /// 起点(与 P1 为同一点)
+        /// </summary>
+        public System.Windows.Point FirstPoint2D
+        {
+            get { return P1 == null ? new System.Windows.Point() : new System.Windows.Point(P1.Value.X, P1.Value.Y); }
+            set { P1 = new PointF((float)value.X, (float)value.Y); }
+        }
+
+        /// <summary>
+        /// 终点(与 P2 为同一点)
+        /// </summary>
+        public System.Windows.Point SecondPoint2D
+        {
+            get { return P2 == null ? new System.Windows.Point() : new System.Windows.Point(P2.Value.X, P2.Value.Y); }
+            set { P2 = new PointF((float)value.X, (float)value.Y); }
+        }
+
+        public System.Windows.Point FirstPoint { get { return FirstPoint2D; } }
+
+        public System.Windows.Point CenterPoint2D { get; set; }
+
+        public XYZ FirstPoint3D { get; set; }
+
+        public XYZ SecondPoint3D { get; set; }
+
+        /// <summary>
+        /// 段的起、中、终部分的竖梃类型
+        /// </summary>
+        public MullionTypeInfo FirstSeg2dMullionType { get; } = new MullionTypeInfo();
+        public MullionTypeInfo CenterSeg2dMullionType { get; } = new MullionTypeInfo();
+        public MullionTypeInfo SecondSeg2dMullionType { get; } = new MullionTypeInfo();
+
+        /// <summary>
+        /// 是否在幕墙边界上
+        /// </summary>
+        public bool IsBoundSegmentLine { get; set; }
+
+        public double SegIndex { get; set; }
+
+        public int UGridLineIndex { get; set; }
+
+        public int VGridLineIndex { get; set; }
+
+        /// <summary>
+        /// 段两侧的嵌板
+        /// </summary>
+        public Panel2D FirstPanel { get; set; }
+        public Panel2D SecondPanel { get; set; }
+
+        public SegmentLine2D()
+        {
+        }
+
         public SegmentLine2D(PointF p1, PointF p2)
         {
             P1 = p1;
             P2 = p2;
+        }
+
+        /// <summary>
+        /// 段一侧的嵌板: 默认第一侧, isSecond 时第二侧
+        /// </summary>
+        public Panel2D GetPanel(bool isSecond = false)
+        {
+            return isSecond ? SecondPanel : FirstPanel;
         }
 
         /// <summary>
@@ -59,5 +122,14 @@ namespace JALNENIA.BIM.RevitToolBox
             }
             return new PointF((float)(a.X + t * rx), (float)(a.Y + t * ry));
         }
+    }
+
+    /// <summary>
+    /// 网格线或线段的竖梃类型(名称与 Id)
+    /// </summary>
+    public class MullionTypeInfo
+    {
+        public string TypeName { get; set; }
+        public ElementId TypeId { get; set; }
     }
 }

@@ -62,6 +62,12 @@ namespace JALNENIA.BIM.RevitToolBox
     {
         Left,
         Mid,
-        Right
+        Right,
+        /// <summary>
+        /// 幕墙网格的对齐: 居中、顶部、底部 (DesignCurtainForm, RevitCurtain)
+        /// </summary>
+        Middle,
+        Top,
+        Bottom
     }
 }

@@ -18,6 +18,32 @@ namespace JALNENIA.BIM.RevitToolBox
         private PointF m_namePoint;
         private PointF m_startPoint;
         private int m_typeId;
+
+        public TypeLegend(string typeName, Autodesk.Revit.DB.ElementId typeId, Color color)
+        {
+            m_name = typeName;
+            m_typeId = typeId.IntegerValue;
+            m_color = color;
+        }
+
+        /// <summary>
+        /// 类型名称
+        /// </summary>
+        public string TypeName { get { return m_name; } }
+
+        /// <summary>
+        /// 类型的 Id; 可改为另一类型
+        /// </summary>
+        public Autodesk.Revit.DB.ElementId TypeId
+        {
+            get { return new Autodesk.Revit.DB.ElementId(m_typeId); }
+            set { m_typeId = value.IntegerValue; }
+        }
+
+        /// <summary>
+        /// 图例颜色
+        /// </summary>
+        public Color Color { get { return m_color; } }
     }
 
 

@@ -1,6 +1,6 @@
 // Part of the stand-in for Revit's API: a curtain wall's grid (U lines across at heights, V lines up at distances along
 // the wall), its cells, the panels that fill them and the mullions on its lines. Panels follow the cells when the grid
-// changes inside a transaction.
+// changes, when the transaction commits.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,6 +8,16 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
+    public partial class Document
+    {
+        /// <summary>Stand-in for the regeneration of curtain walls at a commit: each grid's panels follow its cells.</summary>
+        internal void RegenerateCurtainGrids()
+        {
+            foreach (var wall in AllElements.OfType<Wall>().ToList())
+                wall.CurtainGrid?.Sync();
+        }
+    }
+
     public class CurveArrArray : IEnumerable
     {
         readonly List<CurveArray> items = new List<CurveArray>();
@@ -143,7 +153,7 @@ namespace Autodesk.Revit.DB
 
         /// <summary>Inside a transaction: drops the mullions of deleted lines and gives each cell one panel, of the first
         /// panel's type (else the first panel type).</summary>
-        void Sync()
+        internal void Sync()
         {
             if (!Doc.IsModifiable) return;
             var lineIds = new HashSet<int>(Lines(true).Concat(Lines(false)).Select(l => l.Id.IntegerValue));

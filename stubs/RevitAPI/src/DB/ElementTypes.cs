@@ -24,6 +24,8 @@ namespace Autodesk.Revit.DB
 
     public enum WallKind { Unknown = -1, Basic = 0, Curtain = 1, Stacked = 2 }
 
+    public enum WallLocationLine { WallCenterline = 0, CoreCenterline = 1, FinishFaceExterior = 2, FinishFaceInterior = 3, CoreExterior = 4, CoreInterior = 5 }
+
     public class WallType : ElementType
     {
         internal WallType() { AddParameter("Width", BuiltInParameter.WALL_ATTR_WIDTH_PARAM, StorageType.Double, 0.0); }

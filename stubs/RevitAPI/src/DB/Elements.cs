@@ -366,6 +366,7 @@ namespace Autodesk.Revit.DB
             AddParameter("Structural", BuiltInParameter.WALL_STRUCTURAL_SIGNIFICANT, StorageType.Integer, 0);
             AddParameter("Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String, "");
             AddParameter("Mark", BuiltInParameter.ALL_MODEL_MARK, StorageType.String, "");
+            AddParameter("Location Line", BuiltInParameter.WALL_KEY_REF_PARAM, StorageType.Integer, (int)WallLocationLine.WallCenterline);
         }
 
         public WallType WallType

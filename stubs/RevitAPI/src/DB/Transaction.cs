@@ -29,6 +29,7 @@ namespace Autodesk.Revit.DB
         public TransactionStatus Commit()
         {
             CheckStarted();
+            document.RegenerateCurtainGrids();
             document.openTransaction = null;
             status = TransactionStatus.Committed;
             document.Changed(snapshot);
