@@ -2,6 +2,7 @@ using Autodesk.Revit.DB;
 
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using JALNENIA.BIM.RevitCommonLib;
@@ -79,7 +80,13 @@ namespace JALNENIA.BIM.RevitToolBox
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DesignGridForm(RevitCurtain revitCurtain, ElementType panelType)
         {
-            
+            m_revitCurtain = revitCurtain;
+            m_panelType = panelType;
+            m_uSpacings = new List<double>();
+            m_vSpacings = new List<double>();
+            m_noApply = true;
+            InitializeUI();
+            ResumeData();
         }
 
         #region 检查数据和设置初始状态
@@ -88,59 +95,94 @@ namespace JALNENIA.BIM.RevitToolBox
         /// </summary>
         private void InitializeUI()
         {
-            
+            this.Text = "网格设计";
+            this.ClientSize = new System.Drawing.Size(420, 170);
+            this.lbX = new Label { Text = "横向网格间距(mm)", Location = new System.Drawing.Point(12, 16), AutoSize = true };
+            this.tbX = new TextBox { Name = "tbX", Location = new System.Drawing.Point(130, 12), Width = 200 };
+            this.btnXClear = new Button { Name = "btnXClear", Text = "清除", Location = new System.Drawing.Point(336, 10), Width = 70 };
+            this.lbY = new Label { Text = "竖向网格间距(mm)", Location = new System.Drawing.Point(12, 50), AutoSize = true };
+            this.tbY = new TextBox { Name = "tbY", Location = new System.Drawing.Point(130, 46), Width = 200 };
+            this.btnYClear = new Button { Name = "btnYClear", Text = "清除", Location = new System.Drawing.Point(336, 44), Width = 70 };
+            this.lbDataStyle = new Label { Name = "lbDataStyle", Text = "格式: 1000,1500 或 3*1000 (自墙底、墙起点起)", Location = new System.Drawing.Point(12, 84), AutoSize = true };
+            this.btnApply = new Button { Name = "btnApply", Text = "应用", Location = new System.Drawing.Point(250, 126), Width = 75 };
+            this.btnExit = new Button { Name = "btnExit", Text = "关闭", Location = new System.Drawing.Point(331, 126), Width = 75 };
+            this.Controls.AddRange(new Control[] { lbX, tbX, btnXClear, lbY, tbY, btnYClear, lbDataStyle, btnApply, btnExit });
+            this.btnXClear.Click += btnXClear_Click;
+            this.btnYClear.Click += btnYClear_Click;
+            this.tbX.KeyPress += tbX_KeyPress;
+            this.tbX.KeyUp += tbX_KeyUp;
+            this.tbX.Leave += tbX_Leave;
+            this.tbY.KeyPress += tbY_KeyPress;
+            this.tbY.KeyUp += tbY_KeyUp;
+            this.tbY.Leave += tbY_Leave;
+            this.btnApply.Click += btnApply_Click;
+            this.btnExit.Click += (sender, e) => this.DialogResult = m_noApply ? DialogResult.Cancel : DialogResult.OK;
         }
 
         private void ResumeData()
         {
-            
+            // 现有网格线之间的间距
+            var heights = m_revitCurtain.UPositions;
+            var distances = m_revitCurtain.VPositions;
+            m_uSpacings = heights.Select((h, i) => Math.Round((h - (i == 0 ? 0 : heights[i - 1])) * PublicUtility.Feet2Millimeters, 1)).ToList();
+            m_vSpacings = distances.Select((d, i) => Math.Round((d - (i == 0 ? 0 : distances[i - 1])) * PublicUtility.Feet2Millimeters, 1)).ToList();
+            tbX.Text = string.Join(",", m_uSpacings);
+            tbY.Text = string.Join(",", m_vSpacings);
         }
         #endregion
 
         #region 事件响应;
         private void DesignGridForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            
         }
 
         private void btnXClear_Click(object sender, EventArgs e)
         {
-            
+            tbX.Text = string.Empty;
+            m_uSpacings.Clear();
         }
 
         private void btnYClear_Click(object sender, EventArgs e)
         {
-            
+            tbY.Text = string.Empty;
+            m_vSpacings.Clear();
         }
 
         private void tbX_KeyPress(object sender, KeyPressEventArgs e)
         {
-            
+            // 只收数字、小数点、逗号、乘号和退格
+            e.Handled = !(char.IsDigit(e.KeyChar) || e.KeyChar == '.' || e.KeyChar == ',' || e.KeyChar == '*' || e.KeyChar == '\b');
         }
 
         private void tbX_KeyUp(object sender, KeyEventArgs e)
         {
-            
+            if (e.KeyCode == Keys.Enter)
+            {
+                ValidText(tbX.Text, true);
+            }
         }
 
         private void tbX_Leave(object sender, EventArgs e)
         {
-            
+            ValidText(tbX.Text, true);
         }
 
         private void tbY_KeyPress(object sender, KeyPressEventArgs e)
         {
-            
+            tbX_KeyPress(sender, e);
         }
 
         private void tbY_KeyUp(object sender, KeyEventArgs e)
         {
-            
+            if (e.KeyCode == Keys.Enter)
+            {
+                ValidText(tbY.Text, false);
+            }
         }
 
         private void tbY_Leave(object sender, EventArgs e)
         {
-            
+            ValidText(tbY.Text, false);
         }
 
         private StringBuilder DimTextsToText(List<DimText> dimTexts)
@@ -152,16 +194,40 @@ namespace JALNENIA.BIM.RevitToolBox
         #region 检验数据
         private void ValidText(string strSpacings, bool isUGridLine)
         {
+            string error = ValidGridNum(strSpacings, isUGridLine);
+            lbDataStyle.Text = error.Length > 0 ? error : "格式: 1000,1500 或 3*1000 (自墙底、墙起点起)";
+            if (error.Length == 0)
+            {
+                SetPreGridLines(strSpacings, isUGridLine);
+            }
         }
 
         private string ValidGridNum(string str, bool isUGridLine)
         {
+            var spacings = StrToDouble(str);
+            if (spacings == null)
+            {
+                return "间距格式不对";
+            }
+            // 间距之和须小于墙高(横向线)或墙长(竖向线)
+            double limit = (isUGridLine ? m_revitCurtain.WallHeight : m_revitCurtain.WallLength) * PublicUtility.Feet2Millimeters;
+            if (spacings.Sum() >= limit)
+            {
+                return (isUGridLine ? "横向" : "竖向") + "间距之和须小于" + Math.Round(limit) + "mm";
+            }
             return "";
         }
 
         private void SetPreGridLines(string strSpacings, bool isUGridLine)
         {
-
+            if (isUGridLine)
+            {
+                m_uSpacings = StrToDouble(strSpacings);
+            }
+            else
+            {
+                m_vSpacings = StrToDouble(strSpacings);
+            }
         }
         #endregion
 
@@ -176,16 +242,53 @@ namespace JALNENIA.BIM.RevitToolBox
 
         private List<double> StrToDouble(string tbString)
         {
-            return null;
+            // "1000,1500" 或 "3*1000"; 不是正数时为 null
+            var result = new List<double>();
+            foreach (string part in tbString.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] factors = part.Split('*');
+                int count = 1;
+                double value;
+                if (factors.Length > 2 || (factors.Length == 2 && (!int.TryParse(factors[0], out count) || count < 1))
+                    || !double.TryParse(factors[factors.Length - 1], out value) || value <= 0)
+                {
+                    return null;
+                }
+                result.AddRange(Enumerable.Repeat(value, count));
+            }
+            return result;
         }
 
         private void SetUGridLines()
         {
-
+            var grid = m_revitCurtain.ActiveCurtainGrid;
+            var old = grid.GetUGridLineIds();
+            if (old.Count > 0)
+            {
+                m_revitCurtain.CurtainWall.Document.Delete(old);
+            }
+            double height = 0;
+            foreach (double spacing in m_uSpacings)
+            {
+                height += spacing / PublicUtility.Feet2Millimeters;
+                grid.AddGridLine(true, m_revitCurtain.PointOnWall(m_revitCurtain.WallLength / 2, height), false);
+            }
         }
 
         private void SetVGridLines()
         {
+            var grid = m_revitCurtain.ActiveCurtainGrid;
+            var old = grid.GetVGridLineIds();
+            if (old.Count > 0)
+            {
+                m_revitCurtain.CurtainWall.Document.Delete(old);
+            }
+            double distance = 0;
+            foreach (double spacing in m_vSpacings)
+            {
+                distance += spacing / PublicUtility.Feet2Millimeters;
+                grid.AddGridLine(false, m_revitCurtain.PointOnWall(distance, m_revitCurtain.WallHeight / 2), false);
+            }
         }
         #endregion
 
@@ -193,6 +296,24 @@ namespace JALNENIA.BIM.RevitToolBox
 
         private void btnApply_Click(object sender, EventArgs e)
         {
+            string error = ValidGridNum(tbX.Text, true) + ValidGridNum(tbY.Text, false);
+            if (error.Length > 0)
+            {
+                lbDataStyle.Text = error;
+                return;
+            }
+            SetPreGridLines(tbX.Text, true);
+            SetPreGridLines(tbY.Text, false);
+            var result = LZTransactionUtil.SetTransaction("网格设计", m_revitCurtain.CurtainWall.Document, (int)TransactionType.creatGridLine, () =>
+            {
+                SetUGridLines();
+                SetVGridLines();
+            });
+            m_noApply = result != EnumRvtResult.Succeeded;
+            if (!m_noApply)
+            {
+                GridsDataChangedEvent?.Invoke();
+            }
         }
         #endregion
 

@@ -100,6 +100,32 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
+        public void TheGridWindowSetsLinesBySpacingListsAndRefusesTooLongOnes()
+        {
+            var doc = Open();
+            var grid = ((Wall)doc.GetElement(new ElementId(20))).CurtainGrid;
+            string refused = null;
+            Design(doc, f =>
+            {
+                AddIns.Answer<DesignGridForm>(g =>
+                {
+                    Find<TextBox>(g, "tbX").Text = "5000,9000";
+                    Find<Button>(g, "btnApply").PerformClick();
+                    refused = Find<Label>(g, "lbDataStyle").Text;
+                    Find<TextBox>(g, "tbX").Text = "1000,1500";
+                    Find<TextBox>(g, "tbY").Text = "2*3048";
+                    Find<Button>(g, "btnApply").PerformClick();
+                    Find<Button>(g, "btnExit").PerformClick();
+                });
+                Click(f, "btnDesignGrid");
+                Assert.Equal(new[] { 1000.0, 2500.0 }, f.RevitCurtain.UPositions.Select(h => Math.Round(h * 304.8, 3)));
+            });
+            Assert.Contains("须小于", refused);
+            Assert.Equal(new[] { 10.0, 20.0 }, grid.GetVGridLineIds().Select(id => Math.Round(((CurtainGridLine)doc.GetElement(id)).FullCurve.GetEndPoint(0).X, 6)).OrderBy(x => x));
+            Assert.Equal(9, grid.GetPanelIds().Count);
+        }
+
+        [Fact]
         public void PreviewClicksAddAndClearGridLinesAndSetPanelTypes()
         {
             var doc = Open();
