@@ -359,6 +359,9 @@ namespace Autodesk.Revit.DB
         /// <summary>The thickness of the wall's type.</summary>
         public double Width => (document.GetElement(GetTypeId()) as WallType)?.Width ?? 0;
 
+        CurtainGrid curtainGrid;
+        /// <summary>The grid of a curtain wall (its type's kind is Curtain); null for other walls.</summary>
+        public CurtainGrid CurtainGrid => (document.GetElement(GetTypeId()) as WallType)?.Kind == WallKind.Curtain ? curtainGrid ?? (curtainGrid = new CurtainGrid(this)) : null;
         internal Wall()
         {
             category = BuiltInCategory.OST_Walls;
@@ -366,6 +369,7 @@ namespace Autodesk.Revit.DB
             AddParameter("Structural", BuiltInParameter.WALL_STRUCTURAL_SIGNIFICANT, StorageType.Integer, 0);
             AddParameter("Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String, "");
             AddParameter("Mark", BuiltInParameter.ALL_MODEL_MARK, StorageType.String, "");
+            AddParameter("Location Line", BuiltInParameter.WALL_KEY_REF_PARAM, StorageType.Integer, (int)WallLocationLine.WallCenterline);
         }
 
         public WallType WallType
