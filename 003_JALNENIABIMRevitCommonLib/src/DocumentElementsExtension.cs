@@ -8,6 +8,14 @@ namespace JALNENIA.BIM.RevitCommonLib
     public static class DocumentElementsExtension
     {
         /// <summary>
+        /// 是否有打开的文档
+        /// </summary>
+        public static bool IsPresent(this Document doc)
+        {
+            return doc != null;
+        }
+
+        /// <summary>
         /// 文档中类型为T的全部元素
         /// </summary>
         public static IEnumerable<T> GetAllElements<T>(this Document doc) where T : Element

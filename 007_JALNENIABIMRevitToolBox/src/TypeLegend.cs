@@ -18,6 +18,9 @@ namespace JALNENIA.BIM.RevitToolBox
         private PointF m_namePoint;
         private PointF m_startPoint;
         private int m_typeId;
+
+        /// <summary>类型的整数Id</summary>
+        public int TypeId => m_typeId;
     }
 
 

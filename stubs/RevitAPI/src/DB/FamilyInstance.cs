@@ -23,6 +23,10 @@ namespace Autodesk.Revit.DB
         public FamilySymbol Symbol => document.GetElement(GetTypeId()) as FamilySymbol;
         public Structure.StructuralType StructuralType { get; internal set; }
         public Element Host => document.GetElement(hostId);
+        public bool FacingFlipped { get; private set; }
+        public bool HandFlipped { get; private set; }
+        public bool flipFacing() { FacingFlipped = !FacingFlipped; return true; }
+        public bool flipHand() { HandFlipped = !HandFlipped; return true; }
 
         /// <summary>Stand-in: a fitting's or equipment's connectors are not modelled, so the MEP model has no connector manager.</summary>
         public MEPModel MEPModel => new MEPModel(null);

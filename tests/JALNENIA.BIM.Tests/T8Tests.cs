@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+using JALNENIA.BIM.RevitToolBox;
+using RevitHost;
+using Xunit;
+
+namespace JALNENIA.BIM.Tests
+{
+    /// <summary>Cluster T8: 007's doors, windows and openings.</summary>
+    public class T8Tests
+    {
+        /// <summary>Level 1 with its plan (3); a wall (11) along X from 0 to 20 ft; door 21 and window 23 in it; and the given elements.</summary>
+        static string Model(string elements = "")
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "t8-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            string path = Path.Combine(dir, "DoorWin.xml");
+            File.WriteAllText(path, "<model title=\"DoorWin\" activeView=\"3\">" +
+                "<element id=\"100\" class=\"Level\" name=\"Level 1\"><param name=\"Elevation\" bip=\"LEVEL_ELEV\" type=\"Double\" value=\"0\"/></element>" +
+                "<element id=\"3\" class=\"ViewPlan\" name=\"Level 1\" level=\"100\"/>" +
+                "<element id=\"11\" class=\"Wall\" category=\"OST_Walls\" level=\"100\"><curve kind=\"line\" x0=\"0\" y0=\"0\" z0=\"0\" x1=\"20\" y1=\"0\" z1=\"0\"/></element>" +
+                "<element id=\"18\" class=\"Family\" name=\"单扇门\" category=\"OST_Doors\"/>" +
+                "<element id=\"19\" class=\"FamilySymbol\" name=\"M0921\" category=\"OST_Doors\" familyId=\"18\"/>" +
+                "<element id=\"21\" class=\"FamilyInstance\" name=\"M0921\" category=\"OST_Doors\" type=\"19\" host=\"11\" level=\"100\"><point x=\"5\" y=\"0\" z=\"0\"/></element>" +
+                "<element id=\"20\" class=\"Family\" name=\"推拉窗\" category=\"OST_Windows\"/>" +
+                "<element id=\"22\" class=\"FamilySymbol\" name=\"C1515\" category=\"OST_Windows\" familyId=\"20\"/>" +
+                "<element id=\"23\" class=\"FamilyInstance\" name=\"C1515\" category=\"OST_Windows\" type=\"22\" host=\"11\" level=\"100\"><point x=\"12\" y=\"0\" z=\"3\"/></element>" +
+                elements + "</model>");
+            return path;
+        }
+
+        /// <summary>The form's control of that name.</summary>
+        static T Control<T>(Form form, string name) where T : System.Windows.Forms.Control => (T)form.Controls.Find(name, true).Single();
+
+        static FamilyInstance Instance(Host host, int id) => (FamilyInstance)host.Document().GetElement(new ElementId(id));
+
+        [Fact]
+        public void FlipTurnsTheSelectedDoorsAndWindowsAsCheckedOrThePickedOnesWithNoSelection()
+        {
+            // The door and the window are selected (the wall too, which is no door or window): in/out is checked.
+            var host = AddIns.Start(Model());
+            host.UIApplication.ActiveUIDocument.Selection.SetElementIds(new[] { 11, 21, 23 }.Select(id => new ElementId(id)).ToList());
+            AddIns.Answer<DoorWinModifyForm>(f =>
+            {
+                var face = Control<CheckBox>(f, "chb_FaceFlip");
+                face.Checked = true;
+                Assert.Equal("内外翻转√", face.Text);
+                f.Close();
+            });
+            Assert.Equal(Result.Succeeded, host.Run("CommandModifyDoorOrWinFlip"));
+            Assert.True(Instance(host, 21).FacingFlipped && Instance(host, 23).FacingFlipped);
+            Assert.False(Instance(host, 21).HandFlipped || Instance(host, 23).HandFlipped);
+
+            // Nothing selected: the user picks the door; left/right is checked.
+            host = AddIns.Start(Model());
+            PickQueue.Enqueue(new ElementId(21));
+            PickQueue.EnqueueDone();
+            AddIns.Answer<DoorWinModifyForm>(f =>
+            {
+                var hand = Control<CheckBox>(f, "chb_HandFlip");
+                hand.Checked = true;
+                hand.Checked = false;
+                Assert.Equal("左右翻转", hand.Text);
+                hand.Checked = true;
+                f.Close();
+            });
+            Assert.Equal(Result.Succeeded, host.Run("CommandModifyDoorOrWinFlip"));
+            Assert.True(Instance(host, 21).HandFlipped);
+            Assert.False(Instance(host, 21).FacingFlipped || Instance(host, 23).HandFlipped);
+        }
+    }
+}
