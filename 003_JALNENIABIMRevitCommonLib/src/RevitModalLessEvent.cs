@@ -119,5 +119,10 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             return m_eventguid;
         }
+
+        /// <summary>
+        /// 非模态窗体的操作结果：窗体关闭时置为true
+        /// </summary>
+        public bool OperationResult { get; set; }
     }
 }

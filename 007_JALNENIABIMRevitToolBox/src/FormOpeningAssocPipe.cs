@@ -43,6 +43,16 @@ namespace JALNENIA.BIM.RevitToolBox
 			}
 		}
 		
+		/// <summary>
+		/// Revit空闲时把窗体移到Revit主窗口的中央，只做一次
+		/// </summary>
+		private void AppLevel_IdlingEvent_for_Center(object sender, Autodesk.Revit.UI.Events.IdlingEventArgs e)
+		{
+			EventManager.AppLevel_IdlingEvent -= AppLevel_IdlingEvent_for_Center;
+			var rect = ((Autodesk.Revit.UI.UIApplication)sender).MainWindowExtents;
+			this.Location = new System.Drawing.Point((rect.Left + rect.Right - this.Width) / 2, (rect.Top + rect.Bottom - this.Height) / 2);
+		}
+
 		private void FormOpeningAssocPipe_FormClosed(object sender, FormClosedEventArgs e)
 		{
 			try

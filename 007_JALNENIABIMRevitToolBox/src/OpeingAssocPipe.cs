@@ -111,8 +111,8 @@ namespace JALNENIA.BIM.RevitToolBox
         /// </summary>
         private bool OpeningContainPipe(Opening opening, MEPCurve pipe)
         {
-            var elementEndPoint0 = pipe.GeometryCurve.GetEndPoint(0);
-            var elementEndPoint1 = pipe.GeometryCurve.GetEndPoint(1);
+            var elementEndPoint0 = ((LocationCurve)pipe.Location).Curve.GetEndPoint(0);
+            var elementEndPoint1 = ((LocationCurve)pipe.Location).Curve.GetEndPoint(1);
 
             var elementOutline = opening.get_Geometry(new Options())?.GetBoundingBox().ToOutline();
 

@@ -73,5 +73,53 @@ namespace JALNENIA.BIM.Tests
             Assert.True(Instance(host, 21).HandFlipped);
             Assert.False(Instance(host, 21).FacingFlipped || Instance(host, 23).HandFlipped);
         }
+
+        /// <summary>Pipe 30 runs along Y at x 5, z 3 and ends in the wall; structural opening 40 is a square round its end, 41 one away from it.</summary>
+        static Host PipeThroughOpening()
+        {
+            string Square(int id, double x, double z) =>
+                "<element id=\"" + id + "\" class=\"Opening\" category=\"OST_StructuralOpening\" level=\"100\">" +
+                string.Concat(new[] { (x, z, x + 1, z), (x + 1, z, x + 1, z + 1), (x + 1, z + 1, x, z + 1), (x, z + 1, x, z) }.Select(l =>
+                    "<curve kind=\"line\" x0=\"" + l.Item1 + "\" y0=\"0\" z0=\"" + l.Item2 + "\" x1=\"" + l.Item3 + "\" y1=\"0\" z1=\"" + l.Item4 + "\"/>")) + "</element>";
+            return AddIns.Start(Model("<element id=\"30\" class=\"Pipe\" category=\"OST_PipeCurves\" level=\"100\">" +
+                "<curve kind=\"line\" x0=\"5\" y0=\"-5\" z0=\"3\" x1=\"5\" y1=\"0\" z1=\"3\"/></element>" + Square(40, 4.5, 2.5) + Square(41, 14, 2)));
+        }
+
+        /// <summary>The first corner of each opening (40, then 41).</summary>
+        static XYZ[] Corners(Host host) =>
+            new[] { 40, 41 }.Select(id => ((Opening)host.Document().GetElement(new ElementId(id))).BoundaryCurves.get_Item(0).GetEndPoint(0)).ToArray();
+
+        [Fact]
+        public void OpeningsThroughWhichThePipeEndsFollowItsMoveAndWithNoOpeningChosenNothingMoves()
+        {
+            // Choice 删除 (4) takes every opening of the model; the one round the pipe's end moves with the pipe, 3 ft along X.
+            var host = PipeThroughOpening();
+            AddIns.Answer<FormOpeningAssocPipe>(f =>
+            {
+                Control<RadioButton>(f, "radioBtnDel").Checked = true;
+                Assert.Equal(4, f.nUserSel);
+                f.Close();
+            });
+            PickQueue.Enqueue(new ElementId(30));
+            PickQueue.Enqueue(new XYZ(5, -2, 3));
+            PickQueue.Enqueue(new XYZ(8, -2, 3));
+            Assert.Equal(Result.Succeeded, host.Run("CommandOpeningAssocPipe"));
+            var pipe = ((LocationCurve)host.Document().GetElement(new ElementId(30)).Location).Curve;
+            Assert.True(pipe.GetEndPoint(1).IsAlmostEqualTo(new XYZ(8, 0, 3)));
+            var corners = Corners(host);
+            Assert.True(corners[0].IsAlmostEqualTo(new XYZ(7.5, 0, 2.5)));
+            Assert.True(corners[1].IsAlmostEqualTo(new XYZ(14, 0, 2)));
+
+            // Choice 移动 (2) takes the selected openings only: with none selected the command fails and nothing moves.
+            host = PipeThroughOpening();
+            AddIns.Answer<FormOpeningAssocPipe>(f => f.Close());
+            PickQueue.Enqueue(new ElementId(30));
+            PickQueue.Enqueue(new XYZ(5, -2, 3));
+            PickQueue.Enqueue(new XYZ(8, -2, 3));
+            Assert.Equal(Result.Failed, host.Run("CommandOpeningAssocPipe", out string message));
+            Assert.Equal("当前模型中没有洞口", message);
+            Assert.True(Corners(host)[0].IsAlmostEqualTo(new XYZ(4.5, 0, 2.5)));
+            Assert.True(((LocationCurve)host.Document().GetElement(new ElementId(30)).Location).Curve.GetEndPoint(1).IsAlmostEqualTo(new XYZ(5, 0, 3)));
+        }
     }
 }

@@ -306,6 +306,7 @@ namespace Autodesk.Revit.DB
         public bool IsEmpty => items.Count == 0;
         public void Append(Curve curve) => items.Add(curve);
         public void Insert(Curve curve, int index) => items.Insert(index, curve);
+        public void Clear() => items.Clear();
         public Curve get_Item(int index) => items[index];
         [IndexerName("Items")] public Curve this[int index] => items[index];
         public IEnumerator GetEnumerator() => items.GetEnumerator();

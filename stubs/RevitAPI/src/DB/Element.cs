@@ -208,6 +208,12 @@ namespace Autodesk.Revit.DB
     {
         internal Element owner;
         internal virtual object Value { get; set; }
+
+        public bool Move(XYZ translation)
+        {
+            ElementTransformUtils.MoveElement(owner.document, owner.Id, translation);
+            return true;
+        }
     }
 
     public class LocationPoint : Location

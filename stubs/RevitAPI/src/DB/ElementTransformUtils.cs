@@ -46,6 +46,7 @@ namespace Autodesk.Revit.DB
             var lc = e.Location as LocationCurve;
             if (lp != null) lp.Point = t.OfPoint(lp.Point);
             else if (lc != null) lc.Curve = lc.Curve.CreateTransformed(t);
+            else if (e is Opening) ((Opening)e).Transform(t);
             else throw new Exceptions.ArgumentException("The element " + id + " has no location to move.");
         }
     }

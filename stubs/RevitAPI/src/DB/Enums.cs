@@ -48,6 +48,7 @@ namespace Autodesk.Revit.DB
         OST_PipingSystem = -2008043,
         OST_FloorOpening = -2000898,
         OST_SWallRectOpening = -2000999,
+        OST_StructuralOpening = -2001400,
         OST_CLines = -2000530,
         OST_RvtLinks = -2001352,
         OST_MechanicalEquipmentTags = -2005015,

@@ -27,6 +27,8 @@ namespace Autodesk.Revit.DB
         public bool HandFlipped { get; private set; }
         public bool flipFacing() { FacingFlipped = !FacingFlipped; return true; }
         public bool flipHand() { HandFlipped = !HandFlipped; return true; }
+        /// <summary>Stand-in: the instance's location point (no family sets its own calculation point here).</summary>
+        public XYZ GetSpatialElementCalculationPoint() => (Location as LocationPoint)?.Point;
 
         /// <summary>Stand-in: a fitting's or equipment's connectors are not modelled, so the MEP model has no connector manager.</summary>
         public MEPModel MEPModel => new MEPModel(null);

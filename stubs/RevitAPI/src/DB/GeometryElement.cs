@@ -19,6 +19,18 @@ namespace Autodesk.Revit.DB
 
         public IEnumerator<GeometryObject> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
+
+        /// <summary>Stand-in: the box round the points of the curves (other geometry has none here).</summary>
+        public BoundingBoxXYZ GetBoundingBox()
+        {
+            var points = items.OfType<Curve>().SelectMany(c => c.Tessellate()).ToList();
+            if (points.Count == 0) return null;
+            return new BoundingBoxXYZ
+            {
+                Min = new XYZ(points.Min(p => p.X), points.Min(p => p.Y), points.Min(p => p.Z)),
+                Max = new XYZ(points.Max(p => p.X), points.Max(p => p.Y), points.Max(p => p.Z)),
+            };
+        }
     }
 
     public class GeometryInstance : GeometryObject

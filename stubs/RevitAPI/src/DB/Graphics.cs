@@ -106,5 +106,9 @@ namespace Autodesk.Revit.DB
         public Outline(XYZ minimumPoint, XYZ maximumPoint) { MinimumPoint = minimumPoint; MaximumPoint = maximumPoint; }
         public XYZ MinimumPoint { get; set; }
         public XYZ MaximumPoint { get; set; }
+
+        public bool Contains(XYZ point, double tolerance) =>
+            point.X >= MinimumPoint.X - tolerance && point.Y >= MinimumPoint.Y - tolerance && point.Z >= MinimumPoint.Z - tolerance &&
+            point.X <= MaximumPoint.X + tolerance && point.Y <= MaximumPoint.Y + tolerance && point.Z <= MaximumPoint.Z + tolerance;
     }
 }
