@@ -106,6 +106,20 @@ namespace JALNENIA.BIM.RevitCommonLib
             Autodesk.Revit.UI.TaskDialog.Show(title, result);
         }
 
+        /// <summary>
+        /// 工具的数据目录：&lt;ApplicationData&gt;/JALNENIA.BIM/工具名
+        /// </summary>
+        public string BasePath { get; private set; }
+
+        /// <summary>
+        /// 设置工具的通用路径（数据目录），没有时创建
+        /// </summary>
+        protected void OnBasePathInit(string toolName)
+        {
+            BasePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(ControlMemory.FilePath), toolName);
+            System.IO.Directory.CreateDirectory(BasePath);
+        }
+
         protected virtual void CloseForm(object sender, EventArgs e)
         {
             // While the form is hidden, Escape does not close it.

@@ -170,7 +170,7 @@ namespace JALNENIA.BIM.RevitToolBox
             this.rdbWin = new System.Windows.Forms.RadioButton();
             this.rdbDoor = new System.Windows.Forms.RadioButton();
             this.rdbDoorWin = new System.Windows.Forms.RadioButton();
-            this.autoCmbLable = new JALNENIA.BIM.RevitToolBox.AutoSizeComboBox();
+            this.autoCmbLable = new JALNENIA.BIM.RevitCommonLib.AutoSizeComboBox();
             this.grpDoorWinType.SuspendLayout();
             this.SuspendLayout();
             // 

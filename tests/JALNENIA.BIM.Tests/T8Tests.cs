@@ -15,12 +15,12 @@ namespace JALNENIA.BIM.Tests
     public class T8Tests
     {
         /// <summary>Level 1 with its plan (3); a wall (11) along X from 0 to 20 ft; door 21 and window 23 in it; and the given elements.</summary>
-        static string Model(string elements = "")
+        static string Model(string elements = "", int activeView = 3)
         {
             string dir = Path.Combine(Path.GetTempPath(), "t8-" + Guid.NewGuid());
             Directory.CreateDirectory(dir);
             string path = Path.Combine(dir, "DoorWin.xml");
-            File.WriteAllText(path, "<model title=\"DoorWin\" activeView=\"3\">" +
+            File.WriteAllText(path, "<model title=\"DoorWin\" activeView=\"" + activeView + "\">" +
                 "<element id=\"100\" class=\"Level\" name=\"Level 1\"><param name=\"Elevation\" bip=\"LEVEL_ELEV\" type=\"Double\" value=\"0\"/></element>" +
                 "<element id=\"3\" class=\"ViewPlan\" name=\"Level 1\" level=\"100\"/>" +
                 "<element id=\"11\" class=\"Wall\" category=\"OST_Walls\" level=\"100\"><curve kind=\"line\" x0=\"0\" y0=\"0\" z0=\"0\" x1=\"20\" y1=\"0\" z1=\"0\"/></element>" +
@@ -120,6 +120,47 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal("当前模型中没有洞口", message);
             Assert.True(Corners(host)[0].IsAlmostEqualTo(new XYZ(4.5, 0, 2.5)));
             Assert.True(((LocationCurve)host.Document().GetElement(new ElementId(30)).Location).Curve.GetEndPoint(1).IsAlmostEqualTo(new XYZ(5, 0, 3)));
+        }
+
+        [Fact]
+        public void LegendDetailsAreMadeOnlyInALegendViewAsThePromptSaysAndNeedTheFamiliesGeometry()
+        {
+            // Legend view 5 holds the generic annotation 50.
+            string legend = "<element id=\"5\" class=\"View\" name=\"图例 1\" viewType=\"Legend\"/>" +
+                            "<element id=\"50\" class=\"FamilyInstance\" category=\"OST_GenericAnnotation\" view=\"5\"><point x=\"0\" y=\"0\" z=\"0\"/></element>";
+            int Views(Host h) => new FilteredElementCollector(h.Document()).OfClass(typeof(Autodesk.Revit.DB.View)).GetElementCount();
+
+            // In a plan nothing is asked and nothing made.
+            var host = AddIns.Start(Model(legend));
+            Assert.Equal(Result.Succeeded, host.Run("CommandDoorWindDetailDrawing"));
+            Assert.Equal(2, Views(host));
+
+            // In the legend, cancelling the prompt makes nothing.
+            host = AddIns.Start(Model(legend, 5));
+            AddIns.Answer<PromptForm>(f => Control<Button>(f, "btnCancel").PerformClick());
+            Assert.Equal(Result.Succeeded, host.Run("CommandDoorWindDetailDrawing"));
+            Assert.Equal(2, Views(host));
+            Assert.NotNull(host.Document().GetElement(new ElementId(50)));
+
+            // By selection (the first choice): the window and the door are picked; the legend components are measured on the
+            // family's solids, which only Revit's kernel makes: the stand-in's family instances have no geometry (null), so here
+            // the command fails there and its changes roll back.
+            host = AddIns.Start(Model(legend, 5));
+            AddIns.Answer<PromptForm>(f =>
+            {
+                Assert.Equal(0, f.RdbType);
+                Control<RadioButton>(f, "rdbDocument").Checked = true;
+                Assert.Equal(1, f.RdbType);
+                Control<RadioButton>(f, "rdbSelect").Checked = true;
+                Control<Button>(f, "btnOK").PerformClick();
+            });
+            PickQueue.Enqueue(new ElementId(23));
+            PickQueue.Enqueue(new ElementId(21));
+            Assert.Equal(Result.Failed, host.Run("CommandDoorWindDetailDrawing", out string message));
+            Assert.Equal(0, PickQueue.Count);
+            Assert.Contains("ArgumentNullException", message);
+            Assert.Equal(2, Views(host));
+            Assert.NotNull(host.Document().GetElement(new ElementId(50)));
         }
     }
 }

@@ -105,5 +105,13 @@ namespace Autodesk.Revit.Creation
             c.location = new LocationCurve(c, geometryCurve);
             return c;
         }
+
+        /// <summary>Stand-in: an instance of the symbol owned by the view (a legend component, a detail item).</summary>
+        public FamilyInstance NewFamilyInstance(XYZ origin, FamilySymbol symbol, View specView)
+        {
+            var fi = FamilyInstance.Place(doc, origin, symbol, null, Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
+            fi.OwnerViewId = specView.Id;
+            return fi;
+        }
     }
 }

@@ -251,6 +251,7 @@ namespace Autodesk.Revit.DB
 
         public ElementId ElementId { get; }
         public XYZ GlobalPoint { get; }
+        public ElementReferenceType ElementReferenceType { get; internal set; }
     }
 
     public class ElementSet : IEnumerable

@@ -38,7 +38,7 @@ namespace Autodesk.Revit.DB
         internal HashSet<ElementId> hidden = new HashSet<ElementId>();
         internal HashSet<ElementId> isolated;
 
-        public virtual ViewType ViewType => ViewType.Undefined;
+        public virtual ViewType ViewType => plainViewType;
         public bool IsTemplate => false;
         /// <summary>Templates and views of no printable kind are not printed.</summary>
         public bool CanBePrinted => !IsTemplate && ViewType != ViewType.Undefined;

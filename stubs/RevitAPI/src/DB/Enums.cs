@@ -5,6 +5,9 @@ namespace Autodesk.Revit.DB
     {
         INVALID = -1,
         OST_Walls = -2000011,
+        OST_StairsRailing = -2000126,
+        OST_SketchLines = -2000045,
+        OST_Dimensions = -2000260,
         OST_Windows = -2000014,
         OST_Doors = -2000023,
         OST_Floors = -2000032,
@@ -49,6 +52,7 @@ namespace Autodesk.Revit.DB
         OST_FloorOpening = -2000898,
         OST_SWallRectOpening = -2000999,
         OST_StructuralOpening = -2001400,
+        OST_GenericAnnotation = -2000150,
         OST_CLines = -2000530,
         OST_RvtLinks = -2001352,
         OST_MechanicalEquipmentTags = -2005015,

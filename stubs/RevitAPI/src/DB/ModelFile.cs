@@ -46,6 +46,7 @@ namespace Autodesk.Revit.DB
                 else if (c != null) e.location = new LocationCurve(e, ReadCurve(c));
                 if (p != null) e.location = new LocationPoint(e, Xyz(p, "x", "y", "z"));
                 if (e is Opening) e.location = new Location { owner = e };
+                if (x.Attribute("viewType") != null) ((View)e).plainViewType = (ViewType)Enum.Parse(typeof(ViewType), (string)x.Attribute("viewType"));
                 if (e is Opening) foreach (XElement oc in x.Elements("curve")) ((Opening)e).BoundaryCurves.Append(ReadCurve(oc));
                 if (pl != null) ((SketchPlane)e).plane = Plane.CreateByOriginAndBasis(Xyz(pl, "ox", "oy", "oz"), Xyz(pl, "xx", "xy", "xz"), Xyz(pl, "yx", "yy", "yz"));
                 foreach (XElement px in x.Elements("param")) ReadParam(e, px);

@@ -20,6 +20,8 @@ namespace Autodesk.Revit.DB
 
         public double Area => throw new System.InvalidOperationException("Face.Area needs Revit's kernel.");
 
+        public Reference Reference { get; internal set; }
+
         public XYZ ComputeNormal(UV point)
         {
             throw new System.InvalidOperationException("Face.ComputeNormal needs Revit's kernel.");
