@@ -11,11 +11,6 @@ using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.UI;
 
-using ClsGongGongFangFa;
-using ccls_GongGongFangFa;
-using mclsRevitUtilityClass;
-using ccls_GuidFunction;
-using mclsLZNewStart;
 
 using JALNENIA.BIM.RevitCommonLib;
 

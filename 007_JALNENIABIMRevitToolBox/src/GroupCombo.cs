@@ -154,6 +154,14 @@ namespace JALNENIA.BIM.RevitToolBox
                 return;
             base.OnSelectedIndexChanged(e);
         }
+        /// <summary>
+        /// 选中项所代表的对象（项的Tag）；没有选中时为null
+        /// </summary>
+        public object ImageComboBoxSelected
+        {
+            get { return (this.SelectedItem as GroupComboItem)?.Tag; }
+        }
+
         public void SetItems(List<Autodesk.Revit.DB.Family> families, bool isNull)
         {
 

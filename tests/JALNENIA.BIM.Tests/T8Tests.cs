@@ -162,5 +162,84 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(2, Views(host));
             Assert.NotNull(host.Document().GetElement(new ElementId(50)));
         }
+
+        /// <summary>Answers the open drawing window at once (a 1 ms timer, so that it is due when the command's first pick waits).</summary>
+        static void AnswerDrawing(Action<DrawDoorWindowForm> action)
+        {
+            var timer = new Timer { Interval = 1 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<DrawDoorWindowForm>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                timer.Stop();
+                timer.Dispose();
+                action(form);
+            };
+            timer.Start();
+        }
+
+        static XYZ[] Placed(Host host) =>
+            new FilteredElementCollector(host.Document()).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
+                .Where(f => f.Id.IntegerValue > 23).Select(f => ((LocationPoint)f.Location).Point).ToArray();
+
+        [Fact]
+        public void DoorsAndWindowsArePlacedOnTheClickedWallsAsTheWindowSays()
+        {
+            // The window type is chosen; clicking the wall in order places it at the click, 900 mm up; a second click with a
+            // distance of 1524 mm places it that far from the nearer end of the wall.
+            var host = AddIns.Start(Model());
+            AnswerDrawing(f =>
+            {
+                Control<RadioButton>(f, "radioWin").Checked = true;
+                Assert.Equal("窗编号标记:", Control<Label>(f, "labTag").Text);
+                Assert.Equal(4, f.Dingwei);
+                Control<TextBox>(f, "textBoxBotHeight").Text = "900";
+            });
+            PickQueue.Enqueue(new ElementId(11), new XYZ(8, 0.3, 0));
+            Assert.Equal(Result.Succeeded, host.Run("CommandDrawDoorWindows"));
+            var placed = Placed(host);
+            Assert.Single(placed);
+            Assert.True(placed[0].IsAlmostEqualTo(new XYZ(8, 0, 900 / 304.8)));
+            var window = new FilteredElementCollector(host.Document()).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().Last();
+            Assert.Equal(22, window.Symbol.Id.IntegerValue);
+            Assert.Equal(11, window.Host.Id.IntegerValue);
+
+            host = AddIns.Start(Model());
+            AnswerDrawing(f =>
+            {
+                Control<RadioButton>(f, "radioWin").Checked = true;
+                Control<RadioButton>(f, "radioDoor").Checked = true;
+                Control<TextBox>(f, "txtDist").Text = "1524";
+            });
+            PickQueue.Enqueue(new ElementId(11), new XYZ(17, 0, 0));
+            Assert.Equal(Result.Succeeded, host.Run("CommandDrawDoorWindows"));
+            Assert.True(Placed(host).Single().IsAlmostEqualTo(new XYZ(15, 0, 0)));
+
+            // Splitting the wall: three doors at its quarters.
+            host = AddIns.Start(Model());
+            AnswerDrawing(f =>
+            {
+                Control<RadioButton>(f, "radioWin").Checked = true;
+                Control<RadioButton>(f, "radioDoor").Checked = true;
+                Control<RadioButton>(f, "radioBtnWallFen").Checked = true;
+                Assert.Equal(-1, f.Dingwei);
+                Control<TextBox>(f, "txtNum").Text = "3";
+            });
+            PickQueue.Enqueue(new ElementId(11), new XYZ(2, 0, 0));
+            Assert.Equal(Result.Succeeded, host.Run("CommandDrawDoorWindows"));
+            Assert.Equal(new[] { 5.0, 10, 15 }, Placed(host).Select(p => Math.Round(p.X, 6)).OrderBy(x => x));
+
+            // With no type chosen the click places nothing; the grid modes need grids.
+            host = AddIns.Start(Model());
+            PickQueue.Enqueue(new ElementId(11), new XYZ(2, 0, 0));
+            Assert.Equal(Result.Failed, host.Run("CommandDrawDoorWindows", out string message));
+            Assert.Equal("请选择门窗类型", message);
+            host = AddIns.Start(Model());
+            AnswerDrawing(f => Control<RadioButton>(f, "radioGridFen").Checked = true);
+            PickQueue.Enqueue(new ElementId(11), new XYZ(2, 0, 0));
+            Assert.Equal(Result.Failed, host.Run("CommandDrawDoorWindows", out message));
+            Assert.Equal("该定位方式需点选轴线", message);
+            Assert.Empty(Placed(host));
+        }
     }
 }

@@ -134,9 +134,11 @@ namespace Autodesk.Revit.UI.Selection
             return p.Point;
         }
 
-        /// <summary>Stand-in: a queued element that the filter refuses is one the user could not have picked.</summary>
+        /// <summary>Stand-in: a queued element that the filter refuses is one the user could not have picked. As in Revit, the open
+        /// windows get their turn while the pick waits (a modeless tool window's choices are made then).</summary>
         public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
         {
+            System.Windows.Forms.Application.DoEvents();
             Reference r = PickObject(objectType, statusPrompt);
             if (!Allowed(selectionFilter, r))
                 throw new System.InvalidOperationException("PickQueue: the filter refuses the picked element " + r.ElementId + ".");
