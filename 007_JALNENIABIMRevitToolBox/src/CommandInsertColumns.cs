@@ -35,8 +35,8 @@ namespace JALNENIA.BIM.RevitToolBox
         private Dictionary<XYZ, double> m_insertPoints;
         private List<Grid> m_allGrid;
         /// <summary>
-        /// Elevations that GetTopBottomLevelBySplit snaps to levels. Nothing shown assigns them, so
-        /// they stay 0.0 unless set elsewhere.
+        /// Elevations that GetTopBottomLevelBySplit snaps to levels: the chosen bottom and top
+        /// levels' elevations plus their offsets, set by CreatColumns.
         /// </summary>
         private double m_topOffsetBySplit;
         private double m_bottomOffsetBySplit;
@@ -169,7 +169,7 @@ namespace JALNENIA.BIM.RevitToolBox
         {
             if (this.m_insertColumnForm == null || this.m_insertColumnForm.IsDisposed)
                 return;
-            FamilySymbol columnSymbol = this.m_insertColumnForm.selectSymbol;
+            FamilySymbol columnSymbol = this.m_insertColumnForm.ColumnSymbol;
 
             if (columnSymbol == null)
             {
@@ -177,7 +177,7 @@ namespace JALNENIA.BIM.RevitToolBox
             }
 
             Level bottomLevel = this.m_insertColumnForm.BottomLevel;
-            Level topLevel = this.m_insertColumnForm.TopLevel;
+            Level topLevel = this.m_insertColumnForm.TopColLevel;
             double bottomOffset = this.m_insertColumnForm.BottomOffset;
             double topOffset = this.m_insertColumnForm.TopOffset;
             if (bottomLevel == null || topLevel == null)
@@ -188,6 +188,8 @@ namespace JALNENIA.BIM.RevitToolBox
             // When the split elevations fall between levels, this overrides the levels chosen in
             // the form. The list has exactly two entries when it is not null, so indexing [1] is
             // safe.
+            this.m_bottomOffsetBySplit = bottomLevel.Elevation + bottomOffset;
+            this.m_topOffsetBySplit = topLevel.Elevation + topOffset;
             List<Level> levels = this.GetTopBottomLevelBySplit();
             if (levels != null && levels.Count > 0)
             {
@@ -352,6 +354,14 @@ namespace JALNENIA.BIM.RevitToolBox
                     });
                 }
             });
+        }
+
+        /// <summary>
+        /// 图元与其定位曲线：轴线为其曲线，其它图元没有曲线（null）
+        /// </summary>
+        private static IEnumerable<MapCurveResult> MapCurve(Document doc, IEnumerable<Element> elements)
+        {
+            return elements.Select(e => new MapCurveResult(e, (e as Grid)?.Curve));
         }
 
         /// <summary>

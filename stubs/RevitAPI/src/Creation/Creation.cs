@@ -9,6 +9,7 @@ namespace Autodesk.Revit.Creation
     {
         internal Application() { }
 
+        public CurveArray NewCurveArray() => new CurveArray();
         public Line NewLineBound(XYZ start, XYZ end) => Line.CreateBound(start, end);
         public Line NewLineUnbound(XYZ origin, XYZ dir) => Line.CreateUnbound(origin, dir);
         public Line NewLine(XYZ start, XYZ end, bool bound) => bound ? Line.CreateBound(start, end) : Line.CreateUnbound(start, end - start);
@@ -17,6 +18,7 @@ namespace Autodesk.Revit.Creation
         public Arc NewArc(Plane plane, double radius, double startAngle, double endAngle) =>
             Arc.Create(plane.Origin, radius, startAngle, endAngle, plane.XVec, plane.YVec);
         public Arc NewArc(XYZ end0, XYZ end1, XYZ pointOnArc) => Arc.Create(end0, end1, pointOnArc);
+        public Plane NewPlane(XYZ normal, XYZ origin) => new Plane(normal, origin);
         public NurbSpline NewNurbSpline(IList<XYZ> controlPoints, IList<double> weights, IList<double> knots, int degree, bool closed, bool rational) =>
             NurbSpline.Create(controlPoints, weights, knots, degree, closed, rational);
         public NurbSpline NewNurbSpline(IList<XYZ> controlPoints, IList<double> weights) =>
@@ -49,6 +51,12 @@ namespace Autodesk.Revit.Creation
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Autodesk.Revit.DB.Structure.StructuralType structuralType) =>
             FamilyInstance.Place(doc, location, symbol, null, structuralType);
 
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Level level, Autodesk.Revit.DB.Structure.StructuralType structuralType) =>
+            FamilyInstance.PlaceOnLevel(doc, new LocationPoint(null, location), symbol, level, structuralType);
+
+        public FamilyInstance NewFamilyInstance(Curve curve, FamilySymbol symbol, Level level, Autodesk.Revit.DB.Structure.StructuralType structuralType) =>
+            FamilyInstance.PlaceOnLevel(doc, new LocationCurve(null, curve), symbol, level, structuralType);
+
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Element host, Autodesk.Revit.DB.Structure.StructuralType structuralType)
         {
             if (host == null || host.Document != doc) throw new Exceptions.ArgumentException("The host is not an element of the document.");
@@ -65,6 +73,11 @@ namespace Autodesk.Revit.Creation
             foreach (Curve c in profile) o.BoundaryCurves.Append(c);
             return o;
         }
+
+        public Floor NewFloor(CurveArray profile, FloorType floorType, Level level, bool structural) =>
+            Floor.Create(doc, profile, floorType, level, structural);
+
+        public Floor NewFloor(CurveArray profile, bool structural) => Floor.Create(doc, profile, null, null, structural);
 
         /// <summary>Stand-in: a rectangular opening in the wall between the two corners; the cut itself is Revit's kernel work.</summary>
         public Opening NewOpening(Wall wall, XYZ pntStart, XYZ pntEnd)

@@ -18,6 +18,9 @@ namespace Autodesk.Revit.DB
             set { get_Parameter(BuiltInParameter.LEVEL_ELEV).Set(value); }
         }
 
+        /// <summary>Stand-in: every level of the stand-in's models is bounded.</summary>
+        public bool IsUnbounded => false;
+
         public static Level Create(Document document, double elevation)
         {
             var level = (Level)document.Add(new Level());
@@ -44,6 +47,8 @@ namespace Autodesk.Revit.DB
         public bool CanBePrinted => !IsTemplate && ViewType != ViewType.Undefined;
         public string ViewName => Name;
         public Level GenLevel => document.GetElement(LevelId) as Level;
+        /// <summary>Stand-in: the view's work plane, as set (none at first).</summary>
+        public SketchPlane SketchPlane { get; set; }
         /// <summary>Stand-in: a plan's origin lies at its level's elevation, other views' at the model's origin.</summary>
         public XYZ Origin => new XYZ(0, 0, GenLevel?.Elevation ?? 0);
 
@@ -345,6 +350,12 @@ namespace Autodesk.Revit.DB
             AddParameter("Mark", BuiltInParameter.ALL_MODEL_MARK, StorageType.String, "");
         }
 
+        public WallType WallType
+        {
+            get { return document.GetElement(GetTypeId()) as WallType; }
+            set { document.CheckModifiable(); SetTypeId(value.Id); }
+        }
+
         public static Wall Create(Document document, Curve curve, ElementId wallTypeId, ElementId levelId, double height, double offset, bool flip, bool structural)
         {
             if (!(document.GetElement(wallTypeId) is WallType)) throw new Exceptions.ArgumentException("wallTypeId is not a wall type.");
@@ -352,6 +363,9 @@ namespace Autodesk.Revit.DB
             wall.SetTypeId(wallTypeId);
             wall.AddParameter("Unconnected Height", BuiltInParameter.WALL_USER_HEIGHT_PARAM, StorageType.Double, height);
             wall.AddParameter("Base Offset", BuiltInParameter.WALL_BASE_OFFSET, StorageType.Double, offset);
+            wall.AddParameter("Top Constraint", BuiltInParameter.WALL_HEIGHT_TYPE, StorageType.ElementId, ElementId.InvalidElementId);
+            wall.AddParameter("Top Offset", BuiltInParameter.WALL_TOP_OFFSET, StorageType.Double, 0.0);
+            wall.AddParameter("Structural Usage", BuiltInParameter.WALL_STRUCTURAL_USAGE_PARAM, StorageType.Integer, 0);
             return wall;
         }
 
