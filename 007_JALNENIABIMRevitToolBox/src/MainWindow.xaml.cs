@@ -26,6 +26,11 @@ namespace JALNENIA.BIM.RevitToolBox
         FolderManager folderManager = null;
 
         /// <summary>
+        /// 族库重新选择后，下次载入窗口时重新扫描族库
+        /// </summary>
+        static bool s_IsRefresh = false;
+
+        /// <summary>
         /// searchMode follows the combo box, while searchmode is only set through the SearchMode
         /// property and is the one checked after folder matching.
         /// </summary>

@@ -79,6 +79,7 @@ namespace JALNENIA.BIM.RevitToolBox
         public Pager()
         {
             this.InitializeComponent();
+            this.pageSize = 20;
         }
 
         private void btnFirst_Click(object sender, RoutedEventArgs e)

@@ -40,6 +40,7 @@ namespace JALNENIA.BIM.RevitToolBox
             // only the icon.
             try
             {
+                this._file.RfaDoc = this.app.Application.OpenDocumentFile(this._file.FullName);
                 this._file.GetParamInfo(out this.typeNames, out this.typeParams);
             }
             catch (Exception)

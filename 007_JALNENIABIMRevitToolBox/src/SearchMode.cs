@@ -7,6 +7,12 @@ namespace JALNENIA.BIM.RevitToolBox
     {
         Folder,
         File,
+        /// <summary>
+        /// 按名称、类别、型号检索（族库管理）
+        /// </summary>
+        Name,
+        Category,
+        Model,
     }
     /// <summary>
     /// Element is the default (0); the names match the Revit ObjectType picking kinds but the

@@ -49,6 +49,7 @@ namespace Autodesk.Revit.DB
         }
 
         public Element GetElement(Reference reference) => GetElement(reference.ElementId);
+        public Element get_Element(ElementId id) => GetElement(id);
 
         public Element GetElement(string uniqueId) => elements.Values.FirstOrDefault(e => e.UniqueId == uniqueId);
 

@@ -40,6 +40,8 @@ namespace Autodesk.Revit.DB
 
         public virtual ViewType ViewType => ViewType.Undefined;
         public bool IsTemplate => false;
+        /// <summary>Stand-in: the view's kind and name, as Revit titles it ("FloorPlan: Level 1").</summary>
+        public string Title => ViewType + ": " + Name;
         /// <summary>Templates and views of no printable kind are not printed.</summary>
         public bool CanBePrinted => !IsTemplate && ViewType != ViewType.Undefined;
         public string ViewName => Name;
@@ -241,6 +243,12 @@ namespace Autodesk.Revit.DB
         public int? AsInteger(FamilyParameter familyParameter) => Value(familyParameter, StorageType.Integer) as int?;
         public string AsString(FamilyParameter familyParameter) => Value(familyParameter, StorageType.String) as string;
         public ElementId AsElementId(FamilyParameter familyParameter) => Value(familyParameter, StorageType.ElementId) as ElementId;
+        /// <summary>Stand-in: numbers in internal units, as Parameter.AsValueString shows them.</summary>
+        public string AsValueString(FamilyParameter familyParameter)
+        {
+            object v;
+            return values.TryGetValue(familyParameter, out v) ? System.Convert.ToString(v is ElementId ? ((ElementId)v).IntegerValue : v, System.Globalization.CultureInfo.InvariantCulture) : null;
+        }
 
         object Value(FamilyParameter familyParameter, StorageType storage)
         {

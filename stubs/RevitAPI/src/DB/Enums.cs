@@ -61,6 +61,7 @@ namespace Autodesk.Revit.DB
         ELEM_TYPE_PARAM,
         LEVEL_ELEV,
         ALL_MODEL_MARK,
+        ALL_MODEL_TYPE_NAME,
         ALL_MODEL_INSTANCE_COMMENTS,
         WALL_BASE_CONSTRAINT,
         WALL_STRUCTURAL_SIGNIFICANT,

@@ -22,6 +22,12 @@ namespace Autodesk.Revit.DB
         public StorageType StorageType { get; }
         /// <summary>The formula, or null when the parameter has none.</summary>
         public string Formula { get; }
+        public bool IsDeterminedByFormula => Formula != null;
+        /// <summary>Stand-in: the model file's instance and shared attributes (false without them).</summary>
+        public bool IsInstance { get; internal set; }
+        public bool IsShared { get; internal set; }
+        /// <summary>Stand-in: every parameter of a family file can be read.</summary>
+        public bool IsAccessible => true;
     }
 
     public class FamilyParameterSet : IEnumerable
@@ -53,11 +59,14 @@ namespace Autodesk.Revit.DB
         public IList<FamilyParameter> GetParameters() => parameters.ToList();
         public FamilyParameterSet Parameters => new FamilyParameterSet(parameters);
 
+        public FamilyParameter get_Parameter(BuiltInParameter parameterId) =>
+            parameters.FirstOrDefault(p => ((InternalDefinition)p.Definition).BuiltInParameter == parameterId);
+
         public FamilyParameter AddParameter(string parameterName, BuiltInParameterGroup parameterGroup, ParameterType parameterType, bool isInstance)
         {
             var p = new FamilyParameter(parameterName, parameterGroup, parameterType,
                 parameterType == ParameterType.Text ? StorageType.String : parameterType == ParameterType.Integer || parameterType == ParameterType.YesNo
-                    ? StorageType.Integer : StorageType.Double, null);
+                    ? StorageType.Integer : StorageType.Double, null) { IsInstance = isInstance };
             parameters.Add(p);
             return p;
         }
@@ -87,7 +96,8 @@ namespace Autodesk.Revit.DB
             foreach (XElement x in root.Elements("familyParameter"))
                 fm.parameters.Add(new FamilyParameter((string)x.Attribute("name"),
                     Parse((string)x.Attribute("group"), BuiltInParameterGroup.INVALID), Parse((string)x.Attribute("type"), ParameterType.Invalid),
-                    Parse((string)x.Attribute("storage"), StorageType.String), (string)x.Attribute("formula")));
+                    Parse((string)x.Attribute("storage"), StorageType.String), (string)x.Attribute("formula"))
+                    { IsInstance = (bool?)x.Attribute("instance") ?? false, IsShared = (bool?)x.Attribute("shared") ?? false });
             foreach (XElement x in root.Elements("familyType"))
             {
                 var type = new FamilyType((string)x.Attribute("name"));
@@ -105,7 +115,8 @@ namespace Autodesk.Revit.DB
         internal IEnumerable<XObject> Write() =>
             new XObject[] { new XAttribute("category", category) }.Concat(parameters.Select(p => new XElement("familyParameter", new XAttribute("name", p.Definition.Name),
                     new XAttribute("group", p.Definition.ParameterGroup), new XAttribute("type", p.Definition.ParameterType),
-                    new XAttribute("storage", p.StorageType), p.Formula == null ? null : new XAttribute("formula", p.Formula)))
+                    new XAttribute("storage", p.StorageType), p.Formula == null ? null : new XAttribute("formula", p.Formula),
+                    p.IsInstance ? new XAttribute("instance", true) : null, p.IsShared ? new XAttribute("shared", true) : null))
                 .Concat(types.Select(t => new XElement("familyType", new XAttribute("name", t.Name),
                     t.values.Select(v => new XElement("value", new XAttribute("param", v.Key.Definition.Name), new XAttribute("value", Text(v.Value))))))));
 

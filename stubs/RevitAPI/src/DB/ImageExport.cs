@@ -74,7 +74,7 @@ namespace Autodesk.Revit.DB
         static string Extension(ImageFileType t) =>
             t == ImageFileType.BMP ? ".bmp" : t == ImageFileType.PNG ? ".png" : t == ImageFileType.TIFF ? ".tif" : t == ImageFileType.TARGA ? ".tga" : ".jpg";
 
-        void Draw(View view, string path, ImageExportOptions options)
+        internal void Draw(View view, string path, ImageExportOptions options)
         {
             string dir = Path.GetDirectoryName(Path.GetFullPath(path));
             if (!Directory.Exists(dir)) throw new Exceptions.InvalidOperationException("The folder " + dir + " does not exist.");

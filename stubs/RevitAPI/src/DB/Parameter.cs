@@ -13,6 +13,9 @@ namespace Autodesk.Revit.DB
         public BuiltInParameterGroup ParameterGroup { get; internal set; } = BuiltInParameterGroup.INVALID;
         /// <summary>Stand-in: from the storage type; an id parameter named for a material is a Material parameter.</summary>
         public ParameterType ParameterType { get; internal set; }
+        public UnitType UnitType =>
+            ParameterType == ParameterType.Length ? UnitType.UT_Length : ParameterType == ParameterType.Area ? UnitType.UT_Area
+            : ParameterType == ParameterType.Volume ? UnitType.UT_Volume : ParameterType == ParameterType.Angle ? UnitType.UT_Angle : UnitType.UT_Undefined;
     }
 
     public class InternalDefinition : Definition

@@ -67,6 +67,12 @@ namespace Autodesk.Revit.DB
         public void SetFormatOptions(UnitType unitType, FormatOptions options) => this.options[unitType] = options;
     }
 
+    public static class UnitFormatUtils
+    {
+        /// <summary>Stand-in: the unit types that a document's units give format options.</summary>
+        public static bool CanFormatForUnits(UnitType unitType) => unitType >= UnitType.UT_Length;
+    }
+
     public partial class Document
     {
         Units units = new Units(UnitSystem.Metric);

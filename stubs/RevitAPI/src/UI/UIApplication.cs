@@ -31,6 +31,12 @@ namespace Autodesk.Revit.UI
 
         public bool CanPostCommand(RevitCommandId commandId) => commandId != null;
 
+        public UIDocument OpenAndActivateDocument(string fileName)
+        {
+            ActiveUIDocument = new UIDocument(Application.OpenDocumentFile(fileName));
+            return ActiveUIDocument;
+        }
+
         /// <summary>Stand-in: the main window's place on the screen, which the host may set.</summary>
         public Rectangle MainWindowExtents { get; set; } = new Rectangle(0, 0, 1280, 800);
         /// <summary>Stand-in: the host has no native main window, so this stays IntPtr.Zero unless the host sets one.</summary>
