@@ -24,7 +24,7 @@ namespace JALNENIA.BIMPlat.Forms.Ctrl
             this.Width = 700;
             this.Height = 500;
             this.folderListBox = new ListBox { Name = "folderListBox", Dock = DockStyle.Left, Width = 250, DisplayMember = "ShotPath" };
-            this.familyListBox = new ListBox { Name = "familyListBox", Dock = DockStyle.Fill, DisplayMember = "NameWithoutExtension" };
+            this.familyListBox = new ListBox { Name = "familyListBox", Dock = DockStyle.Fill };
             this.folderListBox.SelectedIndexChanged += this.folderListBox_SelectedIndexChanged;
             this.Controls.Add(this.familyListBox);
             this.Controls.Add(this.folderListBox);
@@ -47,6 +47,7 @@ namespace JALNENIA.BIMPlat.Forms.Ctrl
             bool byFile = searchMode == SearchMode.File || searchMode == SearchMode.Name;
             var keys = new HashSet<string> { this.searchKey };
             this.folderListBox.Items.Clear();
+            this.familyListBox.Items.Clear();
             if (this.folderManager == null || this.folderManager.Folders == null)
                 return;
             foreach (var folder in this.folderManager.Folders)
@@ -69,7 +70,7 @@ namespace JALNENIA.BIMPlat.Forms.Ctrl
             foreach (var file in new ThumbnailCollection(folder))
             {
                 if (!byFile || file.Name.Contains(this.searchKey))
-                    this.familyListBox.Items.Add(file);
+                    this.familyListBox.Items.Add(file.NameWithoutExtension);
             }
         }
     }

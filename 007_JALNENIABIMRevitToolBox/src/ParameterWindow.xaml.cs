@@ -88,7 +88,7 @@ namespace JALNENIA.BIM.RevitToolBox
             if (views.Count == 0)
             {
                 // With no picture views, a stock image takes the place of the preview.
-                Uri uri = new Uri("/FolderManager;component/Image/kakkei.jpg", UriKind.Relative);
+                Uri uri = new Uri("/JALNENIA.BIM.RevitToolBox;component/Image/kakkei.jpg", UriKind.Relative);
                 this.bdrPreview.Background = new ImageBrush(new BitmapImage(uri));
             }
             else
@@ -108,11 +108,12 @@ namespace JALNENIA.BIM.RevitToolBox
             MemoryStream ms = new MemoryStream();
             img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
             // GetBuffer can be longer than the written PNG data. The data is then written again to
-            // the end of the same stream before it is decoded.
+            // the end of the same stream; decoding starts from the first copy.
             byte[] bytes = ms.GetBuffer();
             byte[] byteImage = new Byte[bytes.Length];
             System.Buffer.BlockCopy(bytes, 0, byteImage, 0, bytes.Length);
             ms.Write(byteImage, 0, byteImage.Length);
+            ms.Position = 0;
             BitmapImage bip = new BitmapImage();
             bip.BeginInit();
             bip.StreamSource = ms;
