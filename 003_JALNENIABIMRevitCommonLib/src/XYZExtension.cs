@@ -9,6 +9,14 @@ namespace JALNENIA.BIM.RevitCommonLib
     public static class XYZExtension
     {
         /// <summary>
+        /// 两向量夹角 (0 to π radians)
+        /// </summary>
+        public static double AngleBetween(this XYZ vector, XYZ other)
+        {
+            return vector.AngleTo(other);
+        }
+
+        /// <summary>
         /// 两点的前 count 个坐标交错排成数组：count 为3时为 [X1, X2, Y1, Y2, Z1, Z2]。
         /// </summary>
         public static double[] DistributeTo(this XYZ point, XYZ other, int count)
