@@ -74,11 +74,6 @@ namespace Autodesk.Revit.Creation
             return o;
         }
 
-        public Floor NewFloor(CurveArray profile, FloorType floorType, Level level, bool structural) =>
-            Floor.Create(doc, profile, floorType, level, structural);
-
-        public Floor NewFloor(CurveArray profile, bool structural) => Floor.Create(doc, profile, null, null, structural);
-
         /// <summary>Stand-in: a rectangular opening in the wall between the two corners; the cut itself is Revit's kernel work.</summary>
         public Opening NewOpening(Wall wall, XYZ pntStart, XYZ pntEnd)
         {
@@ -98,6 +93,23 @@ namespace Autodesk.Revit.Creation
             rp.location = new LocationCurve(rp, Line.CreateBound(bubbleEnd, freeEnd));
             rp.CutVector = cutVec;
             return rp;
+        }
+
+        public Floor NewFloor(CurveArray profile, FloorType floorType, Level level, bool structural) =>
+            Floor.Create(doc, profile, floorType, level, structural);
+
+        public Floor NewFloor(CurveArray profile, bool structural) => Floor.Create(doc, profile, null, null, structural);
+
+        /// <summary>A dimension in the view along the line, measuring between the references (at least two).</summary>
+        public Dimension NewDimension(View view, Line line, ReferenceArray references)
+        {
+            if (references == null || references.Size < 2 || references.items.Contains(null))
+                throw new Exceptions.ArgumentException("The references are not geometric references.");
+            var d = (Dimension)doc.Add(new Dimension());
+            d.location = new LocationCurve(d, line);
+            d.OwnerViewId = view.Id;
+            d.References.items.AddRange(references.items);
+            return d;
         }
 
         public DetailCurve NewDetailCurve(View view, Curve geometryCurve)

@@ -312,9 +312,17 @@ namespace Autodesk.Revit.DB
             AddParameter("Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String, "");
         }
 
+        internal ElementId lineStyleId = ElementId.InvalidElementId;
+        /// <summary>The line style (a GraphicsStyle; the model file's lineStyle attribute).</summary>
+        public Element LineStyle
+        {
+            get { return document.GetElement(lineStyleId); }
+            set { lineStyleId = value.Id; }
+        }
+
         public Curve GeometryCurve
         {
-            get { return ((LocationCurve)location).Curve; }
+            get { Curve c = ((LocationCurve)location).Curve; c.Reference = new Reference(this); return c; }
             set { ((LocationCurve)location).Curve = value; }
         }
     }
@@ -346,9 +354,22 @@ namespace Autodesk.Revit.DB
 
     public class Wall : Element
     {
+        /// <summary>The exterior side of a straight wall: left of its location line.</summary>
+        public XYZ Orientation
+        {
+            get
+            {
+                Curve c = ((LocationCurve)location).Curve;
+                return XYZ.BasisZ.CrossProduct((c.GetEndPoint(1) - c.GetEndPoint(0)).Normalize());
+            }
+        }
+
         /// <summary>The thickness of the wall's type.</summary>
         public double Width => (document.GetElement(GetTypeId()) as WallType)?.Width ?? 0;
 
+        CurtainGrid curtainGrid;
+        /// <summary>The grid of a curtain wall (its type's kind is Curtain); null for other walls.</summary>
+        public CurtainGrid CurtainGrid => (document.GetElement(GetTypeId()) as WallType)?.Kind == WallKind.Curtain ? curtainGrid ?? (curtainGrid = new CurtainGrid(this)) : null;
         internal Wall()
         {
             category = BuiltInCategory.OST_Walls;
@@ -356,6 +377,7 @@ namespace Autodesk.Revit.DB
             AddParameter("Structural", BuiltInParameter.WALL_STRUCTURAL_SIGNIFICANT, StorageType.Integer, 0);
             AddParameter("Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String, "");
             AddParameter("Mark", BuiltInParameter.ALL_MODEL_MARK, StorageType.String, "");
+            AddParameter("Location Line", BuiltInParameter.WALL_KEY_REF_PARAM, StorageType.Integer, (int)WallLocationLine.WallCenterline);
         }
 
         public WallType WallType

@@ -20,11 +20,12 @@ namespace Autodesk.Revit.DB
 
         public Definition Definition { get; }
         public StorageType StorageType { get; }
+        /// <summary>An instance parameter (the model file's instance="true"), else a type parameter.</summary>
+        public bool IsInstance { get; internal set; }
         /// <summary>The formula, or null when the parameter has none.</summary>
         public string Formula { get; }
         public bool IsDeterminedByFormula => Formula != null;
-        /// <summary>Stand-in: the model file's instance and shared attributes (false without them).</summary>
-        public bool IsInstance { get; internal set; }
+        /// <summary>Stand-in: the model file's shared attribute (false without it).</summary>
         public bool IsShared { get; internal set; }
         /// <summary>Stand-in: every parameter of a family file can be read.</summary>
         public bool IsAccessible => true;
@@ -97,7 +98,7 @@ namespace Autodesk.Revit.DB
                 fm.parameters.Add(new FamilyParameter((string)x.Attribute("name"),
                     Parse((string)x.Attribute("group"), BuiltInParameterGroup.INVALID), Parse((string)x.Attribute("type"), ParameterType.Invalid),
                     Parse((string)x.Attribute("storage"), StorageType.String), (string)x.Attribute("formula"))
-                    { IsInstance = (bool?)x.Attribute("instance") ?? false, IsShared = (bool?)x.Attribute("shared") ?? false });
+                    { IsInstance = (string)x.Attribute("instance") == "true", IsShared = (string)x.Attribute("shared") == "true" });
             foreach (XElement x in root.Elements("familyType"))
             {
                 var type = new FamilyType((string)x.Attribute("name"));
@@ -116,7 +117,7 @@ namespace Autodesk.Revit.DB
             new XObject[] { new XAttribute("category", category) }.Concat(parameters.Select(p => new XElement("familyParameter", new XAttribute("name", p.Definition.Name),
                     new XAttribute("group", p.Definition.ParameterGroup), new XAttribute("type", p.Definition.ParameterType),
                     new XAttribute("storage", p.StorageType), p.Formula == null ? null : new XAttribute("formula", p.Formula),
-                    p.IsInstance ? new XAttribute("instance", true) : null, p.IsShared ? new XAttribute("shared", true) : null))
+                    p.IsInstance ? new XAttribute("instance", "true") : null, p.IsShared ? new XAttribute("shared", "true") : null))
                 .Concat(types.Select(t => new XElement("familyType", new XAttribute("name", t.Name),
                     t.values.Select(v => new XElement("value", new XAttribute("param", v.Key.Definition.Name), new XAttribute("value", Text(v.Value))))))));
 

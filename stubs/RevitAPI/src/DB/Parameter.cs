@@ -16,6 +16,8 @@ namespace Autodesk.Revit.DB
         public UnitType UnitType =>
             ParameterType == ParameterType.Length ? UnitType.UT_Length : ParameterType == ParameterType.Area ? UnitType.UT_Area
             : ParameterType == ParameterType.Volume ? UnitType.UT_Volume : ParameterType == ParameterType.Angle ? UnitType.UT_Angle : UnitType.UT_Undefined;
+        /// <summary>The group under its older name (ParameterGroup).</summary>
+        public BuiltInParameterGroup BuiltInParameterGroup => ParameterGroup;
     }
 
     public class InternalDefinition : Definition
