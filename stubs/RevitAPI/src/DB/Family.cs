@@ -24,6 +24,11 @@ namespace Autodesk.Revit.DB
         public bool IsInstance { get; internal set; }
         /// <summary>The formula, or null when the parameter has none.</summary>
         public string Formula { get; }
+        public bool IsDeterminedByFormula => Formula != null;
+        /// <summary>Stand-in: the model file's shared attribute (false without it).</summary>
+        public bool IsShared { get; internal set; }
+        /// <summary>Stand-in: every parameter of a family file can be read.</summary>
+        public bool IsAccessible => true;
     }
 
     public class FamilyParameterSet : IEnumerable
@@ -54,6 +59,9 @@ namespace Autodesk.Revit.DB
         public FamilyTypeSet Types => new FamilyTypeSet(types);
         public IList<FamilyParameter> GetParameters() => parameters.ToList();
         public FamilyParameterSet Parameters => new FamilyParameterSet(parameters);
+
+        public FamilyParameter get_Parameter(BuiltInParameter parameterId) =>
+            parameters.FirstOrDefault(p => ((InternalDefinition)p.Definition).BuiltInParameter == parameterId);
 
         public FamilyParameter AddParameter(string parameterName, BuiltInParameterGroup parameterGroup, ParameterType parameterType, bool isInstance)
         {
@@ -89,7 +97,8 @@ namespace Autodesk.Revit.DB
             foreach (XElement x in root.Elements("familyParameter"))
                 fm.parameters.Add(new FamilyParameter((string)x.Attribute("name"),
                     Parse((string)x.Attribute("group"), BuiltInParameterGroup.INVALID), Parse((string)x.Attribute("type"), ParameterType.Invalid),
-                    Parse((string)x.Attribute("storage"), StorageType.String), (string)x.Attribute("formula")) { IsInstance = (string)x.Attribute("instance") == "true" });
+                    Parse((string)x.Attribute("storage"), StorageType.String), (string)x.Attribute("formula"))
+                    { IsInstance = (string)x.Attribute("instance") == "true", IsShared = (string)x.Attribute("shared") == "true" });
             foreach (XElement x in root.Elements("familyType"))
             {
                 var type = new FamilyType((string)x.Attribute("name"));
@@ -108,7 +117,7 @@ namespace Autodesk.Revit.DB
             new XObject[] { new XAttribute("category", category) }.Concat(parameters.Select(p => new XElement("familyParameter", new XAttribute("name", p.Definition.Name),
                     new XAttribute("group", p.Definition.ParameterGroup), new XAttribute("type", p.Definition.ParameterType),
                     new XAttribute("storage", p.StorageType), p.Formula == null ? null : new XAttribute("formula", p.Formula),
-                    p.IsInstance ? new XAttribute("instance", "true") : null))
+                    p.IsInstance ? new XAttribute("instance", "true") : null, p.IsShared ? new XAttribute("shared", "true") : null))
                 .Concat(types.Select(t => new XElement("familyType", new XAttribute("name", t.Name),
                     t.values.Select(v => new XElement("value", new XAttribute("param", v.Key.Definition.Name), new XAttribute("value", Text(v.Value))))))));
 
