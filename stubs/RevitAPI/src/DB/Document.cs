@@ -83,6 +83,8 @@ namespace Autodesk.Revit.DB
             family = elements.Values.OfType<Family>().FirstOrDefault(f => f.Name == name);
             if (family != null) return false;
             family = (Family)Add(new Family { Name = name, category = source.FamilyManager.category });
+            var types = source.FamilyManager.Types.Cast<FamilyType>().ToList();
+            family.instanceParameters.AddRange(source.FamilyManager.GetParameters().Where(p => types.All(t => !t.values.ContainsKey(p))));
             foreach (FamilyType type in source.FamilyManager.Types)
             {
                 var symbol = (FamilySymbol)Add(new FamilySymbol { Name = type.Name, category = family.category, familyId = family.Id });
@@ -158,7 +160,7 @@ namespace Autodesk.Revit.DB
             var added = elements.Values.Select(e => e.Id).Where(id => !before.Remove(id)).ToList();
             if (added.Count == 0 && before.Count == 0) return;
             UpdaterRegistry.Run(this, added);
-            Application?.OnDocumentChanged(new Events.DocumentChangedEventArgs(added));
+            Application?.OnDocumentChanged(new Events.DocumentChangedEventArgs(added, before.ToList()));
         }
 
         /// <summary>Stand-in: the store is always up to date.</summary>

@@ -31,6 +31,7 @@ namespace Autodesk.Revit.DB
         OST_IOSModelGroups = -2000095,
         OST_Elev = -2000535,
         OST_Areas = -2003200,
+        OST_Mass = -2003400,
         OST_Topography = -2001340,
         OST_MEPSpaces = -2003600,
         OST_HVAC_Zones = -2008107,
@@ -47,6 +48,8 @@ namespace Autodesk.Revit.DB
         OST_DuctSystem = -2008015,
         OST_PipingSystem = -2008043,
         OST_FloorOpening = -2000898,
+        OST_SWallRectOpening = -2000999,
+        OST_CLines = -2000530,
         OST_RvtLinks = -2001352,
         OST_MechanicalEquipmentTags = -2005015,
         OST_LinePatterns = -2000120,
@@ -74,9 +77,7 @@ namespace Autodesk.Revit.DB
         DATUM_TEXT,
         WALL_USER_HEIGHT_PARAM,
         WALL_BASE_OFFSET,
-        FLOOR_HEIGHTABOVELEVEL_PARAM,
         FLOOR_PARAM_IS_STRUCTURAL,
-        WALL_ATTR_WIDTH_PARAM,
         STRUCTURAL_SECTION_WIDTH,
         DOOR_WIDTH,
         VIEW_SCALE,
@@ -93,11 +94,18 @@ namespace Autodesk.Revit.DB
         RBS_CURVE_WIDTH_PARAM,
         RBS_CURVE_HEIGHT_PARAM,
         RBS_PIPE_DIAMETER_PARAM,
+        RBS_PIPE_SLOPE,
+        RBS_PIPING_SYSTEM_TYPE_PARAM,
+        UNIFORMAT_CODE,
+        WALL_ATTR_WIDTH_PARAM,
+        FLOOR_ATTR_THICKNESS_PARAM,
+        FLOOR_HEIGHTABOVELEVEL_PARAM,
         INSTANCE_SILL_HEIGHT_PARAM,
         ALL_MODEL_TYPE_COMMENTS,
         WALL_TOP_OFFSET,
         WALL_HEIGHT_TYPE,
         WALL_STRUCTURAL_USAGE_PARAM,
+        STRUCTURAL_MATERIAL_PARAM,
     }
 
     public enum BuiltInParameterGroup
@@ -109,6 +117,8 @@ namespace Autodesk.Revit.DB
     public enum ParameterType { Invalid, Text, Integer, Number, Length, Area, Volume, Angle, URL, Material, YesNo, FamilyType }
 
     public enum ElementTypeGroup { ConduitType }
+
+    public enum ViewDetailLevel { Undefined, Coarse, Medium, Fine }
 
     public enum StorageType { None, Integer, Double, String, ElementId }
 

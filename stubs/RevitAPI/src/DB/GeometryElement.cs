@@ -13,8 +13,6 @@ namespace Autodesk.Revit.DB
         public ViewDetailLevel DetailLevel { get; set; }
     }
 
-    public enum ViewDetailLevel { Undefined, Coarse, Medium, Fine }
-
     public class GeometryElement : GeometryObject, IEnumerable<GeometryObject>
     {
         readonly List<GeometryObject> items;

@@ -38,6 +38,16 @@ namespace Autodesk.Revit.UI
 
         public event EventHandler<Events.IdlingEventArgs> Idling;
 
+        public event EventHandler<Events.ViewActivatedEventArgs> ViewActivated;
+
+        /// <summary>Stand-in: makes the view active, as the user switching views does, and tells the ViewActivated handlers.</summary>
+        public void ActivateView(View view)
+        {
+            var previous = ActiveUIDocument.ActiveView;
+            ActiveUIDocument.RequestViewChange(view);
+            ViewActivated?.Invoke(this, new Events.ViewActivatedEventArgs(view.Document, previous, view));
+        }
+
         /// <summary>Stand-in: the host's idle turn; runs the external events raised so far, then the Idling handlers.</summary>
         public void RunPendingExternalEvents()
         {
@@ -80,6 +90,11 @@ namespace Autodesk.Revit.UI
                 throw new Exceptions.ArgumentException("An element of elementIds does not exist in the document.");
             ShownElementIds = elementIds.ToList();
         }
+
+        public void ShowElements(ElementId elementId) => ShowElements(new List<ElementId> { elementId });
+
+        /// <summary>Stand-in: there is no window to redraw.</summary>
+        public void RefreshActiveView() { }
     }
 
     public class UIControlledApplication
@@ -145,6 +160,8 @@ namespace Autodesk.Revit.UI
             public Document Document { get; }
             public View PreviousActiveView { get; }
             public View CurrentActiveView { get; }
+            /// <summary>Stand-in: a view change always succeeds.</summary>
+            public Autodesk.Revit.DB.Events.RevitAPIEventStatus Status => Autodesk.Revit.DB.Events.RevitAPIEventStatus.Succeeded;
         }
     }
 }
