@@ -18,6 +18,9 @@ namespace Autodesk.Revit.DB
             set { get_Parameter(BuiltInParameter.LEVEL_ELEV).Set(value); }
         }
 
+        /// <summary>Stand-in: every level of the stand-in's models is bounded.</summary>
+        public bool IsUnbounded => false;
+
         public static Level Create(Document document, double elevation)
         {
             var level = (Level)document.Add(new Level());
@@ -301,9 +304,17 @@ namespace Autodesk.Revit.DB
             AddParameter("Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String, "");
         }
 
+        internal ElementId lineStyleId = ElementId.InvalidElementId;
+        /// <summary>The line style (a GraphicsStyle; the model file's lineStyle attribute).</summary>
+        public Element LineStyle
+        {
+            get { return document.GetElement(lineStyleId); }
+            set { lineStyleId = value.Id; }
+        }
+
         public Curve GeometryCurve
         {
-            get { return ((LocationCurve)location).Curve; }
+            get { Curve c = ((LocationCurve)location).Curve; c.Reference = new Reference(this); return c; }
             set { ((LocationCurve)location).Curve = value; }
         }
     }
@@ -335,6 +346,16 @@ namespace Autodesk.Revit.DB
 
     public class Wall : Element
     {
+        /// <summary>The exterior side of a straight wall: left of its location line.</summary>
+        public XYZ Orientation
+        {
+            get
+            {
+                Curve c = ((LocationCurve)location).Curve;
+                return XYZ.BasisZ.CrossProduct((c.GetEndPoint(1) - c.GetEndPoint(0)).Normalize());
+            }
+        }
+
         /// <summary>The thickness of the wall's type.</summary>
         public double Width => (document.GetElement(GetTypeId()) as WallType)?.Width ?? 0;
 

@@ -5,6 +5,9 @@ namespace Autodesk.Revit.DB
     {
         INVALID = -1,
         OST_Walls = -2000011,
+        OST_StairsRailing = -2000126,
+        OST_SketchLines = -2000045,
+        OST_Dimensions = -2000260,
         OST_Windows = -2000014,
         OST_Doors = -2000023,
         OST_Floors = -2000032,
@@ -105,6 +108,16 @@ namespace Autodesk.Revit.DB
         WALL_TOP_OFFSET,
         WALL_HEIGHT_TYPE,
         WALL_STRUCTURAL_USAGE_PARAM,
+        LEVEL_IS_BUILDING_STORY,
+        FAMILY_BASE_LEVEL_PARAM,
+        FAMILY_BASE_LEVEL_OFFSET_PARAM,
+        FAMILY_TOP_LEVEL_PARAM,
+        FAMILY_TOP_LEVEL_OFFSET_PARAM,
+        INSTANCE_ELEVATION_PARAM,
+        INSTANCE_HEAD_LEVEL_PARAM,
+        INSTANCE_HEAD_OFFSET_PARAM,
+        STRUCTURAL_BEND_DIR_ANGLE,
+        INSTANCE_REFERENCE_LEVEL_PARAM,
         STRUCTURAL_MATERIAL_PARAM,
     }
 
