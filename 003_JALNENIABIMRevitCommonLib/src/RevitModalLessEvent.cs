@@ -17,6 +17,10 @@ namespace JALNENIA.BIM.RevitCommonLib
         private int m_CurCmdID;
         private bool m_bdisposed;
 
+        /// <summary>
+        /// 拆分墙标记: true when the split-wall window closed with at least one level chosen.
+        /// </summary>
+        public bool SplitWallTag { get; set; }
 
         public RevitModalLessEvent()
         {
@@ -103,6 +107,14 @@ namespace JALNENIA.BIM.RevitCommonLib
             // collapse into one.
             m_CurCmdID = CmdId;
             m_exEvent.Raise();
+        }
+
+        /// <summary>
+        /// 再次执行当前命令（未调用过 CallCommand 时为命令 0）
+        /// </summary>
+        public void Raise()
+        {
+            CallCommand(m_CurCmdID);
         }
 
         public void Execute(UIApplication uiapp)

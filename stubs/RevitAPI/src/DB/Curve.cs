@@ -54,6 +54,24 @@ namespace Autodesk.Revit.DB
 
         public Curve Clone() => CreateTransformed(Transform.Identity);
 
+        /// <summary>Period of a cyclic curve: 2π for an arc.</summary>
+        public double Period => this is Arc ? 2 * Math.PI : throw new Exceptions.InvalidOperationException("The curve is not cyclic.");
+
+        /// <summary>Stand-in: lines and arcs whose plane is normal to the reference vector; the offset side is tangent × reference.</summary>
+        public Curve CreateOffset(double offsetDist, XYZ referenceVector)
+        {
+            var line = this as Line;
+            if (line != null)
+                return CreateTransformed(Transform.CreateTranslation(line.Direction.CrossProduct(referenceVector).Normalize() * offsetDist));
+            var arc = this as Arc;
+            if (arc != null)
+            {
+                double radius = arc.Radius + (arc.Normal.DotProduct(referenceVector) > 0 ? offsetDist : -offsetDist);
+                return Arc.Create(arc.Center, radius, arc.GetEndParameter(0), arc.GetEndParameter(1), arc.XDirection, arc.YDirection);
+            }
+            throw new System.InvalidOperationException("Curve.CreateOffset: offsetting a " + GetType().Name + " needs Revit's kernel.");
+        }
+
         public XYZ GetEndPoint(int index)
         {
             if (!IsBound) throw new Exceptions.InvalidOperationException("The curve is unbound.");
@@ -61,6 +79,22 @@ namespace Autodesk.Revit.DB
         }
 
         public XYZ get_EndPoint(int index) => GetEndPoint(index);
+
+        /// <summary>The reference of the curve when it is an element's geometry; null for a free curve.</summary>
+        public Reference Reference { get; internal set; }
+
+        /// <summary>Stand-in: the point (Origin) and the first and second derivatives (BasisX, BasisY), by central differences.</summary>
+        public Transform ComputeDerivatives(double parameter, bool normalized)
+        {
+            double t = normalized ? GetEndParameter(0) + parameter * (GetEndParameter(1) - GetEndParameter(0)) : parameter, h = 1e-4 * (GetEndParameter(1) - GetEndParameter(0));
+            XYZ p = PointAt(t), a = PointAt(t - h), b = PointAt(t + h);
+            var tf = Transform.Identity;
+            tf.Origin = p;
+            tf.BasisX = (b - a) / (2 * h);
+            tf.BasisY = (b - 2 * p + a) / (h * h);
+            tf.BasisZ = XYZ.Zero;
+            return tf;
+        }
 
         public XYZ Evaluate(double parameter, bool normalized) =>
             PointAt(normalized ? GetEndParameter(0) + parameter * (GetEndParameter(1) - GetEndParameter(0)) : parameter);
@@ -244,6 +278,8 @@ namespace Autodesk.Revit.DB
         public XYZ XDirection { get; }
         public XYZ YDirection { get; }
         public XYZ Normal => XDirection.CrossProduct(YDirection);
+        /// <summary>True when the arc turns counter-clockwise seen from above (its normal points up).</summary>
+        public bool IsCounterclockwise => Normal.Z > 0;
         public override bool IsBound => true;
         public override double Length => Radius * (end - start);
 
@@ -260,6 +296,9 @@ namespace Autodesk.Revit.DB
             if (a1 <= 0) a1 += 2 * Math.PI;
             return new Arc(center, end0.DistanceTo(center), 0, a1, x, y);
         }
+
+        public static Arc Create(Plane plane, double radius, double startAngle, double endAngle) =>
+            Create(plane.Origin, radius, startAngle, endAngle, plane.XVec, plane.YVec);
 
         public static Arc Create(XYZ center, double radius, double startAngle, double endAngle, XYZ xAxis, XYZ yAxis)
         {
@@ -309,6 +348,7 @@ namespace Autodesk.Revit.DB
         public Curve get_Item(int index) => items[index];
         [IndexerName("Items")] public Curve this[int index] => items[index];
         public IEnumerator GetEnumerator() => items.GetEnumerator();
+        public void RemoveAt(int index) => items.RemoveAt(index);
     }
 
     public class CurveLoop : IEnumerable<Curve>

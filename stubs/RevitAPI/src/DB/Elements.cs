@@ -46,6 +46,8 @@ namespace Autodesk.Revit.DB
         public Level GenLevel => document.GetElement(LevelId) as Level;
         /// <summary>Stand-in: a plan's origin lies at its level's elevation, other views' at the model's origin.</summary>
         public XYZ Origin => new XYZ(0, 0, GenLevel?.Elevation ?? 0);
+        /// <summary>Stand-in: the view's work plane, as set (none at first).</summary>
+        public SketchPlane SketchPlane { get; set; }
 
         internal readonly HashSet<int> hiddenCategories = new HashSet<int>();
 
@@ -299,9 +301,17 @@ namespace Autodesk.Revit.DB
             AddParameter("Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String, "");
         }
 
+        internal ElementId lineStyleId = ElementId.InvalidElementId;
+        /// <summary>The line style (a GraphicsStyle; the model file's lineStyle attribute).</summary>
+        public Element LineStyle
+        {
+            get { return document.GetElement(lineStyleId); }
+            set { lineStyleId = value.Id; }
+        }
+
         public Curve GeometryCurve
         {
-            get { return ((LocationCurve)location).Curve; }
+            get { Curve c = ((LocationCurve)location).Curve; c.Reference = new Reference(this); return c; }
             set { ((LocationCurve)location).Curve = value; }
         }
     }
@@ -333,6 +343,16 @@ namespace Autodesk.Revit.DB
 
     public class Wall : Element
     {
+        /// <summary>The exterior side of a straight wall: left of its location line.</summary>
+        public XYZ Orientation
+        {
+            get
+            {
+                Curve c = ((LocationCurve)location).Curve;
+                return XYZ.BasisZ.CrossProduct((c.GetEndPoint(1) - c.GetEndPoint(0)).Normalize());
+            }
+        }
+
         /// <summary>The thickness of the wall's type.</summary>
         public double Width => (document.GetElement(GetTypeId()) as WallType)?.Width ?? 0;
 
@@ -345,6 +365,12 @@ namespace Autodesk.Revit.DB
             AddParameter("Mark", BuiltInParameter.ALL_MODEL_MARK, StorageType.String, "");
         }
 
+        public WallType WallType
+        {
+            get { return document.GetElement(GetTypeId()) as WallType; }
+            set { document.CheckModifiable(); SetTypeId(value.Id); }
+        }
+
         public static Wall Create(Document document, Curve curve, ElementId wallTypeId, ElementId levelId, double height, double offset, bool flip, bool structural)
         {
             if (!(document.GetElement(wallTypeId) is WallType)) throw new Exceptions.ArgumentException("wallTypeId is not a wall type.");
@@ -352,6 +378,9 @@ namespace Autodesk.Revit.DB
             wall.SetTypeId(wallTypeId);
             wall.AddParameter("Unconnected Height", BuiltInParameter.WALL_USER_HEIGHT_PARAM, StorageType.Double, height);
             wall.AddParameter("Base Offset", BuiltInParameter.WALL_BASE_OFFSET, StorageType.Double, offset);
+            wall.AddParameter("Top Constraint", BuiltInParameter.WALL_HEIGHT_TYPE, StorageType.ElementId, ElementId.InvalidElementId);
+            wall.AddParameter("Top Offset", BuiltInParameter.WALL_TOP_OFFSET, StorageType.Double, 0.0);
+            wall.AddParameter("Structural Usage", BuiltInParameter.WALL_STRUCTURAL_USAGE_PARAM, StorageType.Integer, 0);
             return wall;
         }
 

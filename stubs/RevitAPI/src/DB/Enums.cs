@@ -5,6 +5,9 @@ namespace Autodesk.Revit.DB
     {
         INVALID = -1,
         OST_Walls = -2000011,
+        OST_StairsRailing = -2000126,
+        OST_SketchLines = -2000045,
+        OST_Dimensions = -2000260,
         OST_Windows = -2000014,
         OST_Doors = -2000023,
         OST_Floors = -2000032,
@@ -77,6 +80,11 @@ namespace Autodesk.Revit.DB
         DATUM_TEXT,
         WALL_USER_HEIGHT_PARAM,
         WALL_BASE_OFFSET,
+        FLOOR_HEIGHTABOVELEVEL_PARAM,
+        FLOOR_PARAM_IS_STRUCTURAL,
+        WALL_ATTR_WIDTH_PARAM,
+        STRUCTURAL_SECTION_WIDTH,
+        DOOR_WIDTH,
         VIEW_SCALE,
         TEXT_SIZE,
         LEADER_ARROWHEAD,
@@ -94,12 +102,13 @@ namespace Autodesk.Revit.DB
         RBS_PIPE_SLOPE,
         RBS_PIPING_SYSTEM_TYPE_PARAM,
         UNIFORMAT_CODE,
-        WALL_ATTR_WIDTH_PARAM,
         FLOOR_ATTR_THICKNESS_PARAM,
-        FLOOR_HEIGHTABOVELEVEL_PARAM,
         INSTANCE_SILL_HEIGHT_PARAM,
         ALL_MODEL_TYPE_COMMENTS,
         STRUCTURAL_MATERIAL_PARAM,
+        WALL_TOP_OFFSET,
+        WALL_HEIGHT_TYPE,
+        WALL_STRUCTURAL_USAGE_PARAM,
     }
 
     public enum BuiltInParameterGroup

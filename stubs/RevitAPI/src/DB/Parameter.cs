@@ -13,6 +13,8 @@ namespace Autodesk.Revit.DB
         public BuiltInParameterGroup ParameterGroup { get; internal set; } = BuiltInParameterGroup.INVALID;
         /// <summary>Stand-in: from the storage type; an id parameter named for a material is a Material parameter.</summary>
         public ParameterType ParameterType { get; internal set; }
+        /// <summary>The group under its older name (ParameterGroup).</summary>
+        public BuiltInParameterGroup BuiltInParameterGroup => ParameterGroup;
     }
 
     public class InternalDefinition : Definition

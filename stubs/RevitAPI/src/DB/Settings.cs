@@ -21,6 +21,7 @@ namespace Autodesk.Revit.DB
 
         public int Size => Enum.GetValues(typeof(BuiltInCategory)).Length - 1;
 
+        public Category get_Item(string name) => this.Cast<Category>().FirstOrDefault(c => c.Name == name);
         public Category get_Item(BuiltInCategory categoryId) => Category.GetCategory(null, categoryId);
 
         public IEnumerator GetEnumerator() =>
