@@ -162,7 +162,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
 
         /// <summary> Get the center point under the room's east view </summary>
-        public static XYZ GetCenter(this Room room, double refRadian)
+        public static XYZ GetCenter(this Room room, double refRadian = 0)
         {
             // Calculate center for rectangle hole
             var segs = room.GetBoundarySegments(new SpatialElementBoundaryOptions()).First();

@@ -8,8 +8,6 @@ namespace JALNENIA.BIM.RevitToolBox
     using Autodesk.Revit.DB.Architecture;
     using Autodesk.Revit.UI;
 
-    using JALNENIA.BIMPlat.Math;
-    using JALNENIA.BIMPlat.Enum;
     using JALNENIA.BIM.RevitCommonLib;
 
     /// <summary>
@@ -65,6 +63,8 @@ namespace JALNENIA.BIM.RevitToolBox
 
             int seedNumMin = 1;
             string seedNumMinStr = "No";
+            Transaction trans = new Transaction(doc, "房间编号");
+            trans.Start();
             foreach (Autodesk.Revit.DB.Architecture.Room r in orderedRooms)
             {
                 // The padding width is the length of the room's current number. For "101" (3
@@ -79,6 +79,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 // The counter advances once for every ordered room.
                 seedNumMin++;
             }
+            trans.Commit();
           return Result.Succeeded;
         }
     }

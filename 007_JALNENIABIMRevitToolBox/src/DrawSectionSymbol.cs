@@ -76,7 +76,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     viewSheet = element as ViewSheet;
                     if (viewSheet.Name == name)
                     {
-                        revitTools.TipMessageBox.Show("引用视图已经存在不能重复创建", false);
+                        TipMessageBox.Show("引用视图已经存在不能重复创建", false);
                         return false;
                     }
                 }

@@ -5,8 +5,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using JALNENIA.BIM.RevitCommonLib;
-using JALNENIA.BIM.RevitCommonLib.Utilities;
-using JALNENIA.BIM.RevitCommonLib.Wrapper;
 
 namespace JALNENIA.BIM.RevitToolBox
 {

@@ -1,8 +1,6 @@
 using Autodesk.Revit.DB.Structure;
-using TELRETIA.Geometry.Transform;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Plumbing;
-using GeometryMath.HRGeometry.Plants;
 
 namespace JALNENIA.BIM.RevitToolBox
 {

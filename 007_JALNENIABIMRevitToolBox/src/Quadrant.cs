@@ -1,7 +1,5 @@
 using Autodesk.Revit.DB;
-using TELRETIA.Geometry.Transform;
 using Autodesk.Revit.DB.Structure;
-using GeometryMath.HRGeometry.Plants;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.UI;
 using System.Windows.Forms;

@@ -50,6 +50,9 @@ namespace Autodesk.Revit.DB
 
         public Element GetElement(Reference reference) => GetElement(reference.ElementId);
 
+        /// <summary>The old lookup by id (before GetElement).</summary>
+        public Element get_Element(ElementId id) => GetElement(id);
+
         public Element GetElement(string uniqueId) => elements.Values.FirstOrDefault(e => e.UniqueId == uniqueId);
 
         /// <summary>Deletes the element and those that depend on it (hosted on a deleted level, owned by a deleted view).</summary>

@@ -36,6 +36,15 @@ namespace Autodesk.Revit.DB
             throw new System.InvalidOperationException("SpatialElement.GetBoundarySegments: room computation needs Revit's kernel.");
         }
 
+        /// <summary>Stand-in: the area enclosed by the model file's boundary (the outer loop less the inner ones), 0 without one.</summary>
+        public double Area => System.Math.Abs(boundary.Sum(loop =>
+        {
+            var poly = loop.SelectMany(s => s.GetCurve().Tessellate().Take(s.GetCurve().Tessellate().Count - 1)).ToList();
+            double twice = 0;
+            for (int i = 0, j = poly.Count - 1; i < poly.Count; j = i++) twice += poly[j].X * poly[i].Y - poly[i].X * poly[j].Y;
+            return twice / 2;
+        }));
+
         /// <summary>The point lies inside the outer loop (by the plan's X and Y).</summary>
         internal bool Encloses(XYZ point)
         {
@@ -73,5 +82,10 @@ namespace Autodesk.Revit.DB.Architecture
     public class RoomTag : Element
     {
         internal RoomTag() { }
+    }
+
+    public class RoomTagType : FamilySymbol
+    {
+        internal RoomTagType() { category = BuiltInCategory.OST_RoomTags; }
     }
 }

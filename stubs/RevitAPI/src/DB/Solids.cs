@@ -1,6 +1,7 @@
 // Part of the stand-in for Revit's API: solids, faces and the solid operations, which need Revit's geometry kernel and throw here.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
@@ -10,6 +11,9 @@ namespace Autodesk.Revit.DB
 
         /// <summary>The loops of edges round the face.</summary>
         public EdgeArrayArray EdgeLoops { get; } = new EdgeArrayArray();
+
+        public IList<CurveLoop> GetEdgesAsCurveLoops() =>
+            EdgeLoops.items.Select(loop => CurveLoop.Create(loop.items.Select(e => e.AsCurve()).ToList())).ToList();
 
         public SetComparisonResult Intersect(Curve curve)
         {

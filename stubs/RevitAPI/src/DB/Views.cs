@@ -95,6 +95,17 @@ namespace Autodesk.Revit.DB
             v.SetTypeId(viewFamilyTypeId);
             return v;
         }
+
+        /// <summary>Stand-in: a detail view of a detail view family type; the box is kept only as its crop box.</summary>
+        public static ViewSection CreateDetail(Document document, ElementId viewFamilyTypeId, BoundingBoxXYZ sectionBox)
+        {
+            if ((document.GetElement(viewFamilyTypeId) as ViewFamilyType)?.ViewFamily != ViewFamily.Detail)
+                throw new Exceptions.ArgumentException("viewFamilyTypeId is not a detail view family type.");
+            var v = (ViewSection)document.Add(new ViewSection { viewType = ViewType.Detail });
+            v.Name = "Detail " + document.AllElements.OfType<ViewSection>().Count(s => s.ViewType == ViewType.Detail);
+            v.SetTypeId(viewFamilyTypeId);
+            return v;
+        }
     }
 
     public class ElevationMarker : Element
@@ -245,6 +256,22 @@ namespace Autodesk.Revit.DB
     public class Viewport : Element
     {
         internal Viewport() { category = BuiltInCategory.OST_Viewports; }
+
+        public ElementId SheetId { get; private set; }
+        public ElementId ViewId { get; private set; }
+        public XYZ GetBoxCenter() => center;
+        XYZ center;
+
+        /// <summary>Stand-in: places the view on the sheet with its centre at the point; a view is placed on one sheet only.</summary>
+        public static Viewport Create(Document document, ElementId viewSheetId, ElementId viewId, XYZ point)
+        {
+            if (!(document.GetElement(viewSheetId) is ViewSheet) || !(document.GetElement(viewId) is View)
+                || document.AllElements.OfType<Viewport>().Any(p => p.ViewId.IntegerValue == viewId.IntegerValue))
+                throw new Exceptions.ArgumentException("The view can't be placed on the sheet.");
+            var port = (Viewport)document.Add(new Viewport { SheetId = viewSheetId, ViewId = viewId, center = point });
+            port.OwnerViewId = viewSheetId;
+            return port;
+        }
     }
 
     /// <summary>A schedule placed on a sheet.</summary>

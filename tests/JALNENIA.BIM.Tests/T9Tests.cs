@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+using JALNENIA.BIM.RevitCommonLib.Tool;
+using JALNENIA.BIM.RevitToolBox;
+using RevitHost;
+using Xunit;
+
+namespace JALNENIA.BIM.Tests
+{
+    /// <summary>Cluster T9: 007's room numbers, room heights and the section symbol, on small models.</summary>
+    public class T9Tests
+    {
+        /// <summary>A model in a new folder: levels 100 (0 ft), 101 (10 ft) and 102 (20 ft), and the given elements.</summary>
+        static string Model(string elements, string activeView = null)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "t9-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            string path = Path.Combine(dir, "Rooms.xml");
+            File.WriteAllText(path, "<model title=\"Rooms\"" + (activeView == null ? "" : " activeView=\"" + activeView + "\"") + ">" +
+                "<element id=\"100\" class=\"Level\" name=\"Level 1\"><param name=\"Elevation\" bip=\"LEVEL_ELEV\" type=\"Double\" value=\"0\"/></element>" +
+                "<element id=\"101\" class=\"Level\" name=\"Level 2\"><param name=\"Elevation\" bip=\"LEVEL_ELEV\" type=\"Double\" value=\"10\"/></element>" +
+                "<element id=\"102\" class=\"Level\" name=\"Level 3\"><param name=\"Elevation\" bip=\"LEVEL_ELEV\" type=\"Double\" value=\"20\"/></element>" +
+                elements + "</model>");
+            return path;
+        }
+
+        static string Line(double x0, double y0, double x1, double y1) =>
+            "<curve kind=\"line\" x0=\"" + x0 + "\" y0=\"" + y0 + "\" z0=\"0\" x1=\"" + x1 + "\" y1=\"" + y1 + "\" z1=\"0\"/>";
+
+        /// <summary>A square room of side 10 ft with its corner at (x, y) on level 1.</summary>
+        static string Room(int id, string name, string number, double x, double y) =>
+            "<element id=\"" + id + "\" class=\"Room\" level=\"100\"><loop>" + Line(x, y, x + 10, y) + Line(x + 10, y, x + 10, y + 10) +
+            Line(x + 10, y + 10, x, y + 10) + Line(x, y + 10, x, y) + "</loop>" +
+            "<param name=\"Name\" bip=\"ROOM_NAME\" type=\"String\" value=\"" + name + "\"/>" +
+            "<param name=\"Number\" bip=\"ROOM_NUMBER\" type=\"String\" value=\"" + number + "\"/>" +
+            "<param name=\"Level\" bip=\"ROOM_LEVEL_ID\" type=\"ElementId\" value=\"100\"/>" +
+            "<param name=\"Upper Limit\" bip=\"ROOM_UPPER_LEVEL\" type=\"ElementId\" value=\"100\"/>" +
+            "<param name=\"Limit Offset\" bip=\"ROOM_UPPER_OFFSET\" type=\"Double\" value=\"0\"/>" +
+            "<param name=\"Base Offset\" bip=\"ROOM_LOWER_OFFSET\" type=\"Double\" value=\"0\"/></element>";
+
+        /// <summary>The text of a message box.</summary>
+        static string Text(Form box) =>
+            box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(box) as string;
+
+        static Host Start(string model, params int[] picks)
+        {
+            PickQueue.Clear();
+            foreach (int id in picks) PickQueue.Enqueue(new ElementId(id));
+            Host host = AddIns.Start(model);
+            SingletonToolForAddIn.ModExFunc.SgtUiapp = host.UIApplication;
+            return host;
+        }
+
+        static string Number(Document doc, int id) => doc.GetElement(new ElementId(id)).get_Parameter(BuiltInParameter.ROOM_NUMBER).AsString();
+
+        [Fact]
+        public void RoomNumberRenumbersTheRoomsNamedNameByYThenX()
+        {
+            var host = Start(Model(Room(10, "Name", "101", 20, 0) + Room(11, "name", "7", 0, 0) + Room(12, "Name", "15", 0, 20) +
+                                   Room(13, "Office", "301", 0, -20)));
+            Assert.True(Result.Succeeded == host.Run("CommandRoomNumber"), host.Out.ToString());
+            Document doc = host.Document();
+            // Lowest Y first, then lowest X; the counter is padded to the width of the room's own number.
+            Assert.Equal("No-1", Number(doc, 11));
+            Assert.Equal("No-002", Number(doc, 10));
+            Assert.Equal("No-03", Number(doc, 12));
+            Assert.Equal("301", Number(doc, 13));
+        }
+
+        [Fact]
+        public void RoomAreaComesFromTheBoundaryAndTheFilterIgnoresCase()
+        {
+            Document doc = Document.Load(Model(Room(10, "NAME", "1", 0, 0) + Room(11, "Other", "2", 0, 20)));
+            Assert.Equal(100, ((Room)doc.GetElement(new ElementId(10))).Area, 6);
+            var filter = new ElementParameterFilter(ParameterFilterRuleFactory.CreateEqualsRule(new ElementId(BuiltInParameter.ROOM_NAME), "name", false));
+            Assert.Equal(new[] { 10 }, new FilteredElementCollector(doc).OfClass(typeof(SpatialElement)).WherePasses(filter).Select(e => e.Id.IntegerValue));
+            var strict = new ElementParameterFilter(ParameterFilterRuleFactory.CreateEqualsRule(new ElementId(BuiltInParameter.ROOM_NAME), "name", true));
+            Assert.Empty(new FilteredElementCollector(doc).OfClass(typeof(SpatialElement)).WherePasses(strict));
+        }
+
+        [Fact]
+        public void AdjustRoomHeightSetsThePickedRoomsLimitsWhenItsWindowCloses()
+        {
+            var host = Start(Model(Room(10, "A", "1", 0, 0) + Room(11, "B", "2", 20, 0) + Room(12, "C", "3", 40, 0)), 10, 11);
+            Assert.Equal(Result.Succeeded, host.Run("CommandAdjustRoomHeight"));
+            var form = Application.OpenForms.OfType<FormAdjustRoomHeight>().Single();
+            var levels = (ComboBox)form.Controls.Find("cmbUpperLimit", true)[0];
+            // Only the levels above the rooms' level are offered, lowest first.
+            Assert.Equal(new[] { "Level 2", "Level 3" }, levels.Items.Cast<string>());
+            levels.SelectedIndex = 1;
+            form.Controls.Find("tbHeightOffset", true)[0].Text = "600";
+            form.Controls.Find("tbDownOffset", true)[0].Text = "300";
+            form.Close();
+            host.Idle();
+            Document doc = host.Document();
+            foreach (int id in new[] { 10, 11 })
+            {
+                Element room = doc.GetElement(new ElementId(id));
+                Assert.Equal(102, room.get_Parameter(BuiltInParameter.ROOM_UPPER_LEVEL).AsElementId().IntegerValue);
+                Assert.Equal(600 / 304.8, room.get_Parameter(BuiltInParameter.ROOM_UPPER_OFFSET).AsDouble(), 6);
+                Assert.Equal(300 / 304.8, room.get_Parameter(BuiltInParameter.ROOM_LOWER_OFFSET).AsDouble(), 6);
+            }
+            Assert.Equal(100, doc.GetElement(new ElementId(12)).get_Parameter(BuiltInParameter.ROOM_UPPER_LEVEL).AsElementId().IntegerValue);
+        }
+
+        [Fact]
+        public void AdjustRoomHeightStopsAtAPickThatIsNoRoom()
+        {
+            var host = Start(Model(Room(10, "A", "1", 0, 0)), 10, 100);
+            string text = null;
+            AddIns.Answer<Form>(f => { text = Text(f); f.Close(); });
+            Assert.Equal(Result.Cancelled, host.Run("CommandAdjustRoomHeight"));
+            Assert.Contains("请选择房间图元", text);
+            Assert.Empty(Application.OpenForms.OfType<FormAdjustRoomHeight>());
+        }
+
+        const string Sheet = "<element id=\"200\" class=\"ViewFamilyType\" name=\"Detail Section\" viewFamily=\"Detail\"/>" +
+                             "<element id=\"300\" class=\"ViewSheet\" name=\"A101\"/>";
+
+        [Fact]
+        public void SectionSymbolPlacesADetailViewNamedAfterTheSheetOnIt()
+        {
+            var host = Start(Model(Sheet, "300"));
+            var command = new DrawSectionSymbol();
+            typeof(DrawSectionSymbol).GetField("uiDoc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(command, host.UIApplication.ActiveUIDocument);
+            ViewSection view = command.CreateViewSection("A101");
+            Document doc = host.Document();
+            Assert.Equal(ViewType.Detail, view.ViewType);
+            Assert.Equal("A101", view.Name);
+            Viewport port = new FilteredElementCollector(doc).OfClass(typeof(Viewport)).Cast<Viewport>().Single();
+            Assert.Equal(300, port.SheetId.IntegerValue);
+            Assert.Equal(view.Id, port.ViewId);
+            // A sheet of that name exists now: the check refuses to make it again, with a message.
+            string text = null;
+            AddIns.Answer<Form>(f => { text = Text(f); f.Close(); });
+            Assert.False(command.CheckIsRepetitive("A101"));
+            Assert.Contains("不能重复创建", text);
+        }
+    }
+}
