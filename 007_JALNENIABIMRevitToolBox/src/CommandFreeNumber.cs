@@ -201,5 +201,55 @@ namespace JALNENIA.BIM.RevitToolBox
             }
             return returnPoint;
         }
+
+        /// <summary>自由号码详图组的组类型名</summary>
+        private const string FNDetailGroupName = "FreeNumberDetail";
+
+        /// <summary>当前视图中的自由号码详图组，没有时为null</summary>
+        private Group GetFNDetailGroupInstance(Document doc)
+        {
+            return new FilteredElementCollector(doc).OfClass(typeof(Group)).Cast<Group>()
+                .FirstOrDefault(g => g.OwnerViewId == doc.ActiveView.Id && g.GroupType != null && g.GroupType.Name == FNDetailGroupName);
+        }
+
+        /// <summary>当前视图中是否已有自由号码详图组</summary>
+        private bool CheckFNVisibility(Document doc)
+        {
+            return GetFNDetailGroupInstance(doc) != null;
+        }
+
+        /// <summary>在loc处以该处房间的编号建立文字，并组成自由号码详图组</summary>
+        private void CreatFNDetailGroupInstance(Document doc, XYZ loc)
+        {
+            Room room = doc.GetRoomAtPoint(loc);
+            using (Transaction trans = new Transaction(doc, "自由号码"))
+            {
+                trans.Start();
+                ElementId typeId = new FilteredElementCollector(doc).OfClass(typeof(TextNoteType)).FirstElementId();
+                TextNote note = TextNote.Create(doc, doc.ActiveView.Id, loc, room == null ? "" : room.Number, typeId);
+                Group group = doc.Create.NewGroup(new List<ElementId> { note.Id });
+                group.GroupType.Name = FNDetailGroupName;
+                trans.Commit();
+            }
+        }
+
+        /// <summary>把自由号码详图组移到loc</summary>
+        private void RelocateFNDetailGroupInstance(Document doc, XYZ loc)
+        {
+            Group group = GetFNDetailGroupInstance(doc);
+            using (Transaction trans = new Transaction(doc, "移动自由号码"))
+            {
+                trans.Start();
+                foreach (ElementId id in group.GetMemberIds())
+                {
+                    TextNote note = doc.GetElement(id) as TextNote;
+                    if (note != null)
+                    {
+                        ElementTransformUtils.MoveElement(doc, id, loc - note.Coord);
+                    }
+                }
+                trans.Commit();
+            }
+        }
     }
 }

@@ -41,7 +41,7 @@ namespace JALNENIA.BIM.Tests
             "<param name=\"Name\" bip=\"ROOM_NAME\" type=\"String\" value=\"" + name + "\"/>" +
             "<param name=\"Number\" bip=\"ROOM_NUMBER\" type=\"String\" value=\"" + number + "\"/>" +
             "<param name=\"Level\" bip=\"ROOM_LEVEL_ID\" type=\"ElementId\" value=\"100\"/>" +
-            "<param name=\"Upper Limit\" bip=\"ROOM_UPPER_LEVEL\" type=\"ElementId\" value=\"100\"/>" +
+            "<param name=\"Upper Limit\" bip=\"ROOM_UPPER_LEVEL\" type=\"ElementId\" value=\"101\"/>" +
             "<param name=\"Limit Offset\" bip=\"ROOM_UPPER_OFFSET\" type=\"Double\" value=\"0\"/>" +
             "<param name=\"Base Offset\" bip=\"ROOM_LOWER_OFFSET\" type=\"Double\" value=\"0\"/></element>";
 
@@ -107,7 +107,7 @@ namespace JALNENIA.BIM.Tests
                 Assert.Equal(600 / 304.8, room.get_Parameter(BuiltInParameter.ROOM_UPPER_OFFSET).AsDouble(), 6);
                 Assert.Equal(300 / 304.8, room.get_Parameter(BuiltInParameter.ROOM_LOWER_OFFSET).AsDouble(), 6);
             }
-            Assert.Equal(100, doc.GetElement(new ElementId(12)).get_Parameter(BuiltInParameter.ROOM_UPPER_LEVEL).AsElementId().IntegerValue);
+            Assert.Equal(101, doc.GetElement(new ElementId(12)).get_Parameter(BuiltInParameter.ROOM_UPPER_LEVEL).AsElementId().IntegerValue);
         }
 
         [Fact]
@@ -119,6 +119,34 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(Result.Cancelled, host.Run("CommandAdjustRoomHeight"));
             Assert.Contains("请选择房间图元", text);
             Assert.Empty(Application.OpenForms.OfType<FormAdjustRoomHeight>());
+        }
+
+        const string Plan = "<element id=\"400\" class=\"ViewPlan\" name=\"Level 1\" level=\"100\"/><element id=\"500\" class=\"TextNoteType\" name=\"3.5mm\"/>";
+
+        [Fact]
+        public void FreeNumberPutsTheRoomsNumberAtItsCentreAndMovesItToTheNextRoom()
+        {
+            var host = Start(Model(Plan + Room(10, "A", "101", 0, 0) + Room(11, "B", "102", 20, 0), "400"));
+            PickQueue.Enqueue(new ElementId(10), new XYZ(5, 5, 0));
+            Assert.Equal(Result.Succeeded, host.Run("CommandFreeNumber"));
+            Document doc = host.Document();
+            Group group = new FilteredElementCollector(doc).OfClass(typeof(Group)).Cast<Group>().Single();
+            Assert.Equal("FreeNumberDetail", group.GroupType.Name);
+            Assert.Equal(400, group.OwnerViewId.IntegerValue);
+            var note = (TextNote)doc.GetElement(group.GetMemberIds().Single());
+            // The centre of the room's extents, halfway up between its level and its upper limit.
+            Assert.Equal("101", note.Text);
+            Assert.True(note.Coord.IsAlmostEqualTo(new XYZ(5, 5, 5)));
+            Assert.Equal(new[] { group.Id }, host.UIApplication.ActiveUIDocument.Selection.GetElementIds());
+
+            // Picking the next room moves the same group there.
+            PickQueue.Enqueue(new ElementId(11), new XYZ(25, 5, 0));
+            Assert.Equal(Result.Succeeded, host.Run("CommandFreeNumber"));
+            Assert.Single(new FilteredElementCollector(doc).OfClass(typeof(Group)));
+            Assert.True(note.Coord.IsAlmostEqualTo(new XYZ(25, 5, 5)));
+            // A point off every room's centre finds no room: the command fails.
+            PickQueue.Enqueue(new ElementId(11), new XYZ(24, 5, 0));
+            Assert.Equal(Result.Failed, host.Run("CommandFreeNumber"));
         }
 
         const string Sheet = "<element id=\"200\" class=\"ViewFamilyType\" name=\"Detail Section\" viewFamily=\"Detail\"/>" +

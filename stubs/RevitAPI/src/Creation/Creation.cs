@@ -19,6 +19,7 @@ namespace Autodesk.Revit.Creation
             Arc.Create(plane.Origin, radius, startAngle, endAngle, plane.XVec, plane.YVec);
         public Arc NewArc(XYZ end0, XYZ end1, XYZ pointOnArc) => Arc.Create(end0, end1, pointOnArc);
         public Plane NewPlane(XYZ normal, XYZ origin) => new Plane(normal, origin);
+        public Options NewGeometryOptions() => new Options();
         public NurbSpline NewNurbSpline(IList<XYZ> controlPoints, IList<double> weights, IList<double> knots, int degree, bool closed, bool rational) =>
             NurbSpline.Create(controlPoints, weights, knots, degree, closed, rational);
         public NurbSpline NewNurbSpline(IList<XYZ> controlPoints, IList<double> weights) =>

@@ -45,6 +45,28 @@ namespace Autodesk.Revit.DB
             return twice / 2;
         }));
 
+        /// <summary>Stand-in: the prism of the outer loop from the level (raised by ROOM_LOWER_OFFSET) up to the upper limit level (the own level
+        /// when not given) raised by ROOM_UPPER_OFFSET: its top and bottom faces, and its volume.</summary>
+        internal Solid Prism()
+        {
+            double Value(BuiltInParameter p) => get_Parameter(p)?.AsDouble() ?? 0;
+            double Elevation(ElementId id) => (document.GetElement(id) as Level)?.Elevation ?? 0;
+            double bottom = Elevation(LevelId) + Value(BuiltInParameter.ROOM_LOWER_OFFSET);
+            double top = Elevation(get_Parameter(BuiltInParameter.ROOM_UPPER_LEVEL)?.AsElementId() ?? LevelId) + Value(BuiltInParameter.ROOM_UPPER_OFFSET);
+            var solid = new Solid { volume = Area * (top - bottom) };
+            foreach (double z in new[] { top, bottom })
+            {
+                var face = new PlanarFace { FaceNormal = z == top ? XYZ.BasisZ : XYZ.BasisZ.Negate() };
+                var edges = new EdgeArray();
+                edges.items.AddRange(boundary[0].Select(s => s.GetCurve()).Select(c => new Edge(Line.CreateBound(
+                    new XYZ(c.GetEndPoint(0).X, c.GetEndPoint(0).Y, z), new XYZ(c.GetEndPoint(1).X, c.GetEndPoint(1).Y, z)))));
+                face.EdgeLoops.items.Add(edges);
+                face.Origin = edges.items[0].AsCurve().GetEndPoint(0);
+                solid.faces.items.Add(face);
+            }
+            return solid;
+        }
+
         /// <summary>The point lies inside the outer loop (by the plan's X and Y).</summary>
         internal bool Encloses(XYZ point)
         {
@@ -77,11 +99,19 @@ namespace Autodesk.Revit.DB.Architecture
     public class Room : SpatialElement
     {
         internal Room() { category = BuiltInCategory.OST_Rooms; }
+        public string Number => get_Parameter(BuiltInParameter.ROOM_NUMBER)?.AsString();
+    }
+
+    public class RoomFilter : ElementFilter
+    {
+        public override bool PassesFilter(Element element) => element is Room;
     }
 
     public class RoomTag : Element
     {
         internal RoomTag() { }
+        internal ElementId taggedRoomId = ElementId.InvalidElementId;
+        public ElementId TaggedRoomId => taggedRoomId;
     }
 
     public class RoomTagType : FamilySymbol

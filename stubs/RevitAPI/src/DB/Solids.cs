@@ -69,7 +69,19 @@ namespace Autodesk.Revit.DB
         internal readonly FaceArray faces = new FaceArray();
         /// <summary>Stand-in: the faces of a prism the stand-in made (a floor's); other solids have none here.</summary>
         public FaceArray Faces => faces;
-        public double Volume => throw new System.InvalidOperationException("Solid.Volume needs Revit's kernel.");
+        internal double? volume;
+        /// <summary>Stand-in: known for a room's prism only.</summary>
+        public double Volume => volume ?? throw new System.InvalidOperationException("Solid.Volume needs Revit's kernel.");
+        /// <summary>The edges of its faces.</summary>
+        public EdgeArray Edges
+        {
+            get
+            {
+                var edges = new EdgeArray();
+                foreach (Face f in faces) foreach (EdgeArray loop in f.EdgeLoops) edges.items.AddRange(loop.items);
+                return edges;
+            }
+        }
     }
 
     public enum BooleanOperationsType { Union, Difference, Intersect }
