@@ -179,7 +179,7 @@ namespace JALNENIA.BIM.RevitToolBox
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.txtStatNo = new JALNENIA.BIM.RevitToolBox.WaterMarkTextBox();
+            this.txtStatNo = new WaterMarkTextBox();
             this.txtPostfix = new System.Windows.Forms.TextBox();
             this.txtPrefix = new System.Windows.Forms.TextBox();
             this.lbResultText = new System.Windows.Forms.Label();
@@ -366,7 +366,7 @@ namespace JALNENIA.BIM.RevitToolBox
 
         private bool LoadRoomTagTypes()
         {
-            var list = (from t in new FilteredElementCollector(Globals.Document).OfCategory(BuiltInCategory.OST_RoomTags).OfClass(typeof(FamilySymbol)).ToList<Element>().Cast<FamilySymbol>()
+            var list = (from t in new FilteredElementCollector(Global.Document).OfCategory(BuiltInCategory.OST_RoomTags).OfClass(typeof(FamilySymbol)).ToList<Element>().Cast<FamilySymbol>()
                         where t.Category.Name.Contains("房间")
                         select new
                         {

@@ -23,6 +23,14 @@ namespace JALNENIA.BIM.RevitToolBox
         }
 
         /// <summary>
+        /// 运行中命令的活动文档
+        /// </summary>
+        public static Autodesk.Revit.DB.Document Document
+        {
+            get { return SingletonToolForAddIn.ModExFunc.SgtUiapp.ActiveUIDocument.Document; }
+        }
+
+        /// <summary>
         /// 房间自由编号的扩展存储结构（字段FreeNumber，字符串）
         /// </summary>
         public static Schema schemaRoom

@@ -159,6 +159,31 @@ namespace JALNENIA.BIM.RevitToolBox
 
         }
 
+        /// <summary>
+        /// Gives the text of each member that SetByGroupList lists.
+        /// </summary>
+        public Func<Autodesk.Revit.DB.ElementType, string> GroupMemberFunc { get; set; }
+
+        /// <summary>
+        /// Lists the group as a marked heading item, then its members by the text of
+        /// GroupMemberFunc (or their own text without it). The items are bound, so SelectedValue
+        /// is the selected member itself (null for the heading).
+        /// </summary>
+        public void SetByGroupList<T, K>(IEnumerable<T> members, K group)
+        {
+            var items = new List<GroupComboItem> { new GroupComboItem(Convert.ToString(group), 0, true) };
+            foreach (T member in members)
+            {
+                string text = GroupMemberFunc != null && member is Autodesk.Revit.DB.ElementType
+                    ? GroupMemberFunc(member as Autodesk.Revit.DB.ElementType) : Convert.ToString(member);
+                items.Add(new GroupComboItem(text, 1, false, this.ForeColor, member));
+            }
+            this.DataSource = null;
+            this.DisplayMember = "DisplayText";
+            this.ValueMember = "Tag";
+            this.DataSource = items;
+        }
+
         private ToolTip toolTip = new ToolTip();
 
         /// <summary>

@@ -8,6 +8,7 @@ using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using JALNENIA.BIM.RevitCommonLib;
+using JALNENIA.BIM.RevitCommonLib.AutoProgress;
 using Element = Autodesk.Revit.DB.Element;
 using ExternalCommandData = Autodesk.Revit.UI.ExternalCommandData;
 using Point = System.Drawing.Point;

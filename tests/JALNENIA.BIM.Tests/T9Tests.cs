@@ -149,6 +149,41 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(Result.Failed, host.Run("CommandFreeNumber"));
         }
 
+        [Fact]
+        public void FreeNumberFormPreviewsAndIncreasesTheNumbersAndListsTheTagTypes()
+        {
+            var host = Start(Model(Plan + "<element id=\"600\" class=\"Family\" name=\"Room Tag\" category=\"OST_RoomTags\"/>" +
+                                   "<element id=\"601\" class=\"RoomTagType\" name=\"Number\" familyId=\"600\" category=\"OST_RoomTags\"/>", "400"));
+            using (var f = new FreeNumberForm())
+            {
+                f.Show();
+                f.Controls.Find("txtStatNo", true)[0].Text = "A-98";
+                f.Controls.Find("txtPrefix", true)[0].Text = "B";
+                // Five numbers from the start, keeping the width of its digits; the prefix goes before them.
+                Assert.Equal("BA-98\r\nA-99\r\nA-100\r\nA-101\r\nA-102", f.Controls.Find("lbResultText", true)[0].Text);
+                f.NumberIncrease();
+                Assert.Equal("A-99", f.GetNextNumber());
+                Assert.Equal("BA-99", f.RoomNo);
+                // The tag types under the heading ALL, by family and type; the selected one is the form's tag type.
+                var data = new ExternalCommandData { Application = host.UIApplication, View = host.Document().ActiveView };
+                f.TypeLoader.InitCmdData(data, "", new ElementSet(), BuiltInCategory.OST_RoomTags, "Room Tag");
+                var combo = (ComboBox)f.TypeLoader.Controls.Find("gcmbSymbol", true)[0];
+                Assert.Equal(new[] { "ALL", "Room Tag:Number" }, combo.Items.Cast<object>().Select(i => i.ToString()));
+                combo.SelectedIndex = 1;
+                Assert.Equal("Number", f.TagType.Name);
+                f.Close();
+            }
+        }
+
+        [Fact]
+        public void RoomNumbersKeepTheirDigitsWidthAndOthersStayAsTheyAre()
+        {
+            Assert.Equal("B-010", new RoomNumber(new RoomNumber("B-007"), 3).No);
+            Assert.Equal("100", new RoomNumber(new RoomNumber("99"), 1).No);
+            Assert.Null(NumberStringHelper.Resolve("走廊"));
+            Assert.Equal("走廊", NumberManager.Convert("走廊", NumberRule.SelectedRoomTags));
+        }
+
         const string Sheet = "<element id=\"200\" class=\"ViewFamilyType\" name=\"Detail Section\" viewFamily=\"Detail\"/>" +
                              "<element id=\"300\" class=\"ViewSheet\" name=\"A101\"/>";
 
