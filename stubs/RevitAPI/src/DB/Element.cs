@@ -162,7 +162,7 @@ namespace Autodesk.Revit.DB
         public ElementId Id { get; }
         public string Name { get; }
 
-        /// <summary>Stand-in: the datum, view, annotation and line categories are annotation ones, the others model ones.</summary>
+        /// <summary>Stand-in: the datum, view and annotation categories are annotation ones, the others model ones.</summary>
         public CategoryType CategoryType
         {
             get
@@ -222,6 +222,15 @@ namespace Autodesk.Revit.DB
     {
         internal Element owner;
         internal virtual object Value { get; set; }
+
+        /// <summary>Turns the element's point or curve about the axis by the angle (radians).</summary>
+        public bool Rotate(Line axis, double angle)
+        {
+            owner.document?.CheckModifiable();
+            Transform t = Transform.CreateRotationAtPoint(axis.Direction, angle, axis.Origin);
+            Value = Value is XYZ ? (object)t.OfPoint((XYZ)Value) : ((Curve)Value).CreateTransformed(t);
+            return true;
+        }
     }
 
     public class LocationPoint : Location

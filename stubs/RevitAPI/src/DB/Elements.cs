@@ -18,6 +18,9 @@ namespace Autodesk.Revit.DB
             set { get_Parameter(BuiltInParameter.LEVEL_ELEV).Set(value); }
         }
 
+        /// <summary>Stand-in: every level of the stand-in's models is bounded.</summary>
+        public bool IsUnbounded => false;
+
         public static Level Create(Document document, double elevation)
         {
             var level = (Level)document.Add(new Level());
@@ -44,10 +47,10 @@ namespace Autodesk.Revit.DB
         public bool CanBePrinted => !IsTemplate && ViewType != ViewType.Undefined;
         public string ViewName => Name;
         public Level GenLevel => document.GetElement(LevelId) as Level;
-        /// <summary>Stand-in: a plan's origin lies at its level's elevation, other views' at the model's origin.</summary>
-        public XYZ Origin => new XYZ(0, 0, GenLevel?.Elevation ?? 0);
         /// <summary>Stand-in: the view's work plane, as set (none at first).</summary>
         public SketchPlane SketchPlane { get; set; }
+        /// <summary>Stand-in: a plan's origin lies at its level's elevation, other views' at the model's origin.</summary>
+        public XYZ Origin => new XYZ(0, 0, GenLevel?.Elevation ?? 0);
 
         internal readonly HashSet<int> hiddenCategories = new HashSet<int>();
 
@@ -356,6 +359,9 @@ namespace Autodesk.Revit.DB
         /// <summary>The thickness of the wall's type.</summary>
         public double Width => (document.GetElement(GetTypeId()) as WallType)?.Width ?? 0;
 
+        CurtainGrid curtainGrid;
+        /// <summary>The grid of a curtain wall (its type's kind is Curtain); null for other walls.</summary>
+        public CurtainGrid CurtainGrid => (document.GetElement(GetTypeId()) as WallType)?.Kind == WallKind.Curtain ? curtainGrid ?? (curtainGrid = new CurtainGrid(this)) : null;
         internal Wall()
         {
             category = BuiltInCategory.OST_Walls;
@@ -363,6 +369,7 @@ namespace Autodesk.Revit.DB
             AddParameter("Structural", BuiltInParameter.WALL_STRUCTURAL_SIGNIFICANT, StorageType.Integer, 0);
             AddParameter("Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String, "");
             AddParameter("Mark", BuiltInParameter.ALL_MODEL_MARK, StorageType.String, "");
+            AddParameter("Location Line", BuiltInParameter.WALL_KEY_REF_PARAM, StorageType.Integer, (int)WallLocationLine.WallCenterline);
         }
 
         public WallType WallType

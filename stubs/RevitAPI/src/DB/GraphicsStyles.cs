@@ -1,9 +1,4 @@
-// Part of the stand-in for Revit's API: line styles (graphics styles) and the categories' line colours.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
-
+// Part of the stand-in for Revit's API: line styles (graphics styles).
 namespace Autodesk.Revit.DB
 {
     public enum GraphicsStyleType { Projection, Cut }

@@ -21,8 +21,10 @@ namespace Autodesk.Revit.DB
 
         public int Size => Enum.GetValues(typeof(BuiltInCategory)).Length - 1;
 
-        public Category get_Item(string name) => this.Cast<Category>().FirstOrDefault(c => c.Name == name);
         public Category get_Item(BuiltInCategory categoryId) => Category.GetCategory(null, categoryId);
+
+        /// <summary>The category with the name; null when there is none.</summary>
+        public Category get_Item(string name) => this.Cast<Category>().FirstOrDefault(c => c.Name == name);
 
         public IEnumerator GetEnumerator() =>
             Enum.GetValues(typeof(BuiltInCategory)).Cast<BuiltInCategory>().Where(c => c != BuiltInCategory.INVALID).Select(c => Category.GetCategory(null, c)).GetEnumerator();

@@ -5,7 +5,7 @@ namespace Autodesk.Revit.DB
 {
     public enum TransactionStatus { Uninitialized, Started, RolledBack, Committed, Pending, Error, Proceed }
 
-    public class Transaction : IDisposable
+    public partial class Transaction : IDisposable
     {
         readonly Document document;
         string name;
@@ -29,6 +29,7 @@ namespace Autodesk.Revit.DB
         public TransactionStatus Commit()
         {
             CheckStarted();
+            document.RegenerateCurtainGrids();
             document.openTransaction = null;
             status = TransactionStatus.Committed;
             document.Changed(snapshot);

@@ -20,6 +20,28 @@ namespace Autodesk.Revit.DB
         DUT_CUBIC_INCHES_PER_MINUTE, DUT_CUBIC_INCHES_PER_SECOND,
     }
 
+    /// <summary>Conversions between display units and Revit's internal units (feet, radians).</summary>
+    public static class UnitUtils
+    {
+        public static double ConvertToInternalUnits(double value, DisplayUnitType displayUnit) => value / Factor(displayUnit);
+
+        public static double ConvertFromInternalUnits(double value, DisplayUnitType displayUnit) => value * Factor(displayUnit);
+
+        /// <summary>Display units per internal unit.</summary>
+        static double Factor(DisplayUnitType unit)
+        {
+            switch (unit)
+            {
+                case DisplayUnitType.DUT_METERS: return 0.3048;
+                case DisplayUnitType.DUT_CENTIMETERS: return 30.48;
+                case DisplayUnitType.DUT_MILLIMETERS: return 304.8;
+                case DisplayUnitType.DUT_DECIMAL_INCHES: case DisplayUnitType.DUT_FRACTIONAL_INCHES: return 12.0;
+                case DisplayUnitType.DUT_DECIMAL_DEGREES: return 180.0 / System.Math.PI;
+                default: return 1.0;
+            }
+        }
+    }
+
     public class ForgeTypeId
     {
         public ForgeTypeId(string typeId) { TypeId = typeId; }
@@ -73,26 +95,5 @@ namespace Autodesk.Revit.DB
 
         public Units GetUnits() => units;
         public void SetUnits(Units units) { CheckModifiable(); this.units = units; }
-    }
-
-    public static class UnitUtils
-    {
-        /// <summary>Feet per display unit, for the length units.</summary>
-        static double Factor(DisplayUnitType unit)
-        {
-            switch (unit)
-            {
-                case DisplayUnitType.DUT_MILLIMETERS: return 1 / 304.8;
-                case DisplayUnitType.DUT_CENTIMETERS: return 1 / 30.48;
-                case DisplayUnitType.DUT_METERS: return 1 / 0.3048;
-                case DisplayUnitType.DUT_DECIMAL_FEET: return 1;
-                case DisplayUnitType.DUT_DECIMAL_INCHES: case DisplayUnitType.DUT_FRACTIONAL_INCHES: return 1 / 12.0;
-                case DisplayUnitType.DUT_DECIMAL_DEGREES: return System.Math.PI / 180;
-                default: throw new Exceptions.ArgumentException("UnitUtils: the stand-in converts lengths and degrees only.");
-            }
-        }
-
-        public static double ConvertToInternalUnits(double value, DisplayUnitType displayUnit) => value * Factor(displayUnit);
-        public static double ConvertFromInternalUnits(double value, DisplayUnitType displayUnit) => value / Factor(displayUnit);
     }
 }
