@@ -223,6 +223,12 @@ namespace Autodesk.Revit.DB
         internal Element owner;
         internal virtual object Value { get; set; }
 
+        public bool Move(XYZ translation)
+        {
+            ElementTransformUtils.MoveElement(owner.document, owner.Id, translation);
+            return true;
+        }
+
         /// <summary>Turns the element's point or curve about the axis by the angle (radians).</summary>
         public bool Rotate(Line axis, double angle)
         {
@@ -268,6 +274,7 @@ namespace Autodesk.Revit.DB
 
         public ElementId ElementId { get; }
         public XYZ GlobalPoint { get; }
+        public ElementReferenceType ElementReferenceType { get; internal set; }
     }
 
     public class ElementSet : IEnumerable
