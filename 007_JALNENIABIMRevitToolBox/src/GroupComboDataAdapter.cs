@@ -55,12 +55,4 @@ namespace JALNENIA.BIM.RevitToolBox
             return (groupCombo.CmbSubItem.SelectedItem as ExGroupComboItem)?.Tag;
         }
     }
-
-    /// <summary>
-    /// 网格设计窗口上的一个尺寸文字
-    /// </summary>
-    public class DimText
-    {
-        public string Text { get; set; }
-    }
 }

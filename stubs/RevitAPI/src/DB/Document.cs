@@ -49,6 +49,8 @@ namespace Autodesk.Revit.DB
         }
 
         public Element GetElement(Reference reference) => GetElement(reference.ElementId);
+
+        /// <summary>The old lookup by id (before GetElement).</summary>
         public Element get_Element(ElementId id) => GetElement(id);
 
         public Element GetElement(string uniqueId) => elements.Values.FirstOrDefault(e => e.UniqueId == uniqueId);

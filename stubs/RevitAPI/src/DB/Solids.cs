@@ -1,6 +1,7 @@
 // Part of the stand-in for Revit's API: solids, faces and the solid operations, which need Revit's geometry kernel and throw here.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
@@ -10,6 +11,9 @@ namespace Autodesk.Revit.DB
 
         /// <summary>The loops of edges round the face.</summary>
         public EdgeArrayArray EdgeLoops { get; } = new EdgeArrayArray();
+
+        public IList<CurveLoop> GetEdgesAsCurveLoops() =>
+            EdgeLoops.items.Select(loop => CurveLoop.Create(loop.items.Select(e => e.AsCurve()).ToList())).ToList();
 
         public SetComparisonResult Intersect(Curve curve)
         {
@@ -72,7 +76,19 @@ namespace Autodesk.Revit.DB
         internal readonly FaceArray faces = new FaceArray();
         /// <summary>Stand-in: the faces of a prism the stand-in made (a floor's); other solids have none here.</summary>
         public FaceArray Faces => faces;
-        public double Volume => throw new System.InvalidOperationException("Solid.Volume needs Revit's kernel.");
+        internal double? volume;
+        /// <summary>Stand-in: known for a room's prism only.</summary>
+        public double Volume => volume ?? throw new System.InvalidOperationException("Solid.Volume needs Revit's kernel.");
+        /// <summary>The edges of its faces.</summary>
+        public EdgeArray Edges
+        {
+            get
+            {
+                var edges = new EdgeArray();
+                foreach (Face f in faces) foreach (EdgeArray loop in f.EdgeLoops) edges.items.AddRange(loop.items);
+                return edges;
+            }
+        }
     }
 
     public enum BooleanOperationsType { Union, Difference, Intersect }
