@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using JALNENIA.RevitCommonLib.GlobalClasses;
 
 namespace JALNENIA.BIM.RevitToolBox
 {

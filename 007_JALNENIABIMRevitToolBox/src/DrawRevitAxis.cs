@@ -6,7 +6,6 @@ using Autodesk.Revit.UI;
 using JALNENIA.BIM.RevitCommonLib;
 using _Application = Autodesk.Revit.ApplicationServices.Application;
 
-using _ViewUtils = JALNENIA.BIM.RevitCommonLib.IxreZoUtils.ViewUtils;
 
 //增加Revit轴网
 namespace JALNENIA.BIM.RevitToolBox

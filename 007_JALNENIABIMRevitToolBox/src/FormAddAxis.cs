@@ -28,6 +28,15 @@ namespace JALNENIA.BIM.RevitToolBox
 
         private ControlValidator validator;
 
+        /// <summary>
+        /// 建立界面；偏移值的验证器以本窗体为容器
+        /// </summary>
+        public FormAddAxis()
+        {
+            this.InitializeComponent();
+            this.validator = new ControlValidator(this);
+        }
+
         public double OffValue
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

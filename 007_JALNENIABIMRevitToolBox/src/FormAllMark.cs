@@ -21,6 +21,26 @@ namespace JALNENIA.BIM.RevitToolBox
 
         private Button btnOk;
 
+        /// <summary>
+        /// 列出文档中的线性尺寸标注类型；窗体没有关闭按钮，确定按钮以OK关闭窗体
+        /// </summary>
+        public FormAllMark(Autodesk.Revit.DB.Document doc)
+        {
+            this.InitializeComponent();
+            this.btnOk.DialogResult = DialogResult.OK;
+            foreach (DimensionType dimType in new Autodesk.Revit.DB.FilteredElementCollector(doc).OfClass(typeof(DimensionType)))
+            {
+                if (dimType.StyleType == Autodesk.Revit.DB.DimensionStyleType.Linear)
+                {
+                    this.autoCmbMarkType.Items.Add(new LZDimensionType(dimType));
+                }
+            }
+            if (this.autoCmbMarkType.Items.Count > 0)
+            {
+                this.autoCmbMarkType.SelectedIndex = 0;
+            }
+        }
+
         public DimensionType DimType
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

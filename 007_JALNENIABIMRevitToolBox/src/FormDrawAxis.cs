@@ -14,18 +14,10 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Mechanical;
-using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB.Events;
 
 using AxLzAutoDxfLib;
-using ImageControlCenterNamespace;
-using ccls_MulitFormTableV3;
-using ccls_GongGongFangFa;
-using mclsRevitUtilityClass;
-using ClsGongGongFangFa;
-using ccls_GuidFunction;
-using mclsLZNewStart;
 using JALNENIA.BIM.RevitCommonLib;
 
 

@@ -6,8 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using g2;
-using JALNENIA.BIM.RacRegNet;
 using JALNENIA.BIM.RevitCommonLib;
 
 namespace JALNENIA.BIM.RevitToolBox
@@ -875,15 +873,15 @@ namespace JALNENIA.BIM.RevitToolBox
 			List<List<AxisEquation>> lines = LZAxisHelper.lines;
 			List<List<AxisEquation>> arcLines = LZAxisHelper.arcLines;
 			List<List<AxisEquation>> lines2 = (from t in lines
-				where !(t.Count((AxisEquation ax) => doc.GetElement(uiDoc.GetSelectionIds().FirstOrDefault((ElementId t1) => true)).Id == ax.grid.Id || doc.GetElement(uiDoc.GetSelectionIds().LastOrDefault((ElementId t2) => true)).Id == ax.grid.Id) > 0)
+				where !(t.Count((AxisEquation ax) => doc.GetElement(uiDoc.Selection.GetElementIds().FirstOrDefault((ElementId t1) => true)).Id == ax.grid.Id || doc.GetElement(uiDoc.Selection.GetElementIds().LastOrDefault((ElementId t2) => true)).Id == ax.grid.Id) > 0)
 				select t.OrderBy((AxisEquation g) => g.centerPoint.X).ToList()).ToList();
 			List<List<AxisEquation>> lines3 = (from t in lines2
 				where t.Select((AxisEquation ax) => Convert.ToDouble(ax.lable.Replace("轴", ""))).Count() != 0
 				where t.Select((AxisEquation ax) => Convert.ToDouble(ax.lable.Replace("轴", ""))).Max() - t.Select((AxisEquation ax) => Convert.ToDouble(ax.lable.Replace("轴", ""))).Min() > 0.01
 				select t).ToList();
 			List<List<AxisEquation>> list = (from t in arcLines
-				where !(t.Count((AxisEquation ax) => doc.GetElement(uiDoc.GetSelectionIds().FirstOrDefault((ElementId t1) => true)).Id == ax.grid.Id || doc.GetElement(uiDoc.GetSelectionIds().LastOrDefault((ElementId t2) => true)).Id == ax.grid.Id) > 0)
-				select t.OrderByDescending((AxisEquation g) => g.centerPoint.Distance(g.grid.Curve.GetEndPoint(0))).ToList()).ToList();
+				where !(t.Count((AxisEquation ax) => doc.GetElement(uiDoc.Selection.GetElementIds().FirstOrDefault((ElementId t1) => true)).Id == ax.grid.Id || doc.GetElement(uiDoc.Selection.GetElementIds().LastOrDefault((ElementId t2) => true)).Id == ax.grid.Id) > 0)
+				select t.OrderByDescending((AxisEquation g) => g.centerPoint.DistanceTo(g.grid.Curve.GetEndPoint(0))).ToList()).ToList();
 			List<List<AxisEquation>> arcs = (from t in list
 				where t.Select((AxisEquation ax) => Convert.ToDouble(ax.lable.Replace("轴", ""))).Count() != 0
 				where t.Select((AxisEquation ax) => Convert.ToDouble(ax.lable.Replace("轴", ""))).Max() - t.Select((AxisEquation ax) => Convert.ToDouble(ax.lable.Replace("轴", ""))).Min() > 0.01

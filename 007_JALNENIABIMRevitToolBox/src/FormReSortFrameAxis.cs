@@ -39,6 +39,17 @@ namespace JALNENIA.BIM.RevitToolBox
 
         private bool lableIsNull;
 
+        /// <summary>
+        /// 建立界面：两个方向下拉框以Text显示、以Value（是否从左往右、从下往上）取值
+        /// </summary>
+        public FormReSortFrameAxis()
+        {
+            this.InitializeComponent();
+            this.ValidatorTB = new ControlValidator(this.errorProviderTb);
+            this.cmbLeftRight.DataSource = new[] { new { Text = "横向轴从左往右", Value = true }, new { Text = "横向轴从右往左", Value = false } };
+            this.cmbUpDown.DataSource = new[] { new { Text = "纵向轴从下往上", Value = true }, new { Text = "纵向轴从上往下", Value = false } };
+        }
+
         public ControlValidator ValidatorTB
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -119,7 +130,7 @@ namespace JALNENIA.BIM.RevitToolBox
             get
             {
                 // No selection means true, so left-to-right is the default.
-                return this.cmbLeftRight.SelectedItem == null || (bool)this.cmbLeftRight.SelectedItem;
+                return this.cmbLeftRight.SelectedItem == null || (bool)this.cmbLeftRight.SelectedValue;
             }
         }
 
@@ -129,7 +140,7 @@ namespace JALNENIA.BIM.RevitToolBox
             get
             {
                 // No selection means true, so bottom-to-top is the default.
-                return this.cmbUpDown.SelectedItem == null || (bool)this.cmbUpDown.SelectedItem;
+                return this.cmbUpDown.SelectedItem == null || (bool)this.cmbUpDown.SelectedValue;
             }
         }
 
@@ -223,6 +234,94 @@ namespace JALNENIA.BIM.RevitToolBox
                 this.errorProviderTb.SetError(this.tbUpRightLable, "轴线编号不能为空");
                 this.ValidatorTB.AddControlError("轴线编号不能为空", typeof(RequiredError));
             }
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new Container();
+            this.lbLevel = new Label();
+            this.lbUpRight = new Label();
+            this.errorProviderTb = new ErrorProvider(this.components);
+            this.tbLevelLable = new WaterMarkTextBox();
+            this.tbUpRightLable = new WaterMarkTextBox();
+            this.grpSortLable = new GroupBox();
+            this.cmbUpDown = new ComboBox();
+            this.cmbLeftRight = new ComboBox();
+            this.grbStartLable = new GroupBox();
+            this.autoCMBGridType = new AutoSizeComboBox();
+            this.lbGridType = new Label();
+            ((ISupportInitialize)this.errorProviderTb).BeginInit();
+            this.grpSortLable.SuspendLayout();
+            this.grbStartLable.SuspendLayout();
+            this.SuspendLayout();
+            this.lbLevel.AutoSize = true;
+            this.lbLevel.Location = new System.Drawing.Point(12, 30);
+            this.lbLevel.Name = "lbLevel";
+            this.lbLevel.Text = "横向轴起始编号";
+            this.tbLevelLable.Location = new System.Drawing.Point(120, 24);
+            this.tbLevelLable.Name = "tbLevelLable";
+            this.tbLevelLable.Size = new System.Drawing.Size(120, 25);
+            this.tbLevelLable.MouseLeave += this.tbLevelLable_MouseLeave;
+            this.lbUpRight.AutoSize = true;
+            this.lbUpRight.Location = new System.Drawing.Point(12, 70);
+            this.lbUpRight.Name = "lbUpRight";
+            this.lbUpRight.Text = "纵向轴起始编号";
+            this.tbUpRightLable.Location = new System.Drawing.Point(120, 64);
+            this.tbUpRightLable.Name = "tbUpRightLable";
+            this.tbUpRightLable.Size = new System.Drawing.Size(120, 25);
+            this.tbUpRightLable.MouseLeave += this.tbUpRightLable_MouseLeave;
+            this.grbStartLable.Controls.Add(this.lbLevel);
+            this.grbStartLable.Controls.Add(this.tbLevelLable);
+            this.grbStartLable.Controls.Add(this.lbUpRight);
+            this.grbStartLable.Controls.Add(this.tbUpRightLable);
+            this.grbStartLable.Location = new System.Drawing.Point(12, 12);
+            this.grbStartLable.Name = "grbStartLable";
+            this.grbStartLable.Size = new System.Drawing.Size(260, 105);
+            this.grbStartLable.TabStop = false;
+            this.grbStartLable.Text = "设置起始编号";
+            this.cmbLeftRight.DisplayMember = "Text";
+            this.cmbLeftRight.ValueMember = "Value";
+            this.cmbLeftRight.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.cmbLeftRight.Location = new System.Drawing.Point(12, 26);
+            this.cmbLeftRight.Name = "cmbLeftRight";
+            this.cmbLeftRight.Size = new System.Drawing.Size(230, 23);
+            this.cmbUpDown.DisplayMember = "Text";
+            this.cmbUpDown.ValueMember = "Value";
+            this.cmbUpDown.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.cmbUpDown.Location = new System.Drawing.Point(12, 62);
+            this.cmbUpDown.Name = "cmbUpDown";
+            this.cmbUpDown.Size = new System.Drawing.Size(230, 23);
+            this.grpSortLable.Controls.Add(this.cmbLeftRight);
+            this.grpSortLable.Controls.Add(this.cmbUpDown);
+            this.grpSortLable.Location = new System.Drawing.Point(12, 125);
+            this.grpSortLable.Name = "grpSortLable";
+            this.grpSortLable.Size = new System.Drawing.Size(260, 100);
+            this.grpSortLable.TabStop = false;
+            this.grpSortLable.Text = "重排开始方向";
+            this.lbGridType.AutoSize = true;
+            this.lbGridType.Location = new System.Drawing.Point(12, 240);
+            this.lbGridType.Name = "lbGridType";
+            this.lbGridType.Text = "轴网类型";
+            this.autoCMBGridType.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.autoCMBGridType.Location = new System.Drawing.Point(90, 236);
+            this.autoCMBGridType.Name = "autoCMBGridType";
+            this.autoCMBGridType.Size = new System.Drawing.Size(182, 23);
+            this.errorProviderTb.ContainerControl = this;
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.BackColor = System.Drawing.Color.White;
+            this.ClientSize = new System.Drawing.Size(286, 272);
+            this.Controls.Add(this.grbStartLable);
+            this.Controls.Add(this.grpSortLable);
+            this.Controls.Add(this.lbGridType);
+            this.Controls.Add(this.autoCMBGridType);
+            this.Name = "FormReSortFrameAxis";
+            this.Text = "框选轴网重排编号";
+            ((ISupportInitialize)this.errorProviderTb).EndInit();
+            this.grpSortLable.ResumeLayout(false);
+            this.grbStartLable.ResumeLayout(false);
+            this.grbStartLable.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -28,6 +28,17 @@ namespace JALNENIA.BIM.RevitToolBox
 
         private ComboBox cmbLeftRight;
 
+        /// <summary>
+        /// 建立界面：两个方向下拉框以Text显示、以Value（是否从左往右、从下往上）取值
+        /// </summary>
+        public FormReSortTwoPoints()
+        {
+            this.InitializeComponent();
+            this.ValitorTB = new ControlValidator(this.errorProviderTB);
+            this.cmbLeftRight.DataSource = new[] { new { Text = "从左往右", Value = true }, new { Text = "从右往左", Value = false } };
+            this.cmbUpDown.DataSource = new[] { new { Text = "从下往上", Value = true }, new { Text = "从上往下", Value = false } };
+        }
+
         public ControlValidator ValitorTB
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -62,7 +73,7 @@ namespace JALNENIA.BIM.RevitToolBox
             get
             {
                 // An empty selection reads as true, the same default as the frame dialog.
-                return this.cmbLeftRight.SelectedItem == null || (bool)this.cmbLeftRight.SelectedItem;
+                return this.cmbLeftRight.SelectedItem == null || (bool)this.cmbLeftRight.SelectedValue;
             }
         }
 
@@ -71,7 +82,7 @@ namespace JALNENIA.BIM.RevitToolBox
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.cmbUpDown.SelectedItem == null || (bool)this.cmbUpDown.SelectedItem;
+                return this.cmbUpDown.SelectedItem == null || (bool)this.cmbUpDown.SelectedValue;
             }
         }
 

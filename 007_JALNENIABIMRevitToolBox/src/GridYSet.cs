@@ -1,4 +1,3 @@
-using JALNENIA.BIM.RevitToolBox.Muster;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
 using JALNENIA.BIM.RevitCommonLib;

@@ -14,7 +14,7 @@ namespace RevitHost
         [STAThread]
         public static int Main(string[] args)
         {
-            string model = null, picks = null, save = null, sharedParameters = null;
+            string model = null, picks = null, save = null, sharedParameters = null, select = null;
             var manifests = new List<string>();
             var commands = new List<string>();
             for (int i = 0; i < args.Length; i++)
@@ -22,6 +22,7 @@ namespace RevitHost
                 if (args[i] == "--model" && i + 1 < args.Length) model = args[++i];
                 else if (args[i] == "--picks" && i + 1 < args.Length) picks = args[++i];
                 else if (args[i] == "--save" && i + 1 < args.Length) save = args[++i];
+                else if (args[i] == "--select" && i + 1 < args.Length) select = args[++i];
                 else if (args[i] == "--shared-parameters" && i + 1 < args.Length) sharedParameters = args[++i];
                 else if (args[i].EndsWith(".addin", StringComparison.OrdinalIgnoreCase)) manifests.Add(args[i]);
                 else if (args[i].StartsWith("--")) return Usage();
@@ -34,6 +35,9 @@ namespace RevitHost
             var host = new Host(model);
             if (sharedParameters != null) host.UIApplication.Application.SharedParametersFilename = System.IO.Path.GetFullPath(sharedParameters);
             if (picks != null) PickQueue.Load(picks);
+            // The elements the user selected before starting the commands (ids, comma separated).
+            if (select != null)
+                host.UIApplication.ActiveUIDocument.Selection.SetElementIds(select.Split(',').Select(id => new Autodesk.Revit.DB.ElementId(int.Parse(id))).ToList());
             foreach (string m in manifests) host.LoadManifest(m);
             bool ok = host.Startup();
             foreach (string c in commands) ok &= host.Run(c) == Result.Succeeded;
@@ -63,7 +67,7 @@ namespace RevitHost
 
         static int Usage()
         {
-            Console.Error.WriteLine("usage: RevitHost [<file.addin>...] [--model file] [--picks file] [--save file] [--shared-parameters file] [Command ...]");
+            Console.Error.WriteLine("usage: RevitHost [<file.addin>...] [--model file] [--picks file] [--save file] [--shared-parameters file] [--select id,id] [Command ...]");
             return 2;
         }
     }

@@ -39,6 +39,7 @@ namespace Autodesk.Revit.ApplicationServices
         }
 
         public event EventHandler<Autodesk.Revit.DB.Events.DocumentClosingEventArgs> DocumentClosing;
+        public event EventHandler<Autodesk.Revit.DB.Events.FailuresProcessingEventArgs> FailuresProcessing;
 
         /// <summary>Stand-in: the host raises DocumentClosing before it closes a document.</summary>
         public void OnDocumentClosing(Autodesk.Revit.DB.Document document) =>

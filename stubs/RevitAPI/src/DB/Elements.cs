@@ -214,6 +214,23 @@ namespace Autodesk.Revit.DB
         public Curve Curve => ((LocationCurve)location).Curve;
         public bool IsCurved => Curve is Arc;
 
+        public IList<Curve> GetCurvesInView(DatumExtentType extentMode, View view) => new List<Curve> { Curve };
+
+        /// <summary>
+        /// Moves the grid's ends along its own line or arc: the new curve must lie on the same one
+        /// (same line, or same centre and radius), as Revit demands.
+        /// </summary>
+        public void SetCurveInView(DatumExtentType extentMode, View view, Curve curve)
+        {
+            document.CheckModifiable();
+            bool same = Curve is Arc a && curve is Arc b
+                ? a.Center.IsAlmostEqualTo(b.Center) && System.Math.Abs(a.Radius - b.Radius) < 1e-9 && a.Normal.IsAlmostEqualTo(b.Normal)
+                : Curve is Line l && curve is Line m && l.Direction.CrossProduct(m.Direction).GetLength() < 1e-9
+                    && (m.GetEndPoint(0) - l.GetEndPoint(0)).CrossProduct(l.Direction).GetLength() < 1e-9;
+            if (!same) throw new Exceptions.ArgumentException("The curve is not on the grid's own line or arc.");
+            ((LocationCurve)location).Curve = curve;
+        }
+
         public static Grid Create(Document document, Line line) => Create(document, (Curve)line);
         public static Grid Create(Document document, Arc arc) => Create(document, (Curve)arc);
 

@@ -14,6 +14,7 @@ namespace Autodesk.Revit.DB
         OST_Rooms = -2000160,
         OST_Grids = -2000220,
         OST_Levels = -2000240,
+        OST_Dimensions = -2000260,
         OST_Views = -2000279,
         OST_TextNotes = -2000300,
         OST_StructuralFraming = -2001320,

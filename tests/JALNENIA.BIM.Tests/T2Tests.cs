@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using JALNENIA.BIM.RevitToolBox;
+using JALNENIA.BIM.RevitToolBox.UnitConvert;
+using RevitHost;
+using Xunit;
+using Form = System.Windows.Forms.Form;
+
+namespace JALNENIA.BIM.Tests
+{
+    /// <summary>Cluster T2: axes and grids (arc-grid angle, the re-sort forms' numbering, the grid groups of LZAxisHelper).</summary>
+    public class T2Tests
+    {
+        static string Grid(int id, string name, double x0, double y0, double x1, double y1) =>
+            "<element id=\"" + id + "\" class=\"Grid\" name=\"" + name + "\" category=\"OST_Grids\"><curve kind=\"line\" x0=\"" + x0 + "\" y0=\"" + y0 +
+            "\" z0=\"0\" x1=\"" + x1 + "\" y1=\"" + y1 + "\" z1=\"0\"/></element>";
+
+        static string ArcGrid(int id, string name, double cx, double radius, double end) =>
+            "<element id=\"" + id + "\" class=\"Grid\" name=\"" + name + "\" category=\"OST_Grids\"><curve kind=\"arc\" cx=\"" + cx +
+            "\" cy=\"0\" cz=\"0\" radius=\"" + radius + "\" start=\"0\" end=\"" + end + "\" xx=\"1\" xy=\"0\" xz=\"0\" yx=\"0\" yy=\"1\" yz=\"0\"/></element>";
+
+        /// <summary>A model with a plan (id 3, active) and the given grids.</summary>
+        static Host Start(string grids)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "t2-" + Guid.NewGuid() + ".xml");
+            File.WriteAllText(path, "<model title=\"Grids\" activeView=\"3\"><element id=\"100\" class=\"Level\" name=\"Level 1\"/>" +
+                "<element id=\"3\" class=\"ViewPlan\" name=\"Level 1\" level=\"100\"/>" + grids + "</model>");
+            var host = AddIns.Start(path);
+            // As a command of the session would, for the tool forms' base.
+            RevitCommonLib.Tool.SingletonToolForAddIn.ModExFunc.SgtUiapp = host.UIApplication;
+            return host;
+        }
+
+        static T Field<T>(object form, string name) =>
+            (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        /// <summary>A person at the screen: each form that shows is given to the handler once; the texts of the
+        /// message boxes (forms the handler leaves) are kept and the boxes closed.</summary>
+        sealed class Person : IDisposable
+        {
+            readonly Timer timer = new Timer { Interval = 50 };
+            readonly HashSet<Form> seen = new HashSet<Form>();
+            public readonly List<string> Messages = new List<string>();
+
+            public Person(Func<Form, bool> handler)
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        if (!form.Visible || !seen.Add(form) || handler(form)) continue;
+                        Messages.Add(form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form) as string);
+                        form.Close();
+                    }
+                };
+                timer.Start();
+            }
+
+            public void Dispose() { timer.Stop(); timer.Dispose(); }
+        }
+
+        [Fact]
+        public void GridArcAngleSetsTheAngleOfEachSelectedArcGridAndShowsTheErrorOfAnOtherElement()
+        {
+            var host = Start(ArcGrid(10, "1", 0, 30, Math.PI / 2) + Grid(11, "A", 0, 0, 40, 0));
+            var doc = host.Document();
+            host.UIApplication.ActiveUIDocument.Selection.SetElementIds(new List<ElementId> { new ElementId(11), new ElementId(10) });
+            string shown = null;
+            bool refused = false;
+            using (var person = new Person(form =>
+            {
+                if (!(form is GridArcAngleForm)) return false;
+                var angle = Field<ComboBox>(form, "cmbAngle");
+                shown = angle.Text;
+                angle.Text = "400";
+                Field<Button>(form, "btnOK").PerformClick();
+                refused = form.Visible;
+                angle.Text = "60";
+                Field<Button>(form, "btnOK").PerformClick();
+                return true;
+            }))
+            {
+                Assert.Equal(Result.Succeeded, host.Run("GridArcAngle"));
+                Assert.Equal("所选元素不是圆弧轴网！", string.Join("|", person.Messages));
+            }
+            Assert.Equal("90", shown);
+            Assert.True(refused);
+            var arc = (Arc)((Grid)doc.GetElement(new ElementId(10))).Curve;
+            Assert.Equal(30, arc.Radius, 9);
+            Assert.True(arc.Center.IsAlmostEqualTo(XYZ.Zero));
+            Assert.True(arc.GetEndPoint(0).IsAlmostEqualTo(new XYZ(30, 0, 0)));
+            Assert.Equal(60, GridArcAngleForm.Angle(arc), 9);
+
+            // With nothing selected it asks for a grid and opens no dialog.
+            host.UIApplication.ActiveUIDocument.Selection.SetElementIds(new List<ElementId>());
+            string message;
+            Assert.Equal(Result.Cancelled, host.Run("GridArcAngle", out message));
+            Assert.Equal("请选择一条轴网曲线！", message);
+        }
+
+        [Fact]
+        public void AxisHelperGroupsParallelGridsAndConcentricArcsWithTheirRadialGrids()
+        {
+            var host = Start(Grid(10, "1", 0, 0, 0, 30) + Grid(11, "2", 10, 30, 10, 0) + Grid(12, "A", -5, -10, 40, -10) + Grid(13, "B", -5, 10, 40, 10) +
+                             ArcGrid(20, "C1", 100, 10, Math.PI) + ArcGrid(21, "C2", 100, 20, Math.PI) + Grid(22, "R1", 100, 0, 100, 30) +
+                             Grid(23, "R2", 100, 0, 130, 0) + ArcGrid(24, "D1", 300, 10, 1));
+            var helper = new LZAxisHelper(host.Document());
+            Func<List<AxisEquation>, string> names = g => string.Join(",", g.Select(ax => ax.grid.Name).OrderBy(n => n));
+            Assert.Equal(new[] { "1,2", "A,B" }, helper.lines.Select(names));
+            Assert.Equal(new[] { "C1,C2", "R1,R2", "D1" }, helper.arcLines.Select(names));
+            Assert.True(helper.arcLines[1].All(ax => ax.centerPoint.IsAlmostEqualTo(new XYZ(100, 0, 0))));
+            // A grid drawn downward is turned to run upward.
+            Assert.Equal(0, helper.lines[0].Single(ax => ax.grid.Name == "2").startY);
+        }
+
+        [Fact]
+        public void LablesCountOnSkippingIAndOAndOnlyGroupsOfSeveralGridsAreRenamed()
+        {
+            Assert.Equal("J", ReSortLable.text1212('I'));
+            Assert.Equal("P", ReSortLable.text1212('O'));
+            Assert.Equal("H", ReSortLable.text1212('H'));
+            Assert.Equal("J", ReSortLable.NextLable("H"));
+            Assert.Equal("P", ReSortLable.NextLable("N"));
+            Assert.Equal("10", ReSortLable.NextLable("9"));
+            Assert.Equal("1-J", ReSortLable.NextLable("1-H"));
+
+            var host = Start(Grid(10, "1", 0, 0, 0, 30) + Grid(11, "2", 10, 0, 10, 30) + Grid(12, "3", 20, 0, 20, 30) + Grid(13, "A", 0, 0, 40, 0));
+            var doc = host.Document();
+            var helper = new LZAxisHelper(doc);
+            AxisEquation start;
+            var groups = ReSortLable.SortPartAxis(helper.lines, new List<List<AxisEquation>>(), out start, doc, "H");
+            Assert.Equal(new[] { "H", "J", "K" }, groups[0].Select(ax => ax.lable));
+            Assert.Equal("1", start.grid.Name);
+            using (var t = new Transaction(doc, "重排"))
+            {
+                t.Start();
+                ReSortLable.ChangeAxisLable(groups, new List<List<AxisEquation>>(), doc);
+                t.Commit();
+            }
+            Assert.Equal(new[] { "H轴", "J轴", "K轴", "A" }, new[] { 10, 11, 12, 13 }.Select(id => doc.GetElement(new ElementId(id)).Name));
+        }
+
+        [Fact]
+        public void SortAllAxisRenamesTheNumberedGroupsWithTheirSuffix()
+        {
+            var host = Start(Grid(10, "1", 0, 0, 0, 30) + Grid(11, "2", 10, 0, 10, 30) + Grid(12, "3", 20, 0, 20, 30) + Grid(13, "5", 50, 0, 50, 30));
+            var doc = host.Document();
+            ReturnResult result;
+            using (var t = new Transaction(doc, "重排轴网编号"))
+            {
+                t.Start();
+                result = new ReSortLable(doc, host.UIApplication.ActiveUIDocument, "1", "2").SortAllAxis();
+                t.Commit();
+            }
+            Assert.Equal("全部完成", result.ToString());
+            Assert.Equal(new[] { "1轴", "2轴", "3轴", "5轴" }, new[] { 10, 11, 12, 13 }.Select(id => doc.GetElement(new ElementId(id)).Name));
+        }
+    }
+}
