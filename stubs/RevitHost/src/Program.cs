@@ -14,7 +14,7 @@ namespace RevitHost
         [STAThread]
         public static int Main(string[] args)
         {
-            string model = null, picks = null, save = null, sharedParameters = null, select = null;
+            string model = null, picks = null, save = null, select = null, sharedParameters = null;
             var manifests = new List<string>();
             var commands = new List<string>();
             for (int i = 0; i < args.Length; i++)
@@ -35,9 +35,10 @@ namespace RevitHost
             var host = new Host(model);
             if (sharedParameters != null) host.UIApplication.Application.SharedParametersFilename = System.IO.Path.GetFullPath(sharedParameters);
             if (picks != null) PickQueue.Load(picks);
-            // The elements the user selected before starting the commands (ids, comma separated).
+            // The user's selection before the first command: element ids separated by commas.
             if (select != null)
-                host.UIApplication.ActiveUIDocument.Selection.SetElementIds(select.Split(',').Select(id => new Autodesk.Revit.DB.ElementId(int.Parse(id))).ToList());
+                host.UIApplication.ActiveUIDocument.Selection.SetElementIds(
+                    select.Split(',').Select(id => new Autodesk.Revit.DB.ElementId(int.Parse(id))).ToList());
             foreach (string m in manifests) host.LoadManifest(m);
             bool ok = host.Startup();
             foreach (string c in commands) ok &= host.Run(c) == Result.Succeeded;
@@ -45,6 +46,7 @@ namespace RevitHost
             while (System.Windows.Forms.Application.OpenForms.Count > 0)
             {
                 System.Windows.Forms.Application.DoEvents();
+                host.Idle();
                 System.Threading.Thread.Sleep(20);
             }
             if (save != null)
@@ -67,7 +69,7 @@ namespace RevitHost
 
         static int Usage()
         {
-            Console.Error.WriteLine("usage: RevitHost [<file.addin>...] [--model file] [--picks file] [--save file] [--shared-parameters file] [--select id,id] [Command ...]");
+            Console.Error.WriteLine("usage: RevitHost [<file.addin>...] [--model file] [--picks file] [--select id,id] [--save file] [--shared-parameters file] [Command ...]");
             return 2;
         }
     }

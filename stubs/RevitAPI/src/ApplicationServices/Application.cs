@@ -38,8 +38,30 @@ namespace Autodesk.Revit.ApplicationServices
             return document;
         }
 
+        /// <summary>Stand-in: the user's Revit folder under the application-data folder, named after the product.</summary>
+        public string CurrentUsersDataFolderPath =>
+            System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Autodesk", "Revit", VersionName ?? "");
+
         public event EventHandler<Autodesk.Revit.DB.Events.DocumentClosingEventArgs> DocumentClosing;
+        public event EventHandler<Autodesk.Revit.DB.Events.DocumentChangedEventArgs> DocumentChanged;
+        /// <summary>Stand-in: raised by no transaction, since the stand-in posts no failures.</summary>
         public event EventHandler<Autodesk.Revit.DB.Events.FailuresProcessingEventArgs> FailuresProcessing;
+
+        /// <summary>Revit's short curve tolerance (feet).</summary>
+        public double ShortCurveTolerance => 0.00256026;
+
+        /// <summary>Stand-in: the add-in whose code is running; the host names none, so it is the empty id.</summary>
+        public Autodesk.Revit.DB.AddInId ActiveAddInId { get; set; } = new Autodesk.Revit.DB.AddInId(Guid.Empty);
+
+        internal void OnDocumentChanged(Autodesk.Revit.DB.Events.DocumentChangedEventArgs args) => DocumentChanged?.Invoke(this, args);
+
+        /// <summary>Stand-in: opens a model file of the stand-in's own format (a family file holds its types and parameters).</summary>
+        public Autodesk.Revit.DB.Document OpenDocumentFile(string fileName)
+        {
+            var document = Autodesk.Revit.DB.Document.Load(fileName);
+            document.Application = this;
+            return document;
+        }
 
         /// <summary>Stand-in: the host raises DocumentClosing before it closes a document.</summary>
         public void OnDocumentClosing(Autodesk.Revit.DB.Document document) =>

@@ -47,6 +47,8 @@ namespace Autodesk.Revit.DB
         /// <summary>Stand-in: the box round the element's location (curve end points or point); null without a location.</summary>
         public BoundingBoxXYZ get_BoundingBox(View view)
         {
+            if (this is IndependentTag) return ((IndependentTag)this).TextBox();
+            if (this is Floor) return ((Floor)this).Box();
             var pts = location is LocationCurve ? ((LocationCurve)location).Curve.Tessellate()
                 : location is LocationPoint ? new List<XYZ> { ((LocationPoint)location).Point } : null;
             if (pts == null) return null;
@@ -58,6 +60,8 @@ namespace Autodesk.Revit.DB
         }
 
         public ParameterSet Parameters => new ParameterSet(parameters);
+        public ParameterMap ParametersMap => new ParameterMap(parameters);
+        public Parameter get_Parameter(Definition definition) => parameters.FirstOrDefault(p => p.Definition.Name == definition.Name);
 
         public Parameter LookupParameter(string name) => parameters.FirstOrDefault(p => p.Definition.Name == name);
 
@@ -91,11 +95,19 @@ namespace Autodesk.Revit.DB
             (get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM)
              ?? AddParameter("Type", BuiltInParameter.ELEM_TYPE_PARAM, StorageType.ElementId, null)).value = typeId;
 
-        /// <summary>Stand-in: a curve element's or a grid's geometry is its curve; the solids of other elements need Revit's
-        /// kernel, so they have none here (null, as Revit gives for an element without geometry).</summary>
+        /// <summary>The parameters of the element with the name.</summary>
+        public IList<Parameter> GetParameters(string name) => Parameters.Cast<Parameter>().Where(p => p.Definition.Name == name).ToList();
+
+        /// <summary>Stand-in: a floor's geometry is the prism of its boundary and thickness, a curve element's or a grid's geometry is its curve, a filled region's its boundary curves; the solids
+        /// of other elements need Revit's kernel, so they have none here (null, as Revit gives for an element without geometry).</summary>
         public GeometryElement get_Geometry(Options options) =>
-            (this is CurveElement || this is Grid) && location is LocationCurve
-                ? new GeometryElement(new GeometryObject[] { ((LocationCurve)location).Curve }) : null;
+            this is Floor && ((Floor)this).boundary.Count > 0 ? new GeometryElement(new GeometryObject[] { ((Floor)this).Prism() })
+            : (this is CurveElement || this is Grid) && location is LocationCurve
+                ? new GeometryElement(new GeometryObject[] { ((LocationCurve)location).Curve })
+                : this is FilledRegion ? new GeometryElement(((FilledRegion)this).boundaries.SelectMany(l => l)) : null;
+
+        /// <summary>Stand-in: the managed wrapper holds nothing to release.</summary>
+        public void Dispose() { }
 
         public GeometryObject GetGeometryObjectFromReference(Reference reference)
         {
@@ -149,6 +161,24 @@ namespace Autodesk.Revit.DB
         public ElementId Id { get; }
         public string Name { get; }
 
+        /// <summary>Stand-in: the datum, view and annotation categories are annotation ones, the others model ones.</summary>
+        public CategoryType CategoryType
+        {
+            get
+            {
+                switch ((BuiltInCategory)Id.IntegerValue)
+                {
+                    case BuiltInCategory.OST_Grids: case BuiltInCategory.OST_Levels: case BuiltInCategory.OST_Views: case BuiltInCategory.OST_TextNotes:
+                    case BuiltInCategory.OST_Elev: case BuiltInCategory.OST_Viewports: return CategoryType.Annotation;
+                    default: return CategoryType.Model;
+                }
+            }
+        }
+        public Color LineColor { get; set; } = new Color(0, 0, 0);
+
+        /// <summary>Stand-in: the category's own (unnamed) line style.</summary>
+        public GraphicsStyle GetGraphicsStyle(GraphicsStyleType type) => new GraphicsStyle { category = (BuiltInCategory)Id.IntegerValue };
+
         /// <summary>Stand-in: the categories are Revit's built-in top-level ones, without subcategories.</summary>
         public Category Parent => null;
         public CategoryNameMap SubCategories => new CategoryNameMap();
@@ -190,6 +220,15 @@ namespace Autodesk.Revit.DB
     {
         internal Element owner;
         internal virtual object Value { get; set; }
+
+        /// <summary>Turns the element's point or curve about the axis by the angle (radians).</summary>
+        public bool Rotate(Line axis, double angle)
+        {
+            owner.document?.CheckModifiable();
+            Transform t = Transform.CreateRotationAtPoint(axis.Direction, angle, axis.Origin);
+            Value = Value is XYZ ? (object)t.OfPoint((XYZ)Value) : ((Curve)Value).CreateTransformed(t);
+            return true;
+        }
     }
 
     public class LocationPoint : Location

@@ -24,15 +24,22 @@ namespace Autodesk.Revit.DB
 
     public enum WallKind { Unknown = -1, Basic = 0, Curtain = 1, Stacked = 2 }
 
+    public enum WallLocationLine { WallCenterline = 0, CoreCenterline = 1, FinishFaceExterior = 2, FinishFaceInterior = 3, CoreExterior = 4, CoreInterior = 5 }
+
     public class WallType : ElementType
     {
-        internal WallType() { }
+        internal WallType() { AddParameter("Width", BuiltInParameter.WALL_ATTR_WIDTH_PARAM, StorageType.Double, 0.0); }
+
+        public double Width => get_Parameter(BuiltInParameter.WALL_ATTR_WIDTH_PARAM).AsDouble();
         public WallKind Kind { get; internal set; } = WallKind.Basic;
     }
 
     public class FloorType : ElementType
     {
         internal FloorType() { }
+
+        /// <summary>Stand-in: every floor type is a layered (basic) one.</summary>
+        public CompoundStructure GetCompoundStructure() => new CompoundStructure();
     }
 
     public class LevelType : ElementType
@@ -55,6 +62,22 @@ namespace Autodesk.Revit.DB
         internal readonly List<ElementId> members = new List<ElementId>();
         internal Group() { category = BuiltInCategory.OST_IOSModelGroups; }
         public IList<ElementId> GetMemberIds() => members.ToList();
+
+        /// <summary>Deletes the group (and its type, when no other group uses it) and returns its members.</summary>
+        public ICollection<ElementId> UngroupMembers()
+        {
+            var ids = members.ToList();
+            var typeId = GetTypeId();
+            document.Delete(Id);
+            if (!document.AllElements.OfType<Group>().Any(g => g.GetTypeId() == typeId) && document.GetElement(typeId) != null) document.Delete(typeId);
+            return ids;
+        }
+        public GroupType GroupType => document.GetElement(GetTypeId()) as GroupType;
+    }
+
+    public class GroupType : ElementType
+    {
+        internal GroupType() { }
     }
 
     public class MultiSegmentGrid : Element

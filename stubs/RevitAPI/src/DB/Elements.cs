@@ -18,6 +18,9 @@ namespace Autodesk.Revit.DB
             set { get_Parameter(BuiltInParameter.LEVEL_ELEV).Set(value); }
         }
 
+        /// <summary>Stand-in: every level of the stand-in's models is bounded.</summary>
+        public bool IsUnbounded => false;
+
         public static Level Create(Document document, double elevation)
         {
             var level = (Level)document.Add(new Level());
@@ -40,8 +43,14 @@ namespace Autodesk.Revit.DB
 
         public virtual ViewType ViewType => ViewType.Undefined;
         public bool IsTemplate => false;
+        /// <summary>Templates and views of no printable kind are not printed.</summary>
+        public bool CanBePrinted => !IsTemplate && ViewType != ViewType.Undefined;
         public string ViewName => Name;
         public Level GenLevel => document.GetElement(LevelId) as Level;
+        /// <summary>Stand-in: the view's work plane, as set (none at first).</summary>
+        public SketchPlane SketchPlane { get; set; }
+        /// <summary>Stand-in: a plan's origin lies at its level's elevation, other views' at the model's origin.</summary>
+        public XYZ Origin => new XYZ(0, 0, GenLevel?.Elevation ?? 0);
 
         internal readonly HashSet<int> hiddenCategories = new HashSet<int>();
 
@@ -144,6 +153,44 @@ namespace Autodesk.Revit.DB
     {
         internal FilledRegion() { category = BuiltInCategory.OST_DetailComponents; }
         public bool IsMasking { get; internal set; }
+        internal List<CurveLoop> boundaries = new List<CurveLoop>();
+
+        public IList<CurveLoop> GetBoundaries() => boundaries.ToList();
+
+        /// <summary>A region of the given type, bounded by the loops, in a view.</summary>
+        public static FilledRegion Create(Document document, ElementId typeId, ElementId viewId, IList<CurveLoop> boundaries)
+        {
+            if (!(document.GetElement(typeId) is FilledRegionType)) throw new Exceptions.ArgumentException("typeId is not a filled region type.");
+            if (!(document.GetElement(viewId) is View)) throw new Exceptions.ArgumentException("viewId is not a view.");
+            if (boundaries.Count == 0 || boundaries.Any(b => !b.Any())) throw new Exceptions.ArgumentException("The boundaries are empty.");
+            var r = (FilledRegion)document.Add(new FilledRegion());
+            r.OwnerViewId = viewId;
+            r.boundaries = boundaries.ToList();
+            r.SetTypeId(typeId);
+            return r;
+        }
+    }
+
+    /// <summary>A type of filled regions: its name and pattern colour.</summary>
+    public class FilledRegionType : ElementType
+    {
+        internal FilledRegionType() { category = BuiltInCategory.OST_DetailComponents; }
+        Color color = new Color(0, 0, 0);
+
+        public Color Color
+        {
+            get { return color; }
+            set { document?.CheckModifiable(); color = value; }
+        }
+
+        internal override object SaveExtra() => new object[] { base.SaveExtra(), color };
+
+        internal override void RestoreExtra(object state)
+        {
+            var s = (object[])state;
+            base.RestoreExtra(s[0]);
+            color = (Color)s[1];
+        }
     }
 
     public class ElementType : Element
@@ -178,6 +225,9 @@ namespace Autodesk.Revit.DB
         internal ElementId familyId = ElementId.InvalidElementId;
         internal FamilySymbol() { }
         public Family Family => document.GetElement(familyId) as Family;
+        /// <summary>Stand-in: every symbol is ready to be placed.</summary>
+        public void Activate() { }
+        public bool IsActive => true;
         public override string FamilyName => Family?.Name ?? "";
     }
 
@@ -186,6 +236,20 @@ namespace Autodesk.Revit.DB
     {
         internal FamilyType(string name) { Name = name; }
         public string Name { get; }
+
+        /// <summary>The type's value of each family parameter that has one.</summary>
+        internal readonly Dictionary<FamilyParameter, object> values = new Dictionary<FamilyParameter, object>();
+
+        public double? AsDouble(FamilyParameter familyParameter) => Value(familyParameter, StorageType.Double) as double?;
+        public int? AsInteger(FamilyParameter familyParameter) => Value(familyParameter, StorageType.Integer) as int?;
+        public string AsString(FamilyParameter familyParameter) => Value(familyParameter, StorageType.String) as string;
+        public ElementId AsElementId(FamilyParameter familyParameter) => Value(familyParameter, StorageType.ElementId) as ElementId;
+
+        object Value(FamilyParameter familyParameter, StorageType storage)
+        {
+            object v;
+            return familyParameter.StorageType == storage && values.TryGetValue(familyParameter, out v) ? v : null;
+        }
     }
 
     /// <summary>Base of the pipe, duct, cable-tray and conduit types.</summary>
@@ -197,6 +261,12 @@ namespace Autodesk.Revit.DB
     public class Family : Element
     {
         internal Family() { }
+
+        /// <summary>Stand-in: the loaded family file's parameters that no type gives a value, which its instances carry.</summary>
+        internal readonly List<FamilyParameter> instanceParameters = new List<FamilyParameter>();
+
+        /// <summary>Stand-in: kept as the model file's placement attribute; a family without one is placed on a level.</summary>
+        public FamilyPlacementType FamilyPlacementType { get; internal set; } = FamilyPlacementType.OneLevelBased;
 
         public FamilySymbolSet Symbols => new FamilySymbolSet(document.AllElements.OfType<FamilySymbol>().Where(t => t.familyId == Id));
         public Category FamilyCategory => Category;
@@ -251,9 +321,17 @@ namespace Autodesk.Revit.DB
             AddParameter("Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String, "");
         }
 
+        internal ElementId lineStyleId = ElementId.InvalidElementId;
+        /// <summary>The line style (a GraphicsStyle; the model file's lineStyle attribute).</summary>
+        public Element LineStyle
+        {
+            get { return document.GetElement(lineStyleId); }
+            set { lineStyleId = value.Id; }
+        }
+
         public Curve GeometryCurve
         {
-            get { return ((LocationCurve)location).Curve; }
+            get { Curve c = ((LocationCurve)location).Curve; c.Reference = new Reference(this); return c; }
             set { ((LocationCurve)location).Curve = value; }
         }
     }
@@ -285,6 +363,22 @@ namespace Autodesk.Revit.DB
 
     public class Wall : Element
     {
+        /// <summary>The exterior side of a straight wall: left of its location line.</summary>
+        public XYZ Orientation
+        {
+            get
+            {
+                Curve c = ((LocationCurve)location).Curve;
+                return XYZ.BasisZ.CrossProduct((c.GetEndPoint(1) - c.GetEndPoint(0)).Normalize());
+            }
+        }
+
+        /// <summary>The thickness of the wall's type.</summary>
+        public double Width => (document.GetElement(GetTypeId()) as WallType)?.Width ?? 0;
+
+        CurtainGrid curtainGrid;
+        /// <summary>The grid of a curtain wall (its type's kind is Curtain); null for other walls.</summary>
+        public CurtainGrid CurtainGrid => (document.GetElement(GetTypeId()) as WallType)?.Kind == WallKind.Curtain ? curtainGrid ?? (curtainGrid = new CurtainGrid(this)) : null;
         internal Wall()
         {
             category = BuiltInCategory.OST_Walls;
@@ -292,6 +386,13 @@ namespace Autodesk.Revit.DB
             AddParameter("Structural", BuiltInParameter.WALL_STRUCTURAL_SIGNIFICANT, StorageType.Integer, 0);
             AddParameter("Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, StorageType.String, "");
             AddParameter("Mark", BuiltInParameter.ALL_MODEL_MARK, StorageType.String, "");
+            AddParameter("Location Line", BuiltInParameter.WALL_KEY_REF_PARAM, StorageType.Integer, (int)WallLocationLine.WallCenterline);
+        }
+
+        public WallType WallType
+        {
+            get { return document.GetElement(GetTypeId()) as WallType; }
+            set { document.CheckModifiable(); SetTypeId(value.Id); }
         }
 
         public static Wall Create(Document document, Curve curve, ElementId wallTypeId, ElementId levelId, double height, double offset, bool flip, bool structural)
@@ -301,6 +402,9 @@ namespace Autodesk.Revit.DB
             wall.SetTypeId(wallTypeId);
             wall.AddParameter("Unconnected Height", BuiltInParameter.WALL_USER_HEIGHT_PARAM, StorageType.Double, height);
             wall.AddParameter("Base Offset", BuiltInParameter.WALL_BASE_OFFSET, StorageType.Double, offset);
+            wall.AddParameter("Top Constraint", BuiltInParameter.WALL_HEIGHT_TYPE, StorageType.ElementId, ElementId.InvalidElementId);
+            wall.AddParameter("Top Offset", BuiltInParameter.WALL_TOP_OFFSET, StorageType.Double, 0.0);
+            wall.AddParameter("Structural Usage", BuiltInParameter.WALL_STRUCTURAL_USAGE_PARAM, StorageType.Integer, 0);
             return wall;
         }
 

@@ -38,6 +38,13 @@ namespace Autodesk.Revit.DB
         public override bool PassesFilter(Element element) => (int)element.category == category && category != -1;
     }
 
+    public class ElementIdSetFilter : ElementFilter
+    {
+        readonly HashSet<int> ids;
+        public ElementIdSetFilter(ICollection<ElementId> idsToInclude) { ids = new HashSet<int>(idsToInclude.Select(id => id.IntegerValue)); }
+        public override bool PassesFilter(Element element) => ids.Contains(element.Id.IntegerValue);
+    }
+
     public class ElementIsElementTypeFilter : ElementFilter
     {
         readonly bool inverted;
@@ -62,7 +69,7 @@ namespace Autodesk.Revit.DB
         public override bool PassesFilter(Element element) => filters.All(f => f.PassesFilter(element));
     }
 
-    public class FilteredElementCollector : IEnumerable<Element>
+    public class FilteredElementCollector : IEnumerable<Element>, IDisposable
     {
         readonly Document document;
         readonly ElementId viewId;
@@ -101,6 +108,7 @@ namespace Autodesk.Revit.DB
 
         public IEnumerator<Element> GetEnumerator() => Elements().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        public void Dispose() { }
 
         FilteredElementCollector Where(Func<Element, bool> filter)
         {

@@ -10,6 +10,11 @@ namespace Autodesk.Revit.DB
     {
         internal Definition(string name) { Name = name; }
         public string Name { get; }
+        public BuiltInParameterGroup ParameterGroup { get; internal set; } = BuiltInParameterGroup.INVALID;
+        /// <summary>Stand-in: from the storage type; an id parameter named for a material is a Material parameter.</summary>
+        public ParameterType ParameterType { get; internal set; }
+        /// <summary>The group under its older name (ParameterGroup).</summary>
+        public BuiltInParameterGroup BuiltInParameterGroup => ParameterGroup;
     }
 
     public class InternalDefinition : Definition
@@ -25,6 +30,9 @@ namespace Autodesk.Revit.DB
         internal Parameter(Element element, string name, BuiltInParameter id, StorageType storage, object value)
         {
             Element = element; Definition = new InternalDefinition(name, id); StorageType = storage; this.value = value;
+            Definition.ParameterType = storage == StorageType.String ? ParameterType.Text : storage == StorageType.Integer ? ParameterType.Integer
+                : storage == StorageType.Double ? ParameterType.Number
+                : name.Contains("Material") || id.ToString().Contains("MATERIAL") ? ParameterType.Material : ParameterType.Invalid;
         }
 
         public Element Element { get; }
@@ -64,6 +72,16 @@ namespace Autodesk.Revit.DB
         public bool Set(int value) => Assign(StorageType.Integer, value);
         public bool Set(ElementId value) => Assign(StorageType.ElementId, value);
 
+        /// <summary>Stand-in: numbers are read in internal units (as AsValueString shows them); text and ids are refused.</summary>
+        public bool SetValueString(string valueString)
+        {
+            double d;
+            int i;
+            if (StorageType == StorageType.Double && double.TryParse(valueString, NumberStyles.Float, CultureInfo.InvariantCulture, out d)) return !IsReadOnly && Set(d);
+            if (StorageType == StorageType.Integer && int.TryParse(valueString, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) return !IsReadOnly && Set(i);
+            return false;
+        }
+
         bool Assign(StorageType storage, object v)
         {
             Element.document?.CheckModifiable();
@@ -81,6 +99,17 @@ namespace Autodesk.Revit.DB
         internal ParameterSet(IEnumerable<Parameter> parameters) { items = new List<Parameter>(parameters); }
         public int Size => items.Count;
         public bool IsEmpty => items.Count == 0;
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    /// <summary>An element's parameters by name.</summary>
+    public class ParameterMap : IEnumerable
+    {
+        readonly List<Parameter> items;
+        internal ParameterMap(IEnumerable<Parameter> parameters) { items = new List<Parameter>(parameters); }
+        public int Size => items.Count;
+        public bool Contains(string key) => items.Exists(p => p.Definition.Name == key);
+        public Parameter get_Item(string key) => items.Find(p => p.Definition.Name == key);
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 }

@@ -8,6 +8,9 @@ namespace Autodesk.Revit.DB
     {
         internal Face() { }
 
+        /// <summary>The loops of edges round the face.</summary>
+        public EdgeArrayArray EdgeLoops { get; } = new EdgeArrayArray();
+
         public SetComparisonResult Intersect(Curve curve)
         {
             throw new System.InvalidOperationException("Face.Intersect needs Revit's kernel.");
@@ -17,15 +20,44 @@ namespace Autodesk.Revit.DB
         {
             throw new System.InvalidOperationException("Face.Intersect needs Revit's kernel.");
         }
+
+        public double Area => throw new System.InvalidOperationException("Face.Area needs Revit's kernel.");
+
+        public XYZ ComputeNormal(UV point)
+        {
+            throw new System.InvalidOperationException("Face.ComputeNormal needs Revit's kernel.");
+        }
+
+        public BoundingBoxUV GetBoundingBox()
+        {
+            throw new System.InvalidOperationException("Face.GetBoundingBox needs Revit's kernel.");
+        }
     }
 
-    public class PlanarFace : Face { internal PlanarFace() { } }
+    public class BoundingBoxUV
+    {
+        internal BoundingBoxUV() { }
+        public UV Min { get; }
+        public UV Max { get; }
+    }
+
+    public class PlanarFace : Face
+    {
+        internal PlanarFace() { }
+        public XYZ FaceNormal { get; internal set; }
+        public XYZ Origin { get; internal set; }
+
+        public System.Collections.Generic.IList<CurveLoop> GetEdgesAsCurveLoops()
+        {
+            throw new System.InvalidOperationException("PlanarFace.GetEdgesAsCurveLoops needs Revit's kernel.");
+        }
+    }
 
     public class CylindricalFace : Face { internal CylindricalFace() { } }
 
     public class FaceArray : IEnumerable
     {
-        readonly List<Face> items = new List<Face>();
+        internal readonly List<Face> items = new List<Face>();
         public int Size => items.Count;
         public bool IsEmpty => items.Count == 0;
         public Face get_Item(int index) => items[index];
@@ -35,7 +67,10 @@ namespace Autodesk.Revit.DB
     public class Solid : GeometryObject
     {
         internal Solid() { }
-        public FaceArray Faces => new FaceArray();
+        internal readonly FaceArray faces = new FaceArray();
+        /// <summary>Stand-in: the faces of a prism the stand-in made (a floor's); other solids have none here.</summary>
+        public FaceArray Faces => faces;
+        public double Volume => throw new System.InvalidOperationException("Solid.Volume needs Revit's kernel.");
     }
 
     public enum BooleanOperationsType { Union, Difference, Intersect }

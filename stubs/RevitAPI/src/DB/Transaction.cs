@@ -5,7 +5,7 @@ namespace Autodesk.Revit.DB
 {
     public enum TransactionStatus { Uninitialized, Started, RolledBack, Committed, Pending, Error, Proceed }
 
-    public class Transaction : IDisposable
+    public partial class Transaction : IDisposable
     {
         readonly Document document;
         string name;
@@ -29,8 +29,11 @@ namespace Autodesk.Revit.DB
         public TransactionStatus Commit()
         {
             CheckStarted();
+            document.RegenerateCurtainGrids();
             document.openTransaction = null;
-            return status = TransactionStatus.Committed;
+            status = TransactionStatus.Committed;
+            document.Changed(snapshot);
+            return status;
         }
 
         public TransactionStatus RollBack()
