@@ -4,5 +4,6 @@ namespace Autodesk.Revit.DB
     public class DimensionType : ElementType
     {
         internal DimensionType() { }
+        public DimensionStyleType StyleType { get; internal set; }
     }
 }
