@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -63,6 +64,41 @@ namespace JALNENIA.BIM.RevitToolBox
         public void CheckAttachCurtainGrid()
         {
             m_panels = m_currentCurtainGrid.GetPanelIds().Select(id => m_doc.GetElement(id)).Where(e => e != null).ToList();
+        }
+
+        /// <summary>
+        /// 横向(U)或竖向(V)网格线的条数, 与其上现有竖梃的类型(无竖梃为 null)
+        /// </summary>
+        public MullionType GetGridMullionType(bool isUGridLine, out int lineCount)
+        {
+            lineCount = (isUGridLine ? m_currentCurtainGrid.GetUGridLineIds() : m_currentCurtainGrid.GetVGridLineIds()).Count;
+            // 横向竖梃两端等高, 竖向的不等高
+            var mullion = m_currentCurtainGrid.GetMullionIds().Select(id => m_doc.GetElement(id) as Mullion).FirstOrDefault(m => m?.LocationCurve != null
+                && (Math.Abs(m.LocationCurve.GetEndPoint(0).Z - m.LocationCurve.GetEndPoint(1).Z) < 1e-9) == isUGridLine);
+            return mullion == null ? null : m_doc.GetElement(mullion.GetTypeId()) as MullionType;
+        }
+
+        /// <summary>
+        /// 去掉原有竖梃, 横向网格线加 xType、竖向网格线加 yType 的竖梃(类型为空则不加)
+        /// </summary>
+        public EnumRvtResult SetRevitMullions(MullionType xType, MullionType yType)
+        {
+            return LZTransactionUtil.SetTransaction("竖梃设计", m_doc, (int)TransactionType.creatGridLine, () =>
+            {
+                var old = m_currentCurtainGrid.GetMullionIds();
+                if (old.Count > 0)
+                {
+                    m_doc.Delete(old);
+                }
+                foreach (var line in m_currentCurtainGrid.GetUGridLineIds().Select(id => (CurtainGridLine)m_doc.GetElement(id)).Where(l => xType != null))
+                {
+                    line.AddMullions(line.FullCurve, xType, false);
+                }
+                foreach (var line in m_currentCurtainGrid.GetVGridLineIds().Select(id => (CurtainGridLine)m_doc.GetElement(id)).Where(l => yType != null))
+                {
+                    line.AddMullions(line.FullCurve, yType, false);
+                }
+            });
         }
 
         /// <summary>

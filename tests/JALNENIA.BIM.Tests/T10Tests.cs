@@ -19,7 +19,7 @@ namespace JALNENIA.BIM.Tests
         static string P(string name, string type, object value, string bip) =>
             "<param name=\"" + name + "\" bip=\"" + bip + "\" type=\"" + type + "\" value=\"" + value + "\"/>";
 
-        /// <summary>A curtain wall 20 (30 ft along +X, 12 ft high) of type 10 on level 1, a mullion family 30 with type 31 and the
+        /// <summary>A curtain wall 20 (30 ft along +X, 12 ft high) of type 10 on level 1, a mullion family 30 with types 31 and 32 and the
         /// curtain wall family 40 with panel types 41 and 42.</summary>
         static Document Open()
         {
@@ -32,6 +32,7 @@ namespace JALNENIA.BIM.Tests
                 P("Unconnected Height", "Double", 12, "WALL_USER_HEIGHT_PARAM") + "</element>" +
                 "<element id=\"30\" class=\"Family\" name=\"Rectangular Mullion\" category=\"OST_CurtainWallMullions\"/>" +
                 "<element id=\"31\" class=\"MullionType\" name=\"50x150\" category=\"OST_CurtainWallMullions\" familyId=\"30\"/>" +
+                "<element id=\"32\" class=\"MullionType\" name=\"25x100\" category=\"OST_CurtainWallMullions\" familyId=\"30\"/>" +
                 "<element id=\"40\" class=\"Family\" name=\"Curtain Wall\" category=\"OST_CurtainWallPanels\"/>" +
                 "<element id=\"41\" class=\"PanelType\" name=\"Glazed\" category=\"OST_CurtainWallPanels\" familyId=\"40\"/>" +
                 "<element id=\"42\" class=\"PanelType\" name=\"Solid\" category=\"OST_CurtainWallPanels\" familyId=\"40\"/>" +
@@ -156,6 +157,35 @@ namespace JALNENIA.BIM.Tests
                 Assert.Empty(grid.GetVGridLineIds());
                 Assert.Single(grid.GetPanelIds());
             });
+        }
+
+        [Fact]
+        public void TheMullionWindowListsTheLinesAndPutsTheChosenTypesOnThem()
+        {
+            var doc = Open();
+            var grid = ((Wall)doc.GetElement(new ElementId(20))).CurtainGrid;
+            string listed = null;
+            Design(doc, f =>
+            {
+                Click(f, "btnAddGrid");
+                ClickAt(f, 0.3, 6);
+                Click(f, "btnAddGrid");
+                ClickAt(f, 15, 0.3);
+                AddIns.Answer<DesignMullionForm>(m =>
+                {
+                    listed = Find<Label>(m, "lbHorizo").Text;
+                    Find<GroupCombo>(m, "grpcmbXMullionType").CmbSubItem.SelectedItem = Find<GroupCombo>(m, "grpcmbXMullionType").CmbSubItem.Items.Cast<ExGroupComboItem>().First(i => i.Name == "25x100");
+                    Find<Button>(m, "btnApply").PerformClick();
+                    Find<Button>(m, "btnExit").PerformClick();
+                });
+                Click(f, "btnDesignMillion");
+            });
+            Assert.Contains("1", listed);
+            var mullions = grid.GetMullionIds().Select(id => (Mullion)doc.GetElement(id)).ToList();
+            Assert.Equal(2, mullions.Count);
+            // the horizontal (U) line takes the X type, the vertical (V) one the Y type
+            Assert.Equal(32, mullions.Single(m => Math.Abs(m.LocationCurve.GetEndPoint(0).Z - m.LocationCurve.GetEndPoint(1).Z) < 1e-9).GetTypeId().IntegerValue);
+            Assert.Equal(31, mullions.Single(m => m.LocationCurve.GetEndPoint(0).Z != m.LocationCurve.GetEndPoint(1).Z).GetTypeId().IntegerValue);
         }
 
         static SegmentLine2D Seg(float x1, float y1, float x2, float y2) => new SegmentLine2D(new PointF(x1, y1), new PointF(x2, y2));
