@@ -156,10 +156,6 @@ namespace JALNENIA.BIM.RevitToolBox
             {
                 combo.SetDataAdapter(new GroupComboDataAdapter(infos));
             }
-            if (m_operateCurtainData == null)
-            {
-                return;
-            }
             // 列出幕墙的网格线数与其现有竖梃类型
             int uCount, vCount;
             MullionType xType = m_operateCurtainData.GetGridMullionType(true, out uCount);
