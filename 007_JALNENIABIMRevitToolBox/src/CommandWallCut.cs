@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
@@ -59,6 +60,10 @@ namespace JALNENIA.BIM.RevitToolBox
         /// <returns>结果</returns>
         public override Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
+            m_uiDoc = commandData.Application.ActiveUIDocument;
+            m_doc = m_uiDoc.Document;
+            m_selection = m_uiDoc.Selection;
+            m_application = commandData.Application.Application;
             // Opens the form when UI is shown; otherwise cuts using the form's current values.
             return this.WallCut();
         }
@@ -83,6 +88,20 @@ namespace JALNENIA.BIM.RevitToolBox
                 else
                 {
                     m_wallCutForm.Show();
+                }
+
+                // The walls are picked while the form stays open; they are then cut by the mode chosen on it.
+                try
+                {
+                    m_wallList = m_selection.PickObjects(ObjectType.Element, "选择要切割的墙")
+                        .Select(r => m_doc.GetElement(r) as Wall).Where(w => w != null).ToList();
+                    m_wallCutForm.WallList = m_wallList;
+                    LZWallCut wallCut = new LZWallCut(m_uiDoc);
+                    if (!wallCut.WallCut(m_wallList, m_wallCutForm.OutlineNum, m_wallCutForm))
+                        LogManager.PushLogToUILogger(wallCut.ErrorMessage);
+                }
+                catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+                {
                 }
 
                 LogManager.CurrentLogHead = LogManager.PopInternalLogHead();

@@ -36,6 +36,22 @@ namespace JALNENIA.BIM.RevitToolBox
         /// 按钮提示
         /// </summary>
         private string[] m_tips;
+        /// <summary>
+        /// 按钮圆角半径
+        /// </summary>
+        private ushort m_cornerRadius;
+        /// <summary>
+        /// 第一个按钮的图象在ImageList中的索引
+        /// </summary>
+        private int m_imageIndex;
+        /// <summary>
+        /// 按钮文字颜色
+        /// </summary>
+        private Color m_textColor;
+        /// <summary>
+        /// 按钮文字在按钮上的位置
+        /// </summary>
+        private Point m_textCoord;
 
         //保存了水平栏里面所有的按钮
         System.Collections.Generic.List<ImgButton> m_buttonList = new System.Collections.Generic.List<ImgButton>();
@@ -62,6 +78,51 @@ namespace JALNENIA.BIM.RevitToolBox
             // Each setter rebuilds every button through SetButtons. Setting several properties in
             // a row rebuilds the row once per property.
             set { m_buttonCount = value; SetButtons(); }
+        }
+
+        /// <summary>
+        /// 按钮数目（同ButtonCount）
+        /// </summary>
+        public int ItemCount
+        {
+            get { return ButtonCount; }
+            set { ButtonCount = value; }
+        }
+
+        /// <summary>
+        /// 按钮圆角半径，0为直角
+        /// </summary>
+        public ushort CornerRadius
+        {
+            get { return m_cornerRadius; }
+            set { m_cornerRadius = value; SetButtons(); }
+        }
+
+        /// <summary>
+        /// 第一个按钮的图象在ImageList中的索引，后面的按钮依次取下一个
+        /// </summary>
+        public int ImageIndex
+        {
+            get { return m_imageIndex; }
+            set { m_imageIndex = value; SetButtons(); }
+        }
+
+        /// <summary>
+        /// 按钮文字（按钮序号）的颜色；未设置时按钮不显示文字
+        /// </summary>
+        public Color TextColor
+        {
+            get { return m_textColor; }
+            set { m_textColor = value; SetButtons(); }
+        }
+
+        /// <summary>
+        /// 按钮文字（按钮序号）左上角在按钮上的位置
+        /// </summary>
+        public Point TextCoord
+        {
+            get { return m_textCoord; }
+            set { m_textCoord = value; SetButtons(); }
         }
 
         /// <summary>
@@ -184,7 +245,7 @@ namespace JALNENIA.BIM.RevitToolBox
                             ImgButton clicked = (ImgButton)sender;
                             SelectNo = clicked.Index;
                             OnClick(
-                                new ImageListButtonEventArgs((int)clicked.Tag, clicked));
+                                new ImageListButtonEventArgs((int)clicked.Tag, clicked, clicked.Text));
                         }
                     );
 
@@ -203,9 +264,16 @@ namespace JALNENIA.BIM.RevitToolBox
                 // Buttons sit edge to edge with no gap. At size 32 the lefts are 8, 40, 72 and so
                 // on.
                 btn.Left = left + i * m_buttonSize;
+                // Once a TextColor is given, a button's text is its position, drawn from TextCoord in that colour.
+                btn.Text = m_textColor.IsEmpty ? "" : i.ToString();
+                btn.ForeColor = m_textColor;
+                btn.TextAlign = ContentAlignment.TopLeft;
+                btn.Padding = new Padding(m_textCoord.X, m_textCoord.Y, 0, 0);
+                if (m_cornerRadius > 0)
+                    btn.Region = RoundRegion(m_buttonSize, m_cornerRadius);
                 if (m_imageList != null)
                 {
-                    btn.Image = m_imageList.Images[i];
+                    btn.Image = m_imageList.Images[m_imageIndex + i];
                 }
                 else
                 {
@@ -232,6 +300,22 @@ namespace JALNENIA.BIM.RevitToolBox
         }
 
         /// <summary>
+        /// 边长为size、圆角半径为radius的按钮区域
+        /// </summary>
+        private static Region RoundRegion(int size, int radius)
+        {
+            int d = Math.Min(radius * 2, size);
+            var path = new System.Drawing.Drawing2D.GraphicsPath();
+            if (d <= 0) return new Region(path);
+            path.AddArc(0, 0, d, d, 180, 90);
+            path.AddArc(size - d, 0, d, d, 270, 90);
+            path.AddArc(size - d, size - d, d, d, 0, 90);
+            path.AddArc(0, size - d, d, d, 90, 90);
+            path.CloseFigure();
+            return new Region(path);
+        }
+
+        /// <summary>
         /// 取消选中，返回本控件
         /// </summary>
         public ImageListButton GenNoSelect()
@@ -247,7 +331,7 @@ namespace JALNENIA.BIM.RevitToolBox
         {
             if (m_buttonList.Count == 0) return;
             SelectNo = 0;
-            OnClick(new ImageListButtonEventArgs(0, m_buttonList[0]));
+            OnClick(new ImageListButtonEventArgs(0, m_buttonList[0], m_buttonList[0].Text));
         }
 
         /// <summary>
@@ -441,6 +525,7 @@ namespace JALNENIA.BIM.RevitToolBox
         #region 1 成员变量
         private int m_index;
         private Button m_button;
+        private string m_text;
         #endregion
 
         #region 2 属性
@@ -473,9 +558,33 @@ namespace JALNENIA.BIM.RevitToolBox
                 m_button = value;
             }
         }
+
+        /// <summary>
+        /// 按钮的文字
+        /// </summary>
+        public string Text
+        {
+            get
+            {
+                return m_text;
+            }
+            private set
+            {
+                m_text = value;
+            }
+        }
         #endregion
 
         #region 3 构造函数
+        /// <summary>
+        /// 传入按钮索引、按钮和按钮的文字
+        /// </summary>
+        public ImageListButtonEventArgs(int index, System.Windows.Forms.Button button, string text)
+            : this(index, button)
+        {
+            this.Text = text;
+        }
+
         /// <summary>
         /// 传入按钮索引
         /// </summary>

@@ -120,6 +120,27 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
+        public void WallCutTakesOutThePieceBetweenTwoPointsInTheModeChosenOnTheForm()
+        {
+            var host = Start(Model(Wall(10, 0, 0, 20, 0)), 10);
+            PickQueue.Enqueue(new XYZ(12, 1, 0));
+            PickQueue.Enqueue(new XYZ(5, -1, 0));
+            // The second button of the open form is the two-point cut.
+            Answer("墙切割", form => form.Controls.OfType<JALNENIA.BIM.RevitToolBox.ImageListButton>().Single()[1].PerformClick());
+            try
+            {
+                Assert.Equal(Result.Succeeded, host.Run("CommandWallCut"));
+                var lines = All<Wall>(host.Document()).Select(w => (Line)((LocationCurve)w.Location).Curve)
+                    .Select(l => new[] { l.GetEndPoint(0).X, l.GetEndPoint(1).X }).OrderBy(x => x[0]).ToList();
+                Assert.Equal(new[] { new[] { 0.0, 5.0 }, new[] { 12.0, 20.0 } }, lines);
+            }
+            finally
+            {
+                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Text == "墙切割").ToList()) form.Close();
+            }
+        }
+
+        [Fact]
         public void SplitWallWindowTellsWhetherAnyLevelIsChosen()
         {
             var host = Start(Model(""));

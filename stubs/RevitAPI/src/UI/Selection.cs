@@ -122,8 +122,11 @@ namespace Autodesk.Revit.UI.Selection
 
         public IList<Reference> PickObjects(ObjectType objectType) => PickObjects(objectType, "");
 
-        public IList<Reference> PickObjects(ObjectType objectType, string statusPrompt) =>
-            PickQueue.NextElements().Select(id => new Reference(id, null)).ToList();
+        public IList<Reference> PickObjects(ObjectType objectType, string statusPrompt)
+        {
+            System.Windows.Forms.Application.DoEvents();
+            return PickQueue.NextElements().Select(id => new Reference(id, null)).ToList();
+        }
 
         public XYZ PickPoint() => PickPoint("");
 
