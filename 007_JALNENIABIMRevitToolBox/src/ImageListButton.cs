@@ -23,7 +23,7 @@ namespace JALNENIA.BIM.RevitToolBox
         /// <summary>
         /// 按钮大小
         /// </summary>
-        private int m_buttonSize;
+        private int m_buttonSize = 32;
         /// <summary>
         /// 按钮样式
         /// </summary>

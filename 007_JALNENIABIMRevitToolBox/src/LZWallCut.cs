@@ -76,7 +76,7 @@ namespace JALNENIA.BIM.RevitToolBox
                         points.Add(line.Project(m_uiDoc.Selection.PickPoint("选择切割点")).XYZPoint);
                     points.Sort((a, b) => a.DistanceTo(start).CompareTo(b.DistanceTo(start)));
                     if (points[0].DistanceTo(start) < tolerance || points[pointCount - 1].DistanceTo(end) < tolerance ||
-                        points[pointCount - 1].DistanceTo(points[0]) < tolerance && pointCount == 2)
+                        (pointCount == 2 && points[1].DistanceTo(points[0]) < tolerance))
                     {
                         ErrorMessage = "切割点不在墙 " + wall.Id + " 上";
                         ErrorType = 1;

@@ -141,6 +141,7 @@ namespace JALNENIA.BIM.RevitToolBox.WallCut
             this.ilbCutMode.Text = null;
             this.ilbCutMode.TextColor = System.Drawing.SystemColors.ControlText;
             this.ilbCutMode.TextCoord = new System.Drawing.Point(18, 8);
+            this.ilbCutMode.ImageList = this.iglSelectType;
             this.ilbCutMode.ImageIndex = 1;
             this.ilbCutMode.ItemCount = 2;
             // 
