@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 
 using Autodesk.Revit.DB;
@@ -62,11 +63,21 @@ namespace JALNENIA.BIM.RevitCommonLib
             Clearance = UnitConvertHelper.MmToFeet(50);
         }
 
+        /// <summary>
+        /// 批量开洞：开洞逻辑绑定到文档
+        /// </summary>
+        public PunchBusinessLogic(Document doc) : this()
+        {
+            m_document = doc;
+        }
+
+        private readonly Document m_document;
+
         public UIDocument UiDocument { get; set; }
 
         public Document ActiveDoc
         {
-            get { return UiDocument.Document; }
+            get { return UiDocument == null ? m_document : UiDocument.Document; }
         }
 
         /// <summary>
@@ -382,6 +393,107 @@ namespace JALNENIA.BIM.RevitCommonLib
                 ActiveDoc.Delete(existing);
                 trans.Commit();
             }
+        }
+
+        /// <summary>
+        /// 一次开洞的事务记录：ID为所开洞口
+        /// </summary>
+        public class TransNumber
+        {
+            public ElementId ID { get; set; }
+        }
+
+        /// <summary>
+        /// 破洞报告的全部记录：每行一个洞口，MEPPunchA_ID、构件ID(被开洞的墙或楼板)、
+        /// 洞口中心X、Y、Z及宽、高(毫米)
+        /// </summary>
+        public DataTable ReportDataTable { get; private set; }
+
+        /// <summary>
+        /// 报告与模型的差集：构件在模型中不存在的记录
+        /// </summary>
+        public DataTable JoinDataTable { get; private set; }
+
+        /// <summary>
+        /// 尚未开洞的记录
+        /// </summary>
+        public DataTable NotJoinDataTable { get; private set; }
+
+        private readonly HashSet<string> m_punchedIds = new HashSet<string>();
+
+        /// <summary>
+        /// 读取破洞报告(XML)；无法解析或缺少MEPPunchA_ID、构件ID列时返回false
+        /// </summary>
+        public bool ReadReport(string path)
+        {
+            var report = new DataSet();
+            try
+            {
+                report.ReadXml(path);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+
+            if (report.Tables.Count == 0 || !report.Tables[0].Columns.Contains("MEPPunchA_ID") || !report.Tables[0].Columns.Contains("构件ID"))
+            {
+                return false;
+            }
+
+            ReportDataTable = report.Tables[0];
+            JoinDataTable = ReportDataTable.Clone();
+            NotJoinDataTable = ReportDataTable.Clone();
+            foreach (DataRow row in ReportDataTable.Rows)
+            {
+                int id;
+                if (!int.TryParse(row["构件ID"].ToString(), out id) || ActiveDoc.GetElement(new ElementId(id)) == null)
+                {
+                    JoinDataTable.ImportRow(row);
+                }
+
+                if (!m_punchedIds.Contains(row["MEPPunchA_ID"].ToString()))
+                {
+                    NotJoinDataTable.ImportRow(row);
+                }
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// 按报告记录在各自构件上开矩形洞(一个事务)，返回每个洞口的事务记录和说明
+        /// </summary>
+        public List<Tuple<TransNumber, string>> ExecBatchPunch(IList<DataRow> rows)
+        {
+            var result = new List<Tuple<TransNumber, string>>();
+            using (var trans = new Transaction(ActiveDoc, "批量开洞"))
+            {
+                trans.Start();
+                foreach (var row in rows)
+                {
+                    var host = ActiveDoc.GetElement(new ElementId(int.Parse(row["构件ID"].ToString())));
+                    var wallLine = host is Wall ? AecModel.StructElementHelper.GetLoc.GetCurve(host) as Line : null;
+                    var crossing = new Crossing
+                    {
+                        Host = host,
+                        Point = new XYZ(Mm(row, "X"), Mm(row, "Y"), Mm(row, "Z")),
+                        Normal = wallLine == null ? XYZ.BasisZ : wallLine.Direction.CrossProduct(XYZ.BasisZ).Normalize()
+                    };
+                    var opening = NewOpening(crossing, OpeningShape.Rectangle, 0, Mm(row, "宽"), Mm(row, "高"));
+                    m_punchedIds.Add(row["MEPPunchA_ID"].ToString());
+                    result.Add(Tuple.Create(new TransNumber { ID = opening.Id }, string.Format("洞口{0}：构件{1}已开洞", row["MEPPunchA_ID"], host.Id.IntegerValue)));
+                }
+
+                trans.Commit();
+            }
+
+            return result;
+        }
+
+        private static double Mm(DataRow row, string column)
+        {
+            return UnitConvertHelper.MmToFeet(double.Parse(row[column].ToString(), System.Globalization.CultureInfo.InvariantCulture));
         }
     }
 }

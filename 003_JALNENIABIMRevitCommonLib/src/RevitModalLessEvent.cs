@@ -133,6 +133,20 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
 
         /// <summary>
+        /// 视图中是否有窗体临时隔离显示的构件
+        /// </summary>
+        public bool show { get; set; }
+
+        /// <summary>
+        /// 重置视图：取消窗体所做的临时隔离
+        /// </summary>
+        public void SetRe(View view)
+        {
+            view.DisableTemporaryViewMode(TemporaryViewMode.TemporaryHideIsolate);
+            show = false;
+        }
+
+        /// <summary>
         /// 非模态窗体的操作结果：窗体关闭时置为true
         /// </summary>
         public bool OperationResult { get; set; }

@@ -28,7 +28,7 @@ namespace JALNENIA.BIM.RevitToolBox
 
 		private Document                      m_doc;
 		private UIDocument                    m_uiDoc;
-		private ShrinkHelper                  m_shrinkHelper;
+		private JALNENIA.BIM.RevitCommonLib.ShrinkHelper m_shrinkHelper;
 
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Label       lbCheckReport;
@@ -400,6 +400,30 @@ namespace JALNENIA.BIM.RevitToolBox
 			{
 				rdInterface.ExceptionBox(ex);
 				this.Close();
+			}
+		}
+
+		/// <summary>
+		/// 全选、全不选按钮事件：设置预览表中每个洞口的选择
+		/// </summary>
+		private void btnSelectAll_Click(object sender, EventArgs e) => SetAllChecked(true);
+
+		private void btnSelectNull_Click(object sender, EventArgs e) => SetAllChecked(false);
+
+		private void SetAllChecked(bool value)
+		{
+			foreach (SourceGrid.Grid grid in displayGrid.Controls.OfType<SourceGrid.Grid>())
+			{
+				if (grid.DataSource is DevAge.ComponentModel.BoundDataView dataSource)
+				{
+					foreach (DataRow dr in dataSource.DataSource.Rows)
+					{
+						dr["checked"] = value;
+					}
+
+					// 重新绑定，刷新显示
+					grid.DataSource = dataSource;
+				}
 			}
 		}
 

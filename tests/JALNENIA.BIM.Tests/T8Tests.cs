@@ -241,5 +241,27 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal("该定位方式需点选轴线", message);
             Assert.Empty(Placed(host));
         }
+
+        [Fact]
+        public void BatchJoinPunchesTheReportsOpeningsOncePerPunchAndReportsTheMissingElements()
+        {
+            // Nothing opens the screen: it is opened here on the host's document. Punch 1 is listed twice; punch 2's element 999 is not in the model.
+            var host = AddIns.Start(Model());
+            var uiDoc = host.UIApplication.ActiveUIDocument;
+            string report = Path.Combine(Path.GetTempPath(), "t8-report-" + Guid.NewGuid() + ".xml");
+            string row = "<Punch><MEPPunchA_ID>{0}</MEPPunchA_ID><构件ID>{1}</构件ID><X>3048</X><Y>0</Y><Z>1524</Z><宽>609.6</宽><高>609.6</高></Punch>";
+            File.WriteAllText(report, "<PunchReport>" + string.Format(row, 1, 11) + string.Format(row, 1, 11) + string.Format(row, 2, 999) + "</PunchReport>");
+            var form = new FormBatchJoin(uiDoc) { ModalLessEvent = new JALNENIA.BIM.RevitCommonLib.RevitModalLessEvent(uiDoc) };
+            form.Show();
+            Control<TextBox>(form, "tbFilePath").Text = report;
+            Control<Button>(form, "btnCheckReport").PerformClick();
+            Assert.Equal(new[] { "洞口2：构件999在模型中不存在" }, Control<ListBox>(form, "lbJoinInfo").Items.Cast<string>());
+            Control<Button>(form, "btnJoin").PerformClick();
+            Assert.True(form.IsDisposed);
+            var opening = new FilteredElementCollector(host.Document()).OfClass(typeof(Opening)).Cast<Opening>().Single();
+            Assert.Equal(11, opening.Host.Id.IntegerValue);
+            Assert.True(opening.BoundaryRect[0].IsAlmostEqualTo(new XYZ(9, 0, 4)));
+            Assert.True(opening.BoundaryRect[1].IsAlmostEqualTo(new XYZ(11, 0, 6)));
+        }
     }
 }

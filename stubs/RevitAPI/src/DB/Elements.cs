@@ -80,6 +80,8 @@ namespace Autodesk.Revit.DB
         /// <summary>Stand-in: temporary isolation is kept on the view, outside the document's undo.</summary>
         public void IsolateElementsTemporary(ICollection<ElementId> elementIds) => isolated = new HashSet<ElementId>(elementIds);
 
+        public void DisableTemporaryViewMode(TemporaryViewMode mode) { if (mode == TemporaryViewMode.TemporaryHideIsolate) isolated = null; }
+
         public bool IsElementVisibleInTemporaryViewMode(TemporaryViewMode mode, ElementId elementId) =>
             mode != TemporaryViewMode.TemporaryHideIsolate || isolated == null || isolated.Contains(elementId);
 

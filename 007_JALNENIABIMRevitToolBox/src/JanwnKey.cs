@@ -1,0 +1,12 @@
+namespace JALNENIA.BIM.RevitToolBox
+{
+    /// <summary>
+    /// 窗口结果缓存的键：窗口类型和事务ID
+    /// </summary>
+    public struct JanwnKey
+    {
+        public JanwnType janwnType;
+
+        public int traId;
+    }
+}
