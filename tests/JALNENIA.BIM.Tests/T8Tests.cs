@@ -248,6 +248,7 @@ namespace JALNENIA.BIM.Tests
             // Nothing opens the screen: it is opened here on the host's document. Punch 1 is listed twice; punch 2's element 999 is not in the model.
             var host = AddIns.Start(Model());
             var uiDoc = host.UIApplication.ActiveUIDocument;
+            JALNENIA.BIM.RevitCommonLib.Tool.SingletonToolForAddIn.ModExFunc.SgtUiapp = host.UIApplication;
             string report = Path.Combine(Path.GetTempPath(), "t8-report-" + Guid.NewGuid() + ".xml");
             string row = "<Punch><MEPPunchA_ID>{0}</MEPPunchA_ID><构件ID>{1}</构件ID><X>3048</X><Y>0</Y><Z>1524</Z><宽>609.6</宽><高>609.6</高></Punch>";
             File.WriteAllText(report, "<PunchReport>" + string.Format(row, 1, 11) + string.Format(row, 1, 11) + string.Format(row, 2, 999) + "</PunchReport>");
@@ -256,6 +257,22 @@ namespace JALNENIA.BIM.Tests
             Control<TextBox>(form, "tbFilePath").Text = report;
             Control<Button>(form, "btnCheckReport").PerformClick();
             Assert.Equal(new[] { "洞口2：构件999在模型中不存在" }, Control<ListBox>(form, "lbJoinInfo").Items.Cast<string>());
+            // 全不选: the join is refused with a message and the window stays; 全选 checks them again.
+            string refused = null;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (o, e) =>
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("MessageBox"));
+                refused = box?.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(box) as string;
+                box?.Close();
+            };
+            timer.Start();
+            Control<Button>(form, "btnSelectNull").PerformClick();
+            Control<Button>(form, "btnJoin").PerformClick();
+            timer.Dispose();
+            Assert.Equal("没有选择任何行，操作已经取消", refused);
+            Assert.False(form.IsDisposed);
+            Control<Button>(form, "btnSelectAll").PerformClick();
             Control<Button>(form, "btnJoin").PerformClick();
             Assert.True(form.IsDisposed);
             var opening = new FilteredElementCollector(host.Document()).OfClass(typeof(Opening)).Cast<Opening>().Single();
