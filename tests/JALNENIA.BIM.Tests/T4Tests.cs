@@ -61,10 +61,10 @@ namespace JALNENIA.BIM.Tests
                 .Invoke(owner, args);
 
         /// <summary>Answers the form of that title once it shows (a person at the screen); returns its text.</summary>
-        static Func<string> Answer(string title, Action<Form> action)
+        static Func<string> Answer(string title, Action<Form> action, int interval = 50)
         {
             string text = null;
-            var timer = new Timer { Interval = 50 };
+            var timer = new Timer { Interval = interval };
             timer.Tick += (s, e) =>
             {
                 var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == title);
@@ -125,8 +125,9 @@ namespace JALNENIA.BIM.Tests
             var host = Start(Model(Wall(10, 0, 0, 20, 0)), 10);
             PickQueue.Enqueue(new XYZ(12, 1, 0));
             PickQueue.Enqueue(new XYZ(5, -1, 0));
-            // The second button of the open form is the two-point cut.
-            Answer("墙切割", form => form.Controls.OfType<JALNENIA.BIM.RevitToolBox.ImageListButton>().Single()[1].PerformClick());
+            // The second button of the open form is the two-point cut, clicked while the wall pick waits (the pick lets
+            // the open windows have their turn once, so the answer is due at once).
+            Answer("墙切割", form => form.Controls.OfType<JALNENIA.BIM.RevitToolBox.ImageListButton>().Single()[1].PerformClick(), 1);
             try
             {
                 Assert.Equal(Result.Succeeded, host.Run("CommandWallCut"));
