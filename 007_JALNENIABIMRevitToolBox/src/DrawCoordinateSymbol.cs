@@ -136,6 +136,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 case DrawCoordinateSymbolType.CoorDination:
                     //选择拾取基点2下方的一点
                     m_Point2 = m_UiDoc.Selection.PickPoint("拾取基点2下方点");
+                    m_OldPoint2 = m_Point2;
                     //选择拾取扩展基点位置
                     m_Point1 = m_UiDoc.Selection.PickPoint("拾取扩展基点位置点");
 
@@ -160,9 +161,8 @@ namespace JALNENIA.BIM.RevitToolBox
                         if (element.Name == "细虚线")
                         {
                             GraphicsStyle stylelight = element as GraphicsStyle;
-                            // m_OldPoint2 is never assigned in this class, so CreateBound receives
-                            // null here and throws. The same applies to the other cases that use
-                            // it.
+                            // The line runs from the base point to the extension point's X.
+                            // The other cases read m_OldPoint2 without picking it in this run.
                             Autodesk.Revit.DB.Line cLine = Autodesk.Revit.DB.Line.CreateBound(this.m_OldPoint2, new XYZ(this.m_Point1.X, this.m_OldPoint2.Y, this.m_OldPoint2.Z));
 
                             //绘制坐标（X绘制）

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System.Windows.Forms;
@@ -113,6 +114,54 @@ namespace JALNENIA.BIM.RevitToolBox.DrawSysmbol
 
         }
 
+
+        /// <summary>
+        /// 以当前文档的引用符号与文字类型打开对话框
+        /// </summary>
+        public DrawCoordinateSymbolForm(UIApplication uiApp)
+            : this(new FilteredElementCollector(uiApp.ActiveUIDocument.Document).OfClass(typeof(ElementType)).Cast<ElementType>().Where(t => t.Name.EndsWith("号线头箭")).ToList(),
+                   new FilteredElementCollector(uiApp.ActiveUIDocument.Document).OfClass(typeof(TextNoteType)).Cast<TextNoteType>().ToList())
+        {
+        }
+
+        //选中测量或设计坐标时绘制坐标标记
+        public bool IsLocator
+        {
+            get { return this.IsSurCoord || this.IsConStrCoord; }
+        }
+
+        //对话框不选盘，0为不放置
+        public int TypeOfCir
+        {
+            get { return 0; }
+        }
+
+        public DrawCoordinateSymbolType TypeOfChoice
+        {
+            get { return DrawCoordinateSymbolType.CoorDination; }
+        }
+
+        //拾取点的X值（英尺）
+        public double X { get; set; }
+
+        public TextNoteType TextNoteTypeChoice
+        {
+            get { return this.cmbWordType.SelectedItem as TextNoteType; }
+        }
+
+        //测量坐标标X，设计坐标标A
+        public string XAxiosTipText
+        {
+            get { return this.IsSurCoord ? "X={0}" : "A={0}"; }
+        }
+
+        //X值按米和所选精度
+        public string XDesignation
+        {
+            get { return (this.X * 304.8 / 1000).ToString("F" + this.SymbolPrecision); }
+        }
+
+        public List<ElementId> listEleId { get; set; }
 
         //加载 插入测量符号信息 对话框
         private void DrawSysmbol3Form_Load(object sender, EventArgs e)

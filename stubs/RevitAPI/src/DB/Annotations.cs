@@ -123,6 +123,15 @@ namespace Autodesk.Revit.DB
             return t;
         }
 
+        /// <summary>A note with the options' type and alignments. Stand-in: the rotation is not kept.</summary>
+        public static TextNote Create(Document document, ElementId viewId, XYZ position, string text, TextNoteOptions options)
+        {
+            var t = Create(document, viewId, position, text, options.TypeId);
+            t.horizontal = options.HorizontalAlignment;
+            t.vertical = options.VerticalAlignment;
+            return t;
+        }
+
         /// <summary>A note of the given width with the options' type and alignments. Stand-in: the rotation is not kept.</summary>
         public static TextNote Create(Document document, ElementId viewId, XYZ position, double width, string text, TextNoteOptions options)
         {
