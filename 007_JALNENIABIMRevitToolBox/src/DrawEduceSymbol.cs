@@ -120,6 +120,7 @@ namespace JALNENIA.BIM.RevitToolBox
             try
             {
                 m_Point1 = m_UiDoc.Selection.PickPoint("请拾取第一点：");
+                m_Point2 = m_Point3 = m_UiDoc.Selection.PickPoint("请拾取第二点：");
                 
                 TextNote[] textNotes = CreatetSymbol();
                 
@@ -322,8 +323,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 ElementId id = this.m_ListArrowHead[0].Id;
                 IEnumerable<ElementType> enumerator = this.m_ListArrowHead;
                 
-                // m_Point2 is never assigned in this class, so reading its X here throws
-                // NullReferenceException and CreatetSymbol returns null.
+                // The second picked point sets the side of the second note.
                 int fuHao = GetFuHao(note1.Coord.X, note1.Coord.Y, m_Point2.X);
 
                 ///windows层中的箭头类型
@@ -365,6 +365,30 @@ namespace JALNENIA.BIM.RevitToolBox
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        /// 将向量投影到过拾取点的水平面上
+        /// </summary>
+        private XYZ ConvertPointOnPlane(XYZ vector, XYZ pickPoint)
+        {
+            return new XYZ(vector.X, vector.Y, 0);
+        }
+
+        /// <summary>
+        /// 两点连线的斜率
+        /// </summary>
+        private double GetSlop(XYZ start, XYZ end)
+        {
+            return (end.Y - start.Y) / (end.X - start.X);
+        }
+
+        /// <summary>
+        /// 文字的长度（汉字按两个字符计）
+        /// </summary>
+        private int GetLengthNum(string text)
+        {
+            return text.Sum(c => c > 255 ? 2 : 1);
         }
     }
 }

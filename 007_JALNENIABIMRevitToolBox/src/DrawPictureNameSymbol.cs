@@ -174,6 +174,17 @@ namespace JALNENIA.BIM.RevitToolBox
         }
 
         /// <summary>
+        /// 查找图纸类型对应的图框族实例，找不到时tblId为InvalidElementId
+        /// </summary>
+        private bool FindTitleBlockFamilyInstanceByForTyeId(ElementId forTyeId, out ElementId tblId)
+        {
+            FamilyInstance titleBlock = new FilteredElementCollector(this.m_Doc).OfCategory(BuiltInCategory.OST_TitleBlocks).OfClass(typeof(FamilyInstance))
+                .Cast<FamilyInstance>().FirstOrDefault(fi => fi.GetTypeId() == forTyeId);
+            tblId = titleBlock == null ? ElementId.InvalidElementId : titleBlock.Id;
+            return titleBlock != null;
+        }
+
+        /// <summary>
         /// 创建图纸中的名称符号
         /// </summary>
         /// <returns></returns>

@@ -55,7 +55,18 @@ namespace Autodesk.Revit.DB
         double width;
         List<Leader> leaders = new List<Leader>();
 
-        public string Text => LookupParameter("Text").AsString();
+        public string Text
+        {
+            get { return LookupParameter("Text").AsString(); }
+            set { document.CheckModifiable(); LookupParameter("Text").Set(value); }
+        }
+
+        /// <summary>Old API member: the note's type.</summary>
+        public TextNoteType Symbol
+        {
+            get { return (TextNoteType)document.GetElement(GetTypeId()); }
+            set { document.CheckModifiable(); SetTypeId(value.Id); }
+        }
 
         public XYZ Coord
         {
@@ -120,6 +131,15 @@ namespace Autodesk.Revit.DB
             var type = (TextNoteType)document.GetElement(typeId);
             double scale = type.get_Parameter(BuiltInParameter.TEXT_WIDTH_SCALE).AsDouble();
             t.width = (text ?? "").Split('\r', '\n').Max(l => l.Length) * type.get_Parameter(BuiltInParameter.TEXT_SIZE).AsDouble() * scale;
+            return t;
+        }
+
+        /// <summary>A note with the options' type and alignments. Stand-in: the rotation is not kept.</summary>
+        public static TextNote Create(Document document, ElementId viewId, XYZ position, string text, TextNoteOptions options)
+        {
+            var t = Create(document, viewId, position, text, options.TypeId);
+            t.horizontal = options.HorizontalAlignment;
+            t.vertical = options.VerticalAlignment;
             return t;
         }
 

@@ -9,6 +9,11 @@ namespace Autodesk.Revit.DB
         public static void MoveElement(Document document, ElementId elementToMove, XYZ translation) =>
             Apply(document, elementToMove, Transform.CreateTranslation(translation));
 
+        public static void MoveElements(Document document, ICollection<ElementId> elementsToMove, XYZ translation)
+        {
+            foreach (ElementId id in elementsToMove) MoveElement(document, id, translation);
+        }
+
         public static void RotateElement(Document document, ElementId elementToRotate, Line axis, double angle) =>
             Apply(document, elementToRotate, Transform.CreateRotationAtPoint(axis.Direction, angle, axis.GetEndPoint(0)));
 

@@ -20,6 +20,9 @@ namespace Autodesk.Revit.DB
             AddParameter("Width Factor", BuiltInParameter.TEXT_WIDTH_SCALE, StorageType.Double, 1.0);
             AddParameter("Leader Arrowhead", BuiltInParameter.LEADER_ARROWHEAD, StorageType.ElementId, ElementId.InvalidElementId);
         }
+
+        /// <summary>Old API member (not in current Revit): the type's width factor.</summary>
+        public double Width => get_Parameter(BuiltInParameter.TEXT_WIDTH_SCALE).AsDouble();
     }
 
     public enum WallKind { Unknown = -1, Basic = 0, Curtain = 1, Stacked = 2 }
