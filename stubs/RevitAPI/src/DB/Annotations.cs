@@ -55,7 +55,18 @@ namespace Autodesk.Revit.DB
         double width;
         List<Leader> leaders = new List<Leader>();
 
-        public string Text => LookupParameter("Text").AsString();
+        public string Text
+        {
+            get { return LookupParameter("Text").AsString(); }
+            set { document.CheckModifiable(); LookupParameter("Text").Set(value); }
+        }
+
+        /// <summary>Old API member: the note's type.</summary>
+        public TextNoteType Symbol
+        {
+            get { return (TextNoteType)document.GetElement(GetTypeId()); }
+            set { document.CheckModifiable(); SetTypeId(value.Id); }
+        }
 
         public XYZ Coord
         {
