@@ -76,6 +76,14 @@ namespace AxLzAutoDxfLib
         }
     }
 
+    /// <summary>
+    /// What a click or drag does in the viewer (its DragMode); lzNoClick makes it display only.
+    /// </summary>
+    public enum ControlDragMode
+    {
+        lzNoClick = 0
+    }
+
     public delegate void _DLzAutoDxfEvents_LButtonDownEventHandler(object sender, _DLzAutoDxfEvents_LButtonDownEvent e);
     public delegate void _DLzAutoDxfEvents_AfterEndSelectEventHandler(object sender, _DLzAutoDxfEvents_AfterEndSelectEvent e);
     public delegate void _DLzAutoDxfEvents_AfterStartSelectEventHandler(object sender, _DLzAutoDxfEvents_AfterStartSelectEvent e);

@@ -748,6 +748,151 @@ namespace AxLzAutoDxfLib
 			}
 		}
 		
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), DispId(141)]public virtual ControlDragMode DragMode
+		{
+			get
+			{
+				if ((object)ocx == null)
+				{
+					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("DragMode", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
+				}
+				return (ControlDragMode)ocx.DragMode;
+			}
+			set
+			{
+				if ((object)ocx == null)
+				{
+					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("DragMode", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
+				}
+				ocx.DragMode = (int)value;
+			}
+		}
+		
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), DispId(142)]public virtual bool AutoRedraw
+		{
+			get
+			{
+				if ((object)ocx == null)
+				{
+					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("AutoRedraw", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
+				}
+				return ocx.AutoRedraw;
+			}
+			set
+			{
+				if ((object)ocx == null)
+				{
+					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("AutoRedraw", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
+				}
+				ocx.AutoRedraw = value;
+			}
+		}
+		
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), DispId(143)]public virtual bool axlzView1
+		{
+			get
+			{
+				if ((object)ocx == null)
+				{
+					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("axlzView1", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
+				}
+				return ocx.axlzView1;
+			}
+			set
+			{
+				if ((object)ocx == null)
+				{
+					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("axlzView1", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
+				}
+				ocx.axlzView1 = value;
+			}
+		}
+		
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), DispId(144)]public virtual int BkColor16
+		{
+			get
+			{
+				if ((object)ocx == null)
+				{
+					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("BkColor16", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
+				}
+				return ocx.BkColor16;
+			}
+			set
+			{
+				if ((object)ocx == null)
+				{
+					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("BkColor16", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
+				}
+				ocx.BkColor16 = value;
+			}
+		}
+		
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), DispId(145)]public virtual int PenColor16
+		{
+			get
+			{
+				if ((object)ocx == null)
+				{
+					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("PenColor16", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
+				}
+				return ocx.PenColor16;
+			}
+			set
+			{
+				if ((object)ocx == null)
+				{
+					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("PenColor16", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
+				}
+				ocx.PenColor16 = value;
+			}
+		}
+		
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), DispId(146)]public virtual bool DragShowMode
+		{
+			get
+			{
+				if ((object)ocx == null)
+				{
+					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("DragShowMode", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
+				}
+				return ocx.DragShowMode;
+			}
+			set
+			{
+				if ((object)ocx == null)
+				{
+					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("DragShowMode", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
+				}
+				ocx.DragShowMode = value;
+			}
+		}
+		
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), DispId(147)]public virtual bool Selected
+		{
+			get
+			{
+				if ((object)ocx == null)
+				{
+					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("Selected", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
+				}
+				return ocx.Selected;
+			}
+			set
+			{
+				if ((object)ocx == null)
+				{
+					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("Selected", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
+				}
+				ocx.Selected = value;
+			}
+		}
+		
+		/// <summary>
+		/// Raised with LButtonDown, for callers that only need to know the viewer was pressed.
+		/// </summary>
+		public event EventHandler OnMouseDown;
+		
 		public event _DLzAutoDxfEvents_LButtonDownEventHandler LButtonDown;
 		
 		public event _DLzAutoDxfEvents_AfterEndSelectEventHandler AfterEndSelect;
@@ -1777,6 +1922,8 @@ namespace AxLzAutoDxfLib
 			// Events arrive on the thread the COM sink is called on.
 			if (LButtonDown != null)
 				LButtonDown(sender, e);
+			if (OnMouseDown != null)
+				OnMouseDown(sender, EventArgs.Empty);
 		}
 		
 		internal void RaiseOnAfterEndSelect(object sender, _DLzAutoDxfEvents_AfterEndSelectEvent e)

@@ -542,5 +542,33 @@ namespace LzAutoDxfLib
         // 方法 LzAutoDxfLib._DLzAutoDxf.LzAxisLineEx(float X0, float Y0, float Para1, float Para2, string strText, short bPolar, short bZhouFuStart, short bZhouFuEnd) 返回值的类型为 Int32
         [DispId(0x8c), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern int LzAxisLineEx(float X0, float Y0, float Para1, float Para2, [MarshalAs(UnmanagedType.BStr)] string strText, short bPolar, short bZhouFuStart, short bZhouFuEnd);
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.DragMode 的类型为 Int32
+        [DispId(141)]
+        public virtual extern int DragMode { [DispId(141), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(141), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.AutoRedraw 的类型为 Boolean
+        [DispId(142)]
+        public virtual extern bool AutoRedraw { [DispId(142), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(142), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.axlzView1 的类型为 Boolean
+        [DispId(143)]
+        public virtual extern bool axlzView1 { [DispId(143), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(143), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.BkColor16 的类型为 Int32
+        [DispId(144)]
+        public virtual extern int BkColor16 { [DispId(144), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(144), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.PenColor16 的类型为 Int32
+        [DispId(145)]
+        public virtual extern int PenColor16 { [DispId(145), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(145), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.DragShowMode 的类型为 Boolean
+        [DispId(146)]
+        public virtual extern bool DragShowMode { [DispId(146), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(146), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
+
+        // 属性 LzAutoDxfLib._DLzAutoDxf.Selected 的类型为 Boolean
+        [DispId(147)]
+        public virtual extern bool Selected { [DispId(147), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [param: In] [DispId(147), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
     }
 }

@@ -344,6 +344,24 @@ namespace LzAutoDxfLib
         /// </summary>
         [DispId(140)]
         int LzAxisLineEx(float X0, float Y0, float Para1, float Para2, [MarshalAs(UnmanagedType.BStr)] string strText, short bPolar, short bZhouFuStart, short bZhouFuEnd);
+        /// <summary>
+        /// The display settings that 007's draw-grids dialog sets take the next free DispIds, 141 to
+        /// 147. DragMode holds a ControlDragMode value as its number.
+        /// </summary>
+        [DispId(141)]
+        int DragMode { [DispId(141)] get; [DispId(141)] set; }
+        [DispId(142)]
+        bool AutoRedraw { [DispId(142)] get; [DispId(142)] set; }
+        [DispId(143)]
+        bool axlzView1 { [DispId(143)] get; [DispId(143)] set; }
+        [DispId(144)]
+        int BkColor16 { [DispId(144)] get; [DispId(144)] set; }
+        [DispId(145)]
+        int PenColor16 { [DispId(145)] get; [DispId(145)] set; }
+        [DispId(146)]
+        bool DragShowMode { [DispId(146)] get; [DispId(146)] set; }
+        [DispId(147)]
+        bool Selected { [DispId(147)] get; [DispId(147)] set; }
     }
     #endregion
 }
