@@ -24,6 +24,14 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
 
         /// <summary>
+        /// 文档中的全部轴网类型，按名称排序
+        /// </summary>
+        public static List<GridType> GetGridTypes(this Document doc)
+        {
+            return doc.GetAllElements<GridType>().OrderBy(t => t.Name, System.StringComparer.Ordinal).ToList();
+        }
+
+        /// <summary>
         /// 名为familyName的族的全部族类型
         /// </summary>
         public static IEnumerable<FamilySymbol> GetAllFamilySymbol(this Document doc, string familyName)

@@ -57,5 +57,68 @@ namespace JALNENIA.BIM.RevitToolBox
         #endregion Private Fields
 
         private AxisLineData axisLineData;
+
+        /// <summary>
+        /// axisLineData: 直线轴网对话框确定后的数据（mm）；gridType为null时用文档的默认轴网类型
+        /// </summary>
+        public DrawRevitAxis(UIApplication uiApp, AxisLineData axisLineData, GridType gridType)
+        {
+            rvtUIapp = uiApp;
+            rvtApp = uiApp.Application;
+            rvtDoc = uiApp.ActiveUIDocument.Document;
+            lenRation = 1 / 304.8;
+            this.axisLineData = axisLineData;
+            m_gridType = gridType;
+            listAllGrids = new List<ElementId>();
+            listRotateGris = new List<ElementId>();
+        }
+
+        /// <summary>
+        /// 在一个事务中建立轴网：竖向轴线沿夹角方向、位于上下开间的位置，横向轴线位于左右进深的位置，
+        /// 两端各伸出OutSideLen；再整体绕原点转过插入角。返回建立的轴网
+        /// </summary>
+        public List<ElementId> CreateGrids()
+        {
+            double udLen = axisLineData.UpDownLen * lenRation;
+            double lrLen = axisLineData.LeftRightLen * lenRation;
+            XYZ along = new XYZ(1, 0, 0);
+            // 夹角以float弧度保存：先取回四位小数的度数，90度时竖向轴线才正好竖直
+            double angle = System.Math.Round(axisLineData.angle * 180 / System.Math.PI, 4) * System.Math.PI / 180;
+            XYZ slant = new XYZ(System.Math.Cos(angle), System.Math.Sin(angle), 0);
+            Transform rotate = Transform.CreateRotation(XYZ.BasisZ, axisLineData.insertAngel * System.Math.PI / 180);
+            using (Transaction trans = new Transaction(rvtDoc, "绘制轴网"))
+            {
+                trans.Start();
+                for (int i = 0; i < axisLineData.updownData.Count; i++)
+                {
+                    XYZ basePoint = along * (axisLineData.updownData[i] * lenRation);
+                    AddGrid(rotate, basePoint + slant * OutSideLen, basePoint + slant * (lrLen - OutSideLen),
+                        axisLineData.updownDataAxisNum[i].axisLable);
+                }
+                for (int i = 0; i < axisLineData.leftrightData.Count; i++)
+                {
+                    XYZ basePoint = slant * (axisLineData.leftrightData[i] * lenRation);
+                    AddGrid(rotate, basePoint + along * OutSideLen, basePoint + along * (udLen - OutSideLen),
+                        axisLineData.leftrightAxisNum[i].axisLable);
+                }
+                trans.Commit();
+            }
+            return listAllGrids;
+        }
+
+        private void AddGrid(Transform rotate, XYZ start, XYZ end, string lable)
+        {
+            Grid grid = Grid.Create(rvtDoc, Line.CreateBound(rotate.OfPoint(start), rotate.OfPoint(end)));
+            if (m_gridType != null)
+            {
+                grid.ChangeTypeId(m_gridType.Id);
+            }
+            grid.Name = lable;
+            listAllGrids.Add(grid.Id);
+            if (axisLineData.insertAngel != 0)
+            {
+                listRotateGris.Add(grid.Id);
+            }
+        }
     }
 }

@@ -245,6 +245,7 @@ namespace JALNENIA.BIM.RevitToolBox
             // The grid types load first, so GridType has a selection before any other control
             // reads it.
             SetCmbGridTypes();
+            LoadFormUIValue();
 
             this.tbAngel.Text = "90";
             // The preview is display only: clicking and dragging are turned off and it redraws
@@ -265,7 +266,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     // A null current row, or the empty placeholder row, cannot be removed.
                     // Returning here keeps Rows.Remove from throwing on the new-row placeholder.
                     if (this.dataGridViewUp.CurrentRow == null
-                        || DataGridView_Operate.IsEmptyRow(this.dataGridViewUp, this.dataGridViewUp.CurrentRow.Index))
+                        || IsEmptyRow(this.dataGridViewUp, this.dataGridViewUp.CurrentRow.Index))
                     {
                         return;
                     }
@@ -278,7 +279,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     break;
                 case VisibleDatagridView.DownDataGridView:
                     if (this.dataGridViewDown.CurrentRow == null
-                        || DataGridView_Operate.IsEmptyRow(this.dataGridViewDown, this.dataGridViewDown.CurrentRow.Index))
+                        || IsEmptyRow(this.dataGridViewDown, this.dataGridViewDown.CurrentRow.Index))
                     {
                         return;
                     }
@@ -289,7 +290,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     break;
                 case VisibleDatagridView.LeftDataGridview:
                     if (this.dataGridViewLeft.CurrentRow == null
-                        || DataGridView_Operate.IsEmptyRow(this.dataGridViewLeft, this.dataGridViewLeft.CurrentRow.Index))
+                        || IsEmptyRow(this.dataGridViewLeft, this.dataGridViewLeft.CurrentRow.Index))
                     {
                         return;
                     }
@@ -300,7 +301,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     break;
                 case VisibleDatagridView.RightDataGridView:
                     if (this.dataGridViewRight.CurrentRow == null
-                        || DataGridView_Operate.IsEmptyRow(this.dataGridViewRight, this.dataGridViewRight.CurrentRow.Index))
+                        || IsEmptyRow(this.dataGridViewRight, this.dataGridViewRight.CurrentRow.Index))
                     {
                         return;
                     }

@@ -161,5 +161,52 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal("全部完成", result.ToString());
             Assert.Equal(new[] { "1轴", "2轴", "3轴", "5轴" }, new[] { 10, 11, 12, 13 }.Select(id => doc.GetElement(new ElementId(id)).Name));
         }
+
+        [Fact]
+        public void DrawAxisOkTurnsTheSpacingTablesIntoNamedGridsAtTheirPositions()
+        {
+            var host = Start("<element id=\"50\" class=\"GridType\" name=\"6.5mm\"/><element id=\"51\" class=\"GridType\" name=\"1 轴网\"/>");
+            var doc = host.Document();
+            var form = new FormDrawAxis(new ExternalCommandData { Application = host.UIApplication, View = doc.ActiveView }, "A", "1");
+            Action<string, string[][]> fill = (table, rows) =>
+            {
+                var data = (System.Data.DataTable)Field<DataGridView>(form, table).DataSource;
+                foreach (var row in rows) data.Rows.Add(row);
+            };
+            // Up: two spans of 6000 and one of 3000; down: one of 7500; left: a separator row, then two of 4500.
+            fill("dataGridViewUp", new[] { new[] { "2", "6000" }, new[] { "1", "3000" } });
+            fill("dataGridViewDown", new[] { new[] { "1", "7500" } });
+            fill("dataGridViewLeft", new[] { new[] { "---------", "---------" }, new[] { "2", "4500" } });
+            Field<TextBox>(form, "tbRowMark").Text = "H";
+            form.GetType().GetMethod("SetCmbGridTypes", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+            Assert.Equal("1 轴网", form.GridType.Name);
+            form.GetType().GetMethod("btnOK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+
+            var axis = form.viewAxisLineData;
+            Assert.Equal(15000, axis.UpDownLen);
+            Assert.Equal(9000, axis.LeftRightLen);
+            Assert.Equal(new float[] { 0, 6000, 7500, 12000, 15000 }, axis.updownData);
+            Assert.Equal(ControlAxisType.downrightType, axis.updownDataAxisNum[2].ControlAxisType);
+            Assert.Equal(ControlAxisType.upleftType, axis.updownDataAxisNum[1].ControlAxisType);
+
+            var ids = new DrawRevitAxis(host.UIApplication, axis, form.GridType).CreateGrids();
+            var grids = ids.Select(id => (Grid)doc.GetElement(id)).ToList();
+            Assert.Equal(new[] { "1", "2", "3", "4", "5", "H", "J", "K" }, grids.Select(g => g.Name));
+            Assert.All(grids, g => Assert.Equal(51, g.GetTypeId().IntegerValue));
+            double mm = 1 / 304.8;
+            Assert.True(grids[2].Curve.GetEndPoint(0).IsAlmostEqualTo(new XYZ(7500 * mm, -5000 * mm, 0)));
+            Assert.True(grids[2].Curve.GetEndPoint(1).IsAlmostEqualTo(new XYZ(7500 * mm, 14000 * mm, 0)));
+            Assert.True(grids[6].Curve.GetEndPoint(0).IsAlmostEqualTo(new XYZ(-5000 * mm, 4500 * mm, 0)));
+            Assert.True(grids[6].Curve.GetEndPoint(1).IsAlmostEqualTo(new XYZ(20000 * mm, 4500 * mm, 0)));
+
+            // A turned and slanted set: the axes at 60 degrees to each other, all turned by 90.
+            Field<TextBox>(form, "tbAngel").Text = "60";
+            Field<TextBox>(form, "tbInsertAngel").Text = "90";
+            form.GetType().GetMethod("btnOK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            var turned = new DrawRevitAxis(host.UIApplication, form.viewAxisLineData, null).CreateGrids().Select(id => (Grid)doc.GetElement(id)).ToList();
+            var slant = new XYZ(Math.Cos(Math.PI / 3), Math.Sin(Math.PI / 3), 0);
+            var expected = new XYZ(6000 * mm, 0, 0) + slant * (-5000 * mm);
+            Assert.True(turned[1].Curve.GetEndPoint(0).IsAlmostEqualTo(new XYZ(-expected.Y, expected.X, 0)));
+        }
     }
 }
