@@ -67,4 +67,33 @@ namespace JALNENIA.BIM.Tests
             timer.Start();
         }
     }
+
+    /// <summary>Answers every form that opens with the handler (a person at the screen) until disposed; the texts of the message boxes are kept.</summary>
+    public sealed class Person : IDisposable
+    {
+        readonly Timer timer = new Timer { Interval = 50 };
+        readonly HashSet<Form> seen = new HashSet<Form>();
+        public readonly List<string> Messages = new List<string>();
+
+        public Person(Func<Form, bool> handler = null)
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!form.Visible || !seen.Add(form)) continue;
+                    if (handler == null || !handler(form))
+                    {
+                        // Mono's message box draws its text; it keeps it in a private field.
+                        Messages.Add(form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form) as string
+                                     ?? string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
+                        form.Close();
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        public void Dispose() { timer.Stop(); timer.Dispose(); }
+    }
 }

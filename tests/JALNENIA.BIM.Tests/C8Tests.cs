@@ -47,29 +47,6 @@ namespace JALNENIA.BIM.Tests
             return form.ShowDialog();
         }
 
-        /// <summary>Closes each message box (a form other than T) that shows until disposed, keeping its text.</summary>
-        sealed class MessageAnswer<T> : IDisposable where T : Form
-        {
-            readonly Timer timer = new Timer { Interval = 50 };
-            public readonly List<string> Messages = new List<string>();
-
-            public MessageAnswer()
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                        if (!(form is T) && form.Visible)
-                        {
-                            Messages.Add(form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form) as string);
-                            form.Close();
-                        }
-                };
-                timer.Start();
-            }
-
-            public void Dispose() { timer.Stop(); timer.Dispose(); }
-        }
-
         static void Call(object target, string method, params object[] args) =>
             target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
 
@@ -162,7 +139,7 @@ namespace JALNENIA.BIM.Tests
                 var table = new LZTableDefine { UseFieldType = use };
                 var form = new FormTableDefine { RevitDoc = doc, LZTableDefine = table };
                 int headers = 0;
-                using (var answer = new MessageAnswer<FormTableDefine>())
+                using (var answer = new Person(f => f is FormTableDefine))
                 {
                     Show(form, f =>
                     {
@@ -284,7 +261,7 @@ namespace JALNENIA.BIM.Tests
 
             // A simple formula computes without fields; a formula with no '#' is refused and leaves the sample.
             form = new FormCalc(table);
-            using (var answer = new MessageAnswer<FormCalc>())
+            using (var answer = new Person(f => f is FormCalc))
             {
                 Show(form, f =>
                 {
@@ -305,7 +282,7 @@ namespace JALNENIA.BIM.Tests
         {
             var form = new FormCustom(CustomFieldDef.CreateNewField());
             DialogResult result;
-            using (var answer = new MessageAnswer<FormCustom>())
+            using (var answer = new Person(f => f is FormCustom))
             {
                 result = Show(form, f =>
                 {

@@ -40,31 +40,6 @@ namespace JALNENIA.BIM.Tests
         static T Field<T>(object form, string name) =>
             (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 
-        /// <summary>A person at the screen: each form that shows is given to the handler once; the texts of the
-        /// message boxes (forms the handler leaves) are kept and the boxes closed.</summary>
-        sealed class Person : IDisposable
-        {
-            readonly Timer timer = new Timer { Interval = 50 };
-            readonly HashSet<Form> seen = new HashSet<Form>();
-            public readonly List<string> Messages = new List<string>();
-
-            public Person(Func<Form, bool> handler)
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                    {
-                        if (!form.Visible || !seen.Add(form) || handler(form)) continue;
-                        Messages.Add(form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form) as string);
-                        form.Close();
-                    }
-                };
-                timer.Start();
-            }
-
-            public void Dispose() { timer.Stop(); timer.Dispose(); }
-        }
-
         [Fact]
         public void GridArcAngleSetsTheAngleOfEachSelectedArcGridAndShowsTheErrorOfAnOtherElement()
         {

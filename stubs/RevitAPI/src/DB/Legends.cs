@@ -1,5 +1,4 @@
-// Part of the stand-in for Revit's API: legend views and their copies (View.Duplicate), reference kinds, parameters by name and
-// the dimensions that legends hold.
+// Part of the stand-in for Revit's API: legend views and their copies (View.Duplicate) and reference kinds.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -26,28 +25,6 @@ namespace Autodesk.Revit.DB
             while (document.AllElements.OfType<View>().Any(v => v.Name == Name + " Copy " + n)) n++;
             copy.Name = Name + " Copy " + n;
             return copy.Id;
-        }
-    }
-
-    public static class ElementParameters
-    {
-        /// <summary>The parameters of the element with the name (Element.GetParameters).</summary>
-        public static IList<Parameter> GetParameters(this Element element, string name) =>
-            element.Parameters.Cast<Parameter>().Where(p => p.Definition.Name == name).ToList();
-    }
-
-    public static class DimensionCreation
-    {
-        /// <summary>A dimension in the view along the line, measuring between the references (at least two) (Creation.Document.NewDimension).</summary>
-        public static Dimension NewDimension(this Creation.Document create, View view, Line line, ReferenceArray references)
-        {
-            if (references == null || references.Size < 2 || references.items.Contains(null))
-                throw new Exceptions.ArgumentException("The references are not geometric references.");
-            var d = (Dimension)view.Document.Add(new Dimension());
-            d.location = new LocationCurve(d, line);
-            d.OwnerViewId = view.Id;
-            d.References.items.AddRange(references.items);
-            return d;
         }
     }
 }
