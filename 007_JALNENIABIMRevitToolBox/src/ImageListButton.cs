@@ -325,6 +325,14 @@ namespace JALNENIA.BIM.RevitToolBox
         }
 
         /// <summary>
+        /// 以当前选中的按钮为初始选择，高亮显示它
+        /// </summary>
+        public void InitOldSelect()
+        {
+            SetButtonColor(SelectNo);
+        }
+
+        /// <summary>
         /// 选中第一个按钮并引发其点击事件（默认模式）
         /// </summary>
         public void DefaultCheck()
