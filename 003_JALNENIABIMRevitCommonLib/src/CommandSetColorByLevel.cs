@@ -108,7 +108,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         #region Private methods
 
         /// <summary>
-        /// Builds a predicate that places each element between the nearest level below and the
+        /// Builds a predicate that places each element between the nearest level at or below and the
         /// nearest level above its Z. Z comes from the location point, otherwise from the curve
         /// start, so every element needs one or the other.
         /// </summary>
@@ -142,7 +142,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 
                 // An element at or below the lowest level keeps the lowest level as its bottom.
                 if (curLevel > bottomLevel)
-                    bottomLevel = levels.Where(v => v < curLevel).Max();
+                    bottomLevel = levels.Where(v => v <= curLevel).Max();
 
                 _curBottomLevel = (int)bottomLevel;
                 return true;

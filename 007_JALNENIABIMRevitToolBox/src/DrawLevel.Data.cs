@@ -371,7 +371,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 {
                     double elevation = Convert.ToDouble(row.Cells[COLVALUE].Value) / INCHRATIORM;
                     string name = Convert.ToString(row.Cells[COLHEAD].Value).Trim();
-                    Level level = existing.FirstOrDefault(item => Math.Abs(item.Elevation - elevation) < 1e-6);
+                    Level level = existing.FirstOrDefault(item => Math.Abs(item.Elevation - elevation) < 0.0005 / INCHRATIORM);
                     if (level == null)
                     {
                         level = Level.Create(doc, elevation);

@@ -31,7 +31,7 @@ namespace JALNENIA.BIM.RevitToolBox
 
                 Document doc = uiDoc.Document;
 
-                // Stops before any transaction starts when a sheet already has the active view's
+                // Stops before any transaction starts when a detail view already has the active view's
                 // name, so no model change is made in that case.
                 if (!CheckIsRepetitive(doc.ActiveView.Name)) return Result.Failed;
 
@@ -60,20 +60,20 @@ namespace JALNENIA.BIM.RevitToolBox
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CheckIsRepetitive(string name)
         {
-            // Any exception during the sheet scan is treated as "duplicate" and returns false, so
+            // Any exception during the view scan is treated as "duplicate" and returns false, so
             // the command fails without a message box.
             try
             {
                 FilteredElementCollector Collector = new FilteredElementCollector(this.uiDoc.Document);
-                Collector.OfClass(typeof(ViewSheet));
+                Collector.OfClass(typeof(ViewSection));
 
                 IList<Element> viewElements = Collector.ToElements();
-                ViewSheet viewSheet = null;
+                ViewSection viewSheet = null;
                 foreach (Element element in viewElements)
                 {
-                    // The collector is filtered to ViewSheet, so this cast is expected to succeed
+                    // The collector is filtered to ViewSection, so this cast is expected to succeed
                     // for every element.
-                    viewSheet = element as ViewSheet;
+                    viewSheet = element as ViewSection;
                     if (viewSheet.Name == name)
                     {
                         TipMessageBox.Show("引用视图已经存在不能重复创建", false);

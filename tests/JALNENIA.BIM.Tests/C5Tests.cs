@@ -213,7 +213,7 @@ namespace JALNENIA.BIM.Tests
         [Fact]
         public void SetColorByLevelColoursEachStoreyInTheTransparent3DView()
         {
-            var host = Start(Model(Column(11, 1) + Column(12, 5) + Column(13, 9) + Column(14, 21) + Column(15, 40), "3", 0, 4, 8, 20, 30), 11, 12, 13, 14, 15);
+            var host = Start(Model(Column(11, 1) + Column(12, 4) + Column(13, 9) + Column(14, 21) + Column(15, 40), "3", 0, 4, 8, 20, 30), 11, 12, 13, 14, 15);
             FrmSetColorByLevel shown = null;
             List<string> messages;
             using (var person = new Person(f =>
@@ -227,7 +227,7 @@ namespace JALNENIA.BIM.Tests
                 Assert.Equal(Result.Succeeded, host.Run("CommandSetColorByLevel"));
                 messages = person.Messages;
             }
-            // Each element is listed with its storey's bottom; one above the top level counts in the top storey.
+            // Each element is listed with its storey's bottom (one standing on a level, with that level's); one above the top level counts in the top storey.
             Assert.Equal(new[] { 0, 4, 8, 20, 30 }, shown._lbsrcCmpts.Items.Cast<CommandSetColorByLevel.ComponentData>().Select(c => c.Level));
             Assert.Equal("Level 5", shown._cmbCurStoreyBottm.Text);
             var doc = host.Document();

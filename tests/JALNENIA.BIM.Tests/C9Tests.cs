@@ -418,5 +418,24 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal("DN50 阀", t.TagText);
             Assert.Equal(75, t.GetTypeId().IntegerValue);
         }
+
+        [Fact]
+        public void TheLeaderTagFamilyLoadsOnlyTheNamedTypes()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "c9-" + Guid.NewGuid(), "自动标记.rfa");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "<model title=\"自动标记\" family=\"true\" category=\"OST_GenericAnnotation\">" +
+                "<familyType name=\"标记-向上引线\"/><familyType name=\"标记-向下引线\"/><familyType name=\"其他\"/></model>");
+            var doc = Start("").Document();
+            var loaded = new List<bool>();
+            InTransaction(doc, () =>
+            {
+                foreach (string type in new[] { "标记-向上引线", "标记-向下引线", "标记-向上引线", "无此类型" })
+                    loaded.Add(JALNENIA.BIM.RevitCommonLib.LzCommon.LzCommon.LoadFamilyFromInterfaceDirectory(doc, file, type));
+            });
+            // Each type once, into the one family; a type the file lacks loads nothing.
+            Assert.Equal(new[] { true, true, false, false }, loaded);
+            Assert.Equal(new[] { "标记-向上引线", "标记-向下引线" }, new FilteredElementCollector(doc).OfClass(typeof(FamilySymbol)).Select(s => s.Name));
+        }
     }
 }

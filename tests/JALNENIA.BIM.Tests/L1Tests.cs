@@ -67,14 +67,15 @@ namespace JALNENIA.BIM.Tests
         [Fact]
         public void StartPlacesTheAddInInTheChosenRevitsFolderAndStartsItThere()
         {
+            // The launcher's own folder: its settings name the manifest that the build ships beside it.
+            string launcher = AddIns.Folder.Replace(Path.Combine("tests", "JALNENIA.BIM.Tests"), "006_RevitStart");
+            string addin = RevitStartInfo.Load(Path.Combine(launcher, "RevitStartInfo.xml")).StartAddinFile;
             // The installed "Revit" is the host example, which loads the manifests of its product's add-in folders.
             string folder = TempFolder(), revit = Path.Combine(folder, "Revit 2017"), addIns = Path.Combine(folder, "Addins", "2017");
             Directory.CreateDirectory(revit);
-            File.Copy(Path.Combine(AddIns.Folder, "RevitHost.exe"), Path.Combine(revit, "Revit.exe"));
-            File.Copy(Path.Combine(AddIns.Folder, "RevitAPI.dll"), Path.Combine(revit, "RevitAPI.dll"));
-            string addin = Path.Combine(folder, "JALNENIA.BIM.RevitCommonLib.addin");
-            File.WriteAllText(addin, File.ReadAllText(Path.Combine(AddIns.Folder, "JALNENIA.BIM.RevitCommonLib.addin"))
-                .Replace("<Assembly>", "<Assembly>" + AddIns.Folder + Path.DirectorySeparatorChar));
+            // Revit's program folder holds the add-in's settings too.
+            foreach (string file in new[] { "RevitHost.exe", "RevitHost.exe.config", "RevitAPI.dll", "RevitToolBox.config", "RegService.xml" })
+                File.Copy(Path.Combine(AddIns.Folder, file), Path.Combine(revit, file.Replace("RevitHost", "Revit")));
             WithProducts(folder,
                 "<product name=\"Autodesk Revit 2017\" version=\"Revit2017\" installLocation=\"" + revit + "\" currentUserAddInFolder=\"" + addIns + "\"/>",
                 () =>
@@ -85,7 +86,7 @@ namespace JALNENIA.BIM.Tests
                         Assert.Equal(0, started.ExitCode);
                     }
                 });
-            Assert.Equal(File.ReadAllText(addin), File.ReadAllText(Path.Combine(addIns, "JALNENIA.BIM.RevitCommonLib.addin")));
+            Assert.Equal(File.ReadAllText(addin), File.ReadAllText(Path.Combine(addIns, "JALNENIA.BIM.RevitToolBox.addin")));
         }
     }
 }

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -77,6 +79,76 @@ namespace JALNENIA.BIM.Tests
             string message;
             Assert.Equal(Result.Cancelled, host.Run("GridArcAngle", out message));
             Assert.Equal("请选择一条轴网曲线！", message);
+        }
+
+        [Fact]
+        public void GridArcAngleRunsToItsEndFromTheStartCommand()
+        {
+            // The angle dialogs read the configuration database, which Mono's OleDb can't open: the host outlives that.
+            string model = Path.Combine(Path.GetTempPath(), "t2-" + Guid.NewGuid() + ".xml");
+            File.WriteAllText(model, "<model title=\"Grids\">" + ArcGrid(10, "1", 0, 30, 1) + ArcGrid(11, "2", 0, 40, 1) + "</model>");
+            var start = new ProcessStartInfo("mono", "RevitHost.exe JALNENIA.BIM.RevitCommonLib.addin JALNENIA.BIM.RevitToolBox.addin --model " +
+                model + " --select 10,11 GridArcAngle") { WorkingDirectory = AddIns.Folder, UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process host = Process.Start(start))
+            {
+                var output = host.StandardOutput.ReadToEndAsync();
+                // The user closes both angle dialogs.
+                Assert.True(X11.Close("圆弧轴网角度", 2, TimeSpan.FromSeconds(60)));
+                Assert.True(host.WaitForExit(60000));
+                Assert.Contains("GridArcAngle: Succeeded", output.Result);
+                Assert.Equal(0, host.ExitCode);
+            }
+        }
+
+        /// <summary>Closes another program's windows on this display as a person does with their close box (X11's WM_DELETE_WINDOW).</summary>
+        static class X11
+        {
+            const string Lib = "libX11.so.6";
+            [DllImport(Lib)] static extern IntPtr XOpenDisplay(IntPtr name);
+            [DllImport(Lib)] static extern int XCloseDisplay(IntPtr display);
+            [DllImport(Lib)] static extern IntPtr XDefaultRootWindow(IntPtr display);
+            [DllImport(Lib)] static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+            [DllImport(Lib)] static extern int XFetchName(IntPtr display, IntPtr window, out IntPtr name);
+            [DllImport(Lib)] static extern int XFree(IntPtr data);
+            [DllImport(Lib)] static extern int XFlush(IntPtr display);
+            [DllImport(Lib)] static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
+            [DllImport(Lib)] static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, ref ClientMessage message);
+
+            /// <summary>XClientMessageEvent, in the size of an XEvent.</summary>
+            [StructLayout(LayoutKind.Sequential, Size = 192)]
+            struct ClientMessage
+            {
+                public int Type; public IntPtr Serial; public int SendEvent; public IntPtr Display; public IntPtr Window;
+                public IntPtr MessageType; public int Format; public IntPtr Data0;
+            }
+
+            /// <summary>Closes count windows of that title as they open; false when they don't open in time.</summary>
+            public static bool Close(string title, int count, TimeSpan timeout)
+            {
+                IntPtr display = XOpenDisplay(IntPtr.Zero);
+                var closed = new HashSet<IntPtr>();
+                for (DateTime end = DateTime.Now + timeout; closed.Count < count && DateTime.Now < end; System.Threading.Thread.Sleep(200))
+                {
+                    XQueryTree(display, XDefaultRootWindow(display), out _, out _, out IntPtr children, out int n);
+                    for (int i = 0; i < n; i++)
+                    {
+                        IntPtr window = Marshal.ReadIntPtr(children, i * IntPtr.Size), name;
+                        if (closed.Contains(window) || XFetchName(display, window, out name) == 0) continue;
+                        bool match = Marshal.PtrToStringAnsi(name) == title;
+                        XFree(name);
+                        if (!match) continue;
+                        var message = new ClientMessage { Type = 33, Window = window, MessageType = XInternAtom(display, "WM_PROTOCOLS", false),
+                                                          Format = 32, Data0 = XInternAtom(display, "WM_DELETE_WINDOW", false) };
+                        XSendEvent(display, window, false, IntPtr.Zero, ref message);
+                        XFlush(display);
+                        closed.Add(window);
+                        break;
+                    }
+                    if (children != IntPtr.Zero) XFree(children);
+                }
+                XCloseDisplay(display);
+                return closed.Count == count;
+            }
         }
 
         [Fact]

@@ -108,7 +108,13 @@ namespace JALNENIA.BIM.Tests
                 Assert.Equal(new[] { "首层", "二层", "三层" }, levels.Select(l => l.Name));
                 Assert.Equal(new[] { 0, 3 * Metre, 6.5 * Metre }, levels.Select(l => l.Elevation), new ToleranceComparer());
 
-                // The same table again finds its levels by elevation and makes none.
+                // The same table again finds its levels by elevation (to the millimetre its rows show) and makes none.
+                using (var t = new Transaction(doc, "move"))
+                {
+                    t.Start();
+                    levels[1].Elevation += 0.0004 / 0.3048;
+                    t.Commit();
+                }
                 Assert.Empty(form.CreateLevels(doc));
                 Assert.Equal(3, Levels(doc).Count);
             }

@@ -20,12 +20,11 @@ namespace JALNENIA.BIM.Tests
     public class T5Tests
     {
         /// <summary>A model with "Level 1" (100) and "Level 2" (101), the plan of Level 1 (3, active), the floor types
-        /// 常规 - 150mm (5) and 门槛板 (6), and the given elements; every new floor gets the parameter 结构.</summary>
+        /// 常规 - 150mm (5) and 门槛板 (6), and the given elements.</summary>
         static string Model(string elements)
         {
             string path = Path.Combine(Path.GetTempPath(), "t5-" + Guid.NewGuid() + ".xml");
             File.WriteAllText(path, "<model title=\"Floors\" activeView=\"3\">" +
-                "<binding name=\"结构\" type=\"Integer\" value=\"1\" categories=\"OST_Floors\"/>" +
                 "<element id=\"100\" class=\"Level\" name=\"Level 1\"><param name=\"Elevation\" bip=\"LEVEL_ELEV\" type=\"Double\" value=\"0\"/></element>" +
                 "<element id=\"101\" class=\"Level\" name=\"Level 2\"><param name=\"Elevation\" bip=\"LEVEL_ELEV\" type=\"Double\" value=\"10\"/></element>" +
                 "<element id=\"3\" class=\"ViewPlan\" name=\"Level 1\" level=\"100\"/>" +

@@ -216,6 +216,18 @@ namespace JALNENIA.BIM.Tests
             RevitCommonLib.Tool.SingletonToolForAddIn.ModExFunc.SgtUiapp = host.UIApplication;
             using (var form = new SplitColumnFrm(levels))
             {
+                // No level checked: asked whether to go on, Cancel splits nothing.
+                foreach (ListViewItem item in Field<ListView>(form, "lsvLevel").Items) item.Checked = false;
+                using (new Person(f =>
+                {
+                    f.Controls.OfType<Button>().Single(b => b.Text == "Cancel").PerformClick();
+                    return true;
+                }))
+                {
+                    var cancelled = new LZSplitColumn(host.UIApplication.ActiveUIDocument, form);
+                    Assert.False(cancelled.SplitColumnByFloor(new List<FamilyInstance> { column }));
+                    Assert.Equal("LZSplitColumn-cancel", cancelled.ErrorMessage);
+                }
                 // Level 2 and 3 checked (Level 4 not): three pieces, from the column's base (Level 1) up to its top (Level 4).
                 foreach (ListViewItem item in Field<ListView>(form, "lsvLevel").Items) item.Checked = item.Text == "Level 2" || item.Text == "Level 3";
                 var split = new LZSplitColumn(host.UIApplication.ActiveUIDocument, form);

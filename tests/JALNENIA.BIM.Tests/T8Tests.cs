@@ -185,17 +185,19 @@ namespace JALNENIA.BIM.Tests
         [Fact]
         public void DoorsAndWindowsArePlacedOnTheClickedWallsAsTheWindowSays()
         {
-            // The window type is chosen; clicking the wall in order places it at the click, 900 mm up; a second click with a
-            // distance of 1524 mm places it that far from the nearer end of the wall.
+            // The window type is chosen while the picks file waits; clicking the wall in order places it at the click, 900 mm up; a
+            // second click with a distance of 1524 mm places it that far from the nearer end of the wall.
             var host = AddIns.Start(Model());
-            AnswerDrawing(f =>
+            AddIns.Answer<DrawDoorWindowForm>(f =>
             {
                 Control<RadioButton>(f, "radioWin").Checked = true;
                 Assert.Equal("窗编号标记:", Control<Label>(f, "labTag").Text);
                 Assert.Equal(4, f.Dingwei);
                 Control<TextBox>(f, "textBoxBotHeight").Text = "900";
             });
-            PickQueue.Enqueue(new ElementId(11), new XYZ(8, 0.3, 0));
+            string picks = Path.GetTempFileName();
+            File.WriteAllText(picks, "wait 500\nelement 11 8 0.3 0\n");
+            PickQueue.Load(picks);
             Assert.Equal(Result.Succeeded, host.Run("CommandDrawDoorWindows"));
             var placed = Placed(host);
             Assert.Single(placed);

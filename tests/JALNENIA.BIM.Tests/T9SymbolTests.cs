@@ -45,6 +45,23 @@ namespace JALNENIA.BIM.Tests
             Assert.True(line.GeometryCurve.GetEndPoint(0).IsAlmostEqualTo(new XYZ(0, 2, 0)));
             Assert.True(line.GeometryCurve.GetEndPoint(1).IsAlmostEqualTo(new XYZ(1000 / 304.8, 2, 0)));
             Assert.Equal("细虚线", line.LineStyle.Name);
+
+            // Without an arrow type the dialog refuses OK and stays open.
+            File.WriteAllText(model, File.ReadAllText(model).Replace("6号线头箭", "其他"));
+            host = AddIns.Start(model);
+            bool open = false;
+            AddIns.Answer<DrawCoordinateSymbolForm>(f =>
+            {
+                f.Controls.Find("radConStrCoord", true).OfType<RadioButton>().Single().Checked = true;
+                f.Controls.Find("btnOK", true).OfType<Button>().Single().PerformClick();
+                AddIns.Answer<DrawCoordinateSymbolForm>(g =>
+                {
+                    open = true;
+                    g.Controls.Find("btnCanCel", true).OfType<Button>().Single().PerformClick();
+                });
+            });
+            Assert.Equal(Result.Cancelled, host.Run("DrawCoordinateSymbol"));
+            Assert.True(open);
         }
     }
 }

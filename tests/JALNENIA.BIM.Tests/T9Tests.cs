@@ -194,6 +194,9 @@ namespace JALNENIA.BIM.Tests
             var command = new DrawSectionSymbol();
             typeof(DrawSectionSymbol).GetField("uiDoc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .SetValue(command, host.UIApplication.ActiveUIDocument);
+            // The active sheet has no detail view of its name yet.
+            using (new Person())
+                Assert.True(command.CheckIsRepetitive("A101"));
             ViewSection view = command.CreateViewSection("A101");
             Document doc = host.Document();
             Assert.Equal(ViewType.Detail, view.ViewType);
@@ -201,7 +204,7 @@ namespace JALNENIA.BIM.Tests
             Viewport port = new FilteredElementCollector(doc).OfClass(typeof(Viewport)).Cast<Viewport>().Single();
             Assert.Equal(300, port.SheetId.IntegerValue);
             Assert.Equal(view.Id, port.ViewId);
-            // A sheet of that name exists now: the check refuses to make it again, with a message.
+            // A detail view of that name exists now: the check refuses to make it again, with a message.
             string text = null;
             AddIns.Answer<Form>(f => { text = Text(f); f.Close(); });
             Assert.False(command.CheckIsRepetitive("A101"));

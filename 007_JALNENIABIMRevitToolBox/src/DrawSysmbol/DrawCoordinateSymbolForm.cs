@@ -221,8 +221,7 @@ namespace JALNENIA.BIM.RevitToolBox.DrawSysmbol
             }
             else
             {
-                // btnOK's own DialogResult is OK, so resetting it to None here is what keeps the
-                // form open when the data is invalid.
+                // None keeps the form open when the data is invalid.
                 this.DialogResult = DialogResult.None;
             }
         }
@@ -434,7 +433,6 @@ namespace JALNENIA.BIM.RevitToolBox.DrawSysmbol
             // 
             // btnOK
             // 
-            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOK.FlatStyle = System.Windows.Forms.FlatStyle.System;
             this.btnOK.Location = new System.Drawing.Point(35, 285);
             this.btnOK.Name = "btnOK";

@@ -77,18 +77,26 @@ namespace Autodesk.Revit.DB
 
         /// <summary>Stand-in: loads a family file of the stand-in's own format as a family named after the file, with a
         /// family symbol for each of its types holding the type's values; false when a family of that name is loaded.</summary>
-        public bool LoadFamily(string filename, out Family family)
+        public bool LoadFamily(string filename, out Family family) => LoadFamily(filename, null, out family);
+
+        /// <summary>Loads the family file's types, or only the one named typeName (into the family when it is loaded already);
+        /// false when nothing new is loaded.</summary>
+        bool LoadFamily(string filename, string typeName, out Family family)
         {
             CheckModifiable();
             var source = Load(filename);
             if (!source.IsFamilyDocument) throw new Exceptions.ArgumentException("The file is not a family file: " + filename);
             string name = Path.GetFileNameWithoutExtension(filename);
-            family = elements.Values.OfType<Family>().FirstOrDefault(f => f.Name == name);
-            if (family != null) return false;
-            family = (Family)Add(new Family { Name = name, category = source.FamilyManager.category });
+            Family owner = family = elements.Values.OfType<Family>().FirstOrDefault(f => f.Name == name);
             var types = source.FamilyManager.Types.Cast<FamilyType>().ToList();
-            family.instanceParameters.AddRange(source.FamilyManager.GetParameters().Where(p => types.All(t => !t.values.ContainsKey(p))));
-            foreach (FamilyType type in source.FamilyManager.Types)
+            var loaded = types.Where(t => typeName == null ? owner == null : t.Name == typeName).ToList();
+            if (loaded.Count == 0 || owner != null && elements.Values.OfType<FamilySymbol>().Any(f => f.familyId == owner.Id && f.Name == typeName)) return false;
+            if (family == null)
+            {
+                family = (Family)Add(new Family { Name = name, category = source.FamilyManager.category });
+                family.instanceParameters.AddRange(source.FamilyManager.GetParameters().Where(p => types.All(t => !t.values.ContainsKey(p))));
+            }
+            foreach (FamilyType type in loaded)
             {
                 var symbol = (FamilySymbol)Add(new FamilySymbol { Name = type.Name, category = family.category, familyId = family.Id });
                 foreach (var v in type.values) symbol.AddParameter(v.Key.Definition.Name, BuiltInParameter.INVALID, v.Key.StorageType, v.Value);
@@ -178,7 +186,7 @@ namespace Autodesk.Revit.DB
         public bool LoadFamilySymbol(string filename, string name)
         {
             Family family;
-            return LoadFamily(filename, out family);
+            return LoadFamily(filename, name, out family);
         }
 
         internal object TakeSnapshot() =>

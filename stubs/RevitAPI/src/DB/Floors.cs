@@ -14,8 +14,8 @@ namespace Autodesk.Revit.DB
             category = BuiltInCategory.OST_Floors;
             AddParameter("Thickness", BuiltInParameter.FLOOR_ATTR_THICKNESS_PARAM, StorageType.Double, 0.0);
             AddParameter("Height Offset From Level", BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM, StorageType.Double, 0.0);
-            AddParameter("Structural", BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL, StorageType.Integer, 0);
-            // The mark, under the name Revit's Chinese interface (the add-in's) gives it.
+            // The structural flag and the mark, under the names Revit's Chinese interface (the add-in's) gives them.
+            AddParameter("结构", BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL, StorageType.Integer, 0);
             AddParameter("标记", BuiltInParameter.ALL_MODEL_MARK, StorageType.String, "");
         }
 

@@ -33,11 +33,11 @@ namespace Autodesk.Revit.UI.Selection
 
     /// <summary>
     /// Stand-in: the user's picks in order. A pick is an element (with an optional point on it), a point,
-    /// or "done" (the Finish button of a multiple pick). Picking from an empty queue is pressing Esc.
+    /// or "done" (the Finish button of a multiple pick); a wait lets the open windows run first. Picking from an empty queue is pressing Esc.
     /// </summary>
     public static class PickQueue
     {
-        internal class Pick { public ElementId Id; public XYZ Point; }
+        internal class Pick { public ElementId Id; public XYZ Point; public int Wait; }
         static readonly Queue<Pick> picks = new Queue<Pick>();
 
         public static int Count => picks.Count;
@@ -47,7 +47,7 @@ namespace Autodesk.Revit.UI.Selection
         public static void Enqueue(XYZ point) => picks.Enqueue(new Pick { Point = point });
         public static void EnqueueDone() => picks.Enqueue(new Pick());
 
-        /// <summary>One pick a line: "element ID", "element ID X Y Z", "point X Y Z" or "done"; blank lines and # comments are skipped.</summary>
+        /// <summary>One pick a line: "element ID", "element ID X Y Z", "point X Y Z", "done" or "wait MS"; blank lines and # comments are skipped.</summary>
         public static void Load(string path)
         {
             foreach (string line in File.ReadAllLines(path))
@@ -56,6 +56,7 @@ namespace Autodesk.Revit.UI.Selection
                 if (w.Length == 0 || w[0].StartsWith("#")) continue;
                 if (w[0] == "done") EnqueueDone();
                 else if (w[0] == "point") Enqueue(Xyz(w, 1));
+                else if (w[0] == "wait") picks.Enqueue(new Pick { Wait = int.Parse(w[1]) });
                 else if (w[0] == "element") picks.Enqueue(new Pick { Id = new ElementId(int.Parse(w[1])), Point = w.Length >= 5 ? Xyz(w, 2) : null });
                 else throw new System.FormatException("Unknown pick: " + line);
             }
@@ -65,8 +66,23 @@ namespace Autodesk.Revit.UI.Selection
             double.Parse(w[i], CultureInfo.InvariantCulture), double.Parse(w[i + 1], CultureInfo.InvariantCulture),
             double.Parse(w[i + 2], CultureInfo.InvariantCulture));
 
+        /// <summary>Waits at the head of the queue: for that many milliseconds the open windows run (the user at a tool window between picks).</summary>
+        static void Waits()
+        {
+            while (picks.Count > 0 && picks.Peek().Wait > 0)
+            {
+                System.DateTime until = System.DateTime.Now.AddMilliseconds(picks.Dequeue().Wait);
+                while (System.DateTime.Now < until)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+            }
+        }
+
         internal static Pick Next(bool element)
         {
+            Waits();
             if (picks.Count == 0) throw new Exceptions.OperationCanceledException("The user aborted the pick operation.");
             Pick p = picks.Peek();
             if (p.Id == null && p.Point == null) return picks.Dequeue();
@@ -78,6 +94,7 @@ namespace Autodesk.Revit.UI.Selection
         /// <summary>Element picks up to "done" or the end of the queue.</summary>
         internal static List<ElementId> NextElements()
         {
+            Waits();
             if (picks.Count == 0) throw new Exceptions.OperationCanceledException("The user aborted the pick operation.");
             var ids = new List<ElementId>();
             while (picks.Count > 0)

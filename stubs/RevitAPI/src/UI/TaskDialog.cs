@@ -1,5 +1,6 @@
 // Part of the stand-in for Revit's API: TaskDialog, shown as a message box and echoed to the console.
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Autodesk.Revit.UI
@@ -32,42 +33,43 @@ namespace Autodesk.Revit.UI
             linkTexts.Add(mainContent);
         }
 
-        /// <summary>Shown as a message box; its OK or Close answer comes back as the dialog's button.
-        /// With command links, a window of one button per link (and Cancel when asked for) answers the clicked one.</summary>
+        /// <summary>Shown as a message box when it has one common button and no command links (its OK or Close answer comes back
+        /// as the dialog's button); else a window of one button per command link and per common button answers the clicked one.</summary>
         public TaskDialogResult Show()
         {
-            if (links.Count > 0) return ShowCommandLinks();
+            var buttons = new[] { TaskDialogCommonButtons.Ok, TaskDialogCommonButtons.Yes, TaskDialogCommonButtons.No,
+                TaskDialogCommonButtons.Cancel, TaskDialogCommonButtons.Retry, TaskDialogCommonButtons.Close }.Where(b => (CommonButtons & b) != 0).ToList();
+            if (links.Count > 0 || buttons.Count > 1) return ShowButtons(buttons);
             string text = string.IsNullOrEmpty(MainInstruction) ? MainContent : MainInstruction + "\n" + MainContent;
             Console.WriteLine("TaskDialog: " + Title + ": " + text);
             MessageBox.Show(text, Title);
             return (CommonButtons & TaskDialogCommonButtons.Ok) != 0 ? TaskDialogResult.Ok : TaskDialogResult.Close;
         }
 
-        TaskDialogResult ShowCommandLinks()
+        /// <summary>Closing the window answers Cancel when it has that button, else Close.</summary>
+        TaskDialogResult ShowButtons(System.Collections.Generic.List<TaskDialogCommonButtons> buttons)
         {
-            Console.WriteLine("TaskDialog: " + Title + ": " + MainInstruction + " [" + string.Join(" | ", linkTexts) + "]");
-            bool cancel = (CommonButtons & TaskDialogCommonButtons.Cancel) != 0;
-            TaskDialogResult result = cancel ? TaskDialogResult.Cancel : TaskDialogResult.Close;
-            using (var form = new Form { Text = Title, Width = 320, Height = 90 + 30 * (links.Count + 1) })
+            string text = string.IsNullOrEmpty(MainContent) ? MainInstruction : MainInstruction + "\n" + MainContent;
+            Console.WriteLine("TaskDialog: " + Title + ": " + text + (links.Count > 0 ? " [" + string.Join(" | ", linkTexts) + "]" : ""));
+            TaskDialogResult result = buttons.Contains(TaskDialogCommonButtons.Cancel) ? TaskDialogResult.Cancel : TaskDialogResult.Close;
+            int rows = links.Count + buttons.Count;
+            using (var form = new Form { Text = Title, Width = 320, Height = 90 + 30 * rows })
             {
-                form.Controls.Add(new Label { Text = MainInstruction, Left = 10, Top = 10, Width = 290 });
-                for (int i = 0; i < links.Count; i++)
+                form.Controls.Add(new Label { Text = text, Left = 10, Top = 10, Width = 290 });
+                for (int i = 0; i < rows; i++)
                 {
-                    var id = links[i];
-                    var button = new Button { Text = linkTexts[i], Left = 10, Top = 40 + 30 * i, Width = 290 };
-                    button.Click += (s, e) => { result = (TaskDialogResult)id; form.Close(); };
-                    form.Controls.Add(button);
-                }
-                if (cancel)
-                {
-                    var button = new Button { Text = "Cancel", Left = 10, Top = 40 + 30 * links.Count, Width = 290 };
-                    button.Click += (s, e) => form.Close();
+                    TaskDialogResult answer = i < links.Count ? (TaskDialogResult)links[i] : Answer(buttons[i - links.Count]);
+                    var button = new Button { Text = i < links.Count ? linkTexts[i] : buttons[i - links.Count].ToString(), Left = 10, Top = 40 + 30 * i, Width = 290 };
+                    button.Click += (s, e) => { result = answer; form.Close(); };
                     form.Controls.Add(button);
                 }
                 form.ShowDialog();
             }
             return result;
         }
+
+        static TaskDialogResult Answer(TaskDialogCommonButtons button) =>
+            (TaskDialogResult)Enum.Parse(typeof(TaskDialogResult), button.ToString());
 
         /// <summary>Has only a Close button, so it answers Close.</summary>
         public static TaskDialogResult Show(string title, string mainInstruction)
