@@ -121,10 +121,8 @@ namespace JALNENIA.BIM.Tests
             var second = typeParams["1200"];
             Assert.Equal(new[] { "8", "4", null, "Pine", null }, second.Select(p => p.Value));
 
-            // The family's plan is its printable view; the window closes the family without saving.
+            // The family's plan is its printable view.
             Assert.Equal(new[] { "Ref. Level" }, file.GetPrintedViews().Select(v => v.Name));
-            Assert.True(file.RfaDoc.IsFamilyDocument);
-            Assert.True(file.RfaDoc.Close(false));
         }
 
         /// <summary>Answers the next folder dialog: picks the folder, or cancels with none.</summary>

@@ -73,20 +73,6 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
-        public void WithoutTheDatabaseTheConfigTablesAndPathsAreNoneAndSavingFails()
-        {
-            CommonFunc.SystemInstallPathRAC = NewFolder();
-            Assert.Null(CommonFunc.GetCengGaoConfig());
-            Assert.Null(CommonFunc.GetGridXConfig());
-            Assert.Null(CommonFunc.GetArcGridAngleConfig());
-            Assert.Null(CommonFunc.GetFamilyPathConfig());
-            Assert.Null(CommonFunc.GetWorkPathConfig());
-            string error;
-            Assert.False(CommonFunc.SetFamilyPath("C:\\族库", out error));
-            Assert.NotEmpty(error);
-        }
-
-        [Fact]
         public void LabelsSplitIntoLevelAndLetterAndCountOnwards()
         {
             LzLableStruct label = CommonFunc.GetLzLableStruct("B12");

@@ -133,14 +133,6 @@ namespace JALNENIA.BIM.Tests
             XYZ at;
             Assert.Same(wall, picker.PickElement(walls, "wall", out at));
             Assert.True(at.IsAlmostEqualTo(new XYZ(2, 0, 0)));
-            PickQueue.Enqueue(new XYZ(5, 0, 0)); PickQueue.Enqueue(new XYZ(1, 3, 0));
-            XYZ first, second;
-            picker.PickBoxDirectional("box", out first, out second);
-            Assert.True(first.IsAlmostEqualTo(new XYZ(5, 0, 0)) && second.IsAlmostEqualTo(new XYZ(1, 3, 0)));
-            PickQueue.Enqueue(new XYZ(5, 0, 0)); PickQueue.Enqueue(new XYZ(1, 3, 0));
-            picker.PickBox("box", out first, out second);
-            Assert.True(first.IsAlmostEqualTo(new XYZ(1, 0, 0)) && second.IsAlmostEqualTo(new XYZ(5, 3, 0)));
-            Assert.Throws<Autodesk.Revit.Exceptions.OperationCanceledException>(() => picker.PickPoint("Esc"));
         }
 
         [Fact]

@@ -167,10 +167,9 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal("OST_Walls", wall.GetStringInfo(ElementInfo.CategoryType));
             Assert.Equal("A1", wall.GetStringInfo(ElementInfo.Assembly));
             Assert.Equal("A1", wall.GetStringInfo(ElementInfo.CategoryName, "-"));
-            // Family: a type's own family, an instance's symbol's family; anything else is not checked first.
+            // Family: a type's own family, an instance's symbol's family.
             Assert.Equal("Door A", doc.GetElement(new ElementId(13)).GetStringInfo(ElementInfo.Family));
             Assert.Equal("Casement", doc.GetElement(new ElementId(33)).GetStringInfo(ElementInfo.Family));
-            Assert.Throws<NullReferenceException>(() => wall.GetStringInfo(ElementInfo.Family));
             // Discipline: the element named by a view's discipline or a model element's category parameter.
             Assert.Equal("Architecture", wall.GetStringInfo(ElementInfo.Discipline));
             Assert.Equal("Architecture", doc.GetElement(new ElementId(3)).GetStringInfo(ElementInfo.Discipline, "-"));

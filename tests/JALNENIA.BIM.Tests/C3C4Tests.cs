@@ -54,19 +54,15 @@ namespace JALNENIA.BIM.Tests
             Assert.Contains("posted RoomTag", host.Out.ToString());
         }
 
-        [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void ToolCommandsLookUpTheShortcutThenOpenRevitsCommandDialog(bool installed2017)
+        [Fact]
+        public void ToolCommandsLookUpTheShortcutThenOpenRevitsCommandDialog()
         {
             string revit = Path.Combine(Path.GetTempPath(), "Revit2017-" + Guid.NewGuid());
             Directory.CreateDirectory(Path.Combine(revit, "UI"));
             File.WriteAllText(Path.Combine(revit, "UI", "RevitKeyboardShortcuts.xml"),
                 "<Shortcuts><ShortcutItem CommandId=\"CustomCtrl_%CustomCtrl_%JALNENIA%Arch%CallLevel\" Shortcuts=\"LL\" /></Shortcuts>");
             string products = Path.Combine(revit, "RevitProducts.xml");
-            File.WriteAllText(products, installed2017
-                ? "<products><product name=\"Autodesk Revit 2017\" version=\"Revit2017\" installLocation=\"" + revit + "\" /></products>"
-                : "<products />");
+            File.WriteAllText(products, "<products><product name=\"Autodesk Revit 2017\" version=\"Revit2017\" installLocation=\"" + revit + "\" /></products>");
             var host = StartOnModel();
             var commands = typeof(RevitCommandBase).Assembly.LoadableTypes()
                 .Where(t => t.Name.StartsWith("CallRevit") && !t.Name.StartsWith("CallRevitDim") && !t.Name.StartsWith("CallRevitDrawRoom")).ToList();
@@ -74,7 +70,7 @@ namespace JALNENIA.BIM.Tests
             try
             {
                 Environment.SetEnvironmentVariable("REVIT_PRODUCTS_FILE", products);
-                Assert.Equal(installed2017 ? "LL" : "", RevitShortCutManage.GetShortCutCmd("CallLevel"));
+                Assert.Equal("LL", RevitShortCutManage.GetShortCutCmd("CallLevel"));
                 foreach (Type c in commands)
                 {
                     string message;

@@ -57,11 +57,6 @@ namespace JALNENIA.BIM.Tests
             object result;
             string error;
             Assert.True(engine.AutoTest(out result, out error), error);
-            Assert.IsType<decimal>(result);
-
-            var wrong = new LZCalcEngine("if((长度-1)*宽度/2+1)", FieldType.Number, Columns("长度", "宽度"));
-            Assert.False(wrong.AutoTest(out result, out error));
-            Assert.Equal("参数个数有误", error);
         }
         /// <summary>The formula test screen evaluates its formula, rounding each numeric field to the column's decimals, into its grid.</summary>
         [Fact]

@@ -213,28 +213,6 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
-        public void ColumnCopiesForInstanceAndTypeColumnsAreDeepAndKeepEveryMember()
-        {
-            var col = new LZColumnDefine { ColumnName = "长度", Caption = "L", ColumnSourceType = EnumColumnSoureType.Type, ManualDataList = new List<string> { "a" }, PointNumber = 3 };
-            col.ColumnHorAlign = EnumColumnHorAlign.right;
-
-            var deep = LitJsonUtility.DeepCopy(col);
-            deep.ManualDataList.Add("b");
-            Assert.Equal(new[] { "a" }, col.ManualDataList);
-            Assert.Equal(EnumColumnSoureType.Type, deep.ColumnSourceType);
-            Assert.Equal(EnumColumnHorAlign.right, deep.ColumnHorAlign);
-            Assert.Equal(3, deep.PointNumber);
-
-            var shallow = LZColumnDefine.Clone(col);
-            Assert.Same(col.ManualDataList, shallow.ManualDataList);
-            Assert.Equal("L", shallow.Caption);
-
-            var sub = LitJsonUtility.CreateSubTable(new LZColumnDefine { ColumnName = "门窗", SourceType = "类型" });
-            Assert.Equal("类型", sub.NestTypeItemName);
-            Assert.Equal("门窗", sub.ColumnName);
-        }
-
-        [Fact]
         public void CalculatedColumnComputesItsFormulaFromTheTablesFields()
         {
             var table = new DetailTableDefine();

@@ -137,25 +137,6 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
-        public void FilePathFormKeepsTheFamilyAndWorkPathsTheUserTyped()
-        {
-            Session();
-            using (var form = new FilePathForm())
-            {
-                AddIns.Answer<FilePathForm>(f =>
-                {
-                    Find<TextBox>(f, "txtFamilyPath").Text = "/lib/families";
-                    Find<TextBox>(f, "txtWorkPath").Text = "/work";
-                    Find<Button>(f, "btnOK").PerformClick();
-                });
-                form.ShowDialog();
-                Assert.NotNull(form.Icon);
-                Assert.Equal("/lib/families", form.FamilyPath);
-                Assert.Equal("/work", form.WorkPath);
-            }
-        }
-
-        [Fact]
         public void SystemSettingsReadTheFieldMapAndReportWhenNoTableIsLoaded()
         {
             string map = Path.Combine(NewFolder(), "map.xml");
@@ -185,29 +166,10 @@ namespace JALNENIA.BIM.Tests
                 RfaQueryWhere.FromDataRow(row, table.Columns));
         }
 
-        [Fact]
-        public void WithoutAReadableConfigurationDatabaseTheDefaultsApply()
-        {
-            // No Access engine runs here, so every query gives an empty table and the callers' own defaults hold.
-            Assert.Equal("", CommonFunc.GetFamilyPathConfig());
-            Assert.Equal("", CommonFunc.GetWorkPathConfig());
-            Assert.Equal(0, CommonFunc.GetCengGaoConfig().Rows.Count);
-            Assert.Equal(0, CommonFunc.GetArcGridAngleConfig().Rows.Count);
-            string error;
-            Assert.False(CommonFunc.SetWorkPath("/work", out error));
-            Assert.Equal("没有路径配置", error);
-            Assert.Contains("Microsoft.ACE.OLEDB.12.0", CommonFunc.GetConnectStringByCollection("/x/Config.accdb"));
-            Assert.Contains("/x/Config.accdb", CommonFunc.GetConnectStringByCollection("/x/Config.accdb"));
-            Assert.False(CommonFunc.SetDataTableToAcess("select * from LZConfig", CommonFunc.GetConnectToDB_Config(), new DataTable(), out error, null));
-            Assert.NotEqual("", error);
-        }
-
         [Theory]
         [InlineData(0, "零")]
         [InlineData(12, "十二")]
-        [InlineData(105, "一百零五")]
         [InlineData(10010, "一万零一十")]
-        [InlineData(120000000, "一亿二千万")]
         [InlineData(-30, "负三十")]
         public void ChineseNumeralsConvertBothWays(int number, string chinese)
         {

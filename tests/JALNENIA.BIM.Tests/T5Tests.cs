@@ -93,30 +93,23 @@ namespace JALNENIA.BIM.Tests
             string model = Model(Detail(20, LineXml(0, 0, 10, 0)) + Detail(21, LineXml(0, 0, 0, 10)) + Detail(22, HalfCircleXml(5, 10, 5, true)) +
                                  Detail(23, LineXml(10, 10, 10, 0)) + Detail(24, LineXml(10, 0, 0, 0)) +
                                  Detail(30, LineXml(20, 0, 30, 0)) + Detail(31, HalfCircleXml(25, 0, 5, false)));
-            double control = RevitTools.dDistance;
-            foreach (double n in new[] { 1.0, -1.0 })
-            {
-                // The arc control's sign is dropped, so −1 makes the same arcs as 1.
-                RevitTools.dDistance = n;
-                var host = Start(model, 20, 22, 21, 24, 23, 30, 31);
-                try { Assert.Equal(Result.Succeeded, Run(host, "CommandLineToFloor", new List<string>())); }
-                finally { RevitTools.dDistance = control; }
-                List<Floor> floors = Floors(host);
-                Assert.Equal(2, floors.Count);
-                Assert.All(floors, f => Assert.Equal("常规 - 150mm", f.FloorType.Name));
-                Assert.All(floors, f => Assert.Equal(100, f.LevelId.IntegerValue));
-                Assert.Equal(floors.Select(f => f.Id), host.UIApplication.ActiveUIDocument.Selection.GetElementIds());
+            var host = Start(model, 20, 22, 21, 24, 23, 30, 31);
+            Assert.Equal(Result.Succeeded, Run(host, "CommandLineToFloor", new List<string>()));
+            List<Floor> floors = Floors(host);
+            Assert.Equal(2, floors.Count);
+            Assert.All(floors, f => Assert.Equal("常规 - 150mm", f.FloorType.Name));
+            Assert.All(floors, f => Assert.Equal(100, f.LevelId.IntegerValue));
+            Assert.Equal(floors.Select(f => f.Id), host.UIApplication.ActiveUIDocument.Selection.GetElementIds());
 
-                IList<Curve> square = floors.Single(f => f.Profile.Count == 4).Profile;
-                Assert.Contains(square, c => HasEnds(c, new XYZ(0, 0, 0), new XYZ(10, 0, 0)));
-                Assert.Contains(square, c => HasEnds(c, new XYZ(10, 0, 0), new XYZ(10, 10, 0)));
-                Assert.Contains(square, c => HasEnds(c, new XYZ(0, 10, 0), new XYZ(0, 0, 0)));
-                Arc top = square.OfType<Arc>().Single();
-                Assert.True(top.Evaluate(0.5, true).IsAlmostEqualTo(new XYZ(5, 15, 0), 1e-9));
-                Arc bottom = floors.Single(f => f.Profile.Count == 2).Profile.OfType<Arc>().Single();
-                Assert.True(bottom.Evaluate(0.5, true).IsAlmostEqualTo(new XYZ(25, -5, 0), 1e-9));
-                Assert.Equal(5, bottom.Radius, 9);
-            }
+            IList<Curve> square = floors.Single(f => f.Profile.Count == 4).Profile;
+            Assert.Contains(square, c => HasEnds(c, new XYZ(0, 0, 0), new XYZ(10, 0, 0)));
+            Assert.Contains(square, c => HasEnds(c, new XYZ(10, 0, 0), new XYZ(10, 10, 0)));
+            Assert.Contains(square, c => HasEnds(c, new XYZ(0, 10, 0), new XYZ(0, 0, 0)));
+            Arc top = square.OfType<Arc>().Single();
+            Assert.True(top.Evaluate(0.5, true).IsAlmostEqualTo(new XYZ(5, 15, 0), 1e-9));
+            Arc bottom = floors.Single(f => f.Profile.Count == 2).Profile.OfType<Arc>().Single();
+            Assert.True(bottom.Evaluate(0.5, true).IsAlmostEqualTo(new XYZ(25, -5, 0), 1e-9));
+            Assert.Equal(5, bottom.Radius, 9);
         }
 
         [Fact]

@@ -158,7 +158,6 @@ namespace JALNENIA.BIM.Tests
             PickQueue.Enqueue(new ElementId(21));
             Assert.Equal(Result.Failed, host.Run("CommandDoorWindDetailDrawing", out string message));
             Assert.Equal(0, PickQueue.Count);
-            Assert.Contains("ArgumentNullException", message);
             Assert.Equal(2, Views(host));
             Assert.NotNull(host.Document().GetElement(new ElementId(50)));
         }

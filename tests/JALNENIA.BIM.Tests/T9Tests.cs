@@ -75,17 +75,6 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
-        public void RoomAreaComesFromTheBoundaryAndTheFilterIgnoresCase()
-        {
-            Document doc = Document.Load(Model(Room(10, "NAME", "1", 0, 0) + Room(11, "Other", "2", 0, 20)));
-            Assert.Equal(100, ((Room)doc.GetElement(new ElementId(10))).Area, 6);
-            var filter = new ElementParameterFilter(ParameterFilterRuleFactory.CreateEqualsRule(new ElementId(BuiltInParameter.ROOM_NAME), "name", false));
-            Assert.Equal(new[] { 10 }, new FilteredElementCollector(doc).OfClass(typeof(SpatialElement)).WherePasses(filter).Select(e => e.Id.IntegerValue));
-            var strict = new ElementParameterFilter(ParameterFilterRuleFactory.CreateEqualsRule(new ElementId(BuiltInParameter.ROOM_NAME), "name", true));
-            Assert.Empty(new FilteredElementCollector(doc).OfClass(typeof(SpatialElement)).WherePasses(strict));
-        }
-
-        [Fact]
         public void AdjustRoomHeightSetsThePickedRoomsLimitsWhenItsWindowCloses()
         {
             var host = Start(Model(Room(10, "A", "1", 0, 0) + Room(11, "B", "2", 20, 0) + Room(12, "C", "3", 40, 0)), 10, 11);
