@@ -33,8 +33,8 @@ namespace Autodesk.Revit.UI
             linkTexts.Add(mainContent);
         }
 
-        /// <summary>Shown as a message box when it has one common button and no command links (its OK or Close answer comes back
-        /// as the dialog's button); else a window of one button per command link and per common button answers the clicked one.</summary>
+        /// <summary>Shown as a message box when it has one common button (or none: Close) and no command links, answering that
+        /// button; else a window of one button per command link and per common button answers the clicked one.</summary>
         public TaskDialogResult Show()
         {
             var buttons = new[] { TaskDialogCommonButtons.Ok, TaskDialogCommonButtons.Yes, TaskDialogCommonButtons.No,
@@ -43,7 +43,7 @@ namespace Autodesk.Revit.UI
             string text = string.IsNullOrEmpty(MainInstruction) ? MainContent : MainInstruction + "\n" + MainContent;
             Console.WriteLine("TaskDialog: " + Title + ": " + text);
             MessageBox.Show(text, Title);
-            return (CommonButtons & TaskDialogCommonButtons.Ok) != 0 ? TaskDialogResult.Ok : TaskDialogResult.Close;
+            return buttons.Count == 1 ? Answer(buttons[0]) : TaskDialogResult.Close;
         }
 
         /// <summary>Closing the window answers Cancel when it has that button, else Close.</summary>
