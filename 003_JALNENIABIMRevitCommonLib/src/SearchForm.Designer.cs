@@ -172,7 +172,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             // 
             // btnClose
             // 
-            this.btnClose.Location = new System.Drawing.Point(216, 224);
+            this.btnClose.Location = new System.Drawing.Point(216, 105);
             this.btnClose.Name = "btnClose";
             this.btnClose.Size = new System.Drawing.Size(75, 23);
             this.btnClose.Text = "关闭";

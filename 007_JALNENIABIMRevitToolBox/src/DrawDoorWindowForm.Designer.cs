@@ -57,7 +57,7 @@ namespace JALNENIA.BIM.RevitToolBox
             // 
             this.itlcDoorWinType.Location = new System.Drawing.Point(10, 44);
             this.itlcDoorWinType.Name = "itlcDoorWinType";
-            this.itlcDoorWinType.Size = new System.Drawing.Size(250, 120);
+            this.itlcDoorWinType.Size = new System.Drawing.Size(325, 120);
             this.itlcDoorWinType.SelectedTypeChanged += new System.EventHandler<JALNENIA.BIM.RevitCommonLib.SelectedTypeChangedEventArgs>(this.ImageComboBoxEle_SelectedIndexChanged);
             // 
             // labTag
@@ -77,7 +77,7 @@ namespace JALNENIA.BIM.RevitToolBox
             // 
             this.grpStandard.Location = new System.Drawing.Point(8, 8);
             this.grpStandard.Name = "grpStandard";
-            this.grpStandard.Size = new System.Drawing.Size(270, 200);
+            this.grpStandard.Size = new System.Drawing.Size(345, 200);
             this.grpStandard.Text = "门窗标准";
             this.grpStandard.Controls.Add(this.radioDoor);
             this.grpStandard.Controls.Add(this.radioWin);
@@ -228,13 +228,13 @@ namespace JALNENIA.BIM.RevitToolBox
             // 
             // DrawDoorWindowForm
             // 
-            this.ClientSize = new System.Drawing.Size(286, 472);
+            this.ClientSize = new System.Drawing.Size(361, 472);
             this.Controls.Add(this.grpStandard);
             this.Controls.Add(this.grpSel);
             this.Controls.Add(this.grpType);
             this.Controls.Add(this.lblTip);
-            this.MaximumSize = new System.Drawing.Size(302, 511);
-            this.MinimumSize = new System.Drawing.Size(302, 511);
+            this.MaximumSize = new System.Drawing.Size(377, 511);
+            this.MinimumSize = new System.Drawing.Size(377, 511);
             this.Name = "DrawDoorWindowForm";
             this.Text = "绘制门窗";
             this.Load += new System.EventHandler(this.DrawDoorWindowForm_Load);

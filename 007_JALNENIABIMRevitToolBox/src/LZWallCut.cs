@@ -54,12 +54,12 @@ namespace JALNENIA.BIM.RevitToolBox
         /// <summary>
         /// 按窗体选定的剪切方式切割墙: for each straight wall, one picked point splits it in two there (OnePointCutWall); two picked
         /// points take out the piece between them (TwoPointsCutWall). A point that is not inside the wall leaves that wall whole, and
-        /// the result is false with ErrorMessage and ErrorType (1) set.
+        /// the result is false with ErrorMessage and ErrorType (1) set. The mode is read after each point is picked, so a mode chosen on
+        /// the open form while the first point is being picked holds.
         /// </summary>
         public bool WallCut(List<Wall> walls, int num, WallCutForm m_wallCutForm)
         {
             bool yn = true;
-            int pointCount = m_wallCutForm.WallsCutMode == WallCutMode.TwoPointsCutWall ? 2 : 1;
             double tolerance = m_doc.Application.ShortCurveTolerance;
             using (Transaction trans = new Transaction(m_doc, "墙切割"))
             {
@@ -72,8 +72,10 @@ namespace JALNENIA.BIM.RevitToolBox
                         continue;
                     XYZ start = line.GetEndPoint(0), end = line.GetEndPoint(1);
                     List<XYZ> points = new List<XYZ>();
-                    for (int i = 0; i < pointCount; i++)
+                    do
                         points.Add(line.Project(m_uiDoc.Selection.PickPoint("选择切割点")).XYZPoint);
+                    while (points.Count < (m_wallCutForm.WallsCutMode == WallCutMode.TwoPointsCutWall ? 2 : 1));
+                    int pointCount = points.Count;
                     points.Sort((a, b) => a.DistanceTo(start).CompareTo(b.DistanceTo(start)));
                     if (points[0].DistanceTo(start) < tolerance || points[pointCount - 1].DistanceTo(end) < tolerance ||
                         (pointCount == 2 && points[1].DistanceTo(points[0]) < tolerance))

@@ -123,11 +123,20 @@ namespace JALNENIA.BIM.Tests
         public void WallCutTakesOutThePieceBetweenTwoPointsInTheModeChosenOnTheForm()
         {
             var host = Start(Model(Wall(10, 0, 0, 20, 0)), 10);
-            PickQueue.Enqueue(new XYZ(12, 1, 0));
-            PickQueue.Enqueue(new XYZ(5, -1, 0));
-            // The second button of the open form is the two-point cut, clicked while the wall pick waits (the pick lets
-            // the open windows have their turn once, so the answer is due at once).
-            Answer("墙切割", form => form.Controls.OfType<JALNENIA.BIM.RevitToolBox.ImageListButton>().Single()[1].PerformClick(), 1);
+            // The second button of the open form is the two-point cut, clicked once the walls are picked, while the first
+            // point is (the picks file's wait).
+            string picks = Path.GetTempFileName();
+            File.WriteAllText(picks, "wait 1000\npoint 12 1 0\npoint 5 -1 0\n");
+            PickQueue.Load(picks);
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<JALNENIA.BIM.RevitToolBox.WallCut.WallCutForm>().FirstOrDefault(f => f.WallList != null);
+                if (form == null) return;
+                timer.Stop();
+                form.Controls.OfType<JALNENIA.BIM.RevitToolBox.ImageListButton>().Single()[1].PerformClick();
+            };
+            timer.Start();
             try
             {
                 Assert.Equal(Result.Succeeded, host.Run("CommandWallCut"));
