@@ -30,8 +30,8 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
 
         /// <summary>
-        /// this() must run first so the controls exist before they are set. The combo lists are
-        /// taken before Load creates any missing view.
+        /// this() must run first so the controls exist before they are set. Load fills the combo
+        /// lists again once it has created any missing view.
         /// </summary>
         public BatchExportImageForm(Document doc)
             : this()
@@ -109,6 +109,9 @@ namespace JALNENIA.BIM.RevitCommonLib
                         }
             }
 
+            cmbColorView.DataSource = _exportImageManager.GetColorModel();
+            cmbNoColorView.DataSource = _exportImageManager.GetNoColorModel();
+
 
         }
 
@@ -119,14 +122,14 @@ namespace JALNENIA.BIM.RevitCommonLib
 
         /// <summary>
         /// Shared by both size radios. Zoom is editable only in zoom mode, and pixel size and
-        /// direction only outside fit mode. The handler is wired after fit mode is checked, so the
+        /// direction only in fit mode. The handler is wired after fit mode is checked, so the
         /// pixel box starts enabled.
         /// </summary>
         void radBtn_CheckedChange(object sender, EventArgs e)
         {
             numericZoom.Enabled = radBtnZoom.Checked;
-            txtPixelSize.Enabled = !radBtnFitSize.Checked;
-            panelDir.Enabled = !radBtnFitSize.Checked;
+            txtPixelSize.Enabled = radBtnFitSize.Checked;
+            panelDir.Enabled = radBtnFitSize.Checked;
         }
 
         /// <summary>
@@ -135,7 +138,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// </summary>
         void btnSelectView_Click(object sender, EventArgs e)
         {
-            var viewBoostLine = new FilteredElementCollector(_doc).OfClass(typeof(View)).FirstOrDefault(p => p.Id == ((ComboBoxNValue)cmbColorView.SelectedItem).Value);
+            var viewBoostLine = cmbColorView.SelectedItem == null ? null : new FilteredElementCollector(_doc).OfClass(typeof(View)).FirstOrDefault(p => p.Id == ((ComboBoxNValue)cmbColorView.SelectedItem).Value);
 
             if (viewBoostLine != null)
             {
@@ -150,9 +153,10 @@ namespace JALNENIA.BIM.RevitCommonLib
                 boostLineForm.ShowDialog();
             }
 
-            var viewNoBoostLine = new FilteredElementCollector(_doc).OfClass(typeof(View)).FirstOrDefault(p => p.Id == ((ComboBoxNValue)cmbNoColorView.SelectedValue).Value);
+            var viewNoBoostLine = cmbNoColorView.SelectedValue == null ? null : new FilteredElementCollector(_doc).OfClass(typeof(View)).FirstOrDefault(p => p.Id == ((ComboBoxNValue)cmbNoColorView.SelectedValue).Value);
 
-            LApp.UIApp.OpenAndActivateView((viewNoBoostLine as View).Id);
+            if (viewNoBoostLine != null)
+                LApp.UIApp.OpenAndActivateView((viewNoBoostLine as View).Id);
         }
 
 
