@@ -52,7 +52,11 @@ namespace JALNENIA.BIM.RevitCommonLib
 
                 var curView = doc.ActiveView;
 
-                ModelLine modelLine = (ModelLine)doc.GetElement(pickedObjs[0].ElementId);
+                ModelLine modelLine = doc.GetElement(pickedObjs[0].ElementId) as ModelLine;
+                if (modelLine == null)
+                {
+                    return Result.Cancelled;
+                }
                 Curve pickedCurve = (modelLine.Location as LocationCurve).Curve;
                 XYZ startPoint = pickedCurve.GetEndPoint(0);
                 XYZ endPoint = pickedCurve.GetEndPoint(1);
@@ -80,7 +84,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                                         (point1.Y + point2.Y + point3.Y + point4.Y) / 4;
 
                 new FilteredElementCollector(doc, curView.Id).OfClass(typeof(CurveElement)).ToElements().OfType<DetailCurve>()
-                    .Where(v => v.LookupParameter(LCLinePupPropertys.LineInfo).AsString().ContainsInvariantCultureIgnoreCase(lineName)).ToList()
+                    .Where(v => v.LookupParameter(LCLinePupPropertys.LineInfo)?.AsString()?.ContainsInvariantCultureIgnoreCase(lineName) == true).ToList()
                     .ForEach(v =>
                     {
                         detailCurves.Add(v);
