@@ -31,16 +31,16 @@ namespace JALNENIA.BIM.RevitCommonLib
             View view = uiDoc.Document.ActiveView;           
             List<DetailCurve> detailCurves = new List<DetailCurve>();
             Selection selection = uiDoc.Selection;
-            // Runs outside the try block, so a cancelled pick or a non-ModelLine element
-            // propagates out of Execute instead of returning Failed.
-            var pickedObjs = selection.PickObjects(ObjectType.Element,"请选择一个模型线");
-            ModelLine modelLine = (ModelLine)uiDoc.Document.GetElement(pickedObjs[0].ElementId);
-            XYZ startPoint = (modelLine.Location as LocationCurve).Curve.GetEndPoint(0);
-            XYZ endPoint = (modelLine.Location as LocationCurve).Curve.GetEndPoint(1);
             List<XYZ> posList = new List<XYZ>();
 
             try
             {
+                // Runs inside the try block, so a cancelled pick or a non-ModelLine element
+                // returns Failed.
+                var pickedObjs = selection.PickObjects(ObjectType.Element,"请选择一个模型线");
+                ModelLine modelLine = (ModelLine)uiDoc.Document.GetElement(pickedObjs[0].ElementId);
+                XYZ startPoint = (modelLine.Location as LocationCurve).Curve.GetEndPoint(0);
+                XYZ endPoint = (modelLine.Location as LocationCurve).Curve.GetEndPoint(1);
                 using (Transaction trans = new Transaction(view.Document, "加粗底图线"))
                 {
                     trans.Start();
@@ -93,6 +93,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             {
                 // Build a new schema for this simple storage class
                 SchemaBuilder builder = new SchemaBuilder(GUID);
+                builder.SetSchemaName("LzBoostLineInfoSchema");
 
                 // Allow write access to everyone.   
                 builder.SetReadAccessLevel(AccessLevel.Public).SetWriteAccessLevel(AccessLevel.Public).AddSimpleField("LzBoostLineInfo", typeof(string));
