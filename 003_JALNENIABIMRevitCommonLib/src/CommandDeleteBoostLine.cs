@@ -27,7 +27,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 
             // Returns quietly when any detail curve's Name parameter contains this text; otherwise
             // it only shows a message. Nothing is deleted here.
-            if (lzDetailCurve.ToElements().Any(v => v.LookupParameter("Name").AsString().ContainsInvariantCultureIgnoreCase("用户详图线")))
+            if (lzDetailCurve.ToElements().Any(v => v.LookupParameter("Name")?.AsString()?.ContainsInvariantCultureIgnoreCase("用户详图线") == true))
             {
                 return Result.Succeeded;
             }
@@ -66,7 +66,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             List<DetailCurve> detailCurves = new List<DetailCurve>();
 
             lzDetailCurve.ToElements()
-                .Where(v => v.LookupParameter(LCLinePupPropertys.LineInfo).AsString().ContainsInvariantCultureIgnoreCase(lzBoostLineInfo))
+                .Where(v => v.LookupParameter(LCLinePupPropertys.LineInfo)?.AsString()?.ContainsInvariantCultureIgnoreCase(lzBoostLineInfo) == true)
                    .ToList().ForEach(p =>
                        {
                            detailCurves.Add(p as DetailCurve);
