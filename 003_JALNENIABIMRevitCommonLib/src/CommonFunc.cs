@@ -194,7 +194,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                     }
 
                     DataRow dataRow = dt.NewRow();
-                    foreach (DataRow row in ds.Tables[0].Rows)
+                    foreach (DataRow row in new[] { ds.Tables[0].Rows[i] })
                     {
                         dataRow = dt.NewRow();
                         foreach (DataColumn column in ds.Tables[0].Columns)
