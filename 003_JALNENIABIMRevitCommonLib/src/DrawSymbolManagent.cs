@@ -23,11 +23,11 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// <returns></returns>
         public static double GetXValueofPointInCurView(View view, XYZ point)
         {
-            // The angle a is the negated Z of RightDirection after it goes through the crop-box
-            // transform. The result is X·cos a − Y·sin a, and the point's Z is ignored. For a = 0
+            // The angle a is the negated plan angle of RightDirection measured from model X.
+            // The result is X·cos a − Y·sin a, and the point's Z is ignored. For a = 0
             // this returns point.X unchanged.
-            double ax = Math.Cos(-view.CropBox.Transform.OfVector(view.RightDirection).Z);
-            double ay = Math.Sin(-view.CropBox.Transform.OfVector(view.RightDirection).Z);
+            double ax = Math.Cos(-Math.Atan2(view.RightDirection.Y, view.RightDirection.X));
+            double ay = Math.Sin(-Math.Atan2(view.RightDirection.Y, view.RightDirection.X));
             return ax * point.X - ay * point.Y;
         }
         /// <summary>
@@ -40,8 +40,8 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             // Uses the same angle a as GetXValueofPointInCurView and returns X·sin a + Y·cos a.
             // Both must share a so that IsOnTop and IsOnRight compare in one frame.
-            double bx = Math.Sin(-view.CropBox.Transform.OfVector(view.RightDirection).Z);
-            double by = Math.Cos(-view.CropBox.Transform.OfVector(view.RightDirection).Z);
+            double bx = Math.Sin(-Math.Atan2(view.RightDirection.Y, view.RightDirection.X));
+            double by = Math.Cos(-Math.Atan2(view.RightDirection.Y, view.RightDirection.X));
 
             return bx * point.X + by * point.Y;
         }
@@ -126,9 +126,10 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// <returns></returns>
         public static XYZ GetNewPointByRightDireOffset(XYZ point, View view, double offset)
         {
-            // The offset is added to the input's own X. The sum is then mapped through the
-            // crop-box transform, so the returned point lies in that transform's output space.
-            XYZ direction = new XYZ(point.X + offset, point.Y, point.Z);
+            // The input is taken into the crop-box frame and the offset is added to its X there.
+            // The sum is then mapped back through the crop-box transform into model coordinates.
+            XYZ local = view.CropBox.Transform.Inverse.OfPoint(point);
+            XYZ direction = new XYZ(local.X + offset, local.Y, local.Z);
 
             var newDirection = TransformPoint(direction, view.CropBox.Transform);
 
@@ -143,9 +144,10 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// <returns></returns>
         public static XYZ GetNewPointByUpDireOffset(XYZ point, View view, double offset)
         {
-            // Same as the right offset, but adds to the input's Y before mapping through the
-            // crop-box transform.
-            XYZ direction = new XYZ(point.X, point.Y + offset, point.Z);
+            // Same as the right offset, but adds to the Y in the crop-box frame before mapping
+            // back through the crop-box transform.
+            XYZ local = view.CropBox.Transform.Inverse.OfPoint(point);
+            XYZ direction = new XYZ(local.X, local.Y + offset, local.Z);
 
             var newDirection = TransformPoint(direction, view.CropBox.Transform);
 
