@@ -35,7 +35,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// <returns>e.g. "Wall", "Beam"</returns>
         public ILookup<string, Element> GetCategoryLookup()
         {
-            return elements.ToLookup(ele => ele.Category.Name);
+            return elements.ToLookup(ele => ele.Category != null ? ele.Category.Name : string.Empty);
         }
         #endregion
         #region Element filter extension methods
