@@ -217,8 +217,8 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
 
         /// <summary>
-        /// Only checked nodes of type Category contribute elements, and checked nodes of other
-        /// types are ignored. Element lists from several nodes are merged, and Distinct drops
+        /// Only checked nodes of type Category, Symbol or Family contribute elements, and checked
+        /// nodes of other types are ignored. Element lists from several nodes are merged, and Distinct drops
         /// repeated element references.
         /// </summary>
         private void SelectEle()
@@ -226,7 +226,9 @@ namespace JALNENIA.BIM.RevitCommonLib
             if (uiDoc != null)
             {
                 IEnumerable<Element> selEles = tlvSelection.CheckedItems
-                    .Where((item) => (item.Tag as Node).Type == Node.NodeType.Category)
+                    .Where((item) => (item.Tag as Node).Type == Node.NodeType.Category
+                        || (item.Tag as Node).Type == Node.NodeType.Symbol
+                        || (item.Tag as Node).Type == Node.NodeType.Family)
                     .Select((item) => (item.Tag as Node).Elements)
                     .Aggregate(new List<Element>(),
                         (total, elements) =>
@@ -243,10 +245,10 @@ namespace JALNENIA.BIM.RevitCommonLib
                 if (shrink.Checked)
                 {
                     IList<ElementId> selIds;
-                    // In the mode whose value is 0, every non-type element in the view is
-                    // collected before intersecting. Otherwise the collector is pre-filtered to
-                    // the candidate ids.
-                    if (_filterMode.GetHashCode() == 0)
+                    // In the mode whose value is 0, or with no candidates, every non-type element
+                    // in the view is collected before intersecting. Otherwise the collector is
+                    // pre-filtered to the candidate ids.
+                    if (_filterMode.GetHashCode() == 0 || !selEles.Any())
                     {
                         List<Element> _trueSelTotal =
                             new FilteredElementCollector(uiDoc.Document, uiDoc.ActiveView.Id)
@@ -540,11 +542,12 @@ namespace JALNENIA.BIM.RevitCommonLib
                     var item = from i in groups
                                orderby i.Count() descending
                                select i;
-                    // ToDictionary requires every label (element text plus count) to be unique.
+                    // ToDictionary requires every label (element name, key and count) to be unique.
                     var typeDict = (from i in item
+                                    let ge = uiDoc.Document.GetElement(i.Key)
                                     select new
                                     {
-                                        key = uiDoc.Document.GetElement(i.Key) + " (" + i.Count() + ")",
+                                        key = (ge != null ? ge.Name : "") + " [" + i.Key + "] (" + i.Count() + ")",
                                         value = i.ToList()
                                     }).ToDictionary(x => x.key, x => x.value);
                     tlvSelection.Items.Clear();
@@ -687,9 +690,10 @@ namespace JALNENIA.BIM.RevitCommonLib
                                orderby i.Count() descending
                                select i;
                     var typeDict = (from i in item
+                                    let ge = uiDoc.Document.GetElement(i.Key.Id)
                                     select new
                                     {
-                                        key = uiDoc.Document.GetElement(i.Key.Id) + " (" + i.Count() + ")",
+                                        key = (ge != null ? ge.Name : "") + " [" + i.Key.Id + "] (" + i.Count() + ")",
                                         value = i.ToList()
                                     }).ToDictionary(x => x.key, x => x.value);
 

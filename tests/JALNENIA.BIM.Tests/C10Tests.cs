@@ -66,7 +66,8 @@ namespace JALNENIA.BIM.Tests
         {
             var messages = new List<string>();
             var timer = new Timer { Interval = 50 };
-            bool done = false;
+            bool done = false, shown = false;
+            form.Shown += (s, e) => shown = true;
             timer.Tick += (s, e) =>
             {
                 foreach (Form other in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible && f.GetType().Name.Contains("MessageBox")).ToList())
@@ -74,7 +75,7 @@ namespace JALNENIA.BIM.Tests
                     messages.Add(other.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(other) as string);
                     other.Close();
                 }
-                if (!done && form.Visible && Application.OpenForms.Cast<Form>().Last() == form)
+                if (!done && shown && form.Visible && Application.OpenForms.Cast<Form>().Last() == form)
                 {
                     done = true;
                     form.BeginInvoke(new Action(() => { try { user(); } finally { form.Close(); } }));
@@ -127,11 +128,11 @@ namespace JALNENIA.BIM.Tests
                 refreshed = tree.Items.Select(i => i.Text.Split(':')[0]).ToArray();
             });
             // Largest group first: the two walls of type 10, then the one of type 11.
-            Assert.Equal(new[] { "Autodesk.Revit.DB.WallType (2)", "Autodesk.Revit.DB.WallType (1)" }, stat);
+            Assert.Equal(new[] { "WT-200 [10] (2)", "WT-100 [11] (1)" }, stat);
             Assert.Equal(new[] { "ID", "20", "类型/族", "" }, rows[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text));
             Assert.Contains(rows, r => r.Text == "W-1" && r.SubItems[1].Text == "W-1" && r.SubItems[3].Text == "String");
             // Refresh groups every wall of the model by type: 22, 23 and 24 are of type 11.
-            Assert.Equal(new[] { "Autodesk.Revit.DB.WallType (3)", "Autodesk.Revit.DB.WallType (2)" }, refreshed);
+            Assert.Equal(new[] { "WT-100 [11] (3)", "WT-200 [10] (2)" }, refreshed);
         }
 
         [Fact]
