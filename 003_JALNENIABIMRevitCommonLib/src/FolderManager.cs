@@ -176,9 +176,13 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// </summary>
         private static int CompareFolder(RfaFolder r1, RfaFolder r2)
         {
-            // 根目录不参与排序
-            if (r1.FullPath == r2.Root || r2.FullPath == r1.Root)
+            // 根目录排在最前
+            if (r1.FullPath == r1.Root && r2.FullPath == r2.Root)
                 return 0;
+            if (r1.FullPath == r1.Root)
+                return -1;
+            if (r2.FullPath == r2.Root)
+                return 1;
 
             // 比较父级目录
             string folder1 = r1.FullPath.Replace(r1.Root, string.Empty);
