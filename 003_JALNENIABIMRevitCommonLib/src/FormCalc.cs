@@ -20,6 +20,10 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// ignores changes before then.
         /// </summary>
         private bool _bCanUsedFieldSelectByUser;
+        /// <summary>
+        /// Set by CheckData: true only when the last check passed and the sample was evaluated.
+        /// </summary>
+        private bool _bDataChecked;
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Button btnOK;
@@ -136,12 +140,17 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// </summary>
         private void CheckData(bool fieldNameChecked)
         {
+            _bDataChecked = false;
             if (this.txtFieldName.Text.Trim() == "")
             {
                 MessageBox.Show("新建的计算字段名字不可为空,请输入一个名称!");
                 return;
             }
-            if (fieldNameChecked) FormMain.IsFieldNameExist(this.txtFieldName.Text.Trim());
+            if (fieldNameChecked && FormMain.IsFieldNameExist(this.txtFieldName.Text.Trim()))
+            {
+                MessageBox.Show("该字段名称已存在,请输入其他名称!");
+                return;
+            }
 
             int n = textBox_Formula.Text.LastIndexOf("#");
             if (n < 0)
@@ -182,9 +191,19 @@ namespace JALNENIA.BIM.RevitCommonLib
             {
                 expr = new Expression(strFormula);
 
-                object o = expr.Evaluate();
+                object o;
+                try
+                {
+                    o = expr.Evaluate();
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show("表达式计算出错:" + ex.Message);
+                    return;
+                }
 
                 textBoxSample.Text = Convert.ToString(o);
+                _bDataChecked = true;
                 return;
             };
 
@@ -223,9 +242,19 @@ namespace JALNENIA.BIM.RevitCommonLib
                 }
             };
 
-            object oExpr = expr.Evaluate();
+            object oExpr;
+            try
+            {
+                oExpr = expr.Evaluate();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("表达式计算出错:" + ex.Message);
+                return;
+            }
 
             textBoxSample.Text = Convert.ToString(oExpr);
+            _bDataChecked = true;
         }
 
         /// <summary>
@@ -257,8 +286,9 @@ namespace JALNENIA.BIM.RevitCommonLib
 
 
             List<string> strArray = new List<string>();
-            // Assumes one outer character on each side, such as the square brackets. The formula
-            // needs at least two characters, or Substring throws.
+            // Assumes one outer character on each side, such as the square brackets. A formula
+            // shorter than two characters returns null.
+            if (strFormula.Length < 2) return null;
             strArray.AddRange(strFormula.Substring(1, strFormula.Length - 2).Split('（', '）'));
 
             List<LZColumnDefine> calcFieldList = new List<LZColumnDefine>();
@@ -342,6 +372,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 }
 
                 CheckData(true);
+                if (!_bDataChecked) return;
                 strFormula = textBox_Formula.Text;
             }
             calcColumn.Formula = strFormula;
