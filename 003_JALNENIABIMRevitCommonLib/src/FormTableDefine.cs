@@ -583,8 +583,8 @@ namespace JALNENIA.BIM.RevitCommonLib
 
         /// <summary>
         /// Rejects a column whose ColumnName is already in the grid and returns false. Otherwise
-        /// the column goes into the last row and that row gets focus. When frm is given and exactly
-        /// one row is selected, an empty row is first inserted at that index.
+        /// the column goes into a new row appended at the end and that row gets focus. When frm is
+        /// given and exactly one row is selected, the new row is inserted at that index instead.
         /// </summary>
         private bool InsertColumnToGrid(LZSourceGrid grid, LZColumnDefine column,
             System.Windows.Forms.Form frm = null)
@@ -596,6 +596,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 return false;
             }
             
+            int iNewRow = grid.Rows.Count;
             // right click add work
             if(frm != null)
             {
@@ -604,30 +605,32 @@ namespace JALNENIA.BIM.RevitCommonLib
                 {
                     int iRowIndex = grid.Selection.GetSelectionRegion().GetRowsIndex().First();
                     grid.Rows.Insert(iRowIndex); // 选中的行特殊处理
+                    iNewRow = iRowIndex;
                 }
             }
 
-            grid.Rows.Add(new Row());
+            if (iNewRow == grid.Rows.Count)
+                grid.Rows.Add(new Row());
             grid.Selection
-                .Focus(new Position(grid.Rows.Count - 1, 0), true);
-            grid.Rows[grid.Rows.Count - 1].Tag = column;
-            grid.Rows[grid.Rows.Count - 1].Cells.Add(new Cell(column.ColumnName, typeof(System.String)));
+                .Focus(new Position(iNewRow, 0), true);
+            grid.Rows[iNewRow].Tag = column;
+            grid.Rows[iNewRow].Cells.Add(new Cell(column.ColumnName, typeof(System.String)));
             // The alignment cell is added only while the row has fewer than 5 cells. The hide
             // checkbox is added only for columns with ColumnIsNeedHide, so column 2 does not
             // always exist.
-            if(grid.Rows[grid.Rows.Count - 1].Cells.Count() < 5)
+            if(grid.Rows[iNewRow].Cells.Count() < 5)
             {
                 Cell cell = new Cell(column.ColumnHorAlign.ToString(), typeof(System.String));
                 cell.Editor = new SourceGrid.Cells.Editors.ComboBox(typeof(System.String), _HorizonAlignNames, true);
                 this.lzSourceGridUseField.Rows[
-                    this.lzSourceGridUseField.Rows.Count - 1].Cells.
+                    iNewRow].Cells.
                     Add(cell);
             }
 
             if (column.ColumnIsNeedHide)
             {
                 SourceGrid.Cells.CheckBox cell2 = new SourceGrid.Cells.CheckBox(null, column.ColumnIsHide);
-                this.lzSourceGridUseField.Rows[this.lzSourceGridUseField.Rows.Count - 1].Cells.Add(cell2);
+                this.lzSourceGridUseField.Rows[iNewRow].Cells.Add(cell2);
             }
 
             if (LZTableDefine.SourceGridStyle == EnumTableStyle.MARIX)
@@ -638,6 +641,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 {
                     MessageBox.Show(string.Format("矩阵表格最多只能{0}列，请重新选择！",
                         TableDefine.MARIX_TABLE_MAX_COLUMN_COUNT));
+                    RemoveColumnFromGrid(grid, column);
                     return false;
                 }
             }
@@ -840,7 +844,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                                 {
                                     RowInfo lzSn2 = lzSourceGridUseField.Rows.FirstOrDefault(b =>
                                        b.Tag as LZColumnDefine == lzCol && (b.Tag as LZColumnDefine).
-                                       ColumnSourceType == EnumColumnSoureType.Type);
+                                       ColumnSourceType == EnumColumnSoureType.Instance);
                                     if (lzSn2 != null)
                                         RemoveColumnFromGrid(lzSourceGridUseField, lzCol);
                                 }
@@ -1473,7 +1477,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             lzSourceGridUseField.Selection.ResetSelection(false);
             lzSourceGridUseField.Selection.SelectRange(region, true);
             for (int i = 0; i < rowid.Count; i++)
-                lzSourceGridUseField.Rows[i].Selected = true;
+                lzSourceGridUseField.Rows[rowid[i] - 1].Selected = true;
         }
 
         /// <summary>
@@ -1505,7 +1509,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             lzSourceGridUseField.Selection.ResetSelection(false);
             lzSourceGridUseField.Selection.SelectRange(region, true);
             for (int i = 0; i < rowid.Count; i++)
-                lzSourceGridUseField.Rows[i].Selected = true;
+                lzSourceGridUseField.Rows[rowid[i] + 1].Selected = true;
         }
 
         private void btnDel_Click(object sender, EventArgs e)
@@ -1563,11 +1567,19 @@ namespace JALNENIA.BIM.RevitCommonLib
                         return;
                     }
                     
-                    // Requires at least one checked item whose name matches a Revit category.
-                    // CheckedItems[0] or First() throws otherwise.
-                    _LZTableDefine.Tag = _catlist.Where(cat =>
-                    cat.Name == checkedListBoxCategory.CheckedItems[0] as string).
-                    Select(cat => cat.Id).First();
+                    // Requires the first checked item to match a Revit category; otherwise a
+                    // message is shown and nothing is stored.
+                    string firstCatName = checkedListBoxCategory.CheckedItems.Count > 0 ?
+                        checkedListBoxCategory.CheckedItems[0] as string : null;
+                    ElementId listCatId = _catlist.Where(cat =>
+                    cat.Name == firstCatName).
+                    Select(cat => cat.Id).FirstOrDefault();
+                    if (listCatId == null)
+                    {
+                        MessageBox.Show("请选择一个有效的类别！");
+                        return;
+                    }
+                    _LZTableDefine.Tag = listCatId;
                     _LZTableDefine.ListField.GroupName = lzcol1.ColumnName;
                     _LZTableDefine.ListField.MatrixTableName = lzcol2.ColumnName;
                 }
@@ -1661,8 +1673,19 @@ namespace JALNENIA.BIM.RevitCommonLib
 
             return false;
         }
+        private void textBox_TableName_TextChanged(object sender, EventArgs e)
+        {
+            LZTableDefine.TableName = textBox_TableName.Text;
+        }
+
+        private void textBox_Descption_TextChanged(object sender, EventArgs e)
+        {
+            LZTableDefine.Description = textBox_Descption.Text;
+        }
+
         private void textBox_FieldCaption_TextChanged(object sender, EventArgs e)
         {
+            if (this.listBox_TableAllField.SelectedIndex < 0) return;
             LZColumnDefine col =
                 lzSourceGridUseField.Rows[this.listBox_TableAllField.SelectedIndex].
                     Tag as LZColumnDefine;
@@ -2273,6 +2296,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             this.textBox_TableName.Location = new System.Drawing.Point(310, 185);
             this.textBox_TableName.Name = "textBox_TableName";
             this.textBox_TableName.Size = new System.Drawing.Size(300, 21);
+            this.textBox_TableName.TextChanged += new System.EventHandler(this.textBox_TableName_TextChanged);
 
             // label12
             this.label12.AutoSize = true;
@@ -2285,6 +2309,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             this.textBox_Descption.Multiline = true;
             this.textBox_Descption.Name = "textBox_Descption";
             this.textBox_Descption.Size = new System.Drawing.Size(300, 80);
+            this.textBox_Descption.TextChanged += new System.EventHandler(this.textBox_Descption_TextChanged);
 
             // tabPageCategory
             this.tabPageCategory.Controls.Add(this.checkedListBoxCategory);
