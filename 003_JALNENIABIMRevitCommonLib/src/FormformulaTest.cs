@@ -120,9 +120,16 @@ namespace JALNENIA.BIM.RevitCommonLib
             {
                 expr = new Expression(strExpressTest);
 
-                object o = expr.Evaluate();
+                try
+                {
+                    object o = expr.Evaluate();
 
-                lzgrid[0, 0].Value = o;
+                    lzgrid[0, 0].Value = o;
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
                 return;
             }
 
@@ -158,9 +165,16 @@ namespace JALNENIA.BIM.RevitCommonLib
                 }
             };
 
-            object oExpr = expr.Evaluate();
+            try
+            {
+                object oExpr = expr.Evaluate();
 
-            lzgrid[0, 0].Value = oExpr;
+                lzgrid[0, 0].Value = oExpr;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
 
         private void btnCalcle_Click(object sender, EventArgs e)
