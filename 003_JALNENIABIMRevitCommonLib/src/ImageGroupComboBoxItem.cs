@@ -69,5 +69,10 @@ namespace JALNENIA.BIM.RevitCommonLib
             get { return this.uptext; }
             set { this.uptext = value; }
         }
+
+        public override string ToString()
+        {
+            return this.text;
+        }
     }
 }
