@@ -200,6 +200,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                         Click(this, new ImageListButtonEventArgs((int)btn.Tag, btn));
                     }
                 };
+                btn.Location = new Point(m_buttonDistance + i * (m_buttonSize + m_buttonDistance), m_buttonDistance);
                 this.Controls.Add(btn);
                 m_buttonList.Add(btn);
             }
