@@ -60,8 +60,8 @@ namespace JALNENIA.BIM.RevitCommonLib
             }
             if (calcFieldNamesList != null)
             {
-                // Matching is by substring, and the names are replaced in list order.
-                var okFields = from name in calcFieldNamesList where calcFormula.Contains(name) select new { name = name, value = Nd.EN2LZ5(name) };
+                // Matching is by substring, and the longest names are replaced first.
+                var okFields = from name in calcFieldNamesList where calcFormula.Contains(name) orderby name.Length descending select new { name = name, value = Nd.EN2LZ5(name) };
                 foreach (var condi in okFields)
                 {
                     _FieldMapsToInner.Add(condi.name, condi.value);
@@ -83,7 +83,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 calcFormula = _csCodeParse.GetFormula();
 
                 var condition1 = new string[] { "(", ")", "+", "-", "*", "/", "[", "]" };
-                var isValid = (from condi in  condition1 where !calcFormula.Contains(condi) select condi).Count() == 0;
+                var isValid = (from condi in  condition1 where calcFormula.Contains(condi) select condi).Count() != 0;
                 if (!isValid)
                 {
                     ErrorMessage = "巡测表达式时出现非法字符。";
@@ -107,7 +107,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         public void AddFieldNameAndValue(string FieldName, object FieldValue)
         {
             _ParametersInner.Add(FieldName, FieldValue);
-            if (_csCodeParse.FieldNameParametersStackINNER.Contains(FieldName))
+            if (_expNcalc != null && _csCodeParse.FieldNameParametersStackINNER.Contains(FieldName))
             {
                 var valueString = FieldValue.ToStringTrimed();
                 switch (_type)
