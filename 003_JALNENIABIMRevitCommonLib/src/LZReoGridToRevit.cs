@@ -398,9 +398,9 @@ namespace JALNENIA.BIM.RevitCommonLib
                     break;
 
                 case TextAlignFlags.TEF_ALIGN_CENTER:       //中间对齐
-                    // The anchor sits at the middle of the cell width, and (text size + row
-                    // height) / 2 below the top edge.
-                    location = point.Add(_upDir * (-(_textSize + height) / 2) + _rightDir * (width / 2));
+                    // The anchor sits at the middle of the cell width, and (row height - text
+                    // size) / 2 below the top edge.
+                    location = point.Add(_upDir * (-(height - _textSize) / 2) + _rightDir * (width / 2));
                     textWidth = width - _textOffset;
                     break;
 
