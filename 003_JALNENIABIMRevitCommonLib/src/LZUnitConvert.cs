@@ -31,7 +31,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 		public static double AreaConverFromAPI(Document document, double dArea)
 		{
 			DisplayUnitType dut = document.GetUnits().GetFormatOptions(UnitType.UT_Area).DisplayUnits;
-			return CovertFromAPI(dut, dArea);
+			return UnitUtils.ConvertFromInternalUnits(dArea, dut);
 		}
 		/// <summary>
 		/// 将面积从Document的单位转为API内置(英尺)
@@ -42,7 +42,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 		public static double AreaConverToAPI(Document document, double dArea)
 		{
 			DisplayUnitType dut = document.GetUnits().GetFormatOptions(UnitType.UT_Area).DisplayUnits;
-			return CovertToAPI(dArea, dut);
+			return UnitUtils.ConvertToInternalUnits(dArea, dut);
 		}
 		/// <summary>
 		/// 将长度从API内置(英尺)转为Document的单位
@@ -75,7 +75,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 		public static double VolumeConverFromAPI(Document document, double dVolume)
 		{
 			DisplayUnitType dut = document.GetUnits().GetFormatOptions(UnitType.UT_Volume).DisplayUnits;
-			return CovertFromAPI(dut, dVolume);
+			return UnitUtils.ConvertFromInternalUnits(dVolume, dut);
 		}
 		/// <summary>
 		/// 将value从API内置(英尺)转为to所表达的单位

@@ -37,6 +37,8 @@ namespace Autodesk.Revit.DB
                 case DisplayUnitType.DUT_MILLIMETERS: return 304.8;
                 case DisplayUnitType.DUT_DECIMAL_INCHES: case DisplayUnitType.DUT_FRACTIONAL_INCHES: return 12.0;
                 case DisplayUnitType.DUT_DECIMAL_DEGREES: return 180.0 / System.Math.PI;
+                case DisplayUnitType.DUT_SQUARE_METERS: return 0.3048 * 0.3048;
+                case DisplayUnitType.DUT_CUBIC_METERS: return 0.3048 * 0.3048 * 0.3048;
                 default: return 1.0;
             }
         }
