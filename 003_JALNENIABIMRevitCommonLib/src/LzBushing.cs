@@ -533,12 +533,13 @@ namespace JALNENIA.BIM.RevitCommonLib
             else if (m_BushingType == BushingType.ChimneyPipe)
             {
                 // Chimney sleeves are a family instance placed on a temporary vertical reference
-                // plane through the origin. The plane is deleted once the parameters are set.
+                // plane through OriginPoint (the model origin when none is set). The plane is
+                // deleted once the parameters are set.
                 LoadBushingFamilySymbol();
 
                 //使用参照平面
 
-                XYZ pt3 = new XYZ(0, 0, 0);
+                XYZ pt3 = m_originPoint ?? new XYZ(0, 0, 0);
                 XYZ pt4 = new XYZ(pt3.X, pt3.Y, pt3.Z + 10);
 
                 var pl = m_doc.Create.NewReferencePlane(pt3, pt4, XYZ.BasisX, m_doc.ActiveView);
