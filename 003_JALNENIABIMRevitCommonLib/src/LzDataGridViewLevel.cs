@@ -72,7 +72,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 
         protected override void  AddClick()
         {
-            if (Theadmin.returnCurDatatableCount() != 0 && !Theadmin.IsDtNull() && CurrentCell.Value.ToString() != "")
+            if (Theadmin.returnCurDatatableCount() != 0 && !Theadmin.IsDtNull() && CurrentCell != null && CurrentCell.Value != null && CurrentCell.Value.ToString() != "")
             {
                 // Sorting LEVEL_NUM descending puts the highest level first, so the new level
                 // follows that one.
