@@ -110,13 +110,13 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             // A missing library path leaves folderManager null, and DoSearch then returns without
             // searching.
-            if (Directory.Exists(this.m_familyPath))
-                this.SetLibPath(this.m_familyPath);
             // The handler is detached so setting the initial mode does not start a search; the
             // combo item order must match the SearchMode values cast here.
             this.searchComboBox.SelectionChanged -= this.searchComboBox_SelectionChanged;
             this.searchComboBox.SelectedIndex = (int)this.m_searchMode;
             this.searchComboBox.SelectionChanged += this.searchComboBox_SelectionChanged;
+            if (Directory.Exists(this.m_familyPath))
+                this.SetLibPath(this.m_familyPath);
             // Setting the text fires TextChanged, which runs the first search with the initial key
             // when it differs from the current text.
             this.keyTextBox.Text = this.m_searchKey;
@@ -415,10 +415,14 @@ namespace JALNENIA.BIM.RevitCommonLib
                     return file != null;
                 }; 
 
-                // This counts folders, not files: in Folder mode each selected folder adds 0 or 1,
-                // and in All mode every matching folder is counted once per selected folder.
-                int count = this.folderManager.Folders.Count(filter);
+                // This counts the matching files of each matching folder; in All mode every
+                // scanned folder is counted once.
+                int count = this.folderManager.Folders.Where(filter).Sum(folder => System.IO.Directory
+                    .GetFiles(folder.FullPath, "*.rfa", System.IO.SearchOption.TopDirectoryOnly)
+                    .Count(file => string.IsNullOrEmpty(key) || System.IO.Path.GetFileNameWithoutExtension(file).ToLower().Contains(key)));
                 sum += count;
+                if (mode == SearchMode.All)
+                    break;
             }
             this.lbLeft.Content = sum + " 项";
         }
