@@ -97,7 +97,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 var cate = this.ele.Document.GetElement(item).Category;
                 // Only dependents whose category has material quantities and matches this
                 // element's category become tag entries.
-                if (cate.HasMaterialQuantities && cate.Id == this.ele.Category.Id)
+                if (cate != null && cate.HasMaterialQuantities && cate.Id == this.ele.Category.Id)
                 {
                     MarkRequireStruct list_points = new MarkRequireStruct();
                     list_points.m_IfIndependent = ifIndependentEnum.NonIndepend;
@@ -241,10 +241,12 @@ namespace JALNENIA.BIM.RevitCommonLib
             {
                 if (obj is GeometryInstance)
                 {
-                    // foreach casts every object here to Curve, so instance geometry must hold
-                    // only curves. Only end points are added, and they are not deduplicated.
-                    foreach (Curve crv in (obj as GeometryInstance).GetInstanceGeometry())
+                    // Only curves in the instance geometry are used; other objects are skipped.
+                    // Only end points are added, and they are not deduplicated.
+                    foreach (GeometryObject instObj in (obj as GeometryInstance).GetInstanceGeometry())
                     {
+                        Curve crv = instObj as Curve;
+                        if (crv == null) continue;
                         ptList.Add(crv.GetEndPoint(0));
                         ptList.Add(crv.GetEndPoint(1));
                     }
