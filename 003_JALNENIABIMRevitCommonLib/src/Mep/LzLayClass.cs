@@ -341,6 +341,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
             }
             catch (Exception ex)
             {
+                _uiDoc.Document.Application.DocumentChanged -= Application_DocumentChanged;
                 ErrorMessage = $"{MethodBase.GetCurrentMethod()?.DeclaringType?.Name}:{ex.Message}";
                 ErrorType = 3;
                 return false;
