@@ -104,7 +104,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
 					XYZ center = para.AsValueString().Split(';').Join(i => Converter.StringToXYZ(i) as XYZ);
 					if (center.IsAlmostEqualTo(p))
 					{
-						pairs.Add(e, fr);
+						pairs[fr] = fr;
 					}
 				}
 			}
@@ -181,9 +181,10 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
 			using (Transaction trans = new Transaction(m_doc, "清除喷淋辐射感应器范围"))
 			{
 				trans.Start();
+				HashSet<ElementId> ids = new HashSet<ElementId>(inList.Select(e => e.Id));
 				foreach (var v in pairs.Values)
-					m_doc.Delete(v.Select(x => x.Id).ToList());
-				m_doc.Delete(inList.Select(e => e.Id).ToList());
+					ids.UnionWith(v.Select(x => x.Id));
+				m_doc.Delete(ids.ToList());
 				trans.Commit();
 			}
 		}
