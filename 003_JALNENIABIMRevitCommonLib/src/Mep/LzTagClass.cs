@@ -137,7 +137,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
 			//检查标记族是否存在
 
 			FamilySymbol s = new FilteredElementCollector(doc).OfClass(typeof(FamilySymbol)).
-				 OfCategory(tagCategory).Cast<FamilySymbol>().FirstOrDefault(x => x.Family.Name == familyName && (x.Name == symbolName || x.Name == defaultSymbolName));
+				 OfCategory(tagCategory).Cast<FamilySymbol>().Where(x => x.Family.Name == familyName && (x.Name == symbolName || x.Name == defaultSymbolName)).OrderBy(x => x.Name == symbolName ? 0 : 1).FirstOrDefault();
 			symbol = s;
 			if (s == null)
 			{
@@ -280,8 +280,8 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
 				while (connIt.MoveNext())
 				{
 					Connector connRef = connIt.Current as Connector;
-					// Only references whose type is none of Curve, End or Physical are kept.
-					if (connRef.ConnectorType == ConnectorType.Curve || connRef.ConnectorType == ConnectorType.End || connRef.ConnectorType == ConnectorType.Physical)
+					// Only references whose type is Curve, End or Physical are kept.
+					if (connRef.ConnectorType != ConnectorType.Curve && connRef.ConnectorType != ConnectorType.End && connRef.ConnectorType != ConnectorType.Physical)
 						continue;
 
 					ElementId eleId = connRef.Owner.Id;
