@@ -390,21 +390,21 @@ namespace JALNENIA.BIM.RevitCommonLib
         private void InitTreeViewEx(TreeView tree, Document doc, Func<Element, string>[] groupNames)
         {
             // Each image is keyed by its insertion index, from "0" to "11". Nodes refer to images
-            // by index, so this order must not change. The icon paths are relative, so they
-            // resolve against the current working directory.
+            // by index, so this order must not change. The icon paths are resolved against the
+            // folder of this assembly.
             tree.ImageList = new ImageList();
-            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon("Resources/lz.ico"));
-            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon("Resources/accessories.ico"));
-            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon("Resources/egment.ICO"));
-            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon("Resources/element.ico"));
-            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon("Resources/family.ico"));
-            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon("Resources/subEquipment.ico"));
-            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon("Resources/form.ico"));
-            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon("Resources/head.ico"));
-            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon("Resources/workset.ico"));
-            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon("Resources/workset-2.ico"));
-            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon("Resources/subfamily.ico"));
-            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon("Resources/wrong.ico"));
+            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon(ResourcePath("Resources/lz.ico")));
+            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon(ResourcePath("Resources/accessories.ico")));
+            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon(ResourcePath("Resources/egment.ICO")));
+            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon(ResourcePath("Resources/element.ico")));
+            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon(ResourcePath("Resources/family.ico")));
+            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon(ResourcePath("Resources/subEquipment.ico")));
+            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon(ResourcePath("Resources/form.ico")));
+            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon(ResourcePath("Resources/head.ico")));
+            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon(ResourcePath("Resources/workset.ico")));
+            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon(ResourcePath("Resources/workset-2.ico")));
+            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon(ResourcePath("Resources/subfamily.ico")));
+            tree.ImageList.Images.Add(tree.ImageList.Images.Count.ToString(), new Icon(ResourcePath("Resources/wrong.ico")));
             // Each call appends a new "Elements" root under which the groups are built.
             FillTreeDatas(tree.Nodes.Add("Elements"), groupNames);
             tree.ExpandAll();
@@ -763,6 +763,11 @@ namespace JALNENIA.BIM.RevitCommonLib
         private bool IsCategorizedElement(Element ele)
         {
             return ele != null && ele.Category != null;
+        }
+        private static string ResourcePath(string relative)
+        {
+            return System.IO.Path.Combine(
+                System.IO.Path.GetDirectoryName(typeof(ModelExplorerForm).Assembly.Location), relative);
         }
     }
 }
