@@ -73,7 +73,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 
                 // Reached only when the family was found but none of its types matched. Here the
                 // family name must equal the base name exactly. If no element has that exact name,
-                // FirstOrDefault gives null and reading .Name throws.
+                // no type matches and null is returned.
                 var familyNew = new FilteredElementCollector(doc).OfCategory(builtInCategory).ToElements().Where(q => q.Name == rfaName.Substring(0,rfaName.IndexOf(".")));
                 FilteredElementCollector collector = new FilteredElementCollector(doc);
                 collector = collector.OfCategory(builtInCategory).WhereElementIsElementType();
@@ -84,7 +84,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                     {
                         if (familySymbolName != "植物-常规")
                         {
-                            if (item.LookupParameter("植物名称")!=null && item.FamilyName == familyNew.FirstOrDefault().Name && item.LookupParameter("植物名称").AsString() == familySymbolName)
+                            if (item.LookupParameter("植物名称")!=null && item.FamilyName == familyNew.FirstOrDefault()?.Name && item.LookupParameter("植物名称").AsString() == familySymbolName)
                             {
                                 fs = item;
 
@@ -93,7 +93,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                         }
                         else
                         {
-                            if (item.LookupParameter("族与类型")!= null && item.FamilyName == familyNew.FirstOrDefault().Name && item.LookupParameter("族与类型").AsString() == familySymbolName)
+                            if (item.LookupParameter("族与类型")!= null && item.FamilyName == familyNew.FirstOrDefault()?.Name && item.LookupParameter("族与类型").AsString() == familySymbolName)
                             {
                                 fs = item;
 
