@@ -64,6 +64,11 @@ namespace JALNENIA.BIM.RevitCommonLib
                         }
                     }));
                     m_instanceCaller.Start();
+                    // Return only once the window handle exists, so Stop and ShowMessage can reach it.
+                    while (m_instanceCaller.IsAlive && (m_instance == null || !m_instance.IsHandleCreated))
+                    {
+                        Thread.Sleep(1);
+                    }
 
                 }
             }
@@ -77,11 +82,6 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             if (m_instance != null)
             {
-                if (null != m_instanceCaller)
-                {
-                    m_instanceCaller.Abort();
-                    m_instanceCaller = null;
-                }
                 m_instance.IsStarted = false;
 
                 // Sleep(0) yields the rest of the time slice before the close is marshalled.
@@ -99,6 +99,11 @@ namespace JALNENIA.BIM.RevitCommonLib
                     }
                 }));
 
+                if (null != m_instanceCaller)
+                {
+                    m_instanceCaller.Join();
+                    m_instanceCaller = null;
+                }
             }
         }
 
