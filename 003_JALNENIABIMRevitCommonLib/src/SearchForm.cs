@@ -228,11 +228,11 @@ namespace JALNENIA.BIM.RevitCommonLib
                 FilteredElementCollector fec = new FilteredElementCollector(uiDoc.Document);
                 IEnumerable<Element> instances = from ele in fec.OfClass(typeof(FamilyInstance)).WhereElementIsNotElementType()
                                                  select ele;
-                var family_names = from family_type in uiDoc.Document.GetElement(((FamilyInstance)instances.ElementAt(0)).GetTypeId()).ParametersMap.OfType<Autodesk.Revit.DB.Parameter>()
-                                   where family_type.Definition.Name == "族名与类型"
-                                   select family_type.AsString();
                 foreach (var instance in instances)
                 {
+                    var family_names = from family_type in uiDoc.Document.GetElement(instance.GetTypeId()).ParametersMap.OfType<Autodesk.Revit.DB.Parameter>()
+                                       where family_type.Definition.Name == "族名与类型"
+                                       select family_type.AsString();
                     if (family_names.Contains(cmbFamilyType.SelectedItem.ToString()))
                     {
                         var materialones = from material in instance.ParametersMap.OfType<Autodesk.Revit.DB.Parameter>()
@@ -262,7 +262,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             {
                 Category category = cmbCategory.SelectedItem as Category;
                 ElementType type = cmbFamilyType.SelectedItem as ElementType;
-                Material material = cmbMaterial.SelectedItem as Material;
+                Material material = cmbMaterial.SelectedItem == null ? null : new FilteredElementCollector(uiDoc.Document).OfClass(typeof(Material)).Cast<Material>().FirstOrDefault(m => m.Name == cmbMaterial.SelectedItem.ToString());
                 Document doc = uiDoc.Document;
                 HashSet<string> keys = new HashSet<string>();
                 if (!firstAccess)
@@ -288,8 +288,8 @@ namespace JALNENIA.BIM.RevitCommonLib
                 // of the chosen category. With more, it covers only the selection.
                 if (uiDoc.Selection.GetElementIds().Count <= 1)
                 {
-                    IEnumerable<Element> instances = from id in uiDoc.Document.ActiveView.GetDependentElements(new ElementCategoryFilter(category.Id))
-                                                     select doc.GetElement(id);
+                    IEnumerable<Element> instances = from ele in new FilteredElementCollector(doc, doc.ActiveView.Id).WhereElementIsNotElementType()
+                                                     select ele;
                     if (category != null)
                     {
                         instances = from ele in instances where ele.Category != null && category.Id.IntegerValue == ele.Category.Id.IntegerValue select ele as Element;
@@ -305,7 +305,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                     // Parts are mapped to the element of their first material, and other
                     // non-family-instances become null ids.
                     Func<ElementId, Element> selectMapper = 
-                        id => doc.GetElement(id) is FamilyInstance ? doc.GetElement(id): doc.GetElement((doc.GetElement(id) as Part).GetMaterialIds(false).FirstOrDefault());
+                        id => id == null ? null : doc.GetElement(id);
                     // Only family instances can pass the keyword filter; anything else is dropped.
                     Func<Element, bool> whereMapper =
                         ele =>  ele is FamilyInstance ? TrySearch(ele as FamilyInstance, keys) : false;
