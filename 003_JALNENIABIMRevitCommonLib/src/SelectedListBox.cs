@@ -81,20 +81,34 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// </summary>
         public void AddWhere(Predicate<object> predicate)
         {
+            var moved = new List<object>();
             if (predicate != null)
                 foreach (var i in m_items.Where(item => !item.Selected && predicate(item.Object)))
+                {
                     i.Selected = true;
+                    moved.Add(i.Object);
+                }
 
             BindDatasToList();
+
+            if (moved.Count > 0)
+                OnItemAddedOrRemoved(new ItemAddedOrRemovedEventArgs(moved, true));
         }
 
         public void RemoveWhere(Predicate<object> predicate)
         {
+            var moved = new List<object>();
             if (predicate != null)
                 foreach (var i in m_items.Where(item => item.Selected && predicate(item.Object)))
+                {
                     i.Selected = false;
+                    moved.Add(i.Object);
+                }
 
             BindDatasToList();
+
+            if (moved.Count > 0)
+                OnItemAddedOrRemoved(new ItemAddedOrRemovedEventArgs(moved, false));
         }
 
         public void ClearItems()
