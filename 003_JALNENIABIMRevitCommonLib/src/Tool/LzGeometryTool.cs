@@ -59,28 +59,38 @@ namespace JALNENIA.BIM.RevitCommonLib.Tool
             double dXEndVal = (ptEnd.Subtract(ptCenter).LzAngelTo(xAxis.GetEndPoint(1).Subtract(ptCenter)) / Math.PI) * 180;
             double dYEndVal = (ptEnd.Subtract(ptCenter).LzAngelTo(yAxis.GetEndPoint(1).Subtract(ptCenter)) / Math.PI) * 180;
 
+            // A point on the arc running counterclockwise about normal from ptStart to ptEnd.
+            XYZ vStart = ptStart - ptCenter;
+            XYZ vEnd = ptEnd - ptCenter;
+            XYZ vMid = vStart.Normalize() + vEnd.Normalize();
+            if (vMid.IsZeroLength())
+                vMid = normal.CrossProduct(vStart);
+            else if (vStart.CrossProduct(vEnd).DotProduct(normal) < 0)
+                vMid = vMid.Negate();
+            XYZ ptOnArc = ptCenter + vMid.Normalize() * vStart.GetLength();
+
             Arc arc;
 
             if (dXStartVal > dYStartVal)
             {
                 if (dXEndVal < dYEndVal)
                 {
-                    arc = Arc.Create(ptEnd, ptStart, ptCenter);
+                    arc = Arc.Create(ptEnd, ptStart, ptOnArc);
                 }
                 else
                 {
-                    arc = Arc.Create(ptStart, ptEnd, ptCenter);
+                    arc = Arc.Create(ptStart, ptEnd, ptOnArc);
                 }
             }
             else
             {
                 if (dXEndVal < dYEndVal)
                 {
-                    arc = Arc.Create(ptStart, ptEnd, ptCenter);
+                    arc = Arc.Create(ptStart, ptEnd, ptOnArc);
                 }
                 else
                 {
-                    arc = Arc.Create(ptEnd, ptStart, ptCenter);
+                    arc = Arc.Create(ptEnd, ptStart, ptOnArc);
                 }
             }
 
@@ -227,7 +237,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Tool
 
                 if (PointOnLineButStartEndPoint(line1.GetEndPoint(0), line2))
                 {
-                    return Line.CreateBound(line1.GetEndPoint(1), line2.GetEndPoint(1));
+                    return Line.CreateBound(line1.GetEndPoint(1), line1.Direction.IsAlmostEqualTo(line2.Direction) ? line2.GetEndPoint(0) : line2.GetEndPoint(1));
                 }
 
                 if (PointOnLineButStartEndPoint(line2.GetEndPoint(1), line1))
@@ -248,7 +258,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Tool
                 }
                 else if (PointOnLineButStartEndPoint(line1.GetEndPoint(0), line2))
                 {
-                    return Line.CreateBound(line1.GetEndPoint(1), line2.GetEndPoint(1));
+                    return Line.CreateBound(line1.GetEndPoint(1), line1.Direction.IsAlmostEqualTo(line2.Direction) ? line2.GetEndPoint(0) : line2.GetEndPoint(1));
                 }
                 else if (PointOnLineButStartEndPoint(line2.GetEndPoint(1), line1))
                 {
@@ -271,6 +281,12 @@ namespace JALNENIA.BIM.RevitCommonLib.Tool
         {
             // Points on the segment, endpoints within 1e-5 included, return false.
             if (PointOnLine(point, line))
+            {
+                return false;
+            }
+
+            // Points off the line's infinite extension return false.
+            if ((point - line.GetEndPoint(0)).CrossProduct(line.Direction).GetLength() > 1e-5)
             {
                 return false;
             }
@@ -453,6 +469,12 @@ namespace JALNENIA.BIM.RevitCommonLib.Tool
 
             double dStartAngle = (projectStartCurve.GetEndPoint(0) - projectStartCurve.GetEndPoint(1)).LzAngelTo(ptFirst - ptOrigin) / Math.PI * 180;
 
+            // Points farther than precision from the bounded arc are rejected.
+            if (arc.Project(point).Distance > precision)
+            {
+                return false;
+            }
+
             // 由于弧度是公差在检查阶段的时候，需要把公差转换一下吧
             if (dStartAngle <= (360 - dEndAngle) + 0.01 && dStartAngle >= -0.01)
             {
@@ -499,11 +521,11 @@ namespace JALNENIA.BIM.RevitCommonLib.Tool
                     XYZ ptStart = curve.GetEndPoint(1);
                     XYZ ptEnd = curve.GetEndPoint(0);
 
-                    reverseCurve = CreateArc(doc, center, ptEnd, ptStart, (curve as Arc).Normal);
+                    reverseCurve = CreateArc(doc, center, ptStart, ptEnd, (curve as Arc).Normal.Negate());
                 }
                 else
                     return null;
-                curves.Add(reverseCurve);
+                curves.Insert(0, reverseCurve);
             }
             CurveLoop cvloop = CurveLoop.Create(curves);
             if (cvloop == null)
