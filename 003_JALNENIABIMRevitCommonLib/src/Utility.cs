@@ -30,7 +30,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                     return ele.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).AsString();
 
                 case ElementInfo.Discipline: // ouput lz discipline: first view element AND then valid model element
-                    if (ele is View) return ele.Document.GetElement(ele.get_Parameter(BuiltInParameter.VIEW_DISCIPLINE).AsElementId()).Name; // lz discipline
+                    if (ele is View) return ele.get_Parameter(BuiltInParameter.VIEW_DISCIPLINE).AsValueString(); // lz discipline
                     else
                     {
                         var paraAssem = ele.get_Parameter(BuiltInParameter.ELEM_CATEGORY_PARAM);
@@ -56,7 +56,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                         // overload below returns failedStr instead.
                         return (pV.IsNullOrEmpty())
                             ? "Empty"
-                            : ele.Document.GetElement(pV.AsElementId()).Name;
+                            : pV.AsString();
                     }
                     else
                     {
@@ -98,7 +98,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                     return ele.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).AsString();
 
                 case ElementInfo.Discipline: // ouput lz discipline: first view element AND then valid model element
-                    if (ele is View) return ele.Document.GetElement(ele.get_Parameter(BuiltInParameter.VIEW_DISCIPLINE).AsElementId()).Name; // lz discipline
+                    if (ele is View) return ele.get_Parameter(BuiltInParameter.VIEW_DISCIPLINE).AsValueString(); // lz discipline
                     else
                     {
                         var paraAssem = ele.get_Parameter(BuiltInParameter.ELEM_CATEGORY_PARAM);
@@ -118,7 +118,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                         var pV = ele.get_Parameter(BuiltInParameter.VIEWER_SUBDISCIPLINE);
                         return (pV.IsNullOrEmpty())
                             ? failedStr
-                            : ele.Document.GetElement(pV.AsElementId()).Name;
+                            : pV.AsString();
                     }
                     else
                     {
