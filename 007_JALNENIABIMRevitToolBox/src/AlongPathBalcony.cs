@@ -103,10 +103,16 @@ namespace JALNENIA.BIM.RevitToolBox
             List<CurveElement> selCurveElementList = new List<CurveElement>();
 
             // Each picked element is cast to CurveElement with "as"; a picked element that is not
-            // a curve element gives null and the LineStyle access throws.
+            // a curve element is reported and skipped.
             refenceList.ToList().ForEach(
                 r =>
                 {
+                    if (!(this.m_Doc.GetElement(r) is CurveElement))
+                    {
+                        Autodesk.Revit.UI.TaskDialog.Show("revit", "选择相关线条类型不正确");
+                        return;
+                    }
+
                     // Curves are sorted by the exact line style name, so a renamed or localized
                     // style falls into the error branch.
                     if ((this.m_Doc.GetElement(r) as CurveElement).LineStyle.Name.Equals("<Floor System Boundary>"))
