@@ -16,11 +16,9 @@ namespace JALNENIA.BIM.RevitCommonLib
         public void AddPoint(XYPoint xy)
         {
             points.Add(xy);
-            // Min changes only when the new point is at or below it on both axes, so for scattered
-            // points this is not a true bounding box. For example, after (0,5), adding (5,0)
-            // leaves Min unchanged.
-            if (Min == null || (xy.X <= Min.X && xy.Y <= Min.Y)) { Min = xy; }
-            if (Max == null || (xy.X >= Max.X && xy.Y >= Max.Y)) { Max = xy; } 
+            // Min and Max track the smallest and largest coordinate on each axis separately.
+            Min = Min == null ? new XYPoint(xy) : new XYPoint(Math.Min(Min.X, xy.X), Math.Min(Min.Y, xy.Y));
+            Max = Max == null ? new XYPoint(xy) : new XYPoint(Math.Max(Max.X, xy.X), Math.Max(Max.Y, xy.Y));
         }
 
         /// <summary>
