@@ -18,15 +18,15 @@ namespace JALNENIA.BIM.RevitCommonLib
             switch (punchShape)
             {
                 case "圆形" :
-                    if (string.IsNullOrWhiteSpace(sender.Grid[sender.Position.Row, 3].Value.ToString()))
+                    if (string.IsNullOrWhiteSpace(sender.Grid[sender.Position.Row, 3].Value?.ToString()))
                         stringBuilder.AppendLine("直径不能为空");
-                    if (string.IsNullOrWhiteSpace(sender.Grid[sender.Position.Row, 6].Value.ToString()))
+                    if (string.IsNullOrWhiteSpace(sender.Grid[sender.Position.Row, 6].Value?.ToString()))
                         stringBuilder.AppendLine("偏移量字段不能为空");
                     break;
                 case "矩形":
-                    if (string.IsNullOrWhiteSpace(sender.Grid[sender.Position.Row, 4].Value.ToString()))
+                    if (string.IsNullOrWhiteSpace(sender.Grid[sender.Position.Row, 4].Value?.ToString()))
                         stringBuilder.AppendLine("宽不能为空");
-                    if (string.IsNullOrWhiteSpace(sender.Grid[sender.Position.Row, 5].Value.ToString()))
+                    if (string.IsNullOrWhiteSpace(sender.Grid[sender.Position.Row, 5].Value?.ToString()))
                         stringBuilder.AppendLine("高字段不能为空");
                     break;
             }
