@@ -55,7 +55,12 @@ namespace JALNENIA.BIM.RevitToolBox
             }
             CommandTypeFormRoomOption roomOption = new CommandTypeFormRoomOption(EventHandleType.RoomOption, roomList, m_doc, uidoc);
             roomOption.Show();
-            m_doc.Regenerate();
+            using (Transaction trans = new Transaction(m_doc, "Regenerate"))
+            {
+                trans.Start();
+                m_doc.Regenerate();
+                trans.Commit();
+            }
             return Result.Succeeded;
         }
         
