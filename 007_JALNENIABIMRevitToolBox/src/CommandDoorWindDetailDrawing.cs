@@ -277,7 +277,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 {
                     CommandDoorWindDetailDrawing.LegendInfo legendInfo = default(CommandDoorWindDetailDrawing.LegendInfo);
                     legendInfo.DoorWinSymbol = item;
-                    legendInfo.Location = new XYZ(0.0, 0.0, 0.0);
+                    legendInfo.Location = new XYZ(list.Count * CommandDoorWindDetailDrawing.HORIZONTALOFFSET, 0.0, 0.0);
                     // Types whose name contains "连续" use a square of 15 instead of 10.
                     double size = (item.Name.Contains("连续") ? 15.0 : 10.0);
                     XYZ[] corners = new XYZ[]
@@ -290,9 +290,9 @@ namespace JALNENIA.BIM.RevitToolBox
                     View activeView = this.Document.ActiveView;
                     // The corners combine to (-size, size, size) + (0, 0, size) - (-size, 0, size)
                     // = (0, size, size); with size 10 the temporary instance is placed at (0, 10,
-                    // 10).
+                    // 10) plus the item's Location.
                     XYZ origin = new XYZ(corners[1].X, corners[0].Y, corners[2].Z) + new XYZ(corners[0].X, corners[1].Y, corners[3].Z) - corners[2];
-                    FamilyInstance instance = this.Document.Create.NewFamilyInstance(origin, item, activeView);
+                    FamilyInstance instance = this.Document.Create.NewFamilyInstance(origin + legendInfo.Location, item, activeView);
                     // Regenerate is needed so that the new instance has geometry before
                     // SetDimLocation reads its faces.
                     this.Document.Regenerate();
@@ -312,8 +312,22 @@ namespace JALNENIA.BIM.RevitToolBox
         private Element pickReferLegend()
         {
             // The user is always asked for both picks in turn, a window first and then a door.
-            Reference reference = this.m_uiDoc.Selection.PickObject(ObjectType.Element, new SelectionFilterElement(BuiltInCategory.OST_Windows), "请选择详图参照的门窗图元");
-            Reference reference2 = this.m_uiDoc.Selection.PickObject(ObjectType.Element, new SelectionFilterElement(BuiltInCategory.OST_Doors), "请选择详图参照的门图元");
+            Reference reference = null;
+            try
+            {
+                reference = this.m_uiDoc.Selection.PickObject(ObjectType.Element, new SelectionFilterElement(BuiltInCategory.OST_Windows), "请选择详图参照的门窗图元");
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+            }
+            Reference reference2 = null;
+            try
+            {
+                reference2 = this.m_uiDoc.Selection.PickObject(ObjectType.Element, new SelectionFilterElement(BuiltInCategory.OST_Doors), "请选择详图参照的门图元");
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+            }
             if (null == reference && null == reference2)
             {
                 return null;
