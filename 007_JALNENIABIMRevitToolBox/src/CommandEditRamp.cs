@@ -242,9 +242,8 @@ namespace JALNENIA.BIM.RevitToolBox
             // Two millimetres (2 / 304.8 ft) are taken off the height difference.
             double height = (rampFloor[1].Location as LocationCurve).Curve.Evaluate(0.5, true).Z - ea1.get_Item(2).AsCurve().Evaluate(0.5, true).Z - 2 / 304.8; // 获取高度
             double length = Math.Sqrt(Math.Pow((rampFloor[1].Location as LocationCurve).Curve.Evaluate(0.5, true).X - ea1.get_Item(2).AsCurve().Evaluate(0.5, true).X, 2) + Math.Pow((rampFloor[1].Location as LocationCurve).Curve.Evaluate(0.5, true).Y - ea1.get_Item(2).AsCurve().Evaluate(0.5, true).Y, 2));  // 获取长度
-            // The tangent of the radian ratio is turned into degrees before the arctangent, so the
-            // result is not the plain slope angle.
-            crossDegree = 90 - (Math.Atan(Math.Tan(height / length) * 180 / Math.PI) * 180 / Math.PI); // 获取坡度
+            // The arctangent of the height to length ratio gives the slope angle in degrees.
+            crossDegree = 90 - (Math.Atan(height / length) * 180 / Math.PI); // 获取坡度
             // AngleTo gives 0 to 180 degrees, with no sign, measured from the Y axis.
             crossDegreeDirection = (Autodesk.Revit.DB.XYZ.BasisY.AngleTo((ea1.get_Item(0).AsCurve().Evaluate(0.5, true) - ea1.get_Item(2).AsCurve().Evaluate(0.5, true)).Normalize()) * 180 / Math.PI).ToString(); // 获取倾斜方向
         }
@@ -297,7 +296,7 @@ namespace JALNENIA.BIM.RevitToolBox
             // The horizontal length runs from the start of the location curve to the bottom
             // midpoint; it is zero when they share X and Y.
             double length = Math.Sqrt(Math.Pow((rampFloor[0].Location as LocationCurve).Curve.GetEndPoint(0).X - bottom.X, 2) + Math.Pow((rampFloor[0].Location as LocationCurve).Curve.GetEndPoint(0).Y - bottom.Y, 2)); // 对称长度
-            crossDegree = 90 - (Math.Atan(Math.Tan(heights / length) * 180 / Math.PI) * 180 / Math.PI);
+            crossDegree = 90 - (Math.Atan(heights / length) * 180 / Math.PI);
             crossDegreeDirection = (Autodesk.Revit.DB.XYZ.BasisY.AngleTo((top - bottom).Normalize()) * 180 / Math.PI).ToString();
         }
     }
