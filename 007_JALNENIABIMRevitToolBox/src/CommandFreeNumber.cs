@@ -44,6 +44,10 @@ namespace JALNENIA.BIM.RevitToolBox
             }
 
             Room room = GetRoomByPoint(doc, roomPoint);
+            if (room == null)
+            {
+                return Result.Failed;
+            }
 
             Autodesk.Revit.DB.Architecture.RoomTag tag = GetTagOfRoom(doc, room);
 
