@@ -266,12 +266,12 @@ namespace JALNENIA.BIM.RevitToolBox
                     //Active family symbol
                     columnSymbol.Activate();
                 }
-                double offsetAngle = 0; // 柱子角度 弧度
-                // The angle is applied only above PI, and it becomes angle + 2π. For example, 4
-                // rad gives about 10.28 rad, which rotates by the same amount as 4 rad.
-                if (this.m_insertColumnForm.OffsetAngle > Math.PI)
+                double offsetAngle = this.m_insertColumnForm.OffsetAngle; // 柱子角度 弧度
+                // Angles above PI are brought into range by subtracting 2π. For example, 4
+                // rad gives about -2.28 rad, which rotates by the same amount as 4 rad.
+                if (offsetAngle > Math.PI)
                 {
-                    offsetAngle = -Math.PI * -2 + this.m_insertColumnForm.OffsetAngle;
+                    offsetAngle = offsetAngle - Math.PI * 2;
                 }
                 // In a family document columns go on the active view's level with Z equal to
                 // bottomOffset alone, and the head level and offsets are not set.
@@ -324,11 +324,18 @@ namespace JALNENIA.BIM.RevitToolBox
                                 }
                             }
 
-                            if (offsetAngle > 0)
+                            if (offsetAngle != 0)
                             {
                                 // Regenerate first so that Location reflects the parameters set
                                 // above.
                                 d.Regenerate();
+                                LocationPoint lp = familyInstance.Location as LocationPoint;
+                                if (lp != null)
+                                {
+                                    lp.Rotate(Line.CreateUnbound(lp.Point, XYZ.BasisZ), offsetAngle);
+                                    createdFamilys.Add(familyInstance);
+                                    continue;
+                                }
                                 var curve = ((LocationCurve)familyInstance.Location).Curve;
                                 var line = curve as Line;
 
