@@ -181,7 +181,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 // Makes a temporary model line on the active view's sketch plane so it can read
                 // back its start point. The sketch plane must exist, and the caller must have a
                 // transaction open.
-                m_line = m_doc.Create.NewModelCurve(Line.CreateUnbound(FloorTools.ins.ptXYZ,
+                m_line = m_doc.Create.NewModelCurve(Line.CreateBound(FloorTools.ins.ptXYZ,
                                new XYZ((line.GetEndPoint(0) - FloorTools.ins.ptXYZ).X,
                                    (line.GetEndPoint(0) - FloorTools.ins.ptXYZ).Y, 0)), m_doc.ActiveView.SketchPlane) as
                                ModelLine;
@@ -196,7 +196,7 @@ namespace JALNENIA.BIM.RevitToolBox
             Arc arc = curve as Arc;
             if (arc != null)
             {
-                m_line = m_doc.Create.NewModelCurve(Line.CreateUnbound(FloorTools.ins.ptXYZ,
+                m_line = m_doc.Create.NewModelCurve(Line.CreateBound(FloorTools.ins.ptXYZ,
                                 new XYZ((arc.GetEndPoint(0) - FloorTools.ins.ptXYZ).X,
                                     (arc.GetEndPoint(0) - FloorTools.ins.ptXYZ).Y, 0)), m_doc.ActiveView.SketchPlane) as
                                 ModelLine;
