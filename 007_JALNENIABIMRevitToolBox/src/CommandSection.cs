@@ -48,17 +48,17 @@ namespace JALNENIA.BIM.RevitToolBox
             #region 查询扶手及楼板
 
             // 取出楼板
-            Floor[] rampFloor = new Floor[1];
+            Floor[] rampFloor = new Floor[list1.Count];
             // MassBase elements are cast to Railing, and the cast throws if that type does not
             // derive from Railing.
-            Railing[] railings = new Railing[2]; // 扶手要追加
+            Railing[] railings = new Railing[list1.Count]; // 扶手要追加
             int count1 = 0;
             int count2 = 0;
             for (int i = 0; i < list1.Count; i++)
             {
                 if (doc.GetElement(list1[i]).GetType().Name == "Floor")
                 {
-                    // A second floor in the pick overflows this one-slot array.
+                    // Each picked floor is kept; only the first one is used below.
                     rampFloor[count1] = (Floor)doc.GetElement(list1[i]);
                     count1++;
                 }
