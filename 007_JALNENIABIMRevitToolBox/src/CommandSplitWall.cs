@@ -156,8 +156,13 @@ namespace JALNENIA.BIM.RevitToolBox
             double topOffset = wall.get_Parameter(BuiltInParameter.WALL_TOP_OFFSET).AsDouble();
 
             // WALL_HEIGHT_TYPE holds the top constraint level's id. If the wall is unconnected
-            // that id is invalid, and GetElement returns null here.
-            double rst = this.m_doc.GetElement(wall.get_Parameter(BuiltInParameter.WALL_HEIGHT_TYPE).AsElementId()).get_Parameter(BuiltInParameter.LEVEL_ELEV).AsDouble() + topOffset;
+            // that id is invalid, so the top is the base plus the unconnected height.
+            Element topLevel = this.m_doc.GetElement(wall.get_Parameter(BuiltInParameter.WALL_HEIGHT_TYPE).AsElementId());
+            if (topLevel == null)
+            {
+                return GetBotLevelVal(wall) + wall.get_Parameter(BuiltInParameter.WALL_USER_HEIGHT_PARAM).AsDouble();
+            }
+            double rst = topLevel.get_Parameter(BuiltInParameter.LEVEL_ELEV).AsDouble() + topOffset;
 
             return rst;
         }
