@@ -18,6 +18,7 @@ namespace JALNENIA.BIM.RevitToolBox
         private static WindowWrapper revitMain = null;
         private static DataTable xmlConfigTables = null;
         private static DataTable xmlConfigFields = null;
+        private static bool loadingXmlConfig = false;
         #endregion
 
         #region 公共属性
@@ -214,11 +215,15 @@ namespace JALNENIA.BIM.RevitToolBox
         /// <returns></returns>
         public static string GetConnectXMLFile(string strTable)
         {
-            if (xmlConfigTables == null)
-                GetXMLConfigTables();
             // This default is returned when no configured connection matches. With install root
             // C:\ it is C:\ConfigRevit\RevitSystem\Config\XmlString.xml.
             var path = string.Format(@"{0}ConfigRevit\RevitSystem\Config\XmlString.xml", Path.GetPathRoot(GetSystemInstallPath()));
+            if (xmlConfigTables == null)
+            {
+                if (loadingXmlConfig)
+                    return path;
+                GetXMLConfigTables();
+            }
             var dt = xmlConfigTables;
             var dtf = xmlConfigFields;
             // Quotes are doubled for the Select filter, so a'b becomes a''b. A null name becomes
@@ -280,7 +285,15 @@ namespace JALNENIA.BIM.RevitToolBox
                                     "LZFields.Nullable, LZFields.Visible," +
                                     "LZFields.[Type] " +
                                 "ORDER BY LZTables.SortIndex ";
-                strConn = GetConnectXMLFile(Variables.LoadConnectHistoryMark);
+                loadingXmlConfig = true;
+                try
+                {
+                    strConn = GetConnectXMLFile(Variables.LoadConnectHistoryMark);
+                }
+                finally
+                {
+                    loadingXmlConfig = false;
+                }
                 DataTable fields = new DataTable();
                 GetHistoryMarkTable(strfielduseSql, fields);
                 // The caches are assigned only after both queries finish. A throw leaves them
