@@ -52,6 +52,7 @@ namespace JALNENIA.BIM.RevitToolBox
             }
             else
             {
+                formMain.ResumeLayout(false);
                 return false;
             }
 
