@@ -22,6 +22,7 @@ namespace JALNENIA.BIM.RevitToolBox
             if (!(ctl is null))
             {
                 ctl.EditingControlRowIndex = rowIndex;
+                ctl.Items.Clear();
                 ctl.Text = (string)initialFormattedValue;
                 //ADDING for combobox item list
                 var items = (object[])OwningColumn.GetType().GetProperty("Items",
