@@ -186,6 +186,7 @@ namespace JALNENIA.BIM.RevitToolBox
             }
             selBtn.CheckState = CheckState.Checked;
             m_lastSelectBtn = selBtn;
+            m_lineMoveSelected = selBtn == btnMoveGrid;
         }
 
         private void DisplayTypeCmbAndOffset()
@@ -360,7 +361,7 @@ namespace JALNENIA.BIM.RevitToolBox
             {
                 return;
             }
-            if (m_currentOperationType == CurtainOperationType.SelectLine)
+            if (m_currentOperationType == CurtainOperationType.SelectLine || m_currentOperationType == CurtainOperationType.ChangeSinglePanelType)
             {
                 return;
             }
@@ -369,10 +370,10 @@ namespace JALNENIA.BIM.RevitToolBox
             PreviewCurtain previewCurtain = new PreviewCurtain(m_lzDocument, pbPreviewUI, m_revitCurtain);
             int curIntersectionVertex;
             bool selected = previewCurtain.CurtainMouseMove(e.X, e.Y, out curIntersectionVertex);
-            if (!m_lineMoveSelected)
+            if (!m_lineMoveSelected && m_currentOperationType != CurtainOperationType.DeleteLine)
             {
-                // Segment add or delete happens only when e.Clicks is 4.
-                if (4 == e.Clicks)
+                // Segment add or delete happens only with the segment tools.
+                if (m_currentOperationType == CurtainOperationType.AddSegment || m_currentOperationType == CurtainOperationType.DeleteSegment)
                 {
                     selected = previewCurtain.CurtainMouseMove(e.X, e.Y, out curIntersectionVertex);
                     if (selected)
@@ -384,6 +385,9 @@ namespace JALNENIA.BIM.RevitToolBox
                                 bool result = previewCurtain.Cell.AddSegment(e.Y, m_lzDocument);
                                 if (result)
                                 {
+                                    m_revitCurtain.CheckAndDivideCells(null);
+                                    m_operateCurtainData.CheckAttachCurtainGrid();
+                                    m_revitCurtain.Panels = m_operateCurtainData.Panels;
                                     previewCurtain.DrawMenuItems();
                                 }
                                 return;
@@ -391,6 +395,9 @@ namespace JALNENIA.BIM.RevitToolBox
                                 bool result2 = previewCurtain.Cell.DeleteSegment(e.Y, m_lzDocument);
                                 if (result2)
                                 {
+                                    m_revitCurtain.CheckAndDivideCells(null);
+                                    m_operateCurtainData.CheckAttachCurtainGrid();
+                                    m_revitCurtain.Panels = m_operateCurtainData.Panels;
                                     previewCurtain.DrawMenuItems();
                                 }
                                 return;
@@ -432,8 +439,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 m_currentOperationType = CurtainOperationType.SelectLine;
                 return;
             }
-            // This branch runs only while m_lineMoveSelected is set, so DeleteLine is reachable
-            // only then.
+            // This branch runs while m_lineMoveSelected is set or the DeleteLine tool is active.
             if (selected)
             {
                 switch (m_currentOperationType)
@@ -461,9 +467,17 @@ namespace JALNENIA.BIM.RevitToolBox
             }
         }
 
+        private void pbPreviewUI_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (e.Button == System.Windows.Forms.MouseButtons.Left)
+            {
+                m_lastPoint = e.Location;
+            }
+        }
+
         private void pbPreviewUI_MouseMove(object sender, MouseEventArgs e)
         {
-            if (m_lineMoveSelected)
+            if (m_lineMoveSelected && e.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 PreviewCurtain previewCurtain = new PreviewCurtain(m_lzDocument, pbPreviewUI, m_revitCurtain);
                 int curIntersectionVertex;
@@ -658,13 +672,14 @@ namespace JALNENIA.BIM.RevitToolBox
         {
             SetSelBtn(btnChangeSignlPanelType);
             m_currentOperationType = CurtainOperationType.ChangeSinglePanelType;
+            m_lastPoint = System.Drawing.Point.Empty;
         }
 
         private void btnDisplayHidePanel_Click(object sender, EventArgs e)
         {
-            // The toggle only switches between Display and Hide; from any other mode a click does
-            // nothing.
-            if ((m_currentOperationType == CurtainOperationType.DisplayPanel))
+            // The toggle switches between Display and Hide; from any other mode a click enters
+            // Hide.
+            if ((m_currentOperationType != CurtainOperationType.HidePanel))
             {
                 this.btnDisplayHidePanel.Text = "隐藏墙板";
                 SetSelBtn(this.btnDisplayHidePanel);
@@ -828,6 +843,7 @@ namespace JALNENIA.BIM.RevitToolBox
             this.pbPreviewUI.TabStop = false;
             this.pbPreviewUI.Paint += new System.Windows.Forms.PaintEventHandler(this.pbPreviewUI_Paint);
             this.pbPreviewUI.MouseClick += new System.Windows.Forms.MouseEventHandler(this.pbPreviewUI_MouseClick);
+            this.pbPreviewUI.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pbPreviewUI_MouseDown);
             this.pbPreviewUI.MouseMove += new System.Windows.Forms.MouseEventHandler(this.pbPreviewUI_MouseMove);
             // 
             // tsOperation
