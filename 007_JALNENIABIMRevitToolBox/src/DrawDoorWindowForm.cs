@@ -99,9 +99,9 @@ namespace JALNENIA.BIM.RevitToolBox
         //选择门窗族变化的触发
         void ImageComboBoxEle_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // The result is used directly, so if DataValidate returns null after a validation
-            // failure, this line throws NullReferenceException.
-            DataValidate.ValidAll();
+            // DataValidate returns null after a validation failure, so the result is only used
+            // when it is not null.
+            DataValidate?.ValidAll();
         }
 
         //选择门窗选项变化
