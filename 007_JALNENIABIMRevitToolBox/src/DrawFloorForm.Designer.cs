@@ -88,7 +88,8 @@ namespace JALNENIA.BIM.RevitToolBox
                 this.cmbFloorType.Items.Add(walltype.FamilyName + ":" + (walltype as Autodesk.Revit.DB.FloorType).Name);
             }
             this.cmbFloorType.SelectedIndex = 0;
-            var curLevelValue = this.m_doc.ActiveView.GenLevel.Elevation;
+            var curGenLevel = this.m_doc.ActiveView.GenLevel;
+            var curLevelValue = curGenLevel != null ? curGenLevel.Elevation : double.MinValue;
             //符合特定高度所有标高
             var levels = from Autodesk.Revit.DB.Level level in new Autodesk.Revit.DB.FilteredElementCollector(this.m_doc).OfClass(typeof(Autodesk.Revit.DB.Level))
                          where level != null && level.Elevation > curLevelValue + 0.001
