@@ -296,7 +296,7 @@ namespace JALNENIA.BIM.RevitToolBox
                         //生成宽实线
                         DetailLine wideRealLine = this.CreatePicNameLine(
                             this.m_Point + new XYZ(tmWidth * 4.0 / 4.0 * 14.7 + 0.00001, tmWidth * 4.0 - 3.0, 0), 
-                            this.m_Point + new XYZ(tmWidth * 4.0 / 4.0 * 14.7 + 0.00001, 15.0 * tmWidth * 4.0 / 4.0 - 3.0, -tmWidth * 4 /4.0 * 22.5),
+                            this.m_Point + new XYZ(tmWidth * 4.0 / 4.0 * 14.7 + 0.00001, 15.0 * tmWidth * 4.0 / 4.0 - 3.0 - tmWidth * 4 /4.0 * 22.5, 0),
                             MyLineType.WideLine);
                       
                         //添加到ElementSet中
@@ -433,7 +433,7 @@ namespace JALNENIA.BIM.RevitToolBox
                         eleSet.Insert(middleRealLine);
 
                         //绘制宽实线
-                        DetailLine wideRealLine = this.CreatePicNameLine(this.m_Point + new XYZ((tmWidth * 4.0 / 4.0) * 14.7 + 0.00001, tmWidth * 4.0 - tmWidth * 4.0 / 4.0 * 3.375, 0), this.m_Point + new XYZ(tmWidth * 4.0 / 4.0 * 14.7 + 0.00001, 15.0 * tmWidth * 4.0 / 4.0 - tmWidth * 4.0 / 4.0 * 3.375, -tmWidth * 4 /4.0 * 22.5), MyLineType.WideLine);
+                        DetailLine wideRealLine = this.CreatePicNameLine(this.m_Point + new XYZ((tmWidth * 4.0 / 4.0) * 14.7 + 0.00001, tmWidth * 4.0 - tmWidth * 4.0 / 4.0 * 3.375, 0), this.m_Point + new XYZ(tmWidth * 4.0 / 4.0 * 14.7 + 0.00001, 15.0 * tmWidth * 4.0 / 4.0 - tmWidth * 4.0 / 4.0 * 3.375 - tmWidth * 4 /4.0 * 22.5, 0), MyLineType.WideLine);
 
                         eleSet.Insert(wideRealLine);
 
@@ -601,17 +601,22 @@ namespace JALNENIA.BIM.RevitToolBox
                 ///MyLineType.WideLine宽实线 
                 if (lineType == MyLineType.WideLine)
                 {
-                    SubTransaction subTransaction = new SubTransaction(this.m_Doc);
-                    subTransaction.Start();
+                    using (SubTransaction subTransaction = new SubTransaction(this.m_Doc))
+                    {
+                        subTransaction.Start();
 
-                    //详细线曲线为m_Doc转换为详细线曲线
-                    detailLine = this.m_Doc.Create.NewDetailCurve(this.m_UiDoc.ActiveView, 
-                        Autodesk.Revit.DB.Line.CreateBound(startPoint, endPoint)) as DetailLine;
-                    // A null style from GetWideLineStyle makes this setter throw, and the catch
-                    // returns null. The caller then passes that null to eleSet.Insert.
-                    detailLine.LineStyle = GetWideLineStyle();
+                        //详细线曲线为m_Doc转换为详细线曲线
+                        detailLine = this.m_Doc.Create.NewDetailCurve(this.m_UiDoc.ActiveView, 
+                            Autodesk.Revit.DB.Line.CreateBound(startPoint, endPoint)) as DetailLine;
+                        // 项目中没有宽实线样式时保留默认线样式
+                        GraphicsStyle wideStyle = GetWideLineStyle();
+                        if (wideStyle != null)
+                        {
+                            detailLine.LineStyle = wideStyle;
+                        }
 
-                    subTransaction.Commit();
+                        subTransaction.Commit();
+                    }
                 }
                 //MyLineType.ThinLine细实线
                 else
@@ -621,12 +626,18 @@ namespace JALNENIA.BIM.RevitToolBox
                     {
                         return null;
                     }
-                    SubTransaction subTransaction2 = new SubTransaction(this.m_Doc);
-                    subTransaction2.Start();
-                    detailLine = this.m_Doc.Create.NewDetailCurve(this.m_UiDoc.ActiveView, 
-                        Autodesk.Revit.DB.Line.CreateBound(startPoint, endPoint)) as DetailLine;
-                    detailLine.LineStyle = GetThinLineStyle();
-                    subTransaction2.Commit();
+                    using (SubTransaction subTransaction2 = new SubTransaction(this.m_Doc))
+                    {
+                        subTransaction2.Start();
+                        detailLine = this.m_Doc.Create.NewDetailCurve(this.m_UiDoc.ActiveView, 
+                            Autodesk.Revit.DB.Line.CreateBound(startPoint, endPoint)) as DetailLine;
+                        GraphicsStyle thinStyle = GetThinLineStyle();
+                        if (thinStyle != null)
+                        {
+                            detailLine.LineStyle = thinStyle;
+                        }
+                        subTransaction2.Commit();
+                    }
                 }
                 return detailLine;
             }
