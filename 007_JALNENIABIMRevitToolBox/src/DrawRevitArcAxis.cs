@@ -153,9 +153,9 @@ namespace JALNENIA.BIM.RevitToolBox
                     }
                     //如果不是画的原始轴网，一直都是空的
                     axisArcData.orientPoint = null;
-                    // The reference grid name is stored before redrawing, because DrawDirectGrid
+                    // The reference grid id is stored before redrawing, because DrawDirectGrid
                     // overwrites refGrid through its out parameter.
-                    axisArcData.refGrid = refGrid.Name.ToString();
+                    axisArcData.refGrid = refGrid.Id.IntegerValue.ToString();
                     DrawDirectGrid(out center, out refGrid, transToControl);
                 }
                 XYZ origin = new XYZ(0, 0, 0);
@@ -308,7 +308,8 @@ namespace JALNENIA.BIM.RevitToolBox
                     {
                         throw new NotSupportedException("不能绘制直角坐标系下的圆弧轴网");
                     }
-                    DrawGridInRevit(t, selEle as Grid);
+                    t.Commit();
+                    DrawGridInRevit(new Transaction(doc), selEle as Grid);
                     refGrid = selEle as Grid;
                     //记录画圆弧轴网的共享参数的六个值
                     #region 2015-6-29删除轴网的复杂性
@@ -332,7 +333,8 @@ namespace JALNENIA.BIM.RevitToolBox
                     }
                     this.axisArcData.orientPoint = null;//记录当前编辑状态是新绘制的
 
-                    DrawGridInRevit(t, gridSel);
+                    t.Commit();
+                    DrawGridInRevit(new Transaction(doc), gridSel);
                     //记录画圆弧轴网的共享参数的六个值
                     refGrid = gridSel;
                     // refGrid is overwritten again by this call.
@@ -431,7 +433,7 @@ namespace JALNENIA.BIM.RevitToolBox
             if ((primitves[0] as Grid).IsLinear == false)
             {
                 Quadrant q;
-                q = this.JudgeOrientation(startPoint, (primitves[0] as Grid).YieldCurvePoints()[1], orientPoint, (primitves[0] as Grid).Curve as Line);
+                q = this.JudgeOrientation(startPoint, (primitves[0] as Grid).YieldCurvePoints()[1], orientPoint, Line.CreateBound(startPoint, (primitves[0] as Grid).YieldCurvePoints()[1]));
 
                 //此时半圆在上方，与圆3-4一样
                 //半圆在下方=》圆2-3一样；
@@ -797,7 +799,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     }
                     else//若满足大家都说没有就是没有
                     {
-                        allMMuliSegmentGrid = null;
+                        if (allMMuliSegmentGrid != null && allMMuliSegmentGrid.Count == 0) allMMuliSegmentGrid = null;
                         // append the original gridId
                         var originalGrid = pointGridMap.Last().Value;
                         elementIds.Add(originalGrid.Id);
