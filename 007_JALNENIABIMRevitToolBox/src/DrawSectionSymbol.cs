@@ -109,15 +109,14 @@ namespace JALNENIA.BIM.RevitToolBox
             Transaction transaction = new Transaction(doc, "新建立面");
             transaction.Start();
 
-            // Collects the view family types whose name contains "Section".
+            // Collects the view family types of the detail view family.
             var viewSections = from element in new FilteredElementCollector(doc).OfClass(typeof(ViewFamilyType))
                                let type = element as ViewFamilyType
-                               where type.Name.Contains("Section")
+                               where type.ViewFamily == ViewFamily.Detail
                                select type;
-            // Single() throws unless exactly one type name contains "Section"; zero or several
-            // matches both end the command with that exception while the transaction is still
-            // open.
-            View_Section = viewSections.Single();
+            // First() throws when no detail view type exists, which ends the command with that
+            // exception while the transaction is still open.
+            View_Section = viewSections.First();
        
 
             ViewSheet widthHeightView;
