@@ -57,8 +57,8 @@ namespace JALNENIA.BIM.RevitToolBox.DrawSysmbol
 
         public float FixedAngel
         {
-            // One is subtracted from the entered angle, so the list entry "1.0" yields 0.
-            get { return float.Parse(this.cmbGDJD.Text) - 1; }
+            // The entered angle is returned as chosen, so the list entry "0.0" yields 0.
+            get { return float.Parse(this.cmbGDJD.Text); }
         }
 
         public int SymbolPrecision
