@@ -112,9 +112,9 @@ namespace JALNENIA.BIM.RevitToolBox.DrawSysmbol
             Transform transform = view.CropBox.Transform;
             XYZ viewRightDirection = view.RightDirection;
             // Offsets are in Revit internal units (feet), so 0.001 is about 0.3 mm.
-            XYZ offsetVector = viewRightDirection.Normalize() * offset;
+            XYZ offsetVector = transform.Inverse.OfVector(viewRightDirection.Normalize() * offset);
             XYZ pointTransformWithBox = TransformPoint(point, transform.Inverse);
-            // Only the X and Y parts of the world-space right vector are added in box space. The
+            // Only the X and Y parts of the box-space right vector are added in box space. The
             // local Z is kept, so the point never leaves the crop box's depth plane.
             double x = pointTransformWithBox.X + offsetVector.X;
             double y = pointTransformWithBox.Y + offsetVector.Y;
@@ -130,7 +130,7 @@ namespace JALNENIA.BIM.RevitToolBox.DrawSysmbol
             // the variable name is shared with that method.
             Transform transform = view.CropBox.Transform;
             XYZ viewRightDirection = view.UpDirection;
-            XYZ offsetVector = viewRightDirection.Normalize() * offset;
+            XYZ offsetVector = transform.Inverse.OfVector(viewRightDirection.Normalize() * offset);
             XYZ pointTransformWithBox = TransformPoint(point, transform.Inverse);
             double x = pointTransformWithBox.X + offsetVector.X;
             double y = pointTransformWithBox.Y + offsetVector.Y;
