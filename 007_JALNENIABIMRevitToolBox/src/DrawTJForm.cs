@@ -23,6 +23,8 @@ namespace JALNENIA.BIM.RevitToolBox
 
         private Level m_curLevel;
 
+        private string m_taBuWidthText;
+
         #region 所选择的属性
 
         /// <summary>
@@ -229,7 +231,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 return;
             }
 
-            double dDistance = dTopLevelValue - dBottomLevelValue;
+            double dDistance = (dTopLevelValue - dBottomLevelValue) / 1000;
             if (radArcTJ.Checked || radDrawTJByPath.Checked || radArbitraryDrawTJ.Checked)
             {
                 // Dynamic formula: sqrt(7 * d^2) / 0.28. With d = 3.5, sqrt(85.75) / 0.28 ≈ 33.07,
@@ -418,6 +420,7 @@ namespace JALNENIA.BIM.RevitToolBox
             floorTypeList = listFloorType;
             InitializeComponent();
             cv = new ControlValidator(this.components);
+            GlobalPara.DrawStepStyle = StepStyle.RectSingleStep;
             this.Icon = ResourceUtil.GetIcon("houseTaBu_Icon.ico");
 
             // The path-based layout cannot be chosen from this dialog; its handler only runs if
@@ -489,9 +492,9 @@ namespace JALNENIA.BIM.RevitToolBox
             FloorType tempFt = floorTypeList.FirstOrDefault(ft => ft.FamilyName + " - " + ft.Name == this.cmbFloorType.Text);
             if (tempFt != null)
             {
-                // Indexes element 0 of the parameter lookup, so a type without that parameter
-                // fails here. The displayed value string is then reparsed.
-                this.txtFlatWidth.Text = tempFt.GetParameters("默认的厚度")[0].AsValueString();
+                // Takes the first match of the parameter lookup; a type without that parameter
+                // keeps the current text. The displayed value string is then reparsed.
+                this.txtFlatWidth.Text = tempFt.GetParameters("默认的厚度").FirstOrDefault()?.AsValueString() ?? this.txtFlatWidth.Text;
                 double ft = 0;
                 if (double.TryParse(txtFlatWidth.Text, out ft))
                 {
@@ -512,9 +515,9 @@ namespace JALNENIA.BIM.RevitToolBox
             LogRecord.AddRecord("确认键：");
             if (IsRightValue())
             {
-                // Compares combo positions, not elevations. The two combos are bound to different
-                // filtered lists, so equal indexes need not mean the same level.
-                if (cmbTJBottomLevel.SelectedIndex != cmbTJTopLevel.SelectedIndex)
+                // Compares the selected level names, not combo positions, since the two combos are
+                // bound to different filtered lists.
+                if (!Equals(cmbTJBottomLevel.SelectedItem, cmbTJTopLevel.SelectedItem))
                 {
                     this.DialogResult = DialogResult.OK;
                     this.Close();
@@ -666,8 +669,17 @@ namespace JALNENIA.BIM.RevitToolBox
 
 
             //设置参数
-            this.txtTaBuWidth.ReadOnly = true;
-            this.txtTaBuWidth.Text = "0";
+            if (radArbitraryDrawTJ.Checked)
+            {
+                m_taBuWidthText = this.txtTaBuWidth.Text;
+                this.txtTaBuWidth.ReadOnly = false;
+                this.txtTaBuWidth.Text = "0";
+            }
+            else
+            {
+                this.txtTaBuWidth.ReadOnly = true;
+                this.txtTaBuWidth.Text = m_taBuWidthText;
+            }
             CV.IsValid(this.txtTaBuWidth);
             this.labTaBuHeight.Enabled = true;
             this.labTaBuHeight.AutoSize = true;

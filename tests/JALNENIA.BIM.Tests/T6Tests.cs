@@ -181,10 +181,10 @@ namespace JALNENIA.BIM.Tests
                 ((RadioButton)form.Controls.Find("radRectYJTJ", true)[0]).Checked = true;
                 Assert.Equal(1750, form.TaBuHeight, 6);
                 ((RadioButton)form.Controls.Find("radRecSinTJ", true)[0]).Checked = true;
-                Assert.Equal(Math.Round(Math.Sqrt(2 * 3500.0 * 3500) / 0.28), form.TaBuNum);
+                Assert.Equal(Math.Round(Math.Sqrt(2 * 3.5 * 3.5) / 0.28), form.TaBuNum);
                 Assert.Equal(1166.6667, form.TaBuHeight, 6);
                 ((RadioButton)form.Controls.Find("radArcTJ", true)[0]).Checked = true;
-                Assert.Equal(Math.Round(Math.Sqrt(7 * 3500.0 * 3500) / 0.28), form.TaBuNum);
+                Assert.Equal(Math.Round(Math.Sqrt(7 * 3.5 * 3.5) / 0.28), form.TaBuNum);
                 Assert.Equal(3500, form.TaBuHeight, 6);
                 Assert.True(form.DataIsRight);
                 form.Controls.Find("txtTJBottomLevel", true)[0].Text = "4000";
