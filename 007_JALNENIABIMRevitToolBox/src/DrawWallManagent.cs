@@ -19,9 +19,9 @@ namespace JALNENIA.BIM.RevitToolBox
         /// <returns>Ture:封闭 False:未封闭</returns>
         public static bool IsClosedShape(List<XYZ> pointIntSecList)
         {
-            // Compares the first point with the second-to-last, not the last. Needs at least two
-            // points, or the index goes out of range.
-            return ! (pointIntSecList[0].IsAlmostEqualTo(pointIntSecList[pointIntSecList.Count - 2]) == false);
+            // Compares the first point with the last. Needs at least one point, or the index goes
+            // out of range.
+            return ! (pointIntSecList[0].IsAlmostEqualTo(pointIntSecList[pointIntSecList.Count - 1]) == false);
         }
 
         /// <summary>
@@ -49,22 +49,27 @@ namespace JALNENIA.BIM.RevitToolBox
                 try
                 {
                     int divideNum = 0;
-                    // Arcs become 0.2-unit chords, capped at 30. The tail shorter than 0.2, and
-                    // anything past 30 chords, is dropped: a 7.0 arc yields 30 chords covering
-                    // 6.0.
+                    // Arcs become 0.2-unit chords, capped at 30. The remainder, including anything
+                    // past 30 chords, is closed by one final chord to the arc end.
                     for (double segLength = 0.2; segLength <= length; segLength += 0.2)
                     {
                         if (divideNum >= 30)
                             break;
 
                         // Evaluate is normalised, so segLength / length maps the chord end to a
-                        // fraction of the arc. An arc shorter than 0.2 gives no segments.
+                        // fraction of the arc. An arc shorter than 0.2 gives a single chord.
                         var segEndP = tempCurve.Evaluate(segLength / length, true);
                         CSegment2D segment = new CSegment2D(new CPoint2D(segStartP.X, segStartP.Y), new CPoint2D(segEndP.X, segEndP.Y));
 
                         segStartP = segEndP;
                         segments.Add(segment);
                         divideNum++;
+                    }
+
+                    XYZ arcEndP = tempCurve.GetEndPoint(1);
+                    if (!segStartP.IsAlmostEqualTo(arcEndP))
+                    {
+                        segments.Add(new CSegment2D(new CPoint2D(segStartP.X, segStartP.Y), new CPoint2D(arcEndP.X, arcEndP.Y)));
                     }
                 }
                 catch (Exception)
@@ -266,7 +271,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     });
 
             //去除重复点
-            Comparison<XYZ> pointComparision1 = (pA, pB) => pA.X != pB.X ? pA.X.CompareTo(pB.X) : (pA.Y != pB.Y ? pA.Y.CompareTo(pB.Y) : pA.Z.CompareTo(pB.Z));
+            Comparison<XYZ> pointComparision1 = (pA, pB) => pA.IsAlmostEqualTo(pB) ? 0 : (pA.X != pB.X ? pA.X.CompareTo(pB.X) : (pA.Y != pB.Y ? pA.Y.CompareTo(pB.Y) : pA.Z.CompareTo(pB.Z)));
             
             SortedSet<XYZ> sortedSet = new SortedSet<XYZ>(pointIntSecList, Comparer<XYZ>.Create(pointComparision1));
             List<XYZ> points = sortedSet.ToList();

@@ -294,9 +294,10 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(2, arcs.Count);
             Assert.True(arcs[0].GetEndPoint(1).IsAlmostEqualTo(new XYZ(0, 5, 0)));
 
-            // Lines become one 2-D segment each; an arc becomes chords of 0.2 (at most 30).
+            // Lines become one 2-D segment each; an arc becomes chords of 0.2 (at most 30), and a last chord to its end.
             var bound = DrawWallManagent.GetBoundSegments(new List<Curve> { horizontal, arc });
-            Assert.Equal(1 + 30, bound.Count);
+            Assert.Equal(1 + 30 + 1, bound.Count);
+            Assert.True(Math.Abs(bound.Last().EndPoint.X + 5) < 1e-9 && Math.Abs(bound.Last().EndPoint.Y) < 1e-9);
             Assert.Equal(10, bound[0].EndPoint.X);
             Assert.Same(horizontal, DrawWallManagent.GetRvtCurve(doc, new CSegment2D(new CPoint2D(3048, 0), new CPoint2D(0, 0)), new List<Curve> { horizontal }, 0));
             Assert.Null(DrawWallManagent.GetRvtCurve(doc, new CSegment2D(new CPoint2D(1, 0), new CPoint2D(0, 0)), new List<Curve> { horizontal }, 0));
@@ -304,7 +305,8 @@ namespace JALNENIA.BIM.Tests
             var walls = All<Wall>(doc);
             Assert.True(DrawWallManagent.IsHaveWall(doc, walls, horizontal));
             Assert.False(DrawWallManagent.IsHaveWall(doc, walls, horizontal.CreateReversed()));
-            Assert.True(DrawWallManagent.IsClosedShape(new List<XYZ> { XYZ.Zero, XYZ.BasisX, XYZ.Zero, XYZ.BasisY }));
+            Assert.True(DrawWallManagent.IsClosedShape(new List<XYZ> { XYZ.Zero, XYZ.BasisX, XYZ.BasisY, XYZ.Zero }));
+            Assert.False(DrawWallManagent.IsClosedShape(new List<XYZ> { XYZ.Zero, XYZ.BasisX, XYZ.Zero, XYZ.BasisY }));
 
             using (var t = new Transaction(doc, "walls"))
             {
