@@ -122,11 +122,11 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
 
         /// <summary>
-        /// 清空输入。
+        /// 重绘水印。
         /// </summary>
         public void Reset()
         {
-            Clear();
+            Invalidate();
         }
 
         public WaterMarkTextBox()

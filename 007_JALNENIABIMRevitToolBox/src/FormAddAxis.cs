@@ -113,8 +113,8 @@ namespace JALNENIA.BIM.RevitToolBox
                 num *= 2.0;
                 this.chkAppend.Checked = false;
             }
-            // Writing Text raises TextChanged again; the value then parses and the box is already
-            // unticked, so it is rewritten unchanged.
+            // Writing Text here does not rerun this handler, which runs when the box is left, so
+            // the full typed value is handled once.
             this.tbDistance.Text = Convert.ToString(num);
             this.tbDistance.Reset();
             this.tbDistance.SelectAll();
@@ -222,7 +222,7 @@ namespace JALNENIA.BIM.RevitToolBox
             this.tbDistance.Name = "tbDistance";
             this.tbDistance.Size = new Size(102, 29);
             this.tbDistance.TabIndex = 9;
-            this.tbDistance.TextChanged += this.tbDistance_TextChanged;
+            this.tbDistance.Leave += this.tbDistance_TextChanged;
             this.panel1.BackColor = Color.White;
             this.panel1.BackgroundImageLayout = ImageLayout.None;
             this.panel1.Controls.Add(this.rdbOffAngel);
