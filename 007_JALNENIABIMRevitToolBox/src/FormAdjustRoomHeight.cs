@@ -56,7 +56,7 @@ namespace JALNENIA.BIM.RevitToolBox
             ElevationSorter<Level> sorter = new ElevationSorter<Level>(false);
             // Only levels strictly above the base level are offered, sorted by elevation; with
             // none above, setting SelectedIndex to 0 throws.
-            this.m_upperLimitLevels = (from l in new FilteredElementCollector(this.m_doc).OfCategory(BuiltInCategory.OST_Levels).Cast<Level>() where l.Elevation > this.m_baseLevel.Elevation select l).ToList<Level>();
+            this.m_upperLimitLevels = (from l in new FilteredElementCollector(this.m_doc).OfCategory(BuiltInCategory.OST_Levels).OfType<Level>() where l.Elevation > this.m_baseLevel.Elevation select l).ToList<Level>();
             this.m_upperLimitLevels.Sort(sorter);
             foreach (Level current in this.m_upperLimitLevels)
             {
