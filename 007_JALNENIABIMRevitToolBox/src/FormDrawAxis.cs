@@ -330,22 +330,22 @@ namespace JALNENIA.BIM.RevitToolBox
             switch (this.listCommonData.SelectedItem.ToString())
             {
                 case "上侧轴网常用数据":
-                    this.dataGridViewUp.CurrentCell.Value = UpCommonData;
+                    this.dataGridViewUp.CurrentCell.Value = UpCommonData.ToString();
                     break;
                 case "下侧轴网常用数据":
-                    this.dataGridViewDown.CurrentCell.Value = DownCommonData;
+                    this.dataGridViewDown.CurrentCell.Value = DownCommonData.ToString();
                     break;
                 case "左侧轴网常用数据":
-                    this.dataGridViewLeft.CurrentCell.Value = LeftCommonData;
+                    this.dataGridViewLeft.CurrentCell.Value = LeftCommonData.ToString();
                     break;
                 case "右侧轴网常用数据":
-                    this.dataGridViewRight.CurrentCell.Value = RightCommonData;
+                    this.dataGridViewRight.CurrentCell.Value = RightCommonData.ToString();
                     break;
                 default:
                     StringBuilder newCommonData;
                     // One leading comma is dropped, which happens when the upper side's data is
-                    // empty. Only the first character is checked, so empty fields further on stay
-                    // in the list and move later indexes.
+                    // empty. Empty fields further on are dropped by the split below, so they do
+                    // not move later indexes.
                     if (commonData[0].Equals(','))
                     {
                         newCommonData = commonData.Remove(0, 1);
@@ -355,7 +355,7 @@ namespace JALNENIA.BIM.RevitToolBox
                         newCommonData = commonData;
                     }
                     char[] splitChar = { ',' };
-                    string[] strArr = newCommonData.ToString().Split(splitChar);
+                    string[] strArr = newCommonData.ToString().Split(splitChar, StringSplitOptions.RemoveEmptyEntries);
                     switch (CurrentVisible)
                     {
                         case VisibleDatagridView.DownDataGridView:
