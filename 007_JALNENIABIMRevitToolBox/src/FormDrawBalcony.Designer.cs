@@ -98,7 +98,7 @@ namespace JALNENIA.BIM.RevitToolBox
 			// rdbbulgy
 			// 
 			this.rdbbulgy.AutoSize = true;
-			this.rdbbulgy.Location = new System.Drawing.Point(6, 26);
+			this.rdbbulgy.Location = new System.Drawing.Point(131, 45);
 			this.rdbbulgy.Name = "rdbbulgy";
 			this.rdbbulgy.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
 			this.rdbbulgy.Size = new System.Drawing.Size(65, 16);
