@@ -272,7 +272,7 @@ namespace JALNENIA.BIM.RevitToolBox
 
             if (this.dbgrid.CurrentRow != null)
             {
-                MessageBox.Show(this.dbgrid.CurrentRow.Cells[1].Value.ToString());
+                MessageBox.Show(Convert.ToString(this.dbgrid.CurrentRow.Cells[1].Value));
             }
         }
 
