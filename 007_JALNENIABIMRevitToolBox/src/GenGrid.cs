@@ -79,9 +79,9 @@ namespace JALNENIA.BIM.RevitToolBox
 			// Direction × Z is the right-hand normal in plan; negating it gives the left side,
 			// e.g. direction (1,0,0) gives (0,-1,0), and the negation makes it (0,1,0).
 			XYZ normal = vector.CrossProduct(XYZ.BasisZ);
-			normal = normal.Normalize().Negate();
-			// Scales the unit normal to the offset length; isright is not read, so the side
-			// depends only on the sign of value.
+			normal = isright ? normal.Normalize() : normal.Normalize().Negate();
+			// Scales the unit normal to the offset length; isright picks the side, and a
+			// negative value flips it.
 			normal = new XYZ(normal.X * value, normal.Y * value, normal.Z * value);
 			Transform tt = Transform.CreateTranslation(normal);
 			Curve c = curve.CreateTransformed(tt);
