@@ -189,10 +189,16 @@ namespace JALNENIA.BIM.RevitToolBox
             bool didChangeTypes = IsBeyondLeveValue();
             if (!didChangeTypes)
             {
+                double bottomOffset;
+                if (double.TryParse(tbBottomOffset.Text, out bottomOffset))
+                {
+                    m_lastBottomOffset = bottomOffset;
+                }
                 return;
             }
             MessageBox.Show("偏移量不能超过墙标高!", "错误",
                   MessageBoxButtons.OK, MessageBoxIcon.Error);
+            tbBottomOffset.Text = m_lastBottomOffset.ToString();
             didChangeTypes = IsBeyondLeveValue();
             if (!didChangeTypes)
             {
@@ -216,10 +222,16 @@ namespace JALNENIA.BIM.RevitToolBox
             bool didChangeTypes = IsBeyondLeveValue();
             if (!didChangeTypes)
             {
+                double topOffset;
+                if (double.TryParse(tbTopOffset.Text, out topOffset))
+                {
+                    m_lastTopOffset = topOffset;
+                }
                 return;
             }
             MessageBox.Show("墙顶部标高已超过对应墙标高，须重新设置!", "错误",
                   MessageBoxButtons.OK, MessageBoxIcon.Error);
+            tbTopOffset.Text = m_lastTopOffset.ToString();
             didChangeTypes = IsBeyondLeveValue();
             if (!didChangeTypes)
             {
@@ -277,8 +289,9 @@ namespace JALNENIA.BIM.RevitToolBox
               });
             foreach (Autodesk.Revit.DB.WallType w in wallTypeList)
             {
-                cmbOutWall.Items.Add(w.Name);
+                cmbOutWall.Items.Add(w);
             }
+            cmbOutWall.DisplayMember = "Name";
             cmbOutWall.SelectedIndex = 0;
         }
 
@@ -290,8 +303,9 @@ namespace JALNENIA.BIM.RevitToolBox
             });
             foreach (Autodesk.Revit.DB.WallType w in wallTypeList)
             {
-                cmbIneWall.Items.Add(w.Name);
+                cmbIneWall.Items.Add(w);
             }
+            cmbIneWall.DisplayMember = "Name";
             cmbIneWall.SelectedIndex = 0;
         }
 
@@ -323,10 +337,16 @@ namespace JALNENIA.BIM.RevitToolBox
             {
                 return false;
             }
+            double topOffset;
+            double bottomOffset;
+            if (!double.TryParse(tbTopOffset.Text, out topOffset) || !double.TryParse(tbBottomOffset.Text, out bottomOffset))
+            {
+                return false;
+            }
             var topLevelValue = currentTopLevel.Elevation * 304.8;
-            var toplevelOfffSetValue = (topLevelValue + Convert.ToDouble(tbTopOffset.Text));
+            var toplevelOfffSetValue = (topLevelValue + topOffset);
             var bottomLevelValue = currentBottomLevel.Elevation * 304.8;
-            var bottomLevelOffSetValue = bottomLevelValue + Convert.ToDouble(tbBottomOffset.Text);
+            var bottomLevelOffSetValue = bottomLevelValue + bottomOffset;
             return toplevelOfffSetValue <= bottomLevelOffSetValue;
         }
 

@@ -180,7 +180,7 @@ namespace JALNENIA.BIM.Tests
             var doc = host.Document();
             var form = new GridBuildWallFrm(All<WallType>(doc), 1, 0, "根据网格线生成墙体", All<Level>(doc));
             form.Show();
-            Assert.Equal("Generic - 200mm", form.OutSideWallType);
+            Assert.Equal("Generic - 200mm", ((WallType)form.OutSideWallType).Name);
             Assert.Equal("Level 2", form.TopWallLevel.Name);
             Assert.Equal("Level 1", form.BottomLevel.Name);
 
