@@ -392,7 +392,7 @@ namespace JALNENIA.BIM.RevitToolBox
         public ImageCombo()
             : base()
         {
-            this.DrawMode = DrawMode.OwnerDrawFixed;
+            this.DrawMode = DrawMode.OwnerDrawVariable;
             this.Sorted = false;
         }
         protected override void OnDrawItem(DrawItemEventArgs e)
