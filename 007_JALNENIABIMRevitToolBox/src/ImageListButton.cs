@@ -162,8 +162,7 @@ namespace JALNENIA.BIM.RevitToolBox
         public System.Windows.Forms.ImageList ImageList
         {
             get { return m_imageList; }
-            // ImageList must hold at least ButtonCount images by the time SetButtons runs.
-            // Otherwise Images[i] throws.
+            // Buttons past the last image of ImageList get no image.
             set { m_imageList = value; SetButtons(); }
         }
 
@@ -211,6 +210,11 @@ namespace JALNENIA.BIM.RevitToolBox
             // 必须的,设计器支持
             //
             InitializeComponent();
+
+            m_buttonCount = 4;
+            m_buttonSize = 32;
+            m_style = FlatStyle.Popup;
+            SetButtons();
         }
         #endregion
 
@@ -271,7 +275,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 btn.Padding = new Padding(m_textCoord.X, m_textCoord.Y, 0, 0);
                 if (m_cornerRadius > 0)
                     btn.Region = RoundRegion(m_buttonSize, m_cornerRadius);
-                if (m_imageList != null)
+                if (m_imageList != null && m_imageIndex + i < m_imageList.Images.Count)
                 {
                     btn.Image = m_imageList.Images[m_imageIndex + i];
                 }
