@@ -145,9 +145,9 @@ namespace JALNENIA.BIM.RevitToolBox
             {
                 this.cmbOutBeamWidth.Items.AddRange(Settings.Default.BeamWidth.Cast<object>().ToArray());
             }
-            // Index 4 needs at least five entries in the list; with the seeded defaults it selects
-            // "400".
-            this.cmbOutBeamWidth.SelectedIndex = 4;
+            // The fifth entry is selected, or the last one when the list is shorter; with the
+            // seeded defaults it selects "400".
+            this.cmbOutBeamWidth.SelectedIndex = Math.Min(4, this.cmbOutBeamWidth.Items.Count - 1);
             // The tip is attached through the error provider, so it shows as an icon next to the
             // combo box and not as a blocking error.
             this.errorProviderTip.SetError(this.cmbOutBeamWidth, Settings.Default.OutBeamWidthTip);
