@@ -78,8 +78,12 @@ namespace JALNENIA.BIM.RevitToolBox
                 {
                     return MEdge.GetEndPoint(0);
                 }
-                // Reached only when no grid, level, face or edge is set. A cylindrical face made
-                // by its constructor has no transform, so this throws.
+                if (McylindcalFace != null && MTransform == null)
+                {
+                    return McylindcalFace.Origin;
+                }
+                // Reached only when no grid, level, face or edge is set. A cylindrical face with
+                // no transform is handled above.
                 return MTransform.Origin;
             }
         }

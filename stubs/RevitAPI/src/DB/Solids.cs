@@ -59,7 +59,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class CylindricalFace : Face { internal CylindricalFace() { } }
+    public class CylindricalFace : Face { internal CylindricalFace() { } public XYZ Origin { get; internal set; } }
 
     public class FaceArray : IEnumerable
     {
