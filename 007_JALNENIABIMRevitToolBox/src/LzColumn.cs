@@ -98,19 +98,19 @@ namespace JALNENIA.BIM.RevitToolBox
         {
             StructuralType structType = StructuralType.NonStructural;
 
-            // Architecture columns get StructuralType.Column and all others get Footing. The
-            // NonStructural initial value is always overwritten.
+            // Architecture columns get NonStructural and all others get StructuralType.Column.
             if (m_IsArchitecture)
             {
-                structType = StructuralType.Column;
+                structType = StructuralType.NonStructural;
             }
 
             else
             {
-                structType = StructuralType.Footing;
+                structType = StructuralType.Column;
             }
             //1
-            FamilyInstance newInstance = doc.Create.NewFamilyInstance(m_location, m_symbol, structType);
+            FamilyInstance newInstance = doc.Create.NewFamilyInstance(m_location, m_symbol, m_bottomLevel, structType);
+            newInstance.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_PARAM).Set(m_topLevel.Id);
 
             //2.
             Parameter topOffset = newInstance.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_OFFSET_PARAM);
