@@ -171,6 +171,8 @@ namespace JALNENIA.BIM.RevitToolBox
         private void thumbnailListBox_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             var selectedRfa = this.thumbnailListBox.SelectedItem as RfaFile;
+            if (selectedRfa == null)
+                return;
             // A direct double-click returns just this one file and closes the window.
             this.FamilyPath = ((RfaFolder)folderListBox.SelectedItem).FullPath + @"\" + selectedRfa.Name;
             this.LastAccessed = this.FamilyPath;
@@ -281,6 +283,8 @@ namespace JALNENIA.BIM.RevitToolBox
                             keys.Add(item);
                         }
                     }
+                    else
+                        keys.Add(key1);
                     break;
                 case SearchMode.Model:
                     matches = folderManager.Folders.FindAll((f) => f.FullPath.ToLower().Contains(key1));
@@ -293,6 +297,8 @@ namespace JALNENIA.BIM.RevitToolBox
                             keys.Add(item);
                         }
                     }
+                    else
+                        keys.Add(key1);
 
                     break;
                 default:
@@ -304,7 +310,7 @@ namespace JALNENIA.BIM.RevitToolBox
             var folderMatches = (from key2 in this.keys
                                  from f in folderManager.Folders
                                  where f.FullPath.ToLower().Contains(key2) || FolderManager.HasFileAbout(this.keys, f.FullPath)
-                                 select f).Distinct();
+                                 select f).Distinct().ToList();
 
             if (folderMatches.Count() > 0)
             {
