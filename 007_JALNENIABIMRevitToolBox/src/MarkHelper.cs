@@ -537,11 +537,11 @@ namespace JALNENIA.BIM.RevitToolBox
             }
             else
             {
-                // Vertical mode: items at the plan origin are sorted by Z, then raised items by
-                // plan distance from the origin. Example: (3,4,5) has key 5. An item with Z≈0 that
-                // is away from the origin falls into neither group and is dropped.
+                // Vertical mode: items at the plan origin are sorted by Z, then items away from
+                // the origin by plan distance from the origin. Example: (3,4,5) has key 5. Each
+                // item falls into exactly one group.
                 IOrderedEnumerable<LZMarkData> orderByZ = datas.Where(u => u.Point.X.IsEqual(0)&& u.Point.Y.IsEqual(0)).OrderBy(u => u.Z);
-                return orderByZ.Concat(datas.Where(u => u.Point.Z.IsNotZero()).OrderBy(u => Math.Sqrt(Math.Pow(u.X,2)+ Math.Pow( u.Y, 2)))).ToList();
+                return orderByZ.Concat(datas.Where(u => !(u.Point.X.IsEqual(0) && u.Point.Y.IsEqual(0))).OrderBy(u => Math.Sqrt(Math.Pow(u.X,2)+ Math.Pow( u.Y, 2)))).ToList();
             }
         }
         /// <summary>
@@ -569,7 +569,7 @@ namespace JALNENIA.BIM.RevitToolBox
             // A marker counts only if its permuted location sums to within 0.1 units, converted to
             // feet, of the point's coordinate sum. This is a sum match, not a match on each
             // coordinate.
-            List<FamilyInstance> divIns = level.Document.GetElementsOfType<FamilyInstance>().Where(l => l.Symbol.Family.Name == "LzGist_2dAnno_LZY抽梁3d矩上扇标高式样" && l.Category.Id.IntegerValue.Equals((int)BuiltInCategory.OST_RvtLinks) && !l.LevelId.Equals(ElementId.InvalidElementId) && Math.Abs(((LocationPoint)l.Location).Point.YZXPoint().X + ((LocationPoint)l.Location).Point.Y + ((LocationPoint)l.Location).Point.XZYPoint().Z - point.ReDefineRemoveZ().X-point.ReDefineRemoveZ().Y-point.ReDefineRemoveZ().Z)<0.1.ToFootUnit()).ToList();
+            List<FamilyInstance> divIns = level.Document.GetElementsOfType<FamilyInstance>().Where(l => l.Symbol.Family.Name == "LzGist_2dAnno_LZY抽梁3d矩上扇标高式样" && l.Category.Id.IntegerValue.Equals((int)BuiltInCategory.OST_GenericAnnotation) && !l.LevelId.Equals(ElementId.InvalidElementId) && Math.Abs(((LocationPoint)l.Location).Point.YZXPoint().X + ((LocationPoint)l.Location).Point.Y + ((LocationPoint)l.Location).Point.XZYPoint().Z - point.ReDefineRemoveZ().X-point.ReDefineRemoveZ().Y-point.ReDefineRemoveZ().Z)<0.1.ToFootUnit()).ToList();
             Func<FamilyInstance, bool> isHaveLevelMark = ins => level.GetCorrectParent().AsElementId().Equals(ins.LevelId) && ins.LevelId != null;
             // A level counts as marked if a first-kind marker sits on it, or if a level mark in
             // this view is on its parent level.
