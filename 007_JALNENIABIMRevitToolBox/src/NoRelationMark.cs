@@ -29,8 +29,9 @@ namespace JALNENIA.BIM.RevitToolBox
             // and its distance to the line's start.
             XYZ pickPoint = m_points.OrderBy(p => (m_line.Project(p).Distance + m_line.GetEndPoint(0).DistanceTo(p))).FirstOrDefault();
             // Picks the first wall with an insert whose bounding box holds any of the given
-            // points; no such wall makes wall null and the next line throws.
+            // points; no such wall yields an empty reference array.
             Wall wall = m_doc.GetElements(typeof(Wall)).Cast<Wall>().Where(w => w.FindInserts(true, false, false, false).Where(e => m_points.Any(p => m_doc.GetElement(e).get_BoundingBox(null).Contains(p))).Any()).FirstOrDefault();
+            if (wall == null) return new ReferenceArray();
             IEnumerable<Edge> edges = wall.GetGeometryEleEdge(m_line.Direction.CrossProduct(XYZ.BasisZ).Normalize(), m_doc, null, true).Where(edge => (edge.AsCurve().GetEndPoint(1) - edge.AsCurve().GetEndPoint(0)).Normalize().IsHorizontal() && m_line.Distance(edge.AsCurve().Evaluate(0.5, true)) < LENGTH && edge.AsCurve().IsBound).OrderBy(edge => edge.AsCurve().Project(pickPoint).Distance);
             // false selects vertical ordering, so levels stack by elevation before the edges are
             // ordered.
