@@ -153,12 +153,12 @@ namespace JALNENIA.BIM.RevitToolBox
                         foreach (OpeingData element in this.m_ListOpeningData)
                         {
                             StructuralType structuralType = StructuralType.NonStructural;
-                            // Only openings whose string form contains OBLERO-DL are moved or
+                            // Only openings whose name contains OBLERO-DL are moved or
                             // resized. All others are left untouched.
-                            if (element.m_opening.ToString().Contains("OBLERO-DL"))
+                            if (element.m_opening.Name.Contains("OBLERO-DL"))
                             {
                                 structuralType = StructuralType.Column;
-                                var target = element.m_opening.Location as LocationPoint;
+                                var target = (element.m_opening.Location as LocationPoint)?.Point;
 
                                 try
                                 {
@@ -177,6 +177,7 @@ namespace JALNENIA.BIM.RevitToolBox
                                         }
                                         else
                                             element.m_opening.Location.Move(new XYZ(0, 0, element1.LookupParameter("立管直管段扣减高度").AsDouble() * nPipeType) + this.MoveStartPoint - this.MoveEndPoint);
+                                        break;
                                     }
                                 }
                                 catch (Exception ex)
@@ -186,12 +187,12 @@ namespace JALNENIA.BIM.RevitToolBox
                                     structuralType = StructuralType.NonStructural;
                                     element.m_opening.Location.Move(this.MoveStartPoint - this.MoveEndPoint);
                                 }
-                                // target is the LocationPoint read before the moves. If the
+                                // target is the point read before the moves. If the
                                 // rounded X and Y still match afterwards, the opening gets another
                                 // planar shift and is marked NonStructural.
-                                if (Math.Round(target.Point.X) == Math.Round(((LocationPoint)element.m_opening.Location).Point.X))
+                                if (target != null && Math.Round(target.X) == Math.Round(((LocationPoint)element.m_opening.Location).Point.X))
                                 {
-                                    if (Math.Round(target.Point.Y) == Math.Round(((LocationPoint)element.m_opening.Location).Point.Y))
+                                    if (Math.Round(target.Y) == Math.Round(((LocationPoint)element.m_opening.Location).Point.Y))
                                     {
                                         structuralType = StructuralType.NonStructural;
                                         element.m_opening.Location.Move(this.MoveStartPoint - this.MoveEndPoint);
@@ -228,7 +229,7 @@ namespace JALNENIA.BIM.RevitToolBox
                         foreach (OpeingData element in this.m_ListOpeningData)
                         {
                             StructuralType structuralType = StructuralType.NonStructural;
-                            if (element.m_opening.ToString().Contains("OBLERO-DL"))
+                            if (element.m_opening.Name.Contains("OBLERO-DL"))
                             {
                                 Element r =
                                     CommonFilter.GetElement(m_doc, BuiltInCategory.OST_GenericModel).FirstOrDefault(
@@ -248,7 +249,7 @@ namespace JALNENIA.BIM.RevitToolBox
                                         structuralType = StructuralType.NonStructural;
                                     else structuralType = StructuralType.Column;
                                 }
-                                var target = element.m_opening.Location as LocationPoint;
+                                var target = (element.m_opening.Location as LocationPoint)?.Point;
 
                                 try
                                 {
@@ -275,6 +276,7 @@ namespace JALNENIA.BIM.RevitToolBox
                                         }
                                         else
                                             element.m_opening.Location.Move(new XYZ(0, 0, element1.LookupParameter("立管直管段扣减高度").AsDouble() * nPipeType) + this.MoveStartPoint - this.MoveEndPoint);
+                                        break;
                                     }
                                 }
                                 catch (Exception ex)
@@ -282,9 +284,9 @@ namespace JALNENIA.BIM.RevitToolBox
                                     structuralType = StructuralType.NonStructural;
                                     element.m_opening.Location.Move(this.MoveStartPoint - this.MoveEndPoint);
                                 }
-                                if (Math.Round(target.Point.X) == Math.Round(((LocationPoint)element.m_opening.Location).Point.X))
+                                if (target != null && Math.Round(target.X) == Math.Round(((LocationPoint)element.m_opening.Location).Point.X))
                                 {
-                                    if (Math.Round(target.Point.Y) == Math.Round(((LocationPoint)element.m_opening.Location).Point.Y))
+                                    if (Math.Round(target.Y) == Math.Round(((LocationPoint)element.m_opening.Location).Point.Y))
                                     {
                                         structuralType = StructuralType.NonStructural;
                                         element.m_opening.Location.Move(this.MoveStartPoint - this.MoveEndPoint);
