@@ -314,18 +314,16 @@ namespace JALNENIA.BIM.RevitToolBox
                 p.YMullionType.TypeName = yType.Name;
             }
             // The U lines at index 0 and at Count-1 get the left and right boundary types. A line
-            // with an Index outside that range keeps the plain Y type.
+            // at any other position keeps the plain Y type.
             foreach (var p in m_previewCurtain.ULines)
             {
                 p.YMullionType.TypeName = yType.Name;
-                // This test uses the line's own Index property and not its position in the list.
-                // After inserts the two can differ, because CreatLine2d sets Index to the Count
-                // before the insert.
-                if (p.Index == 0)
+                // This test uses the line's position in the list, as the boundary mullions do.
+                if (m_previewCurtain.ULines.IndexOf(p) == 0)
                 {
                     p.YMullionType.TypeName = leftBoundType.Name;
                 }
-                else if (p.Index == m_previewCurtain.ULines.Count - 1)
+                else if (m_previewCurtain.ULines.IndexOf(p) == m_previewCurtain.ULines.Count - 1)
                 {
                     p.YMullionType.TypeName = rightBoundType.Name;
                 }
@@ -335,11 +333,11 @@ namespace JALNENIA.BIM.RevitToolBox
             foreach (var p in m_previewCurtain.VLines)
             {
                 p.XMullionType.TypeName = xType.Name;
-                if (p.Index == 0)
+                if (m_previewCurtain.VLines.IndexOf(p) == 0)
                 {
                     p.XMullionType.TypeName = downBoundType.Name;
                 }
-                else if (p.Index == m_previewCurtain.VLines.Count - 1)
+                else if (m_previewCurtain.VLines.IndexOf(p) == m_previewCurtain.VLines.Count - 1)
                 {
                     p.XMullionType.TypeName = upBoundType.Name;
                 }
@@ -786,11 +784,11 @@ namespace JALNENIA.BIM.RevitToolBox
                         var matchType = m_mullionLegends.Find(r => r.TypeName == p.TypeName);
                         if (matchType == null)
                         {
-                            // The new legend takes the TypeId of the first U line and not the old
-                            // type's ID. Its colour index equals the current legend count, so a
-                            // fifth legend runs past the 4-colour palette.
-                            var legend = new TypeLegend(p.TypeName, m_previewCurtain.ULines[0].XMullionType.TypeId,
-                               MullionColor[m_mullionLegends.Count]);
+                            // The new legend keeps the old type's ID. Its colour comes from the
+                            // current legend count, with a generated colour past the 4-colour
+                            // palette.
+                            var legend = new TypeLegend(p.TypeName, p.TypeId,
+                               GetLegendColor(MullionColor, m_mullionLegends.Count));
                             m_mullionLegends.Add(legend);
                             q.XMullionType.TypeId = legend.TypeId;
                         }
@@ -807,8 +805,8 @@ namespace JALNENIA.BIM.RevitToolBox
                         var matchType = m_mullionLegends.Find(r => r.TypeName == p.TypeName);
                         if (matchType == null)
                         {
-                            var legend = new TypeLegend(p.TypeName, m_previewCurtain.VLines[0].YMullionType.TypeId,
-                               MullionColor[m_mullionLegends.Count]);
+                            var legend = new TypeLegend(p.TypeName, p.TypeId,
+                               GetLegendColor(MullionColor, m_mullionLegends.Count));
                             m_mullionLegends.Add(legend);
                             q.YMullionType.TypeId = legend.TypeId;
                         }
@@ -838,13 +836,20 @@ namespace JALNENIA.BIM.RevitToolBox
             }
         }
         /// <summary>
+        /// 按序号获取图例颜色
+        /// </summary>
+        private Color GetLegendColor(Color[] colors, int index)
+        {
+            return index < colors.Length ? colors[index] : PublicUtility.GetNewColor(index);
+        }
+        /// <summary>
         /// 设置幕墙墙方向
         /// </summary>
         private void SetCurtainNormal()
         {
             // When the wall is located on its centreline, no offset is needed. Otherwise half the
             // wall width is subtracted from both extents.
-            var left = m_revitCurtain.RevitCurtainWall.get_Parameter(BuiltInParameter.WALL_KEY_REF_PARAM).AsInteger() == (int)WallLocationLine.WallCenterline ? 0f : (float)m_revitCurtain.RevitCurtainWall.Width / 2;
+            var left = m_revitCurtain.RevitCurtainWall.get_Parameter(BuiltInParameter.WALL_KEY_REF_PARAM).AsInteger() == (int)WallLocationLine.WallCenterline ? 0f : (float)(m_revitCurtain.RevitCurtainWall.Width * PublicUtility.Feet2Millimeters / 2);
             // The wall length is converted from Revit's internal feet to millimetres, the
             // preview's unit.
             var distance =
@@ -879,24 +884,23 @@ namespace JALNENIA.BIM.RevitToolBox
             m_lastMullionLegends.Clear();
             m_mullionLegends.Clear();
             int i = 0;
-            // i counts grid lines across both loops, so the colour index is the line's position.
-            // With more than 4 lines in total, MullionColor[i] runs past the palette.
+            // i counts grid lines across both loops. The colour index is the legend count, with a
+            // generated colour past the palette.
             m_previewCurtain.ULines.ForEach(q =>
             {
                 if (m_mullionLegends.Count(p => p.TypeId == q.XMullionType.TypeId) == 0)
                 {
                     var legend = new TypeLegend(q.XMullionType.TypeName, q.XMullionType.TypeId,
-                        MullionColor[i]);
+                        GetLegendColor(MullionColor, m_mullionLegends.Count));
                     m_mullionLegends.Add(legend);
                     m_lastMullionLegends.Add(new TypeLegend(q.XMullionType.TypeName, q.XMullionType.TypeId,
-                       MullionColor[i]));
+                       legend.Color));
 
                 }
                 if (q.YMullionType.TypeId != null)
                 {
                     // j ends at the number of legends checked. On a miss it equals Count, so
-                    // MullionColor[j - 1] reuses the colour of the last legend added. With an
-                    // empty list j - 1 is -1.
+                    // the colour of the last legend added is reused.
                     int j = 0;
                     if (m_mullionLegends.Count(p =>
                     {
@@ -905,10 +909,10 @@ namespace JALNENIA.BIM.RevitToolBox
                     }) == 0)
                     {
                         var legend = new TypeLegend(q.YMullionType.TypeName, q.YMullionType.TypeId,
-                            MullionColor[j - 1]);
+                            GetLegendColor(MullionColor, j - 1));
                         m_mullionLegends.Add(legend);
                         m_lastMullionLegends.Add(new TypeLegend(q.YMullionType.TypeName, q.YMullionType.TypeId,
-                            MullionColor[j - 1]));
+                            legend.Color));
                     }
                 }
                 i++;
@@ -918,10 +922,10 @@ namespace JALNENIA.BIM.RevitToolBox
                 if (m_mullionLegends.Count(p => p.TypeId == q.YMullionType.TypeId) == 0)
                 {
                     var legend = new TypeLegend(q.YMullionType.TypeName, q.YMullionType.TypeId,
-                        MullionColor[i]);
+                        GetLegendColor(MullionColor, m_mullionLegends.Count));
                     m_mullionLegends.Add(legend);
                     m_lastMullionLegends.Add(new TypeLegend(q.YMullionType.TypeName, q.YMullionType.TypeId,
-                        MullionColor[i]));
+                        legend.Color));
 
                 }
                 if (q.XMullionType.TypeId != null)
@@ -934,10 +938,10 @@ namespace JALNENIA.BIM.RevitToolBox
                     }) == 0)
                     {
                         var legend = new TypeLegend(q.XMullionType.TypeName, q.XMullionType.TypeId,
-                            MullionColor[j - 1]);
+                            GetLegendColor(MullionColor, j - 1));
                         m_mullionLegends.Add(legend);
                         m_lastMullionLegends.Add(new TypeLegend(q.XMullionType.TypeName, q.XMullionType.TypeId,
-                             MullionColor[j - 1]));
+                             legend.Color));
                     }
                 }
                 i++;
@@ -951,15 +955,15 @@ namespace JALNENIA.BIM.RevitToolBox
             m_lastPanelLegends.Clear();
             m_panelLegends.Clear();
             // Panel colours are given out in the order types first appear, one per distinct type.
-            // A ninth distinct type runs past the 8-colour palette.
+            // A ninth distinct type gets a generated colour past the 8-colour palette.
             m_previewCurtain.Panels.ForEach(q =>
             {
                 if (m_panelLegends.FindIndex(p => p.TypeId == q.PanelType.Id) == -1)
                 {
                     var legend = new TypeLegend(q.PanelType.Name, q.PanelType.Id,
-                        PanelColor[m_panelLegends.Count]);
+                        GetLegendColor(PanelColor, m_panelLegends.Count));
                     m_panelLegends.Add(legend);
-                    m_lastPanelLegends.Add(new TypeLegend(q.PanelType.Name, q.PanelType.Id, PanelColor[m_panelLegends.Count - 1]));
+                    m_lastPanelLegends.Add(new TypeLegend(q.PanelType.Name, q.PanelType.Id, legend.Color));
                 }
             });
         }
@@ -1063,8 +1067,7 @@ namespace JALNENIA.BIM.RevitToolBox
         /// </summary>
         private void CreatAllInMullion()
         {
-            // The mullion curves use the segment points as stored. The XYZConvert results above
-            // them are discarded.
+            // The mullion curves use the segment points converted to model coordinates.
             var lstGridIds = new List<ElementId>();
             m_previewCurtain.ULines.ForEach(p =>
             {
@@ -1078,7 +1081,7 @@ namespace JALNENIA.BIM.RevitToolBox
                         // on whatever transaction the caller has open.
                         lstGridIds.Add(m_doc.Create.NewMullions(new Curve[]
                         {
-                            Line.CreateBound(q.FirstPoint3D, q.SecondPoint3D)
+                            Line.CreateBound(m_matrix4.XYZConvert(q.FirstPoint3D), m_matrix4.XYZConvert(q.SecondPoint3D))
                         }, m_matrix4.Row2Value.TransformWithOutNormalize().Z, m_revitCurtain.RevitCurtainWall, null).First().Id);
                     }
                 });
@@ -1093,7 +1096,7 @@ namespace JALNENIA.BIM.RevitToolBox
                         m_matrix4.XYZConvert(q.SecondPoint3D);
                         lstGridIds.Add(m_doc.Create.NewMullions(new Curve[]
                         {
-                            Line.CreateBound(q.FirstPoint3D, q.SecondPoint3D)
+                            Line.CreateBound(m_matrix4.XYZConvert(q.FirstPoint3D), m_matrix4.XYZConvert(q.SecondPoint3D))
                         }, m_matrix4.Row1Value.TransformWithOutNormalize().Z, m_revitCurtain.RevitCurtainWall, null).First().Id);
                     }
                 });
@@ -1347,12 +1350,12 @@ namespace JALNENIA.BIM.RevitToolBox
                 segment.FirstPoint2D = new System.Windows.Point(isUGridLine ? value : (i == 0 ? 0 : (m_previewCurtain.SecondSegment2dV.Length > (i - 1 >= 0 ? i - 1 : 0) ? m_previewCurtain.SecondSegment2dV[i - 1] : m_previewCurtain.AllWidth)),
                     isUGridLine ? (i == 0 ? 0 : (m_previewCurtain.SecondSegment2dU.Length > (i - 1 >= 0 ? i - 1 : 0) ? m_previewCurtain.SecondSegment2dU[i - 1] : m_previewCurtain.AllWidth)) : value);
                 // The centre and end points sit one SecondSegment1MenLength either side of the
-                // i-th cut. On the last iteration, where i equals Length, the index is out of
-                // range.
-                segment.CenterPoint2D = new System.Windows.Point(isUGridLine ? value : m_previewCurtain.SecondSegment2dV[i] - PublicUtility.SecondSegment1MenLength,
-                    isUGridLine ? m_previewCurtain.SecondSegment2dU[i] - PublicUtility.SecondSegment1MenLength : value);
-                segment.SecondPoint2D = new System.Windows.Point(isUGridLine ? value : m_previewCurtain.SecondSegment2dV[i] + PublicUtility.SecondSegment1MenLength,
-                    isUGridLine ? m_previewCurtain.SecondSegment2dU[i] + PublicUtility.SecondSegment1MenLength : value);
+                // i-th cut. On the last iteration, where i equals Length, AllWidth stands in for
+                // the cut and is the end point.
+                segment.CenterPoint2D = new System.Windows.Point(isUGridLine ? value : (m_previewCurtain.SecondSegment2dV.Length > i ? m_previewCurtain.SecondSegment2dV[i] : m_previewCurtain.AllWidth) - PublicUtility.SecondSegment1MenLength,
+                    isUGridLine ? (m_previewCurtain.SecondSegment2dU.Length > i ? m_previewCurtain.SecondSegment2dU[i] : m_previewCurtain.AllWidth) - PublicUtility.SecondSegment1MenLength : value);
+                segment.SecondPoint2D = new System.Windows.Point(isUGridLine ? value : (m_previewCurtain.SecondSegment2dV.Length > i ? m_previewCurtain.SecondSegment2dV[i] + PublicUtility.SecondSegment1MenLength : m_previewCurtain.AllWidth),
+                    isUGridLine ? (m_previewCurtain.SecondSegment2dU.Length > i ? m_previewCurtain.SecondSegment2dU[i] + PublicUtility.SecondSegment1MenLength : m_previewCurtain.AllWidth) : value);
                 // The segment mullion type is copied from a neighbouring grid line. V lines are
                 // offset by the U-line count, because AllGridLine lists the U lines first.
                 segment.FirstSeg2dMullionType.TypeName = m_previewCurtain.AllGridLine[
@@ -1405,13 +1408,13 @@ namespace JALNENIA.BIM.RevitToolBox
                 }
                 if (isMoveGrid)
                 {
-                    // An add inserts at index - 1. When index is 0, which GetLineIndexByMoveOrAdd
-                    // returns when nothing matched, that is -1 and Insert throws.
+                    // An add inserts at index - 1, or at 0 when index is 0, which
+                    // GetLineIndexByMoveOrAdd returns when nothing matched.
                     m_previewCurtain.ULines.Insert(index, gridLine);
                 }
                 else
                 {
-                    m_previewCurtain.ULines.Insert(index - 1, gridLine);
+                    m_previewCurtain.ULines.Insert(index - 1 >= 0 ? index - 1 : 0, gridLine);
                 }
             }
             else
@@ -1423,7 +1426,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 gridLine.XMullionType.TypeName =
                     m_previewCurtain.AllGridLine[index - 1 >= 0 ? index - 1 : 0].XMullionType.TypeName;
                 gridLine.YMullionType.TypeName =
-                    m_previewCurtain.AllGridLine[index - 1 >= 0 ? index : index - 1].YMullionType.TypeName;
+                    m_previewCurtain.AllGridLine[index - 1 >= 0 ? index : 0].YMullionType.TypeName;
                 gridLine.CurtainGrid = m_currentCurtainGrid;
                 gridLine.LineIndex = isMoveGrid ? index : index - 1;
                 gridLine.Index = m_previewCurtain.VLines.Count;
@@ -1447,7 +1450,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 }
                 else
                 {
-                    m_previewCurtain.VLines.Insert(index - 1, gridLine);
+                    m_previewCurtain.VLines.Insert(index - 1 >= 0 ? index - 1 : 0, gridLine);
                 }
             }
         }
@@ -1461,17 +1464,17 @@ namespace JALNENIA.BIM.RevitToolBox
             // The value must equal a first-level cut exactly. It is then snapped to the
             // second-level cut found by Lower_Bound of the midpoint to the next cut. With cuts 0
             // and 1000, for example, it searches for 500.
-            for (var i = 0; i < m_previewCurtain.FirstSegment2dU.Length; i++)
+            for (var i = 0; i < m_previewCurtain.FirstSegment2dU.Length - 1; i++)
             {
                 if (value == m_previewCurtain.FirstSegment2dU[i])
                 {
-                    // Reading FirstSegment2dU[i + 1] on the last cut runs past the end.
+                    // The last cut has no following cut, so it is not matched here.
                     var result = m_previewCurtain.SecondSegment2dU.ToList().Lower_Bound((m_previewCurtain.FirstSegment2dU[i] + m_previewCurtain.FirstSegment2dU[i + 1]) / 2);
                     value = m_previewCurtain.SecondSegment2dU[result];
                     return i + 1;
                 }
             }
-            for (var i = 0; i < m_previewCurtain.FirstSegment2dV.Length; i++)
+            for (var i = 0; i < m_previewCurtain.FirstSegment2dV.Length - 1; i++)
             {
                 if (value == m_previewCurtain.FirstSegment2dV[i])
                 {
@@ -1480,7 +1483,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     return i + 1;
                 }
             }
-            // 0 means nothing matched, and the caller's index - 1 becomes -1.
+            // 0 means nothing matched; the caller then inserts at 0.
             return 0;
         }
         /// <summary>
