@@ -184,7 +184,7 @@ namespace JALNENIA.BIM.RevitToolBox
                             select vgl;
             // One U crossing that meets two V segments means the cell keeps that segment first,
             // followed by the U segments that do not cross.
-            if (same.Count() == 1 && different.Count() == 2)
+            if (same.Distinct().Count() == 1 && different.Count() == 2)
             {
                 this.m_segments.Add(same.First());
                 this.m_segments.AddRange(uGridLine.Segments.Except(same));
@@ -199,9 +199,8 @@ namespace JALNENIA.BIM.RevitToolBox
                 this.m_segments.AddRange(uGridLine.Segments.Except(different));
             }
 
-            // The array is sized by the segment count but only indexes 0 to 3 are filled, so fewer
-            // than four segments throws IndexOutOfRange.
-            var arryPoints = new System.Drawing.PointF[this.m_segments.Count];
+            // The array holds the four corners, indexes 0 to 3.
+            var arryPoints = new System.Drawing.PointF[4];
 
             foreach (var pt in this.m_segments.Select(u => u.P1))
             {
