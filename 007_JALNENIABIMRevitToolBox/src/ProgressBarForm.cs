@@ -51,6 +51,11 @@ namespace JALNENIA.BIM.RevitToolBox
 
             m_instanceCaller.SetApartmentState(ApartmentState.STA);
             m_instanceCaller.Start(); 
+            // Return only once the window handle exists, so ShowMessage can reach it.
+            while (m_instanceCaller.IsAlive && (m_instance == null || !m_instance.IsHandleCreated))
+            {
+                Thread.Sleep(1);
+            }
         }
         /// <summary>
         /// 停止读条窗体
@@ -75,9 +80,14 @@ namespace JALNENIA.BIM.RevitToolBox
         /// <param name="message"></param>
         public static void ShowMessage(string message)
         {
-            // Sets the label from the caller's thread and throws if Start has not yet created the
-            // instance.
-            m_instance.lbMessage.Text = message;
+            // Sets the label on the form's own thread; does nothing until Start has created the
+            // instance and its window.
+            ProgressBarForm form = m_instance;
+            if (form == null || !form.IsHandleCreated)
+            {
+                return;
+            }
+            form.BeginInvoke(new Action(() => form.lbMessage.Text = message));
         }
         #endregion
         #region Windows 窗体代码
