@@ -402,7 +402,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 // Data rows start at 2, so the two header rows are never touched.
                 for (var i = 2; i < grid1.RowsCount; i++)
                 {
-                    grid1[i, 2].Value = true;
+                    grid1.Selection.SelectRow(i, true);
                 }
         }
         /// <summary>
@@ -416,7 +416,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 for (var i = 2; i < grid1.RowsCount; i++)
                 {
                     {
-                        grid1[i, 2].Value = false;
+                        grid1.Selection.SelectRow(i, false);
                     }
                 }
         }

@@ -55,7 +55,7 @@ namespace SourceGrid
 
         internal bool RowSelected(int row) => cells.Any(k => (int)(k >> 16) == row);
 
-        internal void SelectRow(int row, bool select)
+        public void SelectRow(int row, bool select)
         {
             if (row < 0) return;
             for (int col = 0; col < grid.ColumnsCount; col++) Set(row, col, select);
