@@ -326,8 +326,8 @@ namespace JALNENIA.BIM.RevitToolBox
             }
         }
         /// <summary>
-        /// The outline is an axis-aligned box from the cell points: four corners min, (maxX, maxY,
-        /// minZ), max, (minX, minY, maxZ), which suits a vertical planar grid.
+        /// The outline is taken from the cell points' bounding box: four corners bottom and top at
+        /// each plan end of the wall, following the wall direction, which suits a vertical planar grid.
         /// </summary>
         private void GetCurtainGridVertexes()
         {
@@ -349,12 +349,15 @@ namespace JALNENIA.BIM.RevitToolBox
                     lGridPoints = GetPoints(cells);
                     GetVertexesByPoints(lGridPoints.ToList(), ref minXYZ, ref maxXYZ);
                 }
+                bool flipY = (m_endPoint.X - m_startPoint.X) * (m_endPoint.Y - m_startPoint.Y) < 0;
+                double y0 = flipY ? maxXYZ.Y : minXYZ.Y;
+                double y1 = flipY ? minXYZ.Y : maxXYZ.Y;
                 this.m_GridVertexesXYZ = new List<XYZ>
                 {
-                    minXYZ,
-                    new XYZ(maxXYZ.X, maxXYZ.Y, minXYZ.Z),
-                    maxXYZ,
-                    new XYZ(minXYZ.X, minXYZ.Y, maxXYZ.Z)
+                    new XYZ(minXYZ.X, y0, minXYZ.Z),
+                    new XYZ(maxXYZ.X, y1, minXYZ.Z),
+                    new XYZ(maxXYZ.X, y1, maxXYZ.Z),
+                    new XYZ(minXYZ.X, y0, maxXYZ.Z)
                 };
             }
         }
