@@ -21,8 +21,8 @@ namespace JALNENIA.BIM.RevitToolBox
         HashSet<Control> belowShrinkAreaControls = new HashSet<Control>();
         /// <summary>
         /// Controls are sorted once by their initial Top: those inside [from, to) collapse, and
-        /// those below shift up. Setting Expanded to true while it is false would do nothing, so
-        /// the constructor starts in the expanded state.
+        /// those below shift up. The form is laid out expanded, so the constructor records that
+        /// state without moving controls.
         /// </summary>
         public ShrinkHelper(Form form, int shrinkAreaFrom, int shrinkAreaTo, ShrinkDir dir)
         {
@@ -30,7 +30,7 @@ namespace JALNENIA.BIM.RevitToolBox
             FillChild(form, shrinkAreaFrom, shrinkAreaTo);
             this.form = form;
             isVertical = dir == ShrinkDir.V;
-            Expanded = true;
+            expanded = true;
             shrinkAreaControls.ToList().ForEach(c => c.TabStop = !expanded);
             belowShrinkAreaControls.ToList().ForEach(c => c.TabStop = true);
         }
@@ -60,9 +60,7 @@ namespace JALNENIA.BIM.RevitToolBox
                         else
                             c.Left += shrinkArea;
                     });
-                    // After the shared move, below-area controls are reversed vertically in both
-                    // directions.
-                    belowShrinkAreaControls.ToList().ForEach(c => c.Top -= shrinkArea);
+                    // The shared move places below-area controls as well.
                     form.FormBorderStyle = FormBorderStyle.Sizable;
                     if (isVertical)
                         form.Height += shrinkArea;
@@ -79,7 +77,6 @@ namespace JALNENIA.BIM.RevitToolBox
                         else
                             c.Left -= shrinkArea;
                     });
-                    belowShrinkAreaControls.ToList().ForEach(c => c.Top += shrinkArea);
                     form.FormBorderStyle = FormBorderStyle.FixedDialog;
                     if (isVertical)
                         form.Height -= shrinkArea;
@@ -98,7 +95,8 @@ namespace JALNENIA.BIM.RevitToolBox
                     shrinkAreaControls.Add(c);
                 else if (c.Top >= shrinkAreaTo)
                     belowShrinkAreaControls.Add(c);
-                FillChild(c, shrinkAreaFrom, shrinkAreaTo);
+                if (!shrinkAreaControls.Contains(c) && !belowShrinkAreaControls.Contains(c))
+                    FillChild(c, shrinkAreaFrom, shrinkAreaTo);
             }
         }
     }
