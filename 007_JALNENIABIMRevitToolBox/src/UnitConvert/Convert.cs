@@ -76,7 +76,7 @@ namespace JALNENIA.BIM.RevitToolBox.UnitConvert
                 case "autodesk.unit.unit:decimeters":
                     fFactors.LinearToFeet = 3.048;
                     fFactors.LinearToInch = 0.254;
-                    fFactors.LinearToMM = 0.1;
+                    fFactors.LinearToMM = 0.01;
                     break;
                 case "autodesk.unit.unit:meters":
                     // 1 ft = 0.3048 m and 1 in = 0.0254 m, so a metre-based model uses these
