@@ -120,6 +120,8 @@ namespace JALNENIA.BIM.RevitToolBox
             this.txtHorLable.Text = horGridLab;
             this.txtVerLable.Text = verGridLab;
             this.m_AllGridLabs = allGridLabs;
+            this.cmbLeftRight.SelectedIndex = 0;
+            this.cmbUpDown.SelectedIndex = 0;
 
             // The validator is bound to both label boxes. Its error hints apply to those two
             // controls.
@@ -167,6 +169,12 @@ namespace JALNENIA.BIM.RevitToolBox
         /// <param name="e"></param>
         private void btnOK_Click(object sender, EventArgs e)
         {
+            if (!CheckLevelNameAlreadyExit())
+            {
+                this.DialogResult = DialogResult.None;
+                return;
+            }
+
             // Setting DialogResult closes the dialog when it is shown modally, and returns OK to
             // the caller.
             this.DialogResult = DialogResult.OK;
