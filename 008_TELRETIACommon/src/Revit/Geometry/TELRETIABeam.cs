@@ -167,9 +167,8 @@ namespace TELRETIA.Common.Revit.Geometry
                 GeometryElement gElem = get_Geometry(geoOptions, true);
                 GeometryElement gElemNonTess = get_Geometry(geoOptions, false);
                 
-                // This checks the tessellated element for null while the count below walks the
-                // non-tessellated one.
-                if ((GeometryObject)null != gElem)
+                // This checks the non-tessellated element for null, as the count below walks it.
+                if ((GeometryObject)null != gElemNonTess)
                 {
                     int number = 0;
                     foreach (GeometryObject geomObj in gElemNonTess)
