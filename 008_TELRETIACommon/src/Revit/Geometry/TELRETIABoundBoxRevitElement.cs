@@ -328,7 +328,8 @@ namespace TELRETIA.Common.Revit.Geometry
                 REXxyz basisY = null;
                 //Geometries of the face usually don't have the same direction as their transformation has
                 if (transformGeometry != null)
-                    normal = TELRETIAGeometry.TransformSinglePt2Global(normal, transformGeometry);
+                    normal = TELRETIAGeometry.TransformSinglePt2Global(normal, transformGeometry)
+                        .Subtract(TELRETIAGeometry.TransformSinglePt2Global(new REXxyz(), transformGeometry)).GetUnitVector();
                 foreach (EdgeArray eA in face.EdgeLoops)
                 {
                     foreach (Edge e in eA)
@@ -852,8 +853,8 @@ namespace TELRETIA.Common.Revit.Geometry
                     double distance = TELRETIAGeometry.GetDistance(pt, intPt);
 
                     // The first hit is always taken. After that, a hit replaces the kept one
-                    // whenever it is further away than the current distance.
-                    if (minDistance < 0 || minDistance < distance)
+                    // whenever it is nearer than the current distance.
+                    if (minDistance < 0 || minDistance > distance)
                     {
                         minDistance = distance;
                         finalPt = intPt;
