@@ -685,8 +685,9 @@ namespace TELRETIA.Common.Revit.Geometry {
                             XYZ ptInTmp2 = arrayInTmp.Last;
                             if ((TELRETIAGeometryRvt.PointsAreAlmostEqual(ptInTmp1, ptTmp2) && TELRETIAGeometryRvt.PointsAreAlmostEqual(ptInTmp2, ptTmp1))
                                                                     || (TELRETIAGeometryRvt.PointsAreAlmostEqual(ptInTmp1, ptTmp1) && TELRETIAGeometryRvt.PointsAreAlmostEqual(ptInTmp2, ptTmp2))) {
+                                bool forward = TELRETIAGeometryRvt.PointsAreAlmostEqual(ptInTmp1, ptTmp2) && TELRETIAGeometryRvt.PointsAreAlmostEqual(ptInTmp2, ptTmp1);
                                 for (int i = 1; i < temp.Size; i++) {
-                                    XYZ ptTmp = temp[i];
+                                    XYZ ptTmp = forward ? temp[i] : temp[temp.Size - 1 - i];
                                     AddPt(ptTmp, arrayInTmp, false);
                                 }
                                 listArray.RemoveAt(nMax);
@@ -1037,20 +1038,19 @@ namespace TELRETIA.Common.Revit.Geometry {
                 tmp = new XYZ(0.0, sectWSettings[numR].X, 0.0);
                 AddPt(tmp, RightParam, false);
 
-                // A closed outline repeats its first point at the end. When the last X equals the
-                // first, the one before it is used, so the repeat is not taken as the maximum.
-                double maxValue = TELRETIAGeometry.IsEqual(sectWSettings.Last.X, sectWSettings[0].X)
-                                   ? sectWSettings[sectWSettings.Size - 2].X : sectWSettings.Last.X;
+                // The horizontal extremes are taken over all points of the outline.
+                double maxValue = sectWSettings[0].X, minValue = sectWSettings[0].X;
+                for (int i = 1; i < sectWSettings.Size; i++) { maxValue = Math.Max(maxValue, sectWSettings[i].X); minValue = Math.Min(minValue, sectWSettings[i].X); }
 
-                tmp = new XYZ(0.0, sectWSettings[0].X, 0.0);
+                tmp = new XYZ(0.0, minValue, 0.0);
                 AddPt(tmp, TopParam);
                 tmp = new XYZ(0.0, maxValue, 0.0);
                 AddPt(tmp, TopParam);
                 tmp = new XYZ(lengthArc, maxValue, 0.0);
                 AddPt(tmp, TopParam);
-                tmp = new XYZ(lengthArc, sectWSettings[0].X, 0.0);
+                tmp = new XYZ(lengthArc, minValue, 0.0);
                 AddPt(tmp, TopParam);
-                tmp = new XYZ(0.0, sectWSettings[0].X, 0.0);
+                tmp = new XYZ(0.0, minValue, 0.0);
                 AddPt(tmp, TopParam, false);
 
                 List<XYZArray> ListArray = new List<XYZArray>();
@@ -1774,6 +1774,8 @@ namespace TELRETIA.Common.Revit.Geometry {
                             case typeAction.AddHole:
                                 curShapeObj = newShapeObj;
                                 newShapeObj = new ShapeObject();
+                                m_Shape.Remove(m_Shape[numShape]);
+                                numShape--;
                                 break;
                             case typeAction.Aut:
                             case typeAction.Null:
@@ -2673,7 +2675,10 @@ namespace TELRETIA.Common.Revit.Geometry {
                 XYZ dvec = TELRETIAGeometryRvt.Subtract(endPoint, startPoint);
                 dvec = TELRETIAGeometryRvt.GetUnitVector(dvec);
 
-                if (GetGeometryCenter(geometry, dvec, out m_GeomCenterStartPoint, out m_GeomCenterEndPoint)) {
+                XYZ startCenter, endCenter;
+                if (GetGeometryCenter(geometry, dvec, out startCenter, out endCenter)) {
+                    m_GeomCenterStartPoint = startCenter;
+                    m_GeomCenterEndPoint = endCenter;
                     if (transform != null) {
                         m_GeomCenterStartPoint = TELRETIAGeometryRvt.TransformSinglePt2Global(m_GeomCenterStartPoint, transform);
                         m_GeomCenterEndPoint = TELRETIAGeometryRvt.TransformSinglePt2Global(m_GeomCenterEndPoint, transform);
