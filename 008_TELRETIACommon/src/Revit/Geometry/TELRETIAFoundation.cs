@@ -191,9 +191,9 @@ namespace TELRETIA.Common.Revit.Geometry
                                         m_Box = GetBox(lstFaces, m_transform);
                                     }
                                     List<XYZArray> lst = GetSectionListForSolid(lstFaces, arc, m_transform, isSloped);
-                                    // Index 3 is read below, so a list of exactly three entries
-                                    // throws.
-                                    if (lst.Count >= 3)
+                                    // Index 3 is read below, so at least four entries are
+                                    // required.
+                                    if (lst.Count >= 4)
                                     {
                                         if (CreateGeomSection(lst[0], TELRETIASectionTypeCut.BASE) && CreateGeomSection(lst[1], TELRETIASectionTypeCut.TOP))
                                         {
@@ -323,7 +323,7 @@ namespace TELRETIA.Common.Revit.Geometry
                                 m_Box = GetBox(lstFaces, m_transform);
                                 List<XYZArray> lst =
                                     GetSectionListForArc(arc, GetSectionForSketch(sketch, targetPlane));
-                                if (lst.Count >= 3)
+                                if (lst.Count >= 4)
                                 {
                                     if (CreateGeomSection(lst[0], TELRETIASectionTypeCut.BASE) && CreateGeomSection(lst[1], TELRETIASectionTypeCut.TOP))
                                     {
