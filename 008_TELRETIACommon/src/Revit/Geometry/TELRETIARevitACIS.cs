@@ -3,6 +3,7 @@ using TELRETIA.Common.Geometry;
 using TELRETIA.Common.Revit.Geometry;
 using Autodesk.Revit.Creation;
 using Autodesk.Revit.DB;
+using Document = Autodesk.Revit.DB.Document;
 
 namespace TELRETIA.Common.Revit.Geometry
 {
@@ -52,6 +53,8 @@ namespace TELRETIA.Common.Revit.Geometry
             // view, hiding and deletions all be undone after export.
             var sub = new SubTransaction(doc);
             sub.Start();
+            try
+            {
 
             var newView3D = doc.Create.NewView3D(new XYZ(1, 0, 0));
 
@@ -140,9 +143,17 @@ namespace TELRETIA.Common.Revit.Geometry
             }
             doc.Export(folder, fileNameSat, viewSet, opt);
 
-            // Rolling back drops the temporary view, the hiding and the deleted neighbours,
-            // leaving the model unchanged.
-            sub.RollBack();
+            }
+            finally
+            {
+                // Rolling back drops the temporary view, the hiding and the deleted neighbours,
+                // leaving the model unchanged.
+                if (sub.HasStarted() && !sub.HasEnded())
+                {
+                    sub.RollBack();
+                }
+                sub.Dispose();
+            }
         }
 
         private static bool ContainsElement(IEnumerable<Element> elements, Element elem)
