@@ -75,9 +75,9 @@ namespace TELRETIA.Common.Revit.Geometry
                             {
                                 m_transform = CreateTransformFromCurves(lstCurves);
                             }
-                            // curthis is used without a null check, so a wall without a location
-                            // curve throws here, even though the fallback above allowed for it.
-                            Line line = curthis.Curve as Line;
+                            // Without a location curve, the curve type read from the geometry is
+                            // kept.
+                            Line line = curthis != null ? curthis.Curve as Line : null;
                             if ((GeometryObject)null != line)
                             {
                                 // A straight location line overrides the curve type read from the
@@ -97,9 +97,9 @@ namespace TELRETIA.Common.Revit.Geometry
                                 Arc arc = GetArc(lstCurves);
                                 CreateRealPoint(m_Box, arc, m_transform);
                                 List<XYZArray> lst = GetSectionListForSolid(lstFaces, arc, m_transform, isNotSlanted);
-                                // Index 3 is written below, so a list of exactly three sections
-                                // fails there.
-                                if (lst.Count >= 3)
+                                // Index 3 is written below, so at least four sections are
+                                // needed.
+                                if (lst.Count >= 4)
                                 {
                                     // Base and top become their bounding rectangles.
                                     lst[0] = CorrectedSect(lst[0]);
@@ -232,7 +232,7 @@ namespace TELRETIA.Common.Revit.Geometry
                                 Arc arc = GetArc(lstCurves);
                                 CreateRealPoint(m_Box, arc, m_transform);
                                 List<XYZArray> lst = GetSectionListForSolid(lstFaces, arc, m_transform, isNotSlanted);
-                                if (lst.Count >= 3)
+                                if (lst.Count >= 4)
                                 {
                                     lst[0] = CorrectedSect(lst[0]);
                                     lst[1] = CorrectedSect(lst[1]);
