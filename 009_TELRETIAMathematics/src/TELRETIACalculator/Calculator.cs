@@ -67,9 +67,11 @@ namespace TELRETIA.Mathematics.TELRETIACalculator
 			ArrayList output							 = new ArrayList();
 			ArrayList stackList							 = new ArrayList();
 			string numBuffer							 = "";
+			char prevChar								 = ' ';
 
 			string	sep									 =  separator != null ? separator : "";
-			infix	= infix.Replace(sep,				 ".");
+			if(sep.Length > 0)
+				infix	= infix.Replace(sep,				 ".");
 				
 
 			foreach(char c in infix)
@@ -130,7 +132,7 @@ namespace TELRETIA.Mathematics.TELRETIACalculator
 						}
 						else if((c == '-') && ((char)stackList[stackList.Count-1] == '('))
 						{
-							if(numBuffer=="")
+							if(prevChar != '(')
 							{
 								stackList.Add('-');
 							}
@@ -211,6 +213,8 @@ namespace TELRETIA.Mathematics.TELRETIACalculator
 						stackList.RemoveAt(stackList.Count - 1);
 						break;
 				} // End switch
+				if("0123456789.,*/+-()".IndexOf(c) >= 0)
+					prevChar					 = c;
 			} // For
 
 			if(numBuffer.Length > 0)
@@ -333,6 +337,8 @@ namespace TELRETIA.Mathematics.TELRETIACalculator
 		/// </summary>
 		public static int GCD (int a, int b)
 		{
+			a = Math.Abs(a);
+			b = Math.Abs(b);
 			while (a != 0 && b != 0)
 			{
 				if (a > b)
