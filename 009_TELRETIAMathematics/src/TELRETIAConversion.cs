@@ -188,10 +188,10 @@ namespace TELRETIA.Mathematics
 
 				string tmp_decSep			 = DecimalSeparatorConversion;
 				string format				 = string.Format(FormatPrecisionString, Precision);
-				// Swaps the last digit of the precision for "0" and the other 1s too, so 0.25
+				// Swaps the last digit of the precision for "0" and the other digits too, so 0.25
 				// becomes the mask 0.00.
 				format						 = format.Replace(tmp_decSep, ".").Remove(format.Length - 1) + "0";
-				format						 = format.Replace("1", "0");
+				format						 = format.Replace("1", "0").Replace("2", "0").Replace("3", "0").Replace("4", "0").Replace("5", "0").Replace("6", "0").Replace("7", "0").Replace("8", "0").Replace("9", "0");
 
 				if(Exponential)
 				{
