@@ -96,15 +96,15 @@ namespace TELRETIA.Mathematics.TELRETIAFormat
 		} // End of BuildString
 
 		/// <summary>
-		/// Turns feet-and-inch text into an expression in feet: inches become "/12", so 3" reads as
-		/// 3/12.
+		/// Turns feet-and-inch text into an expression in feet: the total in inches is divided by
+		/// 12, so 3" reads as (3)/12.
 		/// </summary>
 		public static string GetStringInFeet(string infix)
 		{
 			infix = infix.Trim();
-			infix = infix.Replace("'", "");
-			infix = infix.Replace("\"", "/12");
-			infix = BuildString(infix);
+			infix = infix.Replace("'", "*12");
+			infix = infix.Replace("\"", "");
+			infix = "(" + BuildString(infix) + ")/12";
 			return infix ;
 
 		} // End of GetStringInFeet
