@@ -161,6 +161,22 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
+        public void SearchWithNothingSelectedFindsTheActiveViewsFamilyInstancesOfTheCategoryHoldingTheKeyword()
+        {
+            var form = new SearchForm(Open());
+            string[] found = null;
+            ShowDialog(form, () =>
+            {
+                var category = Field<ComboBox>(form, "cmbCategory");
+                category.SelectedItem = category.Items.Cast<Category>().Single(c => c.Name == "Doors");
+                Field<TextBox>(form, "txtContent").Text = "D-1";
+                Field<Button>(form, "btnSearch").PerformClick();
+                found = Field<ListView>(form, "lvResult").Items.Cast<ListViewItem>().Select(i => i.Tag + ":" + i.Text).ToArray();
+            });
+            Assert.Equal(new[] { "32:Doors" }, found);
+        }
+
+        [Fact]
         public void PickViewPlanOffersTheViewsWithoutDotsOrCommasAndKeepsThePickedName()
         {
             var doc = Open().Document;

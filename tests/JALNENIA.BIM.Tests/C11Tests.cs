@@ -218,6 +218,8 @@ namespace JALNENIA.BIM.Tests
                 Assert.Equal(symbol.Id, doc.LoadLzFamilySymbol(BuiltInCategory.OST_GenericModel, name, "Pine", false).Id);
                 Assert.Equal("900", doc.LoadLzFamilySymbol(BuiltInCategory.OST_GenericModel, name, "Oak", false).Name);
                 Assert.Null(doc.LoadLzFamilySymbol(BuiltInCategory.OST_GenericModel, name, "Birch", false));
+                // Found by part of its name only, with no such type, it gives none as well.
+                Assert.Null(doc.LoadLzFamilySymbol(BuiltInCategory.OST_GenericModel, name.Substring(0, 12) + ".rfa", "Birch", false));
                 // Another category holds no such family.
                 Assert.Null(doc.LoadLzFamilySymbol(BuiltInCategory.OST_Doors, name, "Pine", false));
                 Assert.Single(new FilteredElementCollector(doc).OfClass(typeof(Family)).Cast<Family>(), f => f.Name == symbol.FamilyName);

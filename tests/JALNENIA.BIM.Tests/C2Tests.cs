@@ -44,6 +44,18 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
+        public void ReversingALoopWithAnArcRunsItBackwardsThroughTheSamePoints()
+        {
+            Arc arc = Arc.Create(new XYZ(5, 0, 0), new XYZ(-5, 0, 0), new XYZ(0, 5, 0));
+            var loop = CurveLoop.Create(new Curve[] { L(-5, 0, 5, 0), arc });
+            var reversed = LzGeometryTool.ReverseCurveLoop(new Document(), loop).ToList();
+            Assert.True(reversed[0].GetEndPoint(0).IsAlmostEqualTo(new XYZ(-5, 0, 0)));
+            Assert.True(reversed[0].Evaluate(0.5, true).IsAlmostEqualTo(new XYZ(0, 5, 0)));
+            Assert.True(reversed[0].GetEndPoint(1).IsAlmostEqualTo(new XYZ(5, 0, 0)));
+            Assert.True(reversed[1].GetEndPoint(1).IsAlmostEqualTo(new XYZ(-5, 0, 0)));
+        }
+
+        [Fact]
         public void MathToolsMeasureAnglesAndCompareWithinTheirPrecision()
         {
             Assert.Equal(225, LzMathTool.r2d(XYZ.BasisX.LzAngelTo(new XYZ(-1, 1, 0))), 9);
@@ -67,6 +79,10 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(2, LZUnitConvert.LengthConverToAPI(doc, 609.6), 9);
             Assert.Equal(180, LZUnitConvert.AngleConverFromAPI(doc, Math.PI), 9);
             Assert.Equal(7.5, LZUnitConvert.AreaConverToAPI(doc, LZUnitConvert.AreaConverFromAPI(doc, 7.5)), 9);
+            // A metric document shows areas in square metres and volumes in cubic metres.
+            Assert.Equal(0.09290304, LZUnitConvert.AreaConverFromAPI(doc, 1), 9);
+            Assert.Equal(1, LZUnitConvert.AreaConverToAPI(doc, 0.09290304), 9);
+            Assert.Equal(0.028316846592, LZUnitConvert.VolumeConverFromAPI(doc, 1), 9);
             using (var t = new Transaction(doc, "units"))
             {
                 t.Start();

@@ -79,6 +79,11 @@ namespace JALNENIA.BIM.Tests
             host = Start(Model(Line(20, "ModelLine", 0, 0, 0, 10, 0, 0)), 20);
             Assert.Equal(Result.Cancelled, host.Run("CommandBoostLine"));
             Assert.Single(All<ModelLine>(host.Document()));
+
+            // A picked wall is no model line: the command cancels and draws nothing.
+            host = Start(Model(Line(10, "Wall", 0, 0, 0, 10, 0, 0)), 10);
+            Assert.Equal(Result.Cancelled, host.Run("CommandBoostLine"));
+            Assert.Empty(All<ModelLine>(host.Document()));
         }
 
         [Fact]
