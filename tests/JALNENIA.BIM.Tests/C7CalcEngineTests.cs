@@ -26,12 +26,24 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal("16", choice.Evaluate());
         }
 
+        /// <summary>A field whose name holds another's keeps its own name, and a formula need not use every operator.</summary>
+        [Fact]
+        public void FieldNamedAfterAnotherEvaluatesInAPlainFormula()
+        {
+            var engine = new LZCalcEngine("长度2-长度", FieldType.Number, new List<string> { "长度", "长度2" });
+            Assert.True(engine.CalcIsOK, engine.ErrorMessage);
+            engine.AddFieldNameAndValue("长度", 5);
+            engine.AddFieldNameAndValue("长度2", 7);
+            Assert.Equal(2m, engine.Evaluate());
+        }
+
         [Fact]
         public void WrongFormulasReportTheirError()
         {
             var unknown = new LZCalcEngine("(长度-1)*高度/2+[长度]", FieldType.Number, new List<string> { "长度" });
             Assert.False(unknown.CalcIsOK);
             Assert.Contains("高度", unknown.ErrorMessage);
+            unknown.AddFieldNameAndValue("长度", 5);
             Assert.Equal("#NoEnoughParams", unknown.Evaluate());
 
             var syntax = new LZCalcEngine("(长度-1)*/2+[长度]", FieldType.Number, new List<string> { "长度" });

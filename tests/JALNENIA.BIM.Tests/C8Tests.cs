@@ -157,6 +157,27 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
+        public void ListTableWithNoCategoryCheckedAsksForOneOnOK()
+        {
+            var doc = WallModel();
+            var table = new LZTableDefine { UseFieldType = UseFieldType.List };
+            var form = new FormTableDefine { RevitDoc = doc, LZTableDefine = table };
+            using (var answer = new Person(f => f is FormTableDefine))
+            {
+                Show(form, f =>
+                {
+                    var tree = Ctl<TreeView>(f, "treeViewAllField").Nodes;
+                    Tick(f, Node(Node(Node(tree, "公用属性-实例属性").Nodes, "公用属性-实例属性~类型").Nodes, "Walls"));
+                    Tick(f, Node(Node(Node(tree, "Walls").Nodes, "实例属性-属性类型~Comments").Nodes, "Comments"));
+                    Click(f, "btnOK");
+                });
+                Assert.Equal(new[] { "请选择一个有效的类别！" }, answer.Messages);
+            }
+            Assert.Null(table.Tag);
+            Assert.Empty(table.lzColDefineList);
+        }
+
+        [Fact]
         public void GridTableIsDrawnIntoTheViewAsLinesAndTexts()
         {
             var doc = WallModel();
