@@ -124,6 +124,12 @@ namespace JALNENIA.BIM.Tests
                 Picks();
                 Field<Button>(form, "btnInsert").PerformClick();
                 Assert.Equal(4, New(doc, BuiltInCategory.OST_StructuralColumns).Count);
+
+                // An angle of 270° turns the column about its vertical axis: it is made where picked (its location is a point).
+                Field<ComboBox>(form, "cmbRotateAngle").Text = "270";
+                Picks(new XYZ(4, 5, 0));
+                Field<Button>(form, "btnInsert").PerformClick();
+                Assert.Equal("4,5,2", P(((LocationPoint)New(doc, BuiltInCategory.OST_StructuralColumns).Skip(4).Single().Location).Point, 2));
             }
             finally { form.Close(); }
         }

@@ -123,6 +123,34 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
+        public void AnOpeningNamedOBLERODLMovesOnceWithThePipeWhenThePipeIsDeleted()
+        {
+            // Opening 40, named OBLERO-DL, is a square round the end of pipe 30; two risers (31, 32) also end in it.
+            string Riser(int id, double x) =>
+                "<element id=\"" + id + "\" class=\"Pipe\" name=\"立管\" category=\"OST_PipeCurves\" level=\"100\">" +
+                "<curve kind=\"line\" x0=\"" + x + "\" y0=\"0\" z0=\"3\" x1=\"" + x + "\" y1=\"0\" z1=\"10\"/>" +
+                "<param name=\"立管直管段扣减高度\" type=\"Double\" value=\"0\"/></element>";
+            var host = AddIns.Start(Model("<element id=\"30\" class=\"Pipe\" category=\"OST_PipeCurves\" level=\"100\">" +
+                "<curve kind=\"line\" x0=\"5\" y0=\"-5\" z0=\"3\" x1=\"5\" y1=\"0\" z1=\"3\"/></element>" + Riser(31, 4.8) + Riser(32, 5.2) +
+                "<element id=\"40\" class=\"Opening\" name=\"OBLERO-DL\" category=\"OST_StructuralOpening\" level=\"100\">" +
+                string.Concat(new[] { (4.5, 2.5, 5.5, 2.5), (5.5, 2.5, 5.5, 3.5), (5.5, 3.5, 4.5, 3.5), (4.5, 3.5, 4.5, 2.5) }.Select(l =>
+                    "<curve kind=\"line\" x0=\"" + l.Item1 + "\" y0=\"0\" z0=\"" + l.Item2 + "\" x1=\"" + l.Item3 + "\" y1=\"0\" z1=\"" + l.Item4 + "\"/>")) + "</element>"));
+            // Choice 删除管道 (3); the pipe moves 3 ft along X, and the opening with it, once.
+            AddIns.Answer<FormOpeningAssocPipe>(f =>
+            {
+                Control<RadioButton>(f, "radioBtnDelPipe").Checked = true;
+                Assert.Equal(3, f.nUserSel);
+                f.Close();
+            });
+            PickQueue.Enqueue(new ElementId(30));
+            PickQueue.Enqueue(new XYZ(5, -2, 3));
+            PickQueue.Enqueue(new XYZ(8, -2, 3));
+            Assert.Equal(Result.Succeeded, host.Run("CommandOpeningAssocPipe"));
+            var opening = (Opening)host.Document().GetElement(new ElementId(40));
+            Assert.True(opening.BoundaryCurves.get_Item(0).GetEndPoint(0).IsAlmostEqualTo(new XYZ(7.5, 0, 2.5)));
+        }
+
+        [Fact]
         public void LegendDetailsAreMadeOnlyInALegendViewAsThePromptSaysAndNeedTheFamiliesGeometry()
         {
             // Legend view 5 holds the generic annotation 50.

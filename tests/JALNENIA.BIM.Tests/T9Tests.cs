@@ -173,7 +173,10 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal("走廊", NumberManager.Convert("走廊", NumberRule.SelectedRoomTags));
         }
 
-        const string Sheet = "<element id=\"200\" class=\"ViewFamilyType\" name=\"Detail Section\" viewFamily=\"Detail\"/>" +
+        /// <summary>The project's view types: two section ones and one detail one; sheet A101.</summary>
+        const string Sheet = "<element id=\"200\" class=\"ViewFamilyType\" name=\"Detail View\" viewFamily=\"Detail\"/>" +
+                             "<element id=\"201\" class=\"ViewFamilyType\" name=\"Building Section\" viewFamily=\"Section\"/>" +
+                             "<element id=\"202\" class=\"ViewFamilyType\" name=\"Wall Section\" viewFamily=\"Section\"/>" +
                              "<element id=\"300\" class=\"ViewSheet\" name=\"A101\"/>";
 
         [Fact]
@@ -188,7 +191,9 @@ namespace JALNENIA.BIM.Tests
                 Assert.True(command.CheckIsRepetitive("A101"));
             ViewSection view = command.CreateViewSection("A101");
             Document doc = host.Document();
+            // Made with the detail view type, not one of the section types.
             Assert.Equal(ViewType.Detail, view.ViewType);
+            Assert.Equal(200, view.GetTypeId().IntegerValue);
             Assert.Equal("A101", view.Name);
             Viewport port = new FilteredElementCollector(doc).OfClass(typeof(Viewport)).Cast<Viewport>().Single();
             Assert.Equal(300, port.SheetId.IntegerValue);
