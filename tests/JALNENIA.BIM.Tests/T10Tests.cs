@@ -160,6 +160,23 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
+        public void TheDeleteToolTakesOutTheGridLineClickedInThePreview()
+        {
+            var doc = Open();
+            var grid = ((Wall)doc.GetElement(new ElementId(20))).CurtainGrid;
+            Design(doc, f =>
+            {
+                Click(f, "btnAddGrid");
+                ClickAt(f, 15, 0.3);     // a vertical (V) line at 15 ft
+                Assert.Single(grid.GetVGridLineIds());
+                Click(f, "btnDeleteGrid");
+                ClickAt(f, 15, 6);       // on that line, half way up
+                Assert.Empty(grid.GetVGridLineIds());
+                Assert.Single(grid.GetPanelIds());
+            });
+        }
+
+        [Fact]
         public void TheMullionWindowListsTheLinesAndPutsTheChosenTypesOnThem()
         {
             var doc = Open();

@@ -210,6 +210,34 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
+        public void AxisOffsetKeepsEveryDigitTypedAndIsDoubledOnceWhenTheBoxIsLeft()
+        {
+            Start("");
+            using (var form = new FormAddAxis())
+            {
+                form.Show();
+                var box = Field<RevitCommonLib.WaterMarkTextBox>(form, "tbDistance");
+                var append = Field<CheckBox>(form, "chkAppend");
+                // A person selects the box's text, types over it key by key, then moves on to the check box.
+                Action<string> type = digits =>
+                {
+                    box.Select();
+                    box.SelectAll();
+                    foreach (char key in digits) box.SelectedText = key.ToString();
+                    append.Select();
+                };
+                type("1500");
+                Assert.Equal("1500", box.Text);
+                Assert.Equal(1500, form.OffValue);
+
+                append.Checked = true;
+                type("1500");
+                Assert.Equal("3000", box.Text);
+                Assert.False(form.IsAppend);
+            }
+        }
+
+        [Fact]
         public void DrawAxisOkTurnsTheSpacingTablesIntoNamedGridsAtTheirPositions()
         {
             var host = Start("<element id=\"50\" class=\"GridType\" name=\"6.5mm\"/><element id=\"51\" class=\"GridType\" name=\"1 轴网\"/>");

@@ -176,7 +176,7 @@ namespace JALNENIA.BIM.Tests
         [Fact]
         public void WallsFromGridsWindowListsTypesAndLevelsAndKeepsTheTopAboveTheBottom()
         {
-            var host = Start(Model(""));
+            var host = Start(Model("<element id=\"201\" class=\"WallType\" name=\"Thick - 1ft\"><param name=\"Width\" bip=\"WALL_ATTR_WIDTH_PARAM\" type=\"Double\" value=\"1\"/></element>"));
             var doc = host.Document();
             var form = new GridBuildWallFrm(All<WallType>(doc), 1, 0, "根据网格线生成墙体", All<Level>(doc));
             form.Show();
@@ -189,6 +189,21 @@ namespace JALNENIA.BIM.Tests
             Field<ComboBox>(form, "cmbTopLevel").SelectedIndex = 0;
             Assert.Equal("顶部墙标高大于底部墙标高，请重新定义顶部墙标高！", refused());
             Assert.Equal("Level 2", form.TopWallLevel.Name);
+
+            // Choosing the other outer wall type shows its width in millimetres.
+            Field<ComboBox>(form, "cmbOutWall").SelectedIndex = 1;
+            Assert.Equal("304.8", Field<TextBox>(form, "txtOutWallWidth").Text);
+
+            // A top offset that takes the top under the bottom is refused when the box is left, and the last good offset comes back.
+            var topOffset = Field<TextBox>(form, "tbTopOffset");
+            Action leave = () => typeof(Control).GetMethod("OnValidated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(topOffset, new object[] { EventArgs.Empty });
+            topOffset.Text = "500";
+            leave();
+            refused = Answer("错误", f => f.Close());
+            topOffset.Text = "-4000";
+            leave();
+            Assert.Equal("墙顶部标高已超过对应墙标高，须重新设置!", refused());
+            Assert.Equal("500", topOffset.Text);
             form.Close();
         }
 

@@ -186,6 +186,10 @@ namespace JALNENIA.BIM.Tests
                 ((RadioButton)form.Controls.Find("radArcTJ", true)[0]).Checked = true;
                 Assert.Equal(Math.Round(Math.Sqrt(7 * 3.5 * 3.5) / 0.28), form.TaBuNum);
                 Assert.Equal(3500, form.TaBuHeight, 6);
+                // Trying the arbitrary layout and coming back gives the step width back.
+                ((RadioButton)form.Controls.Find("radArbitraryDrawTJ", true)[0]).Checked = true;
+                ((RadioButton)form.Controls.Find("radArcTJ", true)[0]).Checked = true;
+                Assert.Equal(300, form.TaBuWidth);
                 Assert.True(form.DataIsRight);
                 form.Controls.Find("txtTJBottomLevel", true)[0].Text = "4000";
                 Assert.False(form.DataIsRight);
