@@ -176,11 +176,11 @@ namespace JALNENIA.BIM.Tests
         [Fact]
         public void WallsFromGridsWindowListsTypesAndLevelsAndKeepsTheTopAboveTheBottom()
         {
-            var host = Start(Model(""));
+            var host = Start(Model("<element id=\"201\" class=\"WallType\" name=\"Thick - 1ft\"><param name=\"Width\" bip=\"WALL_ATTR_WIDTH_PARAM\" type=\"Double\" value=\"1\"/></element>"));
             var doc = host.Document();
             var form = new GridBuildWallFrm(All<WallType>(doc), 1, 0, "根据网格线生成墙体", All<Level>(doc));
             form.Show();
-            Assert.Equal("Generic - 200mm", form.OutSideWallType);
+            Assert.Equal("Generic - 200mm", ((WallType)form.OutSideWallType).Name);
             Assert.Equal("Level 2", form.TopWallLevel.Name);
             Assert.Equal("Level 1", form.BottomLevel.Name);
 
@@ -189,6 +189,21 @@ namespace JALNENIA.BIM.Tests
             Field<ComboBox>(form, "cmbTopLevel").SelectedIndex = 0;
             Assert.Equal("顶部墙标高大于底部墙标高，请重新定义顶部墙标高！", refused());
             Assert.Equal("Level 2", form.TopWallLevel.Name);
+
+            // Choosing the other outer wall type shows its width in millimetres.
+            Field<ComboBox>(form, "cmbOutWall").SelectedIndex = 1;
+            Assert.Equal("304.8", Field<TextBox>(form, "txtOutWallWidth").Text);
+
+            // A top offset that takes the top under the bottom is refused when the box is left, and the last good offset comes back.
+            var topOffset = Field<TextBox>(form, "tbTopOffset");
+            Action leave = () => typeof(Control).GetMethod("OnValidated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(topOffset, new object[] { EventArgs.Empty });
+            topOffset.Text = "500";
+            leave();
+            refused = Answer("错误", f => f.Close());
+            topOffset.Text = "-4000";
+            leave();
+            Assert.Equal("墙顶部标高已超过对应墙标高，须重新设置!", refused());
+            Assert.Equal("500", topOffset.Text);
             form.Close();
         }
 
@@ -294,9 +309,10 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(2, arcs.Count);
             Assert.True(arcs[0].GetEndPoint(1).IsAlmostEqualTo(new XYZ(0, 5, 0)));
 
-            // Lines become one 2-D segment each; an arc becomes chords of 0.2 (at most 30).
+            // Lines become one 2-D segment each; an arc becomes chords of 0.2 (at most 30), and a last chord to its end.
             var bound = DrawWallManagent.GetBoundSegments(new List<Curve> { horizontal, arc });
-            Assert.Equal(1 + 30, bound.Count);
+            Assert.Equal(1 + 30 + 1, bound.Count);
+            Assert.True(Math.Abs(bound.Last().EndPoint.X + 5) < 1e-9 && Math.Abs(bound.Last().EndPoint.Y) < 1e-9);
             Assert.Equal(10, bound[0].EndPoint.X);
             Assert.Same(horizontal, DrawWallManagent.GetRvtCurve(doc, new CSegment2D(new CPoint2D(3048, 0), new CPoint2D(0, 0)), new List<Curve> { horizontal }, 0));
             Assert.Null(DrawWallManagent.GetRvtCurve(doc, new CSegment2D(new CPoint2D(1, 0), new CPoint2D(0, 0)), new List<Curve> { horizontal }, 0));
@@ -304,7 +320,8 @@ namespace JALNENIA.BIM.Tests
             var walls = All<Wall>(doc);
             Assert.True(DrawWallManagent.IsHaveWall(doc, walls, horizontal));
             Assert.False(DrawWallManagent.IsHaveWall(doc, walls, horizontal.CreateReversed()));
-            Assert.True(DrawWallManagent.IsClosedShape(new List<XYZ> { XYZ.Zero, XYZ.BasisX, XYZ.Zero, XYZ.BasisY }));
+            Assert.True(DrawWallManagent.IsClosedShape(new List<XYZ> { XYZ.Zero, XYZ.BasisX, XYZ.BasisY, XYZ.Zero }));
+            Assert.False(DrawWallManagent.IsClosedShape(new List<XYZ> { XYZ.Zero, XYZ.BasisX, XYZ.Zero, XYZ.BasisY }));
 
             using (var t = new Transaction(doc, "walls"))
             {
