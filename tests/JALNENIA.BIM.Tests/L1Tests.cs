@@ -68,7 +68,7 @@ namespace JALNENIA.BIM.Tests
         public void StartPlacesTheAddInInTheChosenRevitsFolderAndStartsItThere()
         {
             // The launcher's own folder: its settings name the manifest that the build ships beside it.
-            string launcher = AddIns.Folder.Replace(Path.Combine("tests", "JALNENIA.BIM.Tests"), "006_RevitStart");
+            string launcher = AddIns.Folder.Replace(Path.Combine("tests", "JALNENIA.BIM.Tests"), "RevitStart");
             string addin = RevitStartInfo.Load(Path.Combine(launcher, "RevitStartInfo.xml")).StartAddinFile;
             // The installed "Revit" is the host example, which loads the manifests of its product's add-in folders.
             string folder = TempFolder(), revit = Path.Combine(folder, "Revit 2017"), addIns = Path.Combine(folder, "Addins", "2017");
