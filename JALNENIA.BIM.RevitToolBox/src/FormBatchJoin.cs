@@ -392,8 +392,8 @@ namespace JALNENIA.BIM.RevitToolBox
 				ModalLessEvent.show = true;
 				var retStr = retd.ToText(@"批量开洞完成",false);
 				// The cache key uses the first transaction's ID. This throws if retd is empty.
-				var janwnKey = new JanwnKey {janwnType = JanwnType.BatchJoin,traId = retd.First().Item1.ID.IntegerValue};
-				WindowCache.Instance.SetJanwnData(janwnKey,retStr);
+				var windowKey = new WindowKey {windowType = WindowType.BatchJoin,traId = retd.First().Item1.ID.IntegerValue};
+				WindowCache.Instance.SetWindowData(windowKey,retStr);
 				this.Close();
 			}
 			catch (Exception ex)

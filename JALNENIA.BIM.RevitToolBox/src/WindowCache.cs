@@ -9,11 +9,11 @@ namespace JALNENIA.BIM.RevitToolBox
     {
         public static readonly WindowCache Instance = new WindowCache();
 
-        private readonly Dictionary<JanwnKey, string> m_janwnData = new Dictionary<JanwnKey, string>();
+        private readonly Dictionary<WindowKey, string> m_windowData = new Dictionary<WindowKey, string>();
 
-        public void SetJanwnData(JanwnKey key, string data)
+        public void SetWindowData(WindowKey key, string data)
         {
-            m_janwnData[key] = data;
+            m_windowData[key] = data;
         }
     }
 }

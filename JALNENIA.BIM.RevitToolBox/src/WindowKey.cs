@@ -3,9 +3,9 @@ namespace JALNENIA.BIM.RevitToolBox
     /// <summary>
     /// 窗口结果缓存的键：窗口类型和事务ID
     /// </summary>
-    public struct JanwnKey
+    public struct WindowKey
     {
-        public JanwnType janwnType;
+        public WindowType windowType;
 
         public int traId;
     }

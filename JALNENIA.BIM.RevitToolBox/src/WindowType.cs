@@ -3,7 +3,7 @@ namespace JALNENIA.BIM.RevitToolBox
     /// <summary>
     /// 缓存结果的窗口类型
     /// </summary>
-    public enum JanwnType
+    public enum WindowType
     {
         BatchJoin
     }
