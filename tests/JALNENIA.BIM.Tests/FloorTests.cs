@@ -16,8 +16,8 @@ using Form = System.Windows.Forms.Form;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster T5: floors from detail lines, filled regions, rooms, and rooms bounded by walls.</summary>
-    public class T5Tests
+    /// <summary>Floors from detail lines, filled regions, rooms, and rooms bounded by walls.</summary>
+    public class FloorTests
     {
         /// <summary>A model with "Level 1" (100) and "Level 2" (101), the plan of Level 1 (3, active), the floor types
         /// 常规 - 150mm (5) and 门槛板 (6), and the given elements.</summary>

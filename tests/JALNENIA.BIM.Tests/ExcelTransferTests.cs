@@ -12,8 +12,8 @@ using Color = System.Drawing.Color;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster C7: the Excel transfer of the grid, tables drawn into Revit, run-time C# code.</summary>
-    public class C7Tests
+    /// <summary>The Excel transfer of the grid, tables drawn into Revit, run-time C# code.</summary>
+    public class ExcelTransferTests
     {
         static string TempFile(string extension) =>
             Path.Combine(Path.GetTempPath(), "c7-" + Guid.NewGuid() + extension);

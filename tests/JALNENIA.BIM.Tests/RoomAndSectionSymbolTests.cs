@@ -14,8 +14,8 @@ using Xunit;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster T9: 007's room numbers, room heights and the section symbol, on small models.</summary>
-    public class T9Tests
+    /// <summary>RevitToolBox's room numbers, room heights and the section symbol, on small models.</summary>
+    public class RoomAndSectionSymbolTests
     {
         /// <summary>A model in a new folder: levels 100 (0 ft), 101 (10 ft) and 102 (20 ft), and the given elements.</summary>
         static string Model(string elements, string activeView = null)

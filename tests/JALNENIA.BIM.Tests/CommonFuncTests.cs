@@ -10,8 +10,8 @@ using Xunit;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>003's configuration lookups, labels and text symbols (CommonFunc, DrawSymbolManagent; cluster C2).</summary>
-    public class C2CommonFuncTests
+    /// <summary>RevitCommonLib's configuration lookups, labels and text symbols (CommonFunc, DrawSymbolManagent).</summary>
+    public class CommonFuncTests
     {
         static string NewFolder()
         {

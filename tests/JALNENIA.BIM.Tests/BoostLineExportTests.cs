@@ -20,8 +20,8 @@ using View = Autodesk.Revit.DB.View;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster C5: boost lines, image and schedule export, batch print, colours by level, the tolerance table.</summary>
-    public class C5Tests
+    /// <summary>Boost lines, image and schedule export, batch print, colours by level, the tolerance table.</summary>
+    public class BoostLineExportTests
     {
         const string ImageNameGuid = "6f1c2b7e-3a0d-4c52-9e8b-1d2a7c4e5f30";
 

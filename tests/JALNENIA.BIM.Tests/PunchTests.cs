@@ -14,8 +14,8 @@ using Form = System.Windows.Forms.Form;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster C6: openings and sleeves for pipes crossing walls and floors (seriatim and smart punch).</summary>
-    public class C6Tests
+    /// <summary>Openings and sleeves for pipes crossing walls and floors (seriatim and smart punch).</summary>
+    public class PunchTests
     {
         const double Mm = 1 / 304.8;
 

@@ -15,8 +15,8 @@ using Color = Autodesk.Revit.DB.Color;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster C9: the MEP library of 003 (tags, laying, mechanical equipment, system types, sprinkler ranges).</summary>
-    public class C9Tests
+    /// <summary>The MEP library of RevitCommonLib (tags, laying, mechanical equipment, system types, sprinkler ranges).</summary>
+    public class MepTests
     {
         const string RiskLevel = "3A127515-FF34-4B25-8A4E-60B8D4AAA60C", Centre = "33b6ac2a-23bf-4e91-a9dd-f57b9dd3eb2b";
 

@@ -13,11 +13,11 @@ using Xunit;
 namespace JALNENIA.BIM.Tests
 {
     /// <summary>
-    /// Cluster T3: the storey table (DrawLevel) that makes levels, its checks of heights and names, the level naming
+    /// The storey table (DrawLevel) that makes levels, its checks of heights and names, the level naming
     /// (LevelSet) and the rename-levels window. DrawLevel embeds the ActiveX DXF viewer, which Mono can't host: the
     /// tests take the viewer out before showing the table, and do what CommandDrawLevel does after the table's OK.
     /// </summary>
-    public class T3Tests
+    public class LevelTests
     {
         const double Metre = 1 / 0.3048;
 

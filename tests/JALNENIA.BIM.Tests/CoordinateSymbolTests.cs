@@ -11,8 +11,8 @@ using Xunit;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster T9: 007's coordinate symbol, on a small model.</summary>
-    public class T9SymbolTests
+    /// <summary>RevitToolBox's coordinate symbol, on a small model.</summary>
+    public class CoordinateSymbolTests
     {
         [Fact]
         public void CoordinateSymbolWritesTheDesignXOfThePickedPointAtTheBasePoint()

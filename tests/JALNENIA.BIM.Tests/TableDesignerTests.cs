@@ -12,8 +12,8 @@ using Form = System.Windows.Forms.Form;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster C8: the table designer's model, its calculated and custom column dialogs, the table data view.</summary>
-    public class C8Tests
+    /// <summary>The table designer's model, its calculated and custom column dialogs, the table data view.</summary>
+    public class TableDesignerTests
     {
         /// <summary>A model with two wall types (ids 10, 11) and three walls (two of the first type), a plan (3) and a text type (6).</summary>
         static Document WallModel()

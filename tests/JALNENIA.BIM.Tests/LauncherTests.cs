@@ -11,7 +11,7 @@ namespace JALNENIA.BIM.Tests
     /// The launcher's logic: the installed products it offers, its settings, and its start step.
     /// Its WPF window can't run under Mono.
     /// </summary>
-    public class L1Tests
+    public class LauncherTests
     {
         static string TempFolder()
         {

@@ -12,9 +12,9 @@ using Xunit;
 namespace JALNENIA.BIM.Tests
 {
     /// <summary>
-    /// 003's commands that start Revit's own tools, and show all, unlock all, isolate in 3D, auto-save setup.
+    /// RevitCommonLib's commands that start Revit's own tools, and show all, unlock all, isolate in 3D, auto-save setup.
     /// </summary>
-    public class C3C4Tests
+    public class RevitToolCommandTests
     {
         // A plan (2) hiding a wall and the grid, a 3D view type, a pinned wall, a masking region and a plain filled region in the plan.
         const string Model = @"<model title=""C34"" family=""false"" activeView=""2"">
@@ -147,7 +147,7 @@ namespace JALNENIA.BIM.Tests
 
         static void Show3DInRevitFolder()
         {
-            // 007's start needs the test runner's entry assembly, which this domain has not: 003's own start will do.
+            // RevitToolBox's start needs the test runner's entry assembly, which this domain has not: RevitCommonLib's own start will do.
             string path = Path.GetTempFileName();
             File.WriteAllText(path, Model);
             var host = new Host(path) { Out = new StringWriter() };

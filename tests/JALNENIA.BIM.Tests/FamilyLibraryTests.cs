@@ -16,9 +16,9 @@ using ThumbnailCollection = JALNENIA.BIM.RevitToolBox.ThumbnailCollection;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster T11: 007's family library (folder scan and its AccessFiles.txt index, search, paging, a family's
+    /// <summary>RevitToolBox's family library (folder scan and its AccessFiles.txt index, search, paging, a family's
     /// parameters) and the family browser. The library's windows are WPF, which Mono lacks: their own logic is read, not run.</summary>
-    public class T11Tests
+    public class FamilyLibraryTests
     {
         /// <summary>A library in a new folder: Lib holds a.rfa, Lib/Doors 单扇门-900 and 双扇门 Double, Lib/Windows 平开窗,
         /// Lib/Windows/Sub 推拉窗; Lib/Empty holds no family. Returns Lib's path.</summary>

@@ -10,8 +10,8 @@ using Xunit;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster T6: ramps along a path, the gentle-slope editor, balconies and steps.</summary>
-    public class T6Tests
+    /// <summary>Ramps along a path, the gentle-slope editor, balconies and steps.</summary>
+    public class RampBalconyStepTests
     {
         /// <summary>A model with a level, a plan view, a floor and wall type, the line styles and the given elements.</summary>
         static string Model(string elements)

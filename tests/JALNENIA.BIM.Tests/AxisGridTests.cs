@@ -16,8 +16,8 @@ using Form = System.Windows.Forms.Form;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster T2: axes and grids (arc-grid angle, the re-sort forms' numbering, the grid groups of LZAxisHelper).</summary>
-    public class T2Tests
+    /// <summary>Axes and grids (arc-grid angle, the re-sort forms' numbering, the grid groups of LZAxisHelper).</summary>
+    public class AxisGridTests
     {
         static string Grid(int id, string name, double x0, double y0, double x1, double y1) =>
             "<element id=\"" + id + "\" class=\"Grid\" name=\"" + name + "\" category=\"OST_Grids\"><curve kind=\"line\" x0=\"" + x0 + "\" y0=\"" + y0 +

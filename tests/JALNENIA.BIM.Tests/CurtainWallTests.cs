@@ -13,8 +13,8 @@ using Color = System.Drawing.Color;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster T10: the curtain-wall preview's plane geometry (segments, cells, transform, polygon and distance rules).</summary>
-    public class T10Tests
+    /// <summary>The curtain-wall preview's plane geometry (segments, cells, transform, polygon and distance rules).</summary>
+    public class CurtainWallTests
     {
         static string P(string name, string type, object value, string bip) =>
             "<param name=\"" + name + "\" bip=\"" + bip + "\" type=\"" + type + "\" value=\"" + value + "\"/>";

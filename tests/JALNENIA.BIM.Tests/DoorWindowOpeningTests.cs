@@ -11,8 +11,8 @@ using Xunit;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster T8: 007's doors, windows and openings.</summary>
-    public class T8Tests
+    /// <summary>RevitToolBox's doors, windows and openings.</summary>
+    public class DoorWindowOpeningTests
     {
         /// <summary>Level 1 with its plan (3); a wall (11) along X from 0 to 20 ft; door 21 and window 23 in it; and the given elements.</summary>
         static string Model(string elements = "", int activeView = 3)

@@ -14,9 +14,9 @@ using View = Autodesk.Revit.DB.View;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster C10: the model explorer, the filter and search dialogs, the partial 3D view and the plan-view pick,
+    /// <summary>The model explorer, the filter and search dialogs, the partial 3D view and the plan-view pick,
     /// each opened on a small model in the host.</summary>
-    public class C10Tests
+    public class ElementScreenTests
     {
         static string P(string name, string type, object value, string bip = null) =>
             "<param name=\"" + name + "\"" + (bip == null ? "" : " bip=\"" + bip + "\"") + " type=\"" + type + "\" value=\"" + value + "\"/>";

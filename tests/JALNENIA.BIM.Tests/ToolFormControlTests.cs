@@ -9,7 +9,7 @@ using Xunit;
 
 namespace JALNENIA.BIM.Tests
 {
-    public class C1Tests
+    public class ToolFormControlTests
     {
         class ToolForm : RevitToolFormBase
         {

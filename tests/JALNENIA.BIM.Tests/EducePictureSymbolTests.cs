@@ -11,8 +11,8 @@ using Xunit;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster T9: 007's educe (特性编排) and picture-name symbols, on a plan view with two text types and three arrow heads.</summary>
-    public class T9EducePictureTests
+    /// <summary>RevitToolBox's educe (特性编排) and picture-name symbols, on a plan view with two text types and three arrow heads.</summary>
+    public class EducePictureSymbolTests
     {
         static Host Start(params XYZ[] picks)
         {

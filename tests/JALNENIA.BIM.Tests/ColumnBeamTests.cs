@@ -15,8 +15,8 @@ using Form = System.Windows.Forms.Form;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster T7: structural columns at points and grid crossings, beams by two points, by zone and from model lines, columns split by levels.</summary>
-    public class T7Tests
+    /// <summary>Structural columns at points and grid crossings, beams by two points, by zone and from model lines, columns split by levels.</summary>
+    public class ColumnBeamTests
     {
         const double Mm = 1 / 304.8;
 

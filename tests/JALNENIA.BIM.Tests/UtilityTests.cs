@@ -10,8 +10,8 @@ using Xunit;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster C2: Utility's and ElementsAnalyser's grouping, filtering and element information on a small model.</summary>
-    public class C2UtilityTests
+    /// <summary>Utility's and ElementsAnalyser's grouping, filtering and element information on a small model.</summary>
+    public class UtilityTests
     {
         static string P(string name, string bip, string type, object value) =>
             "<param name=\"" + name + "\"" + (bip == null ? "" : " bip=\"" + bip + "\"") + " type=\"" + type + "\" value=\"" + value + "\"/>";

@@ -12,8 +12,8 @@ using Xunit;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>003's geometry, math, unit, selection and logging rules (cluster C2).</summary>
-    public class C2Tests
+    /// <summary>RevitCommonLib's geometry, math, unit, selection and logging rules.</summary>
+    public class GeometryUnitSelectionTests
     {
         static Line L(double x0, double y0, double x1, double y1) => Line.CreateBound(new XYZ(x0, y0, 0), new XYZ(x1, y1, 0));
 

@@ -17,9 +17,9 @@ using Form = System.Windows.Forms.Form;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster T4: 007's walls (split, chamfer, fillet, unfold, cut), the screens for walls from grids and grids
+    /// <summary>RevitToolBox's walls (split, chamfer, fillet, unfold, cut), the screens for walls from grids and grids
     /// from walls, and the curve and wall helpers beneath them.</summary>
-    public class T4Tests
+    public class WallTests
     {
         /// <summary>A model in a new folder: levels 1 (0 ft) and 2 (10 ft), a wall type (200), a grid type (300) and the given elements.</summary>
         static string Model(string elements)

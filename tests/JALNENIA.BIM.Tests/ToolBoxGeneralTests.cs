@@ -16,8 +16,8 @@ using Form = System.Windows.Forms.Form;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster T1: 007's help, new project, path and system settings, and the helpers 007 shares.</summary>
-    public class T1Tests
+    /// <summary>RevitToolBox's help, new project, path and system settings, and the helpers RevitToolBox shares.</summary>
+    public class ToolBoxGeneralTests
     {
         static string NewFolder()
         {

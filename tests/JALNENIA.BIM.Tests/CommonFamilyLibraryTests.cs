@@ -10,9 +10,9 @@ using Xunit;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster C11: the family library (folder scan and cache, search, family parameters) and loading a family
+    /// <summary>The family library (folder scan and cache, search, family parameters) and loading a family
     /// from the library. The library's windows are WPF, which Mono lacks: their own logic is read, not run.</summary>
-    public class C11Tests
+    public class CommonFamilyLibraryTests
     {
         /// <summary>A family file of the stand-in's format: a width (with a formula in the second type), a material and a
         /// mark, the types 900 and 1200, a material element and a plan view.</summary>

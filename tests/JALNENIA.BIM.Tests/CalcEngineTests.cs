@@ -4,8 +4,8 @@ using Xunit;
 
 namespace JALNENIA.BIM.Tests
 {
-    /// <summary>Cluster C7: the formula engine of the table columns (NCalc with the project's own functions).</summary>
-    public class C7CalcEngineTests
+    /// <summary>The formula engine of the table columns (NCalc with the project's own functions).</summary>
+    public class CalcEngineTests
     {
         static List<LZColumnDefine> Columns(params string[] names) =>
             new List<LZColumnDefine>(System.Array.ConvertAll(names, n => new LZColumnDefine { ColumnName = n, Caption = n }));
