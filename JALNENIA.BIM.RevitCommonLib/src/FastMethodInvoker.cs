@@ -41,8 +41,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             ilGenerator.EmitCall(flag ? OpCodes.Callvirt : OpCodes.Call, methodInfo, null);
             // Void methods return null; value-type results are boxed to fit the object return
             // type.
-            bool flag1 = methodInfo.ReturnType == typeof(void);
-            if (flag1)
+            if (methodInfo.ReturnType == typeof(void))
                 ilGenerator.Emit(OpCodes.Ldnull);
             else
                 FastMethodInvoker.EmitBoxIfNeeded(ilGenerator, methodInfo.ReturnType);
@@ -52,8 +51,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 
         private static void EmitCastToReference(ILGenerator il, Type type)
         {
-            bool isValueType = type.IsValueType;
-            if (isValueType)
+            if (type.IsValueType)
                 il.Emit(OpCodes.Unbox_Any, type);
             else
                 il.Emit(OpCodes.Castclass, type);
@@ -61,8 +59,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 
         private static void EmitBoxIfNeeded(ILGenerator il, Type type)
         {
-            bool isValueType = type.IsValueType;
-            if (isValueType)
+            if (type.IsValueType)
                 il.Emit(OpCodes.Box, type);
         }
 

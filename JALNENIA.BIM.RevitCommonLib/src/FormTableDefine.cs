@@ -349,8 +349,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                             {
                                 // In this branch the tag is null, so children without a tag are
                                 // checked by comparing their text with SourceType.
-                                object value = node2.Tag;
-                                if (value == null)
+                                if (node2.Tag == null)
                                 {
                                     node2.Checked = false;
                                     foreach (LZColumnDefine lzCol in _selUsedColumnList)
