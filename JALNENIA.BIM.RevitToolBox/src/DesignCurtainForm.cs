@@ -382,8 +382,7 @@ namespace JALNENIA.BIM.RevitToolBox
                         switch (m_currentOperationType)
                         {
                             case CurtainOperationType.AddSegment:
-                                bool result = previewCurtain.Cell.AddSegment(e.Y, m_lzDocument);
-                                if (result)
+                                if (previewCurtain.Cell.AddSegment(e.Y, m_lzDocument))
                                 {
                                     m_revitCurtain.CheckAndDivideCells(null);
                                     m_operateCurtainData.CheckAttachCurtainGrid();
@@ -392,8 +391,7 @@ namespace JALNENIA.BIM.RevitToolBox
                                 }
                                 return;
                             case CurtainOperationType.DeleteSegment:
-                                bool result2 = previewCurtain.Cell.DeleteSegment(e.Y, m_lzDocument);
-                                if (result2)
+                                if (previewCurtain.Cell.DeleteSegment(e.Y, m_lzDocument))
                                 {
                                     m_revitCurtain.CheckAndDivideCells(null);
                                     m_operateCurtainData.CheckAttachCurtainGrid();
@@ -481,8 +479,7 @@ namespace JALNENIA.BIM.RevitToolBox
             {
                 PreviewCurtain previewCurtain = new PreviewCurtain(m_lzDocument, pbPreviewUI, m_revitCurtain);
                 int curIntersectionVertex;
-                bool flag = previewCurtain.CurtainMouseMove(e.X, e.Y, out curIntersectionVertex);
-                if (flag)
+                if (previewCurtain.CurtainMouseMove(e.X, e.Y, out curIntersectionVertex))
                 {
                     CurtainGrid curCurtainGrid1, curCurtainGrid2;
                     // The move runs from m_lastPoint to the cursor, so m_lastPoint has to be

@@ -45,9 +45,8 @@ namespace JALNENIA.BIM.RevitToolBox
                 double num = 0.0;
                 // Text that does not parse as a number reads as zero, so callers never see a parse
                 // failure.
-                bool flag = double.TryParse(this.tbDistance.Field.Text, out num);
                 double result;
-                if (flag)
+                if (double.TryParse(this.tbDistance.Field.Text, out num))
                 {
                     result = num;
                 }
@@ -107,8 +106,7 @@ namespace JALNENIA.BIM.RevitToolBox
             }
             // With doubling ticked, the typed value is doubled once and the box is unticked so a
             // later edit does not double it again; 500 becomes 1000.
-            bool checked2 = this.chkAppend.Checked;
-            if (checked2)
+            if (this.chkAppend.Checked)
             {
                 num *= 2.0;
                 this.chkAppend.Checked = false;
@@ -131,8 +129,7 @@ namespace JALNENIA.BIM.RevitToolBox
         {
             // With no reference line, only the zero-distance option is offered and locked, and the
             // form is shrunk to drop the unused row.
-            bool flag = centerLine == null;
-            if (flag)
+            if (centerLine == null)
             {
                 this.rdbOffAngel.Text = "距参照边线" + Convert.ToString(0m) + "mm";
                 this.rdbOffDis.Checked = false;
@@ -145,8 +142,7 @@ namespace JALNENIA.BIM.RevitToolBox
             }
             else
             {
-                bool flag2 = centerArc == null;
-                if (flag2)
+                if (centerArc == null)
                 {
                     this.rdbOffAngel.Text = "加在参照边线上，与参照边线的夹角：";
                 }
@@ -157,8 +153,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     double num = Convert.ToDouble(centerLine.DistanceTo(centerArc));
                     // Centres closer than 0.001 ft count as the same point and get the arc wording
                     // instead of a distance.
-                    bool flag3 = num < 0.001;
-                    if (flag3)
+                    if (num < 0.001)
                     {
                         this.rdbOffAngel.Text = "保持半径轴网不变，轴网随半径轴网圆弧变化：";
                     }
@@ -175,8 +170,7 @@ namespace JALNENIA.BIM.RevitToolBox
         {
             // Unless distance offset is chosen with a nonzero value, the validator is replaced
             // with a fresh one, dropping earlier errors.
-            bool flag = this.rdbOffDis.Checked && this.tbDistance.Text != "0";
-            if (!flag)
+            if (!(this.rdbOffDis.Checked && this.tbDistance.Text != "0"))
             {
                 this.validator = new ControlValidator(this);
                 this.Validator = this.validator;
@@ -188,8 +182,7 @@ namespace JALNENIA.BIM.RevitToolBox
         {
             // Designer components are disposed only on an explicit dispose, not from the
             // finalizer.
-            bool flag = disposing && this.components != null;
-            if (flag)
+            if (disposing && this.components != null)
             {
                 this.components.Dispose();
             }

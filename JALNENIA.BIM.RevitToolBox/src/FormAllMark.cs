@@ -48,9 +48,8 @@ namespace JALNENIA.BIM.RevitToolBox
             {
                 // The type is read only when the OK button's result is OK; otherwise null. An
                 // empty selection would fail on the cast.
-                bool checked2 = this.btnOk.DialogResult == DialogResult.OK;
                 DimensionType result;
-                if (checked2)
+                if (this.btnOk.DialogResult == DialogResult.OK)
                 {
                     result = (this.autoCmbMarkType.SelectedItem as LZDimensionType).MDimensionType;
                 }
@@ -65,8 +64,7 @@ namespace JALNENIA.BIM.RevitToolBox
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
-            bool flag = disposing && this.components != null;
-            if (flag)
+            if (disposing && this.components != null)
             {
                 this.components.Dispose();
             }

@@ -184,14 +184,11 @@ namespace JALNENIA.BIM.RevitToolBox
                 list.Add(new LZGridType(current));
             }
             // With no grid types, the combo stays empty and nothing is selected.
-            bool flag = list.Count > 0;
-            if (flag)
+            if (list.Count > 0)
             {
                 list.Sort((x, y) => string.Compare(x.ToString(), y.ToString(), StringComparison.Ordinal));
                 this.autoCMBGridType.Items.AddRange(list.ToArray());
-                AutoSizeComboBox autoSizeComboBox = this.autoCMBGridType;
-                int selectedIndex = 0;
-                autoSizeComboBox.SelectedIndex = selectedIndex;
+                this.autoCMBGridType.SelectedIndex = 0;
             }
         }
 
@@ -213,8 +210,7 @@ namespace JALNENIA.BIM.RevitToolBox
             this.ValidatorTB.Reset();
             // Only an empty string counts; whitespace passes.
             this.LableIsNull = (this.tbLevelLable.Text == "");
-            bool lableIsNull = this.LableIsNull;
-            if (lableIsNull)
+            if (this.LableIsNull)
             {
                 this.errorProviderTb.SetError(this.tbLevelLable, "轴线编号不能为空");
                 this.ValidatorTB.AddControlError("轴线编号不能为空", typeof(RequiredError));
@@ -228,8 +224,7 @@ namespace JALNENIA.BIM.RevitToolBox
             // so the last box left decides it.
             this.ValidatorTB.Reset();
             this.LableIsNull = (this.tbUpRightLable.Text == "");
-            bool lableIsNull = this.LableIsNull;
-            if (lableIsNull)
+            if (this.LableIsNull)
             {
                 this.errorProviderTb.SetError(this.tbUpRightLable, "轴线编号不能为空");
                 this.ValidatorTB.AddControlError("轴线编号不能为空", typeof(RequiredError));
@@ -327,8 +322,7 @@ namespace JALNENIA.BIM.RevitToolBox
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
-            bool flag = disposing && this.components != null;
-            if (flag)
+            if (disposing && this.components != null)
             {
                 this.components.Dispose();
             }
