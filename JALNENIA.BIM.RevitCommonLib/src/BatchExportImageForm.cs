@@ -72,12 +72,12 @@ namespace JALNENIA.BIM.RevitCommonLib
             if (!isColorFit)
             {
                 var viewElements = from View v in new FilteredElementCollector(_doc).OfClass(typeof(View))
-                                   where (v is View) && (v as View).Name.Contains("{3D}")
+                                   where (v is View) && v.Name.Contains("{3D}")
                                    select v;
                 if (viewElements != null)
                     if (viewElements.Any())
                     {
-                        View view = (View)viewElements.First();
+                        View view = viewElements.First();
                         using (Transaction ts = new Transaction(_doc))
                         {
                             ts.Start("rename colorfit.");

@@ -140,7 +140,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             // The distance tolerance below is width/50: 4 at scale 200, 6 at 300 and 8 at any
             // other scale.
             double width = 400;
-            switch ((int)uiDoc.ActiveView.Scale)
+            switch (uiDoc.ActiveView.Scale)
             {
                 case 200: width = 200; break;
                 case 300: width = 300; break;

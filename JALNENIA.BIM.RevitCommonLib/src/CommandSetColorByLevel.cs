@@ -589,7 +589,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                         select v as View;
             if (query != null)
             {
-                view = query.First() as View;
+                view = query.First();
                 view.Name = colorfit ? "彩图三维" : "noColor3D";
                 BoundingBoxXYZ sectionBox = null;
                 BoundingBoxXYZ bb = view.get_BoundingBox(null);

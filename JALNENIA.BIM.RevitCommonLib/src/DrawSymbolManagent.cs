@@ -250,7 +250,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                     .FirstOrDefault();
             if (tntLeader != null)
             {
-                return (TextNoteType)tntLeader;
+                return tntLeader;
             }
             else
             {
@@ -525,7 +525,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             var tntLZ = tntList.Where(tnt => tnt.Name == tntName).FirstOrDefault();
             if (tntLZ != null)
             {
-                return (TextNoteType)tntLZ;
+                return tntLZ;
             }
             else
             {

@@ -348,7 +348,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                     return;
                 }
 
-                TreeListViewItem item = tlvSelection.SelectedItem as TreeListViewItem;
+                TreeListViewItem item = tlvSelection.SelectedItem;
                 if (item != null)
                 {
                     Node node = item.Tag as Node;
@@ -650,7 +650,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                     //根据FamilyName分组,不考虑类型
                     var items = from i in _selTotal
                                 let etype = (i as FamilyInstance != null) ? uiDoc.Document.GetElement(i.GetTypeId()) as ElementType : null
-                                let ele = (i as FamilyInstance == null) ? i : (etype is FamilySymbol) ? ((FamilySymbol)etype).Family : fetchSootFam(etype as ElementType)
+                                let ele = (i as FamilyInstance == null) ? i : (etype is FamilySymbol) ? ((FamilySymbol)etype).Family : fetchSootFam(etype)
                                 group i by ele.Name;
 
                     var nodes = from item in items

@@ -576,7 +576,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             checkBox_HideField.Checked = col.ColumnIsHide;
 
             // PointNumber
-            comboBox_Field_PointNumber.SelectedIndex = (int)col.PointNumber;
+            comboBox_Field_PointNumber.SelectedIndex = col.PointNumber;
         }
         #endregion
 
@@ -1009,7 +1009,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                                 {
                                     neewcolumn.ColumnSourceType =
                                         EnumColumnSoureType.Instance;
-                                    neewcolumn.ColumnAloneWidth = (int) lzSourceGridUseField.Columns[0].Width;
+                                    neewcolumn.ColumnAloneWidth = lzSourceGridUseField.Columns[0].Width;
                                     if (!InsertColumnToGrid(
                                         lzSourceGridUseField,neewcolumn))
                                         selnode.Checked = false;
@@ -1020,7 +1020,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                                 {
                                     neewcolumn.ColumnSourceType =
                                         EnumColumnSoureType.Type;
-                                    neewcolumn.ColumnAloneWidth = (int) lzSourceGridUseField.Columns[0].Width;
+                                    neewcolumn.ColumnAloneWidth = lzSourceGridUseField.Columns[0].Width;
                                     if (!InsertColumnToGrid(
                                         lzSourceGridUseField,neewcolumn))
                                         selnode.Checked = false;
@@ -1224,7 +1224,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                             TableDefine.TABLE_MAX_COLUMN_COUNT)
                         {
                             propColdef.ColumnAloneWidth =
-                                (int) lzSourceGridUseField.Columns[0].Width;
+                                lzSourceGridUseField.Columns[0].Width;
                             if (!InsertColumnToGrid(
                                 lzSourceGridUseField,propColdef))
                                 selnode.Checked = false;

@@ -658,7 +658,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             }
 
             //尽量去大外径值，套管内径一定大于风管外径
-            var outRadius = (int)((int)bushingOutRadius - 20 / 5) * 5 + 5;
+            var outRadius = ((int)bushingOutRadius - 20 / 5) * 5 + 5;
 
             //厚度
             //根据外径计算例如40mm，反推计算外径例如80mm

@@ -358,7 +358,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 
             foreach (var item in rootCatProjHaveOpen)
             {
-                var fam = item as FamilySymbol;
+                var fam = item;
 
                 if (!fam.IsActive)
                 {
@@ -488,7 +488,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                     var eleBpi = Pipe.Create(m_doc, (this.MepCurve as Pipe).MEPSystem.GetTypeId(), (this.MepCurve as Pipe).GetTypeId(),
                         levelId, curPip.GetEndPoint(0), curPip.GetEndPoint(1));
 
-                    var pipe = eleBpi as Pipe;
+                    var pipe = eleBpi;
 
                     pipe.PipeType = (this.MepCurve as Pipe).PipeType;
 
@@ -502,7 +502,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                     //套管本身不用考虑
                     var psp = pipe.LookupParameter(DimensionBusinessLogic.UPIDic[DimensionBusinessLogic.RevitBuiltInParam_RBS_CURVE_SLOPE_DOWN_PARAM][0]);
 
-                    (psp as Parameter).Set(0);
+                    psp.Set(0);
                 }
                 else
                 {
@@ -521,7 +521,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 
                     var eleBpi = Conduit.Create(m_doc, (this.MepCurve as Conduit).GetTypeId(), curPip.GetEndPoint(0), curPip.GetEndPoint(1), levelId);
 
-                    var cdt = eleBpi as Conduit;
+                    var cdt = eleBpi;
 
                     cdt.Diameter = this.OutRadius * 2;
 

@@ -95,7 +95,7 @@ namespace JALNENIA.BIM.RevitCommonLib
 
             foreach (var pictureBoxItem in this.m_PictureBoxs)
             {
-                PictureBox pictureBox = pictureBoxItem.Value as PictureBox;
+                PictureBox pictureBox = pictureBoxItem.Value;
                 // Null entries in the dictionary are skipped and get no handlers.
                 if(null != pictureBox)
                 {

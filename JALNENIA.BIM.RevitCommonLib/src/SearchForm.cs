@@ -318,7 +318,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 }
                 else
                 {
-                    IEnumerable<Element> selEles = from id in uiDoc.Selection.GetElementIds() select doc.GetElement(id) as Element;
+                    IEnumerable<Element> selEles = from id in uiDoc.Selection.GetElementIds() select doc.GetElement(id);
                     if (category != null)
                     {
                         selEles = from ele in selEles where ele.Category != null && category.Id.IntegerValue == ele.Category.Id.IntegerValue select ele as Element;

@@ -333,7 +333,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             // Null means no restriction and uses the view-only query. An empty collection is
             // different: it means nothing is wanted.
             if (elementIds == null)
-                return ElementsAnalyser.GetDrawableEleIdsOnView(doc, viewid) as HashSet<ElementId>;
+                return ElementsAnalyser.GetDrawableEleIdsOnView(doc, viewid);
 
             // An empty collection returns an empty set and never reaches the collectors below.
             if (elementIds.Count < 1) return new HashSet<ElementId>();
@@ -370,7 +370,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             // With ids given, only those ids are filtered and viewid is not consulted; only the
             // null branch uses the view.
             if (elementIds == null)
-                return ElementsAnalyser.GetDrawableEleIdsOnView(doc, viewid) as HashSet<ElementId>;
+                return ElementsAnalyser.GetDrawableEleIdsOnView(doc, viewid);
 
             // This check must stay before the collector below, because FilteredElementCollector
             // rejects an empty id collection.

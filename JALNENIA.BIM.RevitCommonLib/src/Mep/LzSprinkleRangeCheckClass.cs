@@ -101,7 +101,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
 					Parameter para = fr.get_Parameter(new Guid("33b6ac2a-23bf-4e91-a9dd-f57b9dd3eb2b"));
 					// The centre parameter text is split on ';' and each piece is parsed to an XYZ
 					// before Join combines them. A match uses IsAlmostEqualTo's default tolerance.
-					XYZ center = para.AsValueString().Split(';').Join(i => Converter.StringToXYZ(i) as XYZ);
+					XYZ center = para.AsValueString().Split(';').Join(i => Converter.StringToXYZ(i));
 					if (center.IsAlmostEqualTo(p))
 					{
 						pairs[fr] = fr;
@@ -158,7 +158,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
 				foreach (FilledRegion fr in frList)
 				{
 					Parameter para = fr.get_Parameter(new Guid("33b6ac2a-23bf-4e91-a9dd-f57b9dd3eb2b"));
-					XYZ center = para.AsValueString().Split(';').Join(i => Converter.StringToXYZ(i) as XYZ);
+					XYZ center = para.AsValueString().Split(';').Join(i => Converter.StringToXYZ(i));
 					if (center.IsAlmostEqualTo(p))
 					{
 						// One sprinkler can collect several regions that share its centre.
@@ -292,14 +292,14 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
 		{
 			// Builds an element from the point text stored in the centre parameter, split on ';'.
 			return fr.get_Parameter(new Guid("33b6ac2a-23bf-4e91-a9dd-f57b9dd3eb2b")).AsString().Split(';')
-											.Join(i => Converter.StringToXYZ(i) as XYZ)
+											.Join(i => Converter.StringToXYZ(i))
 											.Build(fr.Document);
 		}
 
 		static ElementId BuildReferenceElement(FilledRegion fr)
 		{
 			return fr.get_Parameter(new Guid("45f14f2f-ec5d-4c77-8076-03b81f3fdf81")).AsString().Split(';')
-											.Join(i => Converter.StringToXYZ(i) as XYZ)
+											.Join(i => Converter.StringToXYZ(i))
 											.Build(fr.Document);
 		}
 

@@ -741,7 +741,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Tool
             // 5; equal numbers keep the original.
             if (nNodeJh > nNodeJh1)
             {
-                curve = (grid.Clone() as Curve).CreateReversed();
+                curve = grid.Clone().CreateReversed();
             }
             else
                 curve = grid;
