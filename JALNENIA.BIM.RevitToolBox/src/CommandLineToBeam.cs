@@ -188,7 +188,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     foreach (FamilySymbol eLevel in m_beamSymbol)
                     {
                         FamilyInstance beam;
-                        beam = m_doc.Create.NewFamilyInstance(item, eLevel as FamilySymbol, m_doc.GetElement(levelId) as Level, StructuralType.Beam);
+                        beam = m_doc.Create.NewFamilyInstance(item, eLevel, m_doc.GetElement(levelId) as Level, StructuralType.Beam);
                     }
                 }
             }

@@ -161,7 +161,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     Line temp = Line.CreateBound(xyz1, xyz2);
                     // If no model line is made, the fallback reference of a free Line is null and
                     // appending it does not give a usable dimension reference.
-                    ModelLine temp2 = temp.SetLineOnViewPlane(doc, doc.ActiveView as View);
+                    ModelLine temp2 = temp.SetLineOnViewPlane(doc, doc.ActiveView);
                     array.Append(temp2 != null ? temp2.GeometryCurve.Reference : temp.Reference);
                 }
 
@@ -187,7 +187,7 @@ namespace JALNENIA.BIM.RevitToolBox
             using (Transaction ts = new Transaction(doc, "绘制尺寸"))
             {
                 ts.Start();
-                doc.Create.NewDimension(doc.ActiveView as View, dimensionLine, array);
+                doc.Create.NewDimension(doc.ActiveView, dimensionLine, array);
 
                 if (ts.Commit() != TransactionStatus.Committed)
                 {

@@ -187,7 +187,7 @@ namespace JALNENIA.BIM.RevitToolBox
             // follow.
             XYZ abovePt = GetInterPoint(upPt, nextDownPt, (Arc)nextCurve);
             XYZ downPtxyz = GetInterPoint(
-                doc.Application.Create.NewPlane((upPt - downPt).CrossProduct(XYZ.BasisZ), upPt) as Plane, (Arc)curve);
+                doc.Application.Create.NewPlane((upPt - downPt).CrossProduct(XYZ.BasisZ), upPt), (Arc)curve);
 
             // Only the case where the fold meets the next curve's start is processed; otherwise
             // the curves are returned unchanged with an empty middle slot.
@@ -253,7 +253,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 {
                     Arc ct1 = Arc.Create(tempM, tempN, tmd);
                     k = 2;
-                    tc2 = k == 0 ? UpDateCurveByIntersection((Arc)nextCurve, (Arc)ct1) : UpDateCurveByIntersection((Arc)ct1, (Arc)nextCurve);
+                    tc2 = k == 0 ? UpDateCurveByIntersection((Arc)nextCurve, ct1) : UpDateCurveByIntersection(ct1, (Arc)nextCurve);
                 }
 
                 // g is 1 only for a Line first curve, so this branch handles lines and the else

@@ -597,8 +597,8 @@ namespace JALNENIA.BIM.RevitToolBox
 
             // The one selected type serves for both vertical and horizontal mullions, on both
             // sides.
-            m_revitCurtain.CurtainType.VertMullionType = selectedMullionType.First() as MullionType;
-            m_revitCurtain.CurtainType.HorizMullionType = selectedMullionType.First() as MullionType;
+            m_revitCurtain.CurtainType.VertMullionType = selectedMullionType.First();
+            m_revitCurtain.CurtainType.HorizMullionType = selectedMullionType.First();
             m_revitCurtain.CurtainType.VertMullionPosIsChecked = true;
             m_revitCurtain.CurtainType.HorizMullionPosIsChecked = true;
             m_revitCurtain.VertMullionPositivePositionFlag = true;

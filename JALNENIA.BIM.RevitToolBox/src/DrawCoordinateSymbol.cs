@@ -168,7 +168,7 @@ namespace JALNENIA.BIM.RevitToolBox
                             //绘制坐标（X绘制）
                             DetailLine detailLine = this.m_Doc.Create.NewDetailCurve(this.m_UiDoc.ActiveView, cLine) as DetailLine;
 
-                            detailLine.LineStyle = stylelight as GraphicsStyle;
+                            detailLine.LineStyle = stylelight;
                         }
                     }
                     break;
@@ -201,7 +201,7 @@ namespace JALNENIA.BIM.RevitToolBox
                                 line1) as DetailLine;
 
                             //绘制细实线
-                            line2.LineStyle = stylelight2 as GraphicsStyle;
+                            line2.LineStyle = stylelight2;
                         }
                     }
                     break;

@@ -88,7 +88,7 @@ namespace JALNENIA.BIM.RevitToolBox
             // The binding's Format handler indexes the list by the current selection, so it relies
             // on SelectedIndex being valid when it fires.
             var col = cmbRule.DataBindings.Add("Tag", source, "");
-            col.Format += (sender2, e2) => e2.Value = (source[cmbRule.SelectedIndex] as FunctionRule).ToString();
+            col.Format += (sender2, e2) => e2.Value = source[cmbRule.SelectedIndex].ToString();
             #endregion
             // The index is forced to the first rule so that the preview and the binding never see
             // -1.

@@ -1304,8 +1304,8 @@ namespace JALNENIA.BIM.RevitToolBox
             // Grid-line type IDs present on the wall but used by no preview segment get deleted.
             // Each deletion runs in its own transaction.
             var typeList = new List<int>();
-            typeList.AddRange(m_revitCurtain.RevitCurtainWall.CurtainGrid.GetUGridLineIds().Select(p => (int)(m_doc.GetElement(p).GetTypeId().IntegerValue)));
-            typeList.AddRange(m_revitCurtain.RevitCurtainWall.CurtainGrid.GetVGridLineIds().Select(p => (int)(m_doc.GetElement(p).GetTypeId().IntegerValue)));
+            typeList.AddRange(m_revitCurtain.RevitCurtainWall.CurtainGrid.GetUGridLineIds().Select(p => m_doc.GetElement(p).GetTypeId().IntegerValue));
+            typeList.AddRange(m_revitCurtain.RevitCurtainWall.CurtainGrid.GetVGridLineIds().Select(p => m_doc.GetElement(p).GetTypeId().IntegerValue));
             typeList = typeList.Distinct().ToList();
 
             var typeList2 = new List<int>();
@@ -1559,7 +1559,7 @@ namespace JALNENIA.BIM.RevitToolBox
                             m_previewCurtain.ULines[gridLineIndex].SecondPoint2D) < 10e-6 && PublicUtility.PointInStraightLine(p.SecondPoint2D,
                             m_previewCurtain.ULines[gridLineIndex].FirstPoint2D,
                             m_previewCurtain.ULines[gridLineIndex].SecondPoint2D) ? 0 : m_previewCurtain.ULines.Count;
-                        if ((int)Math.Abs(firstIndex - secondIndex) == 0)
+                        if (Math.Abs(firstIndex - secondIndex) == 0)
                             return true;
                     }
                     return false;
@@ -1607,7 +1607,7 @@ namespace JALNENIA.BIM.RevitToolBox
                             m_previewCurtain.VLines[gridLineIndex].SecondPoint2D) < 10e-6 && PublicUtility.PointInStraightLine(p.SecondPoint2D,
                             m_previewCurtain.VLines[gridLineIndex].FirstPoint2D,
                             m_previewCurtain.VLines[gridLineIndex].SecondPoint2D) ? 0 : m_previewCurtain.VLines.Count;
-                        if ((int)Math.Abs(firstIndex - secondIndex) == 0)
+                        if (Math.Abs(firstIndex - secondIndex) == 0)
                             return true;
                     }
                     return false;
