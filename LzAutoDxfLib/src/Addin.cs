@@ -121,7 +121,7 @@ namespace LzAutoDxfLib
 			// This asks the container for the connection point of the event interface identified
 			// by the GUID above.
 			m_ConnectionPointContainer.FindConnectionPoint(ref guid, out connectionPoint);
-			m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)connectionPoint;
+			m_ConnectionPoint = connectionPoint;
 			// The sink list is rebuilt only together with the connection point, so the two are
 			// either both set or both null.
 			m_aEventSinkHelpers = new System.Collections.ArrayList(); 
