@@ -45,7 +45,7 @@ namespace TELRETIA.Mathematics.TELRETIAFormat
 			Design.Inches					 = (long) System.Math.Floor(temp / Design.Denom);
 			// Feet comes from total whole inches before they are cut to 0-11 below, e.g. 30 inches
 			// gives 2 feet and 6 inches.
-			Design.Feet					 = (double) System.Math.Floor((Design.Inches / 12));
+			Design.Feet					 = System.Math.Floor((Design.Inches / 12));
 			Design.Numer					 = System.Math.Abs(temp - (Design.Inches * Design.Denom));
 			Design.Inches					 = (Design.Inches % 12);
 
