@@ -1197,8 +1197,8 @@ namespace JALNENIA.BIM.RevitToolBox
                 {
                     // The level is the "偏移" parameter minus the length of the panel's shape.
                     var level = q.LookupParameter("偏移").AsDouble() - p.Shape.GetExactLength();
-                    return (Math.Abs(q.LookupParameter("宽度").AsDouble() * 304.8 - p.Width) < 1
-                        && Math.Abs(q.LookupParameter("高度").AsDouble() * 304.8 - p.Height) < 1
+                    return (Math.Abs(q.LookupParameter("宽度").AsDouble() * PublicUtility.Feet2Millimeters - p.Width) < 1
+                        && Math.Abs(q.LookupParameter("高度").AsDouble() * PublicUtility.Feet2Millimeters - p.Height) < 1
                         && Math.Abs(level - p.Level) < 1);
                 });
 
