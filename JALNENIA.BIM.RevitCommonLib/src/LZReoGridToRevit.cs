@@ -34,8 +34,9 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// <param name="grid">表格数据</param>
         public LZReoGridToRevit(Document doc, ReoGridControl grid)
         {
-            // Inset of the text from the cell border, in Revit internal length units (feet).
-            _textOffset = 0.4;
+            // Inset of the text from the cell border, in Revit internal length units (feet): 0.4 at
+            // scale 100, in proportion to the view scale as the text size is.
+            _textOffset = 0.004 * doc.ActiveView.Scale;
             _doc = doc;
             _strTempDir = doc.Application.CurrentUsersDataFolderPath + "tmp\\";
             _view = doc.ActiveView;
