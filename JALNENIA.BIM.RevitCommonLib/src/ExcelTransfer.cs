@@ -479,11 +479,14 @@ namespace JALNENIA.BIM.RevitCommonLib
 
                 // A left-aligned cell with no left border is marked GENERAL. CreateExcelStyle
                 // writes GENERAL as LEFT, and the import keeps ReoGrid's alignment when it reads
-                // GENERAL. The casts between the ReoGrid and NPOI alignment enums rely on their
-                // numeric values matching.
+                // GENERAL. The cast between the ReoGrid and NPOI horizontal alignment enums relies
+                // on their numeric values matching. ReoGrid's vertical enum starts with General,
+                // which NPOI lacks, so Top, Middle and Bottom sit one above NPOI's Top, Center and
+                // Bottom, and General is written as Bottom, as it is drawn.
                 si.Alignment = (si.BorderLeft == BorderStyle.None && cell.Style.HAlign == ReoGridHorAlign.Left)
                                 ? HorizontalAlignment.General : (HorizontalAlignment)cell.Style.HAlign;
-                si.VerAignment = (VerticalAlignment)cell.Style.VAlign;
+                si.VerAignment = cell.Style.VAlign == ReoGridVerAlign.General
+                                ? VerticalAlignment.Bottom : (VerticalAlignment)(cell.Style.VAlign - 1);
                 // A fully transparent back colour means no fill.
                 if (cell.Style.BackColor.A != 0)
                 {

@@ -60,7 +60,8 @@ namespace unvell.ReoGrid
     /// <summary>Numbered as the spreadsheet files number them, so that the project's casts to and from NPOI's alignments keep the value.</summary>
     public enum ReoGridHorAlign { General = 0, Left = 1, Center = 2, Right = 3 }
 
-    public enum ReoGridVerAlign { Top = 0, Middle = 1, Bottom = 2 }
+    /// <summary>In ReoGrid's order: General (drawn as Bottom) comes first.</summary>
+    public enum ReoGridVerAlign { General, Top, Middle, Bottom }
 }
 
 namespace unvell.ReoGrid.DataFormat

@@ -101,7 +101,7 @@ namespace unvell.ReoGrid
                     using (var format = new StringFormat
                     {
                         Alignment = cell.Style.HAlign == ReoGridHorAlign.Center ? StringAlignment.Center : cell.Style.HAlign == ReoGridHorAlign.Right ? StringAlignment.Far : StringAlignment.Near,
-                        LineAlignment = cell.Style.VAlign == ReoGridVerAlign.Middle ? StringAlignment.Center : cell.Style.VAlign == ReoGridVerAlign.Bottom ? StringAlignment.Far : StringAlignment.Near,
+                        LineAlignment = cell.Style.VAlign == ReoGridVerAlign.Middle ? StringAlignment.Center : cell.Style.VAlign == ReoGridVerAlign.Top ? StringAlignment.Near : StringAlignment.Far,
                     })
                         g.DrawString(cell.DisplayText, font, text, box, format);
                 }
