@@ -619,7 +619,8 @@ namespace JALNENIA.BIM.RevitCommonLib
                 cell.Border.Left = new RangeBorderStyle { Style = Excel2ReoGridBorder(style.BorderLeft), Color = ExcelColor2RGBColor(style.LeftBorderColor, hssfworkbook) };
                 //Alignment
                 if (style.Alignment != HorizontalAlignment.General) cell.Style.HAlign = (ReoGridHorAlign)style.Alignment;
-                cell.Style.VAlign = (ReoGridVerAlign)style.VerticalAlignment;
+                // NPOI's vertical values sit one below ReoGrid's, whose enum starts with General.
+                cell.Style.VAlign = (ReoGridVerAlign)(style.VerticalAlignment + 1);
                 //Fill color
                 if (style.FillForegroundColor > 0)
                 {
