@@ -18,7 +18,7 @@ namespace JALNENIA.BIM.Tests
         static string TempFile(string extension) =>
             Path.Combine(Path.GetTempPath(), "c7-" + Guid.NewGuid() + extension);
 
-        /// <summary>A grid of 3 rows and 3 columns: a bold, centred, red-filled, bordered title merged over two columns, a number and a text.</summary>
+        /// <summary>A grid of 3 rows and 3 columns: a bold, centred, middle-aligned, red-filled, bordered title merged over two columns, a number and a top-aligned text.</summary>
         static ReoGridControl Table()
         {
             var grid = new ReoGridControl();
@@ -31,12 +31,14 @@ namespace JALNENIA.BIM.Tests
             title.Data = "名称";
             title.Style.Bold = true;
             title.Style.HAlign = ReoGridHorAlign.Center;
+            title.Style.VAlign = ReoGridVerAlign.Middle;
             title.Style.BackColor = Color.Red;
             title.Border.Bottom = new RangeBorderStyle { Style = BorderLineStyle.BoldSolid, Color = Color.Black };
             sheet.MergeRange(0, 0, 1, 2);
             sheet.Cells[1, 0].Data = 12.5;
             sheet.Cells[2, 2].Data = "墙 A";
             sheet.Cells[2, 2].Style.HAlign = ReoGridHorAlign.Right;
+            sheet.Cells[2, 2].Style.VAlign = ReoGridVerAlign.Top;
             return grid;
         }
 
@@ -48,6 +50,12 @@ namespace JALNENIA.BIM.Tests
             string path = TempFile(extension);
             var excel = new ReoGridExcel();
             Assert.True(excel.ReoGrid2Excel(Table(), path), excel.LastError);
+            using (var file = File.OpenRead(path))
+            {
+                NPOI.SS.UserModel.ISheet written = NPOI.SS.UserModel.WorkbookFactory.Create(file).GetSheetAt(0);
+                Assert.Equal(NPOI.SS.UserModel.VerticalAlignment.Center, written.GetRow(0).GetCell(0).CellStyle.VerticalAlignment);
+                Assert.Equal(NPOI.SS.UserModel.VerticalAlignment.Top, written.GetRow(2).GetCell(2).CellStyle.VerticalAlignment);
+            }
 
             var grid = new ReoGridControl();
             Assert.True(excel.Excel2ReoGrid(path, grid), excel.LastError);
@@ -64,6 +72,8 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(ReoGridHorAlign.Center, title.Style.HAlign);
             Assert.Equal(BorderLineStyle.BoldSolid, title.Border.Bottom.Style);
             Assert.Equal(ReoGridHorAlign.Right, sheet.Cells[2, 2].Style.HAlign);
+            Assert.Equal(ReoGridVerAlign.Middle, title.Style.VAlign);
+            Assert.Equal(ReoGridVerAlign.Top, sheet.Cells[2, 2].Style.VAlign);
             Assert.False(sheet.Cells[2, 2].Style.Bold);
             // The xls palette holds the colours; xlsx colours are written as palette indexes that NPOI gives as 0 (none).
             if (coloursKept) Assert.Equal(Color.Red.ToArgb(), title.Style.BackColor.ToArgb());
@@ -79,13 +89,15 @@ namespace JALNENIA.BIM.Tests
             Assert.NotEmpty(excel.LastError);
         }
 
-        [Fact]
-        public void TableDrawnIntoTheViewMakesItsLinesTextsAndGroups()
+        [Theory]
+        [InlineData(100)]
+        [InlineData(10)]
+        public void TableDrawnIntoTheViewMakesItsLinesTextsAndGroups(int scale)
         {
             string model = TempFile(".xml");
             File.WriteAllText(model, "<model title=\"T\" activeView=\"3\">" +
                 "<element id=\"2\" class=\"Level\" name=\"Level 1\"/>" +
-                "<element id=\"3\" class=\"ViewPlan\" name=\"Level 1\" level=\"2\"><param name=\"View Scale\" bip=\"VIEW_SCALE\" type=\"Integer\" value=\"100\"/></element>" +
+                "<element id=\"3\" class=\"ViewPlan\" name=\"Level 1\" level=\"2\"><param name=\"View Scale\" bip=\"VIEW_SCALE\" type=\"Integer\" value=\"" + scale + "\"/></element>" +
                 "<element id=\"6\" class=\"TextNoteType\" name=\"3.5mm\"/></model>");
             Host host = AddIns.Start(model);
             Document doc = host.Document();
