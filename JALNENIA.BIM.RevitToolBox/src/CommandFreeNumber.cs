@@ -19,7 +19,7 @@ namespace JALNENIA.BIM.RevitToolBox
     public class CommandFreeNumber : RevitCommandBase
     {
         /// <summary>
-        /// Picks a face and finds the room whose center matches the picked point. It then creates
+        /// Picks a face and finds the room that holds the picked point. It then creates
         /// or moves the free-number detail group at the room's center and selects that group.
         /// </summary>
         public override Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
@@ -78,15 +78,13 @@ namespace JALNENIA.BIM.RevitToolBox
         }
 
 
-        /// <summary>get  a room from a room center point</summary>
+        /// <summary>get  a room from a point in the room</summary>
         private Room GetRoomByPoint(Document doc, XYZ roomPoint)
         {
             FilteredElementCollector roomCount = new FilteredElementCollector(doc);
             roomCount.OfCategory(BuiltInCategory.OST_Rooms);
-            // A room matches only when the X and Y of its center both equal the picked point
-            // exactly. With no match the result is null.
-            Room room = roomCount.ToElements().OfType<Room>().Where(r => roomPoint.X == r.GetCenter().X)
-                .Where(s => roomPoint.Y == s.GetCenter().Y).FirstOrDefault();
+            // A room matches when the picked point lies in it. With no match the result is null.
+            Room room = roomCount.ToElements().OfType<Room>().Where(r => r.IsPointInRoom(roomPoint)).FirstOrDefault();
 
             return (room);
         }

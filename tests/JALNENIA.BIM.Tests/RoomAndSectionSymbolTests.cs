@@ -133,8 +133,11 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(Result.Succeeded, host.Run("CommandFreeNumber"));
             Assert.Single(new FilteredElementCollector(doc).OfClass(typeof(Group)));
             Assert.True(note.Coord.IsAlmostEqualTo(new XYZ(25, 5, 5)));
-            // A point off every room's centre finds no room: the command fails.
-            PickQueue.Enqueue(new ElementId(11), new XYZ(24, 5, 0));
+            // A point off the room's centre finds the room it lies in; a point in no room finds none: the command fails.
+            PickQueue.Enqueue(new ElementId(10), new XYZ(2, 7, 0));
+            Assert.Equal(Result.Succeeded, host.Run("CommandFreeNumber"));
+            Assert.True(note.Coord.IsAlmostEqualTo(new XYZ(5, 5, 5)));
+            PickQueue.Enqueue(new ElementId(11), new XYZ(15, 5, 0));
             Assert.Equal(Result.Failed, host.Run("CommandFreeNumber"));
         }
 

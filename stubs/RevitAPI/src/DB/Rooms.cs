@@ -100,6 +100,10 @@ namespace Autodesk.Revit.DB.Architecture
     {
         internal Room() { category = BuiltInCategory.OST_Rooms; }
         public string Number => get_Parameter(BuiltInParameter.ROOM_NUMBER)?.AsString();
+
+        /// <summary>Stand-in: the point lies inside the outer loop and between the bottom and the top of the room's prism (both included).</summary>
+        public bool IsPointInRoom(XYZ point) =>
+            Encloses(point) && Prism().Faces.Cast<PlanarFace>().All(f => (point - f.Origin).DotProduct(f.FaceNormal) < Curve.Tolerance);
     }
 
     public class RoomFilter : ElementFilter
