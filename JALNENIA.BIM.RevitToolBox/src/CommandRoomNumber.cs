@@ -29,12 +29,12 @@ namespace JALNENIA.BIM.RevitToolBox
               = new FilteredElementCollector(doc)
                 .OfClass(typeof(SpatialElement));
 
-            // Holds centers only for rooms with nonzero area. The sort below looks up every
-            // ordered room here by its integer id.
+            // Holds centers only for rooms with nonzero area. The sort below orders only the
+            // rooms held here, looking each up by its integer id.
             Dictionary<int, XYZ> pointMap = new Dictionary<int, XYZ>(rooms.Count());
 
             foreach (Autodesk.Revit.DB.Architecture.Room r in rooms
-              .Cast<Autodesk.Revit.DB.Architecture.Room>()
+              .OfType<Autodesk.Revit.DB.Architecture.Room>()
               .Where<Autodesk.Revit.DB.Architecture.Room>(p =>
                 null != p && null != p.Area && 0 != p.Area))
             {
@@ -56,7 +56,7 @@ namespace JALNENIA.BIM.RevitToolBox
             var orderedRooms = rooms
               .WherePasses(filter)
               .Where<Element>(e => e is
-                Autodesk.Revit.DB.Architecture.Room)
+                Autodesk.Revit.DB.Architecture.Room && pointMap.ContainsKey(e.Id.IntegerValue))
               .Cast<Autodesk.Revit.DB.Architecture.Room>()
               .OrderBy(r => pointMap[r.Id.IntegerValue].Y)
               .ThenBy(r => pointMap[r.Id.IntegerValue].X);

@@ -75,6 +75,19 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
+        public void RoomNumberLeavesOutRoomsWithoutAreaAndAreas()
+        {
+            // Room 14 is named "Name" but has no boundary (no area); 15 is an area of an area plan.
+            var host = Start(Model(Room(10, "Name", "101", 0, 0) +
+                                   "<element id=\"14\" class=\"Room\" level=\"100\"><param name=\"Name\" bip=\"ROOM_NAME\" type=\"String\" value=\"Name\"/>" +
+                                   "<param name=\"Number\" bip=\"ROOM_NUMBER\" type=\"String\" value=\"55\"/></element>" +
+                                   Room(15, "Name", "A1", 0, 20).Replace("class=\"Room\"", "class=\"Area\"")));
+            Assert.True(Result.Succeeded == host.Run("CommandRoomNumber"), host.Out.ToString());
+            Assert.Equal("No-001", Number(host.Document(), 10));
+            Assert.Equal("55", Number(host.Document(), 14));
+        }
+
+        [Fact]
         public void AdjustRoomHeightSetsThePickedRoomsLimitsWhenItsWindowCloses()
         {
             var host = Start(Model(Room(10, "A", "1", 0, 0) + Room(11, "B", "2", 20, 0) + Room(12, "C", "3", 40, 0)), 10, 11);
