@@ -67,7 +67,7 @@ namespace JALNENIA.BIM.RevitToolBox
             {
                 // Every read of this property opens the family in Revit, so binding it in a list
                 // opens one document per item.
-                this.uiApp.OpenAndActivateDocument(this.FullName);
+                this.RfaDoc = this.uiApp.OpenAndActivateDocument(this.FullName).Document;
 
                 ImageSource thumbnail = null;
                 System.Drawing.Image img = ImageImporter.ImportImage(this.RfaDoc, "{3D View}");
