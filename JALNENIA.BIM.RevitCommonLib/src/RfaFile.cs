@@ -18,6 +18,11 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// </summary>
         private static object noThumb;
         /// <summary>
+        /// 释放GDI对象
+        /// </summary>
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+        /// <summary>
         /// 当前操作UiApplication
         /// </summary>
         private Autodesk.Revit.UI.UIApplication uiApp;
@@ -112,9 +117,21 @@ namespace JALNENIA.BIM.RevitCommonLib
                 try
                 {
                     // 获得族文件的预览图
-                    return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                        this.rfaDoc.get_Thumbnail(6).GetBitmap().GetHbitmap(),
-                        IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                    using (System.Drawing.Bitmap bitmap = this.rfaDoc.get_Thumbnail(6).GetBitmap())
+                    {
+                        IntPtr hBitmap = bitmap.GetHbitmap();
+                        try
+                        {
+                            return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                                hBitmap,
+                                IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                        }
+                        finally
+                        {
+                            // 释放GDI位图句柄
+                            DeleteObject(hBitmap);
+                        }
+                    }
                 }
                 catch (Exception)
                 {

@@ -17,6 +17,9 @@ namespace JALNENIA.BIM.RevitToolBox
         //族预览图象
         private static object noThumb = null; // ImageSource: typed object so that the class loads where WPF is missing (Mono)
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         #region property
         private Autodesk.Revit.UI.UIApplication uiApp = null;
 
@@ -89,12 +92,15 @@ namespace JALNENIA.BIM.RevitToolBox
                           IntPtr.Zero,
                           System.Windows.Int32Rect.Empty,
                           System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                    DeleteObject(bmpPt);
+                    MyBitmap.Dispose();
                     // The bitmap is frozen so it can be used from other threads and bound without
                     // copying.
                     source.Freeze();
 
                     thumbnail = source;
                 }
+                img.Dispose();
                 return thumbnail;
 
             }
