@@ -75,7 +75,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 ImageSource thumbnail = null;
                 System.Drawing.Image img = ImageImporter.ImportImage(this.RfaDoc, "{3D View}");
                 // A 1x1 image is taken to mean "no 3D view", and a stock picture is shown instead.
-                if (img.ToString() == "[Image: 1x1 pixels]")
+                if (img.Width == 1 && img.Height == 1)
                 {
                     Uri uri = new Uri("/JALNENIA.BIM.RevitToolBox;component/Image/kakkei.jpg", UriKind.Relative);
                     var backgroundImg = new BitmapImage(uri);
