@@ -420,6 +420,25 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
+        public void LeaderTagIsMadeInItsOwnTransactionBeforeTheTagFamilyIsEdited()
+        {
+            var host = Start(DuctAndTags + Family(80, "蝶阀", "DN50", "OST_DuctAccessory") +
+                             "<element id=\"82\" class=\"FamilyInstance\" name=\"DN50\" category=\"OST_DuctAccessory\" type=\"81\"><point x=\"2\" y=\"0\" z=\"3\"/></element>" +
+                             Family(90, "自动标记", "标记-向上引线", "OST_MechanicalEquipmentTags") + El(92, "FamilySymbol", "标记-向下引线", "category=\"OST_MechanicalEquipmentTags\" familyId=\"90\""));
+            var doc = host.Document();
+            var tagger = new LzAccessoryTagClass(doc, BuiltInCategory.OST_DuctAccessory);
+            // Called with no transaction open, as its own transactions need; the stand-in then refuses the tag family's editing.
+            var error = Assert.Throws<InvalidOperationException>(() => tagger.NewAccessoryTagLeadLine(Get<FamilyInstance>(doc, 82), new XYZ(2, 0, 3),
+                new TagStyleWrap { TagStyleType = TagStyleWrap.TS_TEXT }, PointTagContent.FamilyNameOnly, Math.PI / 4, ""));
+            Assert.Contains("EditFamily", error.Message);
+            // 45° lies in the sector round 30°: the down-leader tag sits one foot off the pick that way.
+            var tag = Assert.Single(All<IndependentTag>(doc));
+            Assert.Equal(92, tag.GetTypeId().IntegerValue);
+            Assert.Equal(82, tag.TaggedLocalElementId.IntegerValue);
+            Assert.True(tag.TagHeadPosition.IsAlmostEqualTo(new XYZ(2 + Math.Cos(Math.PI / 6), Math.Sin(Math.PI / 6), 3)));
+        }
+
+        [Fact]
         public void TheLeaderTagFamilyLoadsOnlyTheNamedTypes()
         {
             string file = Path.Combine(Path.GetTempPath(), "c9-" + Guid.NewGuid(), "自动标记.rfa");

@@ -243,14 +243,20 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
             Reference reference = new Reference(equipment);
 
             // 创建自定义标记
-            IndependentTag tag = IndependentTag.Create(
-              m_doc,
-              symbol.Id,
-              m_doc.ActiveView.Id,
-              reference,
-              clear,      // 强制清理可用标签句柄
-              TagOrientation.Vertical,       // 采用垂直方向
-              location);
+            IndependentTag tag;
+            using (Transaction tagTrans = new Transaction(m_doc, "创建标记"))
+            {
+                tagTrans.Start();
+                tag = IndependentTag.Create(
+                  m_doc,
+                  symbol.Id,
+                  m_doc.ActiveView.Id,
+                  reference,
+                  clear,      // 强制清理可用标签句柄
+                  TagOrientation.Vertical,       // 采用垂直方向
+                  location);
+                tagTrans.Commit();
+            }
             if (tag != null)
             {
                 // 修改族文字信息
@@ -259,21 +265,20 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                 //判断文档类型是否为绘图单位
                 Document famDocText = IxreZoDBSearch.GetFamilyDocument(m_doc, m_doc.GetElement((m_doc.GetElement(tag.GetTypeId()) as FamilySymbol).Family.Id) as Family);
                 FamilyManager tagFamilyText = famDocText.FamilyManager;
-                //判断文字类型的参数
-                #region 添加文字族文字
-                if (!IxreZoDBSearch.HasFamilyTypeParameter(tagFamilyText, "文字"))
-                {
-                    tagFamilyText.AddParameter("文字", BuiltInParameterGroup.PG_DATA, ParameterType.Text, false);
-                }
-                if (!IxreZoDBSearch.HasFamilyTypeParameter(tagFamilyText, "文字大小"))
-                {
-                    tagFamilyText.AddParameter("文字大小", BuiltInParameterGroup.PG_IFC_ANALYTICAL, ParameterType.Length, false);
-                }
-                #endregion
-
                 using (Transaction tag_text = new Transaction(famDocText, "修改标记文字"))
                 {
                     tag_text.Start();
+                    //判断文字类型的参数
+                    #region 添加文字族文字
+                    if (!IxreZoDBSearch.HasFamilyTypeParameter(tagFamilyText, "文字"))
+                    {
+                        tagFamilyText.AddParameter("文字", BuiltInParameterGroup.PG_DATA, ParameterType.Text, false);
+                    }
+                    if (!IxreZoDBSearch.HasFamilyTypeParameter(tagFamilyText, "文字大小"))
+                    {
+                        tagFamilyText.AddParameter("文字大小", BuiltInParameterGroup.PG_IFC_ANALYTICAL, ParameterType.Length, false);
+                    }
+                    #endregion
                     foreach (FamilyParameter t in tagFamilyText.Parameters)
                     {
                         switch (t.Definition.Name)
