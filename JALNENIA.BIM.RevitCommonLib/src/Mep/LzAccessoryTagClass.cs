@@ -324,10 +324,10 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                 #endregion
                 //加载族参数
                 #region 去除所有族参数,自己添加所需族参数
-                using (Transaction tag_reCreateParameter = new Transaction(m_doc, "返工族参数"))
+                using (Transaction tag_reCreateParameter = new Transaction(famDocText, "返工族参数"))
                 {
                     tag_reCreateParameter.Start();
-                    FamilyManager tagFamilyReCreateParameter = m_doc.FamilyManager;
+                    FamilyManager tagFamilyReCreateParameter = famDocText.FamilyManager;
                     if (!IxreZoDBSearch.HasFamilyTypeParameter(tagFamilyReCreateParameter, "文字"))
                     {
                         tagFamilyReCreateParameter.AddParameter("文字", BuiltInParameterGroup.PG_DATA, ParameterType.Text, false);
@@ -362,10 +362,10 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                 }
                 #endregion
                 #region 重新赋值族参数
-                using (Transaction tag_reSetParameter = new Transaction(m_doc, "重设族参数"))
+                using (Transaction tag_reSetParameter = new Transaction(famDocText, "重设族参数"))
                 {
                     tag_reSetParameter.Start();
-                    FamilyManager tagFamilyReSetParameter = m_doc.FamilyManager;
+                    FamilyManager tagFamilyReSetParameter = famDocText.FamilyManager;
                     foreach (FamilyParameter t in tagFamilyReSetParameter.Parameters)
                     {
                         switch (t.Definition.Name)
