@@ -377,81 +377,86 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
 
         /// <summary>
         /// For added ducts, then pipes, whose "直径检查" equals 1, this builds floor openings through
-        /// FloorOpeningManager and logs each one and the result.
+        /// FloorOpeningManager and logs each one and the result. Revit allows no transaction inside
+        /// DocumentChanged, so this runs at the next idle turn.
         /// </summary>
         private void Application_DocumentChanged(object sender, DocumentChangedEventArgs e)
         {
             Document doc = _uiDoc.Document;
-            Transaction trans = new Transaction(doc, "Change opening diameter.");
-            trans.Start();
-
             var addId = e.GetAddedElementIds();
-
-            #region Duct event respond
-
-            var fCtl = new FilteredElementCollector(doc, addId).OfClass(typeof(Duct));
-            List<Duct> ducts = fCtl.Cast<Duct>().ToList();
-            if (ducts.Count > 0)
+            EventHandler<IdlingEventArgs> idling = null;
+            _uiDoc.Application.Idling += idling = (idleSender, idle) =>
             {
-                List<Duct> chDucts = ducts.Where(duct => duct.LookupParameter("直径检查").AsInteger() == 1).ToList();
-                if (chDucts.Count > 0)
+                _uiDoc.Application.Idling -= idling;
+                Transaction trans = new Transaction(doc, "Change opening diameter.");
+                trans.Start();
+
+                #region Duct event respond
+
+                var fCtl = new FilteredElementCollector(doc, addId).OfClass(typeof(Duct));
+                List<Duct> ducts = fCtl.Cast<Duct>().ToList();
+                if (ducts.Count > 0)
                 {
-                    KeywordCollection kwrdCol = FloorOpeningManager.GetElementAvaKeywords(new List<BuiltInCategory> { BuiltInCategory.OST_FloorOpening });
-                    BimProject.ActiveThis();
-                    BimLog._iLog.LogInfo("Cut ducts while lay drawing[楼面预留洞-风管剪切]");
-                    OpeningCollection coll = FloorOpeningManager.CreateElementCollection(BuiltInCategory.OST_FloorOpening, chDucts);
-
-                    foreach (object op in coll)
+                    List<Duct> chDucts = ducts.Where(duct => duct.LookupParameter("直径检查").AsInteger() == 1).ToList();
+                    if (chDucts.Count > 0)
                     {
-                        Opening o = (Opening)op;
-                        // Both placeholders receive the same boundary count: once for the English
-                        // text, once for the Chinese.
-                        string s = string.Format(
-                            "A opening added. Boundary count:{0}【新增一个预留洞，边界数量：{1}】",
-                            o.BoundaryCurves.Size, o.BoundaryCurves.Size);
-                        BimLog._iLog.LogInfo(s);
+                        KeywordCollection kwrdCol = FloorOpeningManager.GetElementAvaKeywords(new List<BuiltInCategory> { BuiltInCategory.OST_FloorOpening });
+                        BimProject.ActiveThis();
+                        BimLog._iLog.LogInfo("Cut ducts while lay drawing[楼面预留洞-风管剪切]");
+                        OpeningCollection coll = FloorOpeningManager.CreateElementCollection(BuiltInCategory.OST_FloorOpening, chDucts);
+
+                        foreach (object op in coll)
+                        {
+                            Opening o = (Opening)op;
+                            // Both placeholders receive the same boundary count: once for the English
+                            // text, once for the Chinese.
+                            string s = string.Format(
+                                "A opening added. Boundary count:{0}【新增一个预留洞，边界数量：{1}】",
+                                o.BoundaryCurves.Size, o.BoundaryCurves.Size);
+                            BimLog._iLog.LogInfo(s);
+                        }
+
+                        // The update result is only logged; the transaction below is committed either
+                        // way.
+                        var result = FloorOpeningManager.UpdateOpenings(doc, coll);
+                        string tranSucOrNot = result ? "成功" : "失败";
+                        BimLog._iLog.LogInfo("生成后的预留洞任务" + tranSucOrNot);
                     }
-
-                    // The update result is only logged; the transaction below is committed either
-                    // way.
-                    var result = FloorOpeningManager.UpdateOpenings(doc, coll);
-                    string tranSucOrNot = result ? "成功" : "失败";
-                    BimLog._iLog.LogInfo("生成后的预留洞任务" + tranSucOrNot);
                 }
-            }
-            #endregion
+                #endregion
 
-            #region Pipe event respond
+                #region Pipe event respond
 
-            var fCtl2 = new FilteredElementCollector(doc, addId).OfClass(typeof(Pipe));
-            List<Pipe> pipes = fCtl2.Cast<Pipe>().ToList();
-            if (pipes.Count > 0)
-            {
-                List<Pipe> chPipes = pipes.Where(pipe => pipe.LookupParameter("直径检查").AsInteger() == 1).ToList();
-                if (chPipes.Count > 0)
+                var fCtl2 = new FilteredElementCollector(doc, addId).OfClass(typeof(Pipe));
+                List<Pipe> pipes = fCtl2.Cast<Pipe>().ToList();
+                if (pipes.Count > 0)
                 {
-                    KeywordCollection kwrdCol = FloorOpeningManager.GetElementAvaKeywords(new List<BuiltInCategory> { BuiltInCategory.OST_FloorOpening });
-                    BimProject.ActiveThis();
-                    BimLog._iLog.LogInfo("Cut ducts while lay drawing[楼面预留洞-风管剪切]");
-                    OpeningCollection coll = FloorOpeningManager.CreateElementCollection(BuiltInCategory.OST_FloorOpening, chPipes);
-
-                    foreach (object op in coll)
+                    List<Pipe> chPipes = pipes.Where(pipe => pipe.LookupParameter("直径检查").AsInteger() == 1).ToList();
+                    if (chPipes.Count > 0)
                     {
-                        Opening o = (Opening)op;
-                        string s = string.Format(
-                            "A opening added. Boundary count:{0}【新增一个预留洞，边界数量：{1}】",
-                            o.BoundaryCurves.Size, o.BoundaryCurves.Size);
-                        BimLog._iLog.LogInfo(s);
+                        KeywordCollection kwrdCol = FloorOpeningManager.GetElementAvaKeywords(new List<BuiltInCategory> { BuiltInCategory.OST_FloorOpening });
+                        BimProject.ActiveThis();
+                        BimLog._iLog.LogInfo("Cut ducts while lay drawing[楼面预留洞-风管剪切]");
+                        OpeningCollection coll = FloorOpeningManager.CreateElementCollection(BuiltInCategory.OST_FloorOpening, chPipes);
+
+                        foreach (object op in coll)
+                        {
+                            Opening o = (Opening)op;
+                            string s = string.Format(
+                                "A opening added. Boundary count:{0}【新增一个预留洞，边界数量：{1}】",
+                                o.BoundaryCurves.Size, o.BoundaryCurves.Size);
+                            BimLog._iLog.LogInfo(s);
+                        }
+
+                        var result = FloorOpeningManager.UpdateOpenings(doc, coll);
+                        string tranSucOrNot = result ? "成功" : "失败";
+                        BimLog._iLog.LogInfo("生成后的预留洞任务" + tranSucOrNot);
                     }
-
-                    var result = FloorOpeningManager.UpdateOpenings(doc, coll);
-                    string tranSucOrNot = result ? "成功" : "失败";
-                    BimLog._iLog.LogInfo("生成后的预留洞任务" + tranSucOrNot);
                 }
-            }
-            #endregion
+                #endregion
 
-            trans.Commit();
+                trans.Commit();
+            };
         }
 
         #endregion
