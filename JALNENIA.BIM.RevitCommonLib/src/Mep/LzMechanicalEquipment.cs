@@ -255,7 +255,10 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
             var wall = radiator?.Host as Wall;
             // Returns an empty list when the pick is not a wall-hosted family instance.
             if (radiator == null || wall == null) return result;
-            foreach (Face face in radiator.get_Geometry(new Options()))
+            // The instance's geometry holds solids, mostly inside a geometry instance; these are their faces.
+            foreach (Face face in radiator.get_Geometry(new Options())
+                .SelectMany(g => g is GeometryInstance ? ((GeometryInstance)g).GetInstanceGeometry() : Enumerable.Repeat(g, 1))
+                .OfType<Solid>().SelectMany(solid => solid.Faces.Cast<Face>()))
             {
                 if (face == null || face.Area <= 0) continue;
                 
