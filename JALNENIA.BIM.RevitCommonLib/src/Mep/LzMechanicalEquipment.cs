@@ -264,7 +264,8 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                 
 
                 XYZ point;
-                using (var trans = new Transaction(doc, "Rotate an instance"))
+                // A group, as CreateRadiatorByWindows below runs transactions of its own.
+                using (var trans = new TransactionGroup(doc, "Rotate an instance"))
                 {
                     trans.Start();
 
@@ -275,19 +276,24 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                         UpdaterRegistry.UnregisterUpdater(famIntsUpdater.GetUpdaterId());
 
                     LocationCurve lcurve = wall.Location as LocationCurve;
-                    // continue inside the using disposes the open transaction, rolling it back
+                    // continue inside the using disposes the started group, rolling it back
                     // before the next face.
                     if (lcurve == null) continue;
                     Line line = lcurve.Curve as Line;
                     if (line == null) continue;
-                    ElementTransformUtils.RotateElement(doc, radiator.Id, Line.CreateBound(lcurve.Curve.GetEndPoint(0), new XYZ(lcurve.Curve.GetEndPoint(0).X, lcurve.Curve.GetEndPoint(0).Y, lcurve.Curve.GetEndPoint(0).Z + 10)), 1.57079632);
-                    doc.Regenerate();
-                    point = new XYZ(1, 0, 0);
-                    var center = GetWallFace(wall, point).GetBoundingBox().Max;
-                    Line line2 = Line.CreateBound(line.GetEndPoint(0), new XYZ(line.GetEndPoint(0).X, line.GetEndPoint(0).Y, line.GetEndPoint(0).Z + 100));
-                    // line2.Direction is +Z, so the vertical part of the move is start Z − 300. A
-                    // wall starting at Z = 0 moves the radiator 300 ft down.
-                    ElementTransformUtils.MoveElement(doc, radiator.Id, point * (center.V - GetWallFace(wall, point).GetBoundingBox().Max.V) + line2.Direction * (line2.GetEndPoint(0).Z - 300));
+                    using (var rotate = new Transaction(doc, "Rotate an instance"))
+                    {
+                        rotate.Start();
+                        ElementTransformUtils.RotateElement(doc, radiator.Id, Line.CreateBound(lcurve.Curve.GetEndPoint(0), new XYZ(lcurve.Curve.GetEndPoint(0).X, lcurve.Curve.GetEndPoint(0).Y, lcurve.Curve.GetEndPoint(0).Z + 10)), 1.57079632);
+                        doc.Regenerate();
+                        point = new XYZ(1, 0, 0);
+                        var center = GetWallFace(wall, point).GetBoundingBox().Max;
+                        Line line2 = Line.CreateBound(line.GetEndPoint(0), new XYZ(line.GetEndPoint(0).X, line.GetEndPoint(0).Y, line.GetEndPoint(0).Z + 100));
+                        // line2.Direction is +Z, so the vertical part of the move is start Z − 300. A
+                        // wall starting at Z = 0 moves the radiator 300 ft down.
+                        ElementTransformUtils.MoveElement(doc, radiator.Id, point * (center.V - GetWallFace(wall, point).GetBoundingBox().Max.V) + line2.Direction * (line2.GetEndPoint(0).Z - 300));
+                        rotate.Commit();
+                    }
 
                     result.Add(radiator);
 
