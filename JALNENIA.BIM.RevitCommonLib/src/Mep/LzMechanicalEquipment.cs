@@ -295,8 +295,6 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                         rotate.Commit();
                     }
 
-                    result.Add(radiator);
-
                     var result2 = CreateRadiatorByWindows(doc.Filter<FamilyInstance>(f => f.Category.Id.IntegerValue == (int)BuiltInCategory.OST_Windows).ToList(), new XYZ(0, 0, 0), symbol, relativeLevel, distanceToWall);
                     if (result2 == null || result2.Count <= 0)
                     {
@@ -305,6 +303,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                     }
                     trans.Commit();
 
+                    result.Add(radiator);
                     result.AddRange(result2);
                     famIntsUpdater.Radiators.AddRange(result);
                     // true registers the updater as optional. The trigger is keyed to the
