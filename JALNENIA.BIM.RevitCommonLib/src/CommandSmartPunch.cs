@@ -50,16 +50,19 @@ namespace JALNENIA.BIM.RevitCommonLib
             // isConsolidateOpening.
             _frm.HitBehaviorMode = selectedHit;
             _frm.isConsolidateOpening = isConsolidateOpening;
+            // The form is modeless, so the locating work runs through an external event, in
+            // Revit's API context, after the form has closed.
+            _frm.RvtModLessEvent = new RevitModalLessEvent(uiDoc, LocateElements);
             _frm.FormClosed += (s, e) =>
                 {
                     selectedHit = _frm.HitBehaviorMode;
                     isConsolidateOpening = _frm.isConsolidateOpening;
-                    LocateElements(uiDoc.Application);
+                    _frm.RvtModLessEvent.CallCommand(0);
                 };
             // Subscribed on every run and removed only when a view of another type becomes active.
             commandData.Application.ViewActivated += Application_ViewActivated;
             // Show is modeless, so Succeeded is returned while the form is still open, and the
-            // locating work happens on FormClosed.
+            // locating work is raised on FormClosed.
             _frm.Show();
 
             return Result.Succeeded;

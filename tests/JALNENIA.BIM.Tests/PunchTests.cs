@@ -222,6 +222,9 @@ namespace JALNENIA.BIM.Tests
             form.isConsolidateOpening = true;
             form.Close();
             var doc = host.Document();
+            // The window only raises the work; it runs in the API context of the host's next idle turn.
+            Assert.Empty(new FilteredElementCollector(doc).OfClass(typeof(Opening)).ToElements());
+            host.Idle();
             // The wall opening is 50 mm bigger than the pipe on each side.
             var opening = new FilteredElementCollector(doc).OfClass(typeof(Opening)).Cast<Opening>().Single();
             Assert.Equal(11, opening.Host.Id.IntegerValue);
@@ -236,6 +239,7 @@ namespace JALNENIA.BIM.Tests
             Assert.True(form.isConsolidateOpening);
             Field<CheckBox>(form, "chkLocated").Checked = true;
             form.Close();
+            host.Idle();
             Assert.Empty(new FilteredElementCollector(host.Document()).OfClass(typeof(Opening)).ToElements());
         }
 
@@ -247,6 +251,7 @@ namespace JALNENIA.BIM.Tests
             var form = ShownPunchForm();
             form.HitBehaviorMode = 2;
             form.Close();
+            host.Idle();
             var doc = host.Document();
             // One circle round the wall crossing, 50 mm outside the pipe, in the section.
             var arc = (Arc)new FilteredElementCollector(doc).OfClass(typeof(CurveElement)).Cast<DetailCurve>().Single().GeometryCurve;
@@ -257,6 +262,7 @@ namespace JALNENIA.BIM.Tests
             host = Start(Model("", "4"));
             Assert.Equal(Result.Succeeded, host.Run("CommandSmartPunch"));
             ShownPunchForm().Close();
+            host.Idle();
             Assert.Empty(new FilteredElementCollector(host.Document()).OfClass(typeof(Opening)).ToElements());
 
             // Switching to a 3D view disables the open tab; a section keeps it.
