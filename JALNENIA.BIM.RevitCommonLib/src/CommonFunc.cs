@@ -389,11 +389,29 @@ namespace JALNENIA.BIM.RevitCommonLib
             // NTYPE.
             strSQL = strSQL.Replace("%ID%", "0").Replace("%TYPE%", ntype.ToString());
 
-            // Returns what ExecNorsql reports, and strFailerror carries its message.
-            if (CommonDAO.ExecNorsql(strConnect, strSQL, out strFailerror))
-                return true;
-            else
+            // The old row is deleted, then the path is stored in its place; strFailerror carries
+            // the message of the step that failed.
+            if (!CommonDAO.ExecNorsql(strConnect, strSQL, out strFailerror))
                 return false;
+
+            try
+            {
+                using (SqlConnection connection = new SqlConnection(strConnect))
+                using (SqlCommand command = new SqlCommand("INSERT into \"SettingPath\" (PROJECT_ID, NTYPE, PATH) values (@ID, @TYPE, @PATH)", connection))
+                {
+                    command.Parameters.AddWithValue("@ID", "0");
+                    command.Parameters.AddWithValue("@TYPE", ntype.ToString());
+                    command.Parameters.AddWithValue("@PATH", strPath);
+                    connection.Open();
+                    command.ExecuteNonQuery();
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                strFailerror = ex.Message;
+                return false;
+            }
         }
 
 
