@@ -57,12 +57,12 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// </summary>
         public void Switch()
         {
-            this.m_pushButton.ItemText = this.CurrentText;
             this.m_contentNode1.SetAttributeValue("text", this.CurrentText);
             this.m_contentNode2.SetAttributeValue("text", m_contentNode2.GetAttr("text").Replace("1", "0"));
-            // The flip comes last, so ItemText and node 1 both get the text for the status before
-            // the flip.
+            // Node 1 gets the text for the status before the flip; ItemText, set after it, the
+            // text for the new status.
             this.m_status = !m_status;
+            this.m_pushButton.ItemText = this.CurrentText;
         }
     }
 }
