@@ -52,14 +52,19 @@ namespace JALNENIA.BIM.RevitCommonLib
             _frm.isConsolidateOpening = isConsolidateOpening;
             // The form is modeless, so the locating work runs through an external event, in
             // Revit's API context, after the form has closed.
-            _frm.RvtModLessEvent = new RevitModalLessEvent(uiDoc, LocateElements);
+            _frm.RvtModLessEvent = new RevitModalLessEvent(uiDoc, uiApp =>
+                {
+                    uiApp.ViewActivated -= Application_ViewActivated;
+                    LocateElements(uiApp);
+                });
             _frm.FormClosed += (s, e) =>
                 {
                     selectedHit = _frm.HitBehaviorMode;
                     isConsolidateOpening = _frm.isConsolidateOpening;
                     _frm.RvtModLessEvent.CallCommand(0);
                 };
-            // Subscribed on every run and removed only when a view of another type becomes active.
+            // Subscribed on every run and removed when a view of another type becomes active or
+            // when the work of the closed form runs.
             commandData.Application.ViewActivated += Application_ViewActivated;
             // Show is modeless, so Succeeded is returned while the form is still open, and the
             // locating work is raised on FormClosed.

@@ -274,6 +274,13 @@ namespace JALNENIA.BIM.Tests
             host.UIApplication.ActivateView((View)host.Document().GetElement(new ElementId(5)));
             Assert.False(form.tabControl1.TabPages[0].Enabled);
             form.Close();
+
+            // Once the window is closed, switching to such a view leaves it alone.
+            host = Start(Model("<element id=\"5\" class=\"View3D\" name=\"{3D}\"/>"), 20);
+            host.Run("CommandSmartPunch");
+            ShownPunchForm().Close();
+            host.Idle();
+            host.UIApplication.ActivateView((View)host.Document().GetElement(new ElementId(5)));
         }
     }
 }
