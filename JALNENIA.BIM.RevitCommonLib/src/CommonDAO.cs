@@ -31,9 +31,9 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
 
         /// <summary>
-        /// 执行非查询语句；失败时返回false，strFailerror为错误信息。
+        /// 执行非查询语句（可带参数）；失败时返回false，strFailerror为错误信息。
         /// </summary>
-        public static bool ExecNorsql(string strConnect, string strSQL, out string strFailerror)
+        public static bool ExecNorsql(string strConnect, string strSQL, out string strFailerror, params SqlParameter[] parameters)
         {
             strFailerror = "";
             try
@@ -41,6 +41,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 using (SqlConnection connection = new SqlConnection(strConnect))
                 using (SqlCommand command = new SqlCommand(strSQL, connection))
                 {
+                    command.Parameters.AddRange(parameters);
                     connection.Open();
                     command.ExecuteNonQuery();
                     return true;

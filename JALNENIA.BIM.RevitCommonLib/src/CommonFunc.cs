@@ -394,24 +394,9 @@ namespace JALNENIA.BIM.RevitCommonLib
             if (!CommonDAO.ExecNorsql(strConnect, strSQL, out strFailerror))
                 return false;
 
-            try
-            {
-                using (SqlConnection connection = new SqlConnection(strConnect))
-                using (SqlCommand command = new SqlCommand("INSERT into \"SettingPath\" (PROJECT_ID, NTYPE, PATH) values (@ID, @TYPE, @PATH)", connection))
-                {
-                    command.Parameters.AddWithValue("@ID", "0");
-                    command.Parameters.AddWithValue("@TYPE", ntype.ToString());
-                    command.Parameters.AddWithValue("@PATH", strPath);
-                    connection.Open();
-                    command.ExecuteNonQuery();
-                    return true;
-                }
-            }
-            catch (Exception ex)
-            {
-                strFailerror = ex.Message;
-                return false;
-            }
+            return CommonDAO.ExecNorsql(strConnect,
+                "INSERT into \"SettingPath\" (PROJECT_ID, NTYPE, PATH) values (@ID, @TYPE, @PATH)", out strFailerror,
+                new SqlParameter("@ID", "0"), new SqlParameter("@TYPE", ntype.ToString()), new SqlParameter("@PATH", strPath));
         }
 
 
