@@ -149,7 +149,9 @@ namespace JALNENIA.BIM.RevitCommonLib
             col.FieldType = FieldType.Formula;
             col.Caption = col.CalcExpression;
             col.ColumnName = Nd.ECNameToEN(col.Caption);
-            col.TongjiType = TJType.TJ_Nothing;
+            // The type is stored as Load reads it back: an expression as TJ_Nothing, any other
+            // choice by its name's index in GetTongjiNames, so 计数 is kept as 4.
+            col.TongjiType = this.comboBoxTongjiType.SelectedIndex == 1 ? TJType.TJ_Nothing : (TJType)Array.IndexOf(LZDataDefine.GetTongjiNames(), this.comboBoxTongjiType.Text);
             // On a ColumnName clash, the first six of the 32 hex digits of a new GUID are
             // appended, e.g. "ab12cd".
             if (SelColumnList.Find(c=>c.ColumnName == col.ColumnName) != null)

@@ -124,6 +124,8 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(EnumColumnSoureType.Instance, cols[0].ColumnSourceType);
             Assert.Equal(new object[] { EnumColumnSoureType.Data, "数值型", "Width" }, new object[] { cols[1].ColumnSourceType, cols[1].DataType, cols[1].ColumnUid });
             Assert.Equal(new object[] { FieldType.Formula, "Width", "Width" }, new object[] { cols[2].FieldType, cols[2].CalcExpression, cols[2].CalcParametersList.Single() });
+            // The count type is kept, as the dialog reads it back.
+            Assert.Equal("计数", LZDataDefine.GetTongjiNames()[(int)cols[2].TongjiType]);
             Assert.StartsWith("Width", cols[2].ColumnName);
             Assert.NotEqual("Width", cols[2].ColumnName);
             Assert.Same(cols[0], table.GroupColumns.Single());
