@@ -569,7 +569,9 @@ namespace JALNENIA.BIM.RevitCommonLib
                 // nearest palette entry instead of being kept exactly.
                 return ((NPOI.HSSF.UserModel.HSSFWorkbook)wb).GetCustomPalette().FindSimilarColor(color.R, color.G, color.B).Indexed;
             }
-            return new NPOI.XSSF.UserModel.XSSFColor(color).Indexed;
+            // An RGB-built XSSFColor has no index, so the nearest entry of the default palette,
+            // which xlsx indexed colours and ExcelColor2RGBColor use, is taken.
+            return new NPOI.HSSF.UserModel.HSSFWorkbook().GetCustomPalette().FindSimilarColor(color.R, color.G, color.B).Indexed;
         }
         /// <summary>
         /// Convert Excel color to RGBColor

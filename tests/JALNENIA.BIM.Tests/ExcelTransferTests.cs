@@ -43,9 +43,9 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Theory]
-        [InlineData(".xlsx", false)]
-        [InlineData(".xls", true)]
-        public void WorkbookWrittenAndReadBackKeepsValuesMergesSizesAndStyles(string extension, bool coloursKept)
+        [InlineData(".xlsx")]
+        [InlineData(".xls")]
+        public void WorkbookWrittenAndReadBackKeepsValuesMergesSizesAndStyles(string extension)
         {
             string path = TempFile(extension);
             var excel = new ReoGridExcel();
@@ -75,8 +75,7 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(ReoGridVerAlign.Middle, title.Style.VAlign);
             Assert.Equal(ReoGridVerAlign.Top, sheet.Cells[2, 2].Style.VAlign);
             Assert.False(sheet.Cells[2, 2].Style.Bold);
-            // The xls palette holds the colours; xlsx colours are written as palette indexes that NPOI gives as 0 (none).
-            if (coloursKept) Assert.Equal(Color.Red.ToArgb(), title.Style.BackColor.ToArgb());
+            Assert.Equal(Color.Red.ToArgb(), title.Style.BackColor.ToArgb());
         }
 
         [Fact]
