@@ -1009,15 +1009,15 @@ namespace JALNENIA.BIM.RevitCommonLib
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            // All four boxes must hold whole numbers, including boxes disabled or hidden for the
-            // current shape. Empty text or decimals such as "12.5" throw FormatException here.
-            var diameter = Convert.ToInt32(txtDiameter.Text);
+            // A box left empty, such as one disabled or hidden for the current shape, counts as
+            // 0, and a decimal size such as "114.3" is rounded to whole millimetres.
+            var diameter = txtDiameter.Text == "" ? 0 : Convert.ToInt32(double.Parse(txtDiameter.Text));
 
-            var width = Convert.ToInt32(txtWidth.Text);
+            var width = txtWidth.Text == "" ? 0 : Convert.ToInt32(double.Parse(txtWidth.Text));
 
-            var height = Convert.ToInt32(txtHeight.Text);
+            var height = txtHeight.Text == "" ? 0 : Convert.ToInt32(double.Parse(txtHeight.Text));
 
-            var offset = Convert.ToInt32(txtOffset.Text);
+            var offset = txtOffset.Text == "" ? 0 : Convert.ToInt32(double.Parse(txtOffset.Text));
 
             m_dimension = new[] { diameter, width, height, offset };
 

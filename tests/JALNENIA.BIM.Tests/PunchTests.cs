@@ -122,8 +122,12 @@ namespace JALNENIA.BIM.Tests
             var host = Start(Model(family), 20);
             AddIns.Answer<InputForm>(f =>
             {
+                // Only the rectangle's sizes are typed, one with a decimal; the diameter and the hidden offset stay empty.
                 Field<RadioButton>(f, "radBtnRectangle").Checked = true;
-                Answer(f, "300", 0, false);
+                Field<CheckBox>(f, "chkbushing").Checked = false;
+                Field<TextBox>(f, "txtWidth").Text = "300";
+                Field<TextBox>(f, "txtHeight").Text = "299.6";
+                Field<Button>(f, "btnOK").PerformClick();
             });
             Assert.Equal(Result.Succeeded, host.Run("CommandSeriatimPunch"));
             var doc = host.Document();
