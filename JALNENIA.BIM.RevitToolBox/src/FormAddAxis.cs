@@ -149,7 +149,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 else
                 {
                     // DistanceTo is in feet and the label shows millimetres; a 0.5 ft gap reads
-                    // 500 mm.
+                    // 152.40 mm.
                     double num = Convert.ToDouble(centerLine.DistanceTo(centerArc));
                     // Centres closer than 0.001 ft count as the same point and get the arc wording
                     // instead of a distance.
@@ -159,7 +159,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     }
                     else
                     {
-                        this.rdbOffAngel.Text = "距参照边线" + Convert.ToString(1000m * Convert.ToDecimal(centerLine.DistanceTo(centerArc))) + "mm";
+                        this.rdbOffAngel.Text = "距参照边线" + Convert.ToString(304.8m * Convert.ToDecimal(centerLine.DistanceTo(centerArc))) + "mm";
                     }
                 }
             }

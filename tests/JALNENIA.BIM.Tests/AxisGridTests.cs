@@ -234,6 +234,10 @@ namespace JALNENIA.BIM.Tests
                 type("1500");
                 Assert.Equal("3000", box.Text);
                 Assert.False(form.IsAppend);
+
+                // The reference line's distance from the arc's centre is shown in millimetres.
+                form.SetRdbInfo(XYZ.Zero, new XYZ(0.5, 0, 0));
+                Assert.Equal("距参照边线152.40mm", Field<RadioButton>(form, "rdbOffAngel").Text);
             }
         }
 
