@@ -499,7 +499,7 @@ namespace JALNENIA.BIM.RevitToolBox
             double px = plane.Origin.X;
             double py = plane.Origin.Y;
             double pz = plane.Origin.Z;
-            double pzminusRsquare = pz * pz + arc.Radius * arc.Radius;
+            double rSquare = arc.Radius * arc.Radius;
 
             double nx = plane.Normal.X;
             double ny = plane.Normal.Y;
@@ -509,20 +509,20 @@ namespace JALNENIA.BIM.RevitToolBox
             double cy = arc.Center.Y;
             double cz = arc.Center.Z;
 
-            // The points are parameterised along the vector between the plane normal and origin,
-            // and the coefficients of the quadratic in t for a sphere of the arc's radius around
-            // its centre are formed.
-            double A = nx * (nx - px) + ny * (ny - py) + nz * (nz - pz);
-            double B = nx * (px - cx) + ny * (py - cy) + nz * (pz - cz);
-            double C = cx * cx - px * px + cy * cy - py * py + cz * cz - pzminusRsquare;
+            // The points are parameterised along the plane normal from its origin, o + t·n, and
+            // the coefficients of the quadratic in t for a sphere of the arc's radius around its
+            // centre are formed: |o + t·n - c|² = r².
+            double A = nx * nx + ny * ny + nz * nz;
+            double B = 2 * (nx * (px - cx) + ny * (py - cy) + nz * (pz - cz));
+            double C = (px - cx) * (px - cx) + (py - cy) * (py - cy) + (pz - cz) * (pz - cz) - rSquare;
 
             double t1 = 0;
             double t2 = 0;
 
             QuadraticEquations.GetQuadraticEquationRoots(A, B, C, out t1, out t2);
 
-            XYZ other = new XYZ((t2 * (nx - px) + px), (t2 * (ny - py) + py), (t2 * (nz - pz) + pz));
-            XYZ result = new XYZ((t1 * (nx - px) + px), (t1 * (ny - py) + py), (t1 * (nz - pz) + pz));
+            XYZ other = new XYZ((t2 * nx + px), (t2 * ny + py), (t2 * nz + pz));
+            XYZ result = new XYZ((t1 * nx + px), (t1 * ny + py), (t1 * nz + pz));
 
             return result;
         }
@@ -614,18 +614,18 @@ namespace JALNENIA.BIM.RevitToolBox
                 XYZ startPoint = curves[i].GetEndPoint(0);
                 XYZ endPoint = curves[i].GetEndPoint(1);
 
-                // Arcs that start at the match point are reversed with ReversePinCurve, lines with
-                // ReverseCurve, so every appended curve ends on the chain.
+                // Arcs that end at the match point are reversed with ReversePinCurve, lines with
+                // ReverseCurve, so every appended curve starts where the chain ends.
                 if (curves[i] is Arc)
                 {
-                    if (startPoint.IsAlmostEqualTo(endP))
+                    if (endPoint.IsAlmostEqualTo(endP))
                     {
                         sortCurves.Add(curves[i].ReversePinCurve(doc));
                         curves.RemoveAt(i);
                         return true;
                     }
 
-                    if (endPoint.IsAlmostEqualTo(endP))
+                    if (startPoint.IsAlmostEqualTo(endP))
                     {
                         sortCurves.Add(curves[i]);
                         curves.RemoveAt(i);
@@ -634,13 +634,13 @@ namespace JALNENIA.BIM.RevitToolBox
                     continue;
                 }
 
-                if (startPoint.IsAlmostEqualTo(endP))
+                if (endPoint.IsAlmostEqualTo(endP))
                 {
                     sortCurves.Add(curves[i].ReverseCurve(doc));
                     curves.RemoveAt(i);
                     return true;
                 }
-                if (endPoint.IsAlmostEqualTo(endP))
+                if (startPoint.IsAlmostEqualTo(endP))
                 {
                     sortCurves.Add(curves[i]);
                     curves.RemoveAt(i);
