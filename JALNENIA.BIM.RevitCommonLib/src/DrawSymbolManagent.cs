@@ -477,7 +477,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             // fixAngle is in degrees. lengthAdded = 8·tan(fixAngle); for example 45° gives 8.
             double lengthAdded = 8 * Math.Tan(fixAngle / 180 * Math.PI);
             //在relativeView上的高度
-            double heightOnRelaView = point1.AngleTo(point2) * lengthAdded;
+            double heightOnRelaView = distance * lengthAdded;
 
             if (!(Enum.IsDefined(typeof(DirectionRelationToCenterLine), 1)))
             {
