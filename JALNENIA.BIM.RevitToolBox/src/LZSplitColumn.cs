@@ -330,7 +330,7 @@ namespace JALNENIA.BIM.RevitToolBox
             // to an element.
             if (column.get_Parameter(BuiltInParameter.FAMILY_BASE_LEVEL_OFFSET_PARAM) != null)
             {
-                botOffset = Command.ConvertHelper.ConvertFromInternalUnitsToMm(column.get_Parameter(BuiltInParameter.FAMILY_BASE_LEVEL_OFFSET_PARAM).AsDouble(), 3);
+                botOffset = column.get_Parameter(BuiltInParameter.FAMILY_BASE_LEVEL_OFFSET_PARAM).AsDouble();
             }
             return m_doc.GetElement(column.get_Parameter(BuiltInParameter.FAMILY_BASE_LEVEL_PARAM).AsElementId()).GetParameterAsDouble((BuiltInParameter.LEVEL_ELEV)) + botOffset;
         }
@@ -347,7 +347,7 @@ namespace JALNENIA.BIM.RevitToolBox
 
             if (column.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_OFFSET_PARAM) != null)
             {
-                topOffset = Command.ConvertHelper.ConvertFromInternalUnitsToMm(column.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_OFFSET_PARAM).AsDouble(), 3);
+                topOffset = column.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_OFFSET_PARAM).AsDouble();
             }
             return m_doc.GetElement(column.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_PARAM).AsElementId()).GetParameterAsDouble((BuiltInParameter.LEVEL_ELEV)) + topOffset;
         }

@@ -209,12 +209,15 @@ namespace JALNENIA.BIM.Tests
                 "<element id=\"12\" class=\"Level\" name=\"Level 3\"><param name=\"Elevation\" bip=\"LEVEL_ELEV\" type=\"Double\" value=\"20\"/></element>" +
                 "<element id=\"13\" class=\"Level\" name=\"Level 4\"><param name=\"Elevation\" bip=\"LEVEL_ELEV\" type=\"Double\" value=\"30\"/></element>"));
             Document doc = host.Document();
-            FamilyInstance column;
+            FamilyInstance column, raised;
             using (var t = new Transaction(doc, "column"))
             {
                 t.Start();
                 column = doc.Create.NewFamilyInstance(new XYZ(5, 5, 0), (FamilySymbol)doc.GetElement(new ElementId(31)), (Level)doc.GetElement(new ElementId(10)), StructuralType.Column);
                 column.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_PARAM).Set(new ElementId(13));
+                // A second column placed 500 mm above Level 1, which is its base offset (in feet), also up to Level 4.
+                raised = doc.Create.NewFamilyInstance(new XYZ(15, 5, 500 / 304.8), (FamilySymbol)doc.GetElement(new ElementId(31)), (Level)doc.GetElement(new ElementId(10)), StructuralType.Column);
+                raised.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_PARAM).Set(new ElementId(13));
                 t.Commit();
             }
             var levels = new FilteredElementCollector(doc).OfClass(typeof(Level)).Cast<Level>().ToList();
@@ -234,17 +237,17 @@ namespace JALNENIA.BIM.Tests
                     Assert.False(cancelled.SplitColumnByFloor(new List<FamilyInstance> { column }));
                     Assert.Equal("LZSplitColumn-cancel", cancelled.ErrorMessage);
                 }
-                // Level 2 and 3 checked (Level 4 not): three pieces, from the column's base (Level 1) up to its top (Level 4).
+                // Level 2 and 3 checked (Level 4 not): three pieces of each column, from its base (Level 1) up to its top (Level 4).
                 foreach (ListViewItem item in Field<ListView>(form, "lsvLevel").Items) item.Checked = item.Text == "Level 2" || item.Text == "Level 3";
                 var split = new LZSplitColumn(host.UIApplication.ActiveUIDocument, form);
-                Assert.True(split.SplitColumnByFloor(new List<FamilyInstance> { column }), split.ErrorMessage);
+                Assert.True(split.SplitColumnByFloor(new List<FamilyInstance> { column, raised }), split.ErrorMessage);
             }
 
             var pieces = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
                 .Where(f => f.StructuralType == StructuralType.Column)
                 .Select(c => c.get_Parameter(BuiltInParameter.FAMILY_BASE_LEVEL_PARAM).AsElementId().IntegerValue + "-" +
                              c.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_PARAM).AsElementId().IntegerValue).OrderBy(s => s);
-            Assert.Equal(new[] { "10-11", "11-12", "12-13" }, pieces);
+            Assert.Equal(new[] { "10-11", "10-11", "11-12", "11-12", "12-13", "12-13" }, pieces);
 
             // No column given: nothing to split.
             Assert.False(new LZSplitColumn(host.UIApplication.ActiveUIDocument, null).SplitColumnByFloor(new List<FamilyInstance>()));
