@@ -213,8 +213,9 @@ namespace JALNENIA.BIM.RevitToolBox
         /// </summary>
         private void CalculateTaBuNum()
         {
-            // Reset first so a parse failure or an unmatched layout leaves the count at 0.
+            // Reset first so a parse failure or an unmatched layout leaves the count, and the label, at 0.
             dTaBuNum = 0;
+            labTaBuNum.Text = "0";
 
             double dBottomLevelValue;
 

@@ -186,6 +186,9 @@ namespace JALNENIA.BIM.Tests
                 ((RadioButton)form.Controls.Find("radArcTJ", true)[0]).Checked = true;
                 Assert.Equal(Math.Round(Math.Sqrt(7 * 3.5 * 3.5) / 0.28), form.TaBuNum);
                 Assert.Equal(3500, form.TaBuHeight, 6);
+                // The right-angle double layout has no step count: the label shows 0, not the arc's count.
+                ((RadioButton)form.Controls.Find("radRectYJTJ", true)[0]).Checked = true;
+                Assert.Equal("0", form.Controls.Find("labTaBuNum", true)[0].Text);
                 // Trying the arbitrary layout and coming back gives the step width back.
                 ((RadioButton)form.Controls.Find("radArbitraryDrawTJ", true)[0]).Checked = true;
                 ((RadioButton)form.Controls.Find("radArcTJ", true)[0]).Checked = true;
