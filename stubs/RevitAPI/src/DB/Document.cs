@@ -164,13 +164,19 @@ namespace Autodesk.Revit.DB
             return e;
         }
 
-        /// <summary>After a commit that added or deleted elements: runs the updaters and raises DocumentChanged with them.</summary>
+        /// <summary>Before a commit closes, inside its transaction: runs the updaters with the elements it added.</summary>
+        internal void RunUpdaters(object snapshot)
+        {
+            var before = new HashSet<ElementId>(((List<KeyValuePair<Element, object[]>>)((object[])snapshot)[0]).Select(kv => kv.Key.Id));
+            UpdaterRegistry.Run(this, elements.Values.Select(e => e.Id).Where(id => !before.Contains(id)).ToList());
+        }
+
+        /// <summary>After a commit that added or deleted elements (its updaters' changes included): raises DocumentChanged with them.</summary>
         internal void Changed(object snapshot)
         {
             var before = new HashSet<ElementId>(((List<KeyValuePair<Element, object[]>>)((object[])snapshot)[0]).Select(kv => kv.Key.Id));
             var added = elements.Values.Select(e => e.Id).Where(id => !before.Remove(id)).ToList();
             if (added.Count == 0 && before.Count == 0) return;
-            UpdaterRegistry.Run(this, added);
             Application?.OnDocumentChanged(new Events.DocumentChangedEventArgs(added, before.ToList()));
         }
 

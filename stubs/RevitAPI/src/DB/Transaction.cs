@@ -30,6 +30,7 @@ namespace Autodesk.Revit.DB
         {
             CheckStarted();
             document.RegenerateCurtainGrids();
+            document.RunUpdaters(snapshot);
             document.openTransaction = null;
             status = TransactionStatus.Committed;
             document.Changed(snapshot);

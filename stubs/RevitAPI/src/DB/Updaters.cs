@@ -57,8 +57,8 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>Stand-in: the session's updaters. A trigger watches the given elements, or those passing a filter, for
-    /// additions. Revit runs the updaters inside the committing transaction; here they run just after it
-    /// closes (an updater may then start its own transactions), and not again for what they change themselves.</summary>
+    /// additions. As in Revit, the updaters run inside the committing transaction before it closes, so their changes join
+    /// it and an updater cannot start a transaction of its own; they do not run again for what they change themselves.</summary>
     public static class UpdaterRegistry
     {
         class Trigger { public Document Document; public HashSet<ElementId> Ids; public ElementFilter Filter; }
@@ -94,7 +94,7 @@ namespace Autodesk.Revit.DB
             triggers[id].Add(trigger);
         }
 
-        /// <summary>Called by a committed transaction with the elements it added.</summary>
+        /// <summary>Called by a committing transaction, still open, with the elements it added.</summary>
         internal static void Run(Document document, ICollection<ElementId> added)
         {
             if (running) return;
