@@ -487,24 +487,14 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                     if (hostWall == null || hostWall.Location == null || !(hostWall.Location is LocationCurve)) return;
                     LocationPoint lp = fi.Location as LocationPoint;
 
-                    using (var trans = new Transaction(doc, "Delete window"))
-                    {
-                        trans.Start();
-                        doc.Delete(fi.Id);
-                        trans.Commit();
-                    }
+                    doc.Delete(fi.Id);
 
                     // _radiators must not be empty here.
                     FamilySymbol familySymbol = _radiators[0].Symbol;
                     FamilyInstance fi1 = null;
 
-                    using (var trans = new Transaction(doc, "Place Radiator of JALNENIA"))
-                    {
-                        trans.Start();
-                        fi1 = doc.Create.NewFamilyInstance(lp.Point, familySymbol, hostWall, StructuralType.NonStructural);
-                        SetRadiatorParameters(fi1, _level, _distance);
-                        trans.Commit();
-                    }
+                    fi1 = doc.Create.NewFamilyInstance(lp.Point, familySymbol, hostWall, StructuralType.NonStructural);
+                    SetRadiatorParameters(fi1, _level, _distance);
                     // The set keeps the same instance from being listed twice.
                     if (resultSet.Add(fi1))
                         _radiators.Add(fi1);
