@@ -383,13 +383,13 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                                     || (m_category == BuiltInCategory.OST_StructuralFraming))//如果是梁、管还是风管)
                                 {
                                     //判断标记类型是否和水平线一样，也就是角度端点为0或者180度的时候tritag应该为true
-                                    #region 将装饰线端点角度单位换算为角度
+                                    #region 装饰线端点角度（angle 已是角度）
                                     /*
                                      * 端点的角度处理规则，分别标记为次三次四个角度区间
                                      * (,30],(30,90],(90,150],(150,180]
                                      * (-30,0],(0,-90],(-90,-150],(-150,-180]
                                      */
-                                    double tempEndAngle = MathTool.r2d(angle);
+                                    double tempEndAngle = angle;
                                     #endregion
                                     #region 通过角度是否是水平方向来确定标记采用哪种标记族（水平或自定义）
                                     // Horizontal bands within 30 degrees of 0 or 180 take the
