@@ -409,9 +409,8 @@ namespace JALNENIA.BIM.RevitToolBox
         /// <param name="e"></param>
         private void lstCenGao_MouseClick(object sender, MouseEventArgs e)
         {
-            // Replaces text starting at the recorded caret position with the selected storey
-            // value. The length passed is the selected index, written as text.
-            txt_Story.Select(this.m_CursorStartLocation, (this.lstCenGao.SelectedIndex) + "".Length);
+            // Inserts the selected storey value at the recorded caret position, replacing nothing.
+            txt_Story.Select(this.m_CursorStartLocation, 0);
             this.txt_Story.SelectedText = this.lstCenGao.SelectedValue.ToString();
             txt_Story.Focus();
         }

@@ -92,6 +92,19 @@ namespace JALNENIA.BIM.Tests
                 {
                     // The project's level is the first row; three storey heights make three more levels.
                     Assert.Equal(new[] { "Level 1 3 0" }, Rows(f));
+                    // A height clicked in the list goes in where the click into the text left the caret, replacing nothing.
+                    // (The first cell's edit is left first: Mono's editing control starts empty.)
+                    var story = Find<TextBox>(f, "txt_Story");
+                    var list = Find<ListBox>(f, "lstCenGao");
+                    f.LzDGVLevel.CancelEdit();
+                    story.Focus();
+                    story.Text = "3,,4";
+                    story.SelectionStart = 2;
+                    typeof(DrawLevel).GetMethod("txt_Story_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { story, null });
+                    list.Focus();
+                    list.SelectedIndex = 1;
+                    typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 20, 0) });
+                    Assert.Equal("3,2.9,4", story.Text);
                     Type(Find<TextBox>(f, "txt_Story"), "3,3.5,4", '\r');
                     Assert.Equal(new[] { "Level 1 3 0", "2F 3.5 3", "3F 4 6.5", "4F 3 10.5" }, Rows(f));
                     // Fewer heights take the top rows away; names follow the level text.
