@@ -99,8 +99,8 @@ namespace JALNENIA.BIM.RevitToolBox
 
         /// <summary>
         /// The right-click menu is shown only when the first row's header text contains "新的".
-        /// base.OnMouseUp is called only in that case, so MouseUp handlers are not raised on other
-        /// clicks.
+        /// base.OnMouseUp is skipped only for a right click outside that state, so the MouseUp
+        /// handler does not show the menu; every other button gets the grid's own mouse-up.
         /// </summary>
         protected override void OnMouseUp(MouseEventArgs e)
         {            
@@ -121,6 +121,7 @@ namespace JALNENIA.BIM.RevitToolBox
             else
             {
                 strip.Visible = false;
+                base.OnMouseUp(e);
             }
         }
 

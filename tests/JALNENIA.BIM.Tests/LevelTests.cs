@@ -172,6 +172,14 @@ namespace JALNENIA.BIM.Tests
                     Edit(grid, 1, 1, "4");
                     grid.CurrentCell = grid[2, 1];
                     Assert.Equal(new[] { "A 3 0", "B 4 3", "C 3 7" }, Rows(f));
+                    // A left click on a cell gets the grid's own mouse-up work when the button is let go (its CellMouseUp there).
+                    string up = null;
+                    grid.CellMouseUp += (s, e) => up = e.RowIndex + "," + e.ColumnIndex;
+                    var cell = grid.GetCellDisplayRectangle(0, 2, false);
+                    var at = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+                    foreach (var on in new[] { "OnMouseDown", "OnMouseUp" })
+                        typeof(Control).GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { at });
+                    Assert.Equal("2,0", up);
                     f.Close();
                 });
             }
