@@ -162,7 +162,6 @@ namespace JALNENIA.BIM.RevitToolBox
                         {
                             GraphicsStyle stylelight = element as GraphicsStyle;
                             // The line runs from the base point to the extension point's X.
-                            // The other cases read m_OldPoint2 without picking it in this run.
                             Autodesk.Revit.DB.Line cLine = Autodesk.Revit.DB.Line.CreateBound(this.m_OldPoint2, new XYZ(this.m_Point1.X, this.m_OldPoint2.Y, this.m_OldPoint2.Z));
 
                             //绘制坐标（X绘制）
@@ -174,8 +173,9 @@ namespace JALNENIA.BIM.RevitToolBox
                     break;
                 //绘制定制坐标系（切换通用）
                 case DrawCoordinateSymbolType.SwitchCommon:
-                    // SwitchCommon, oneTo150 and oneTo750 read m_Point2 without picking it in this
-                    // run, so it is null unless it was set earlier.
+                    //选择拾取基点2下方的一点
+                    m_Point2 = m_UiDoc.Selection.PickPoint("拾取基点2下方点");
+                    m_OldPoint2 = m_Point2;
                     XYZ point3 = new XYZ(m_Point2.X + 150 / 304.8, m_Point2.Y, m_Point2.Z);
                     TextNote note1 = this.CreateCoordSymbolTextNote(point3, m_DraCrdSymForm.TextNoteTypeChoice, TextAlignFlags.TEF_ALIGN_CENTER, "项目基点坐标(定位坐标)");
                     // Places the line end 37.5 mm left of the note's left edge; 304.8 is the
@@ -207,6 +207,8 @@ namespace JALNENIA.BIM.RevitToolBox
                     break;
                 //绘制定制坐标系（1:150比例绘制）
                 case DrawCoordinateSymbolType.oneTo150:
+                    m_Point2 = m_UiDoc.Selection.PickPoint("拾取基点2下方点");
+                    m_OldPoint2 = m_Point2;
                     XYZ point1 = new XYZ(m_Point2.X + 150/304.8, m_Point2.Y, m_Point2.Z);
                     TextNote note3 = this.CreateCoordSymbolTextNote(point1, m_DraCrdSymForm.TextNoteTypeChoice, TextAlignFlags.TEF_ALIGN_CENTER, "项目基点坐标(定位坐标)");
                     XYZ point2 = new XYZ(note3.Coord.X - note3.Width/2 - 375/304.8 , point1.Y, point1.Z);
@@ -263,6 +265,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     break;
                 //定制坐标系统(1：750)
                 case DrawCoordinateSymbolType.oneTo750:
+                    m_Point2 = m_UiDoc.Selection.PickPoint("拾取基点2下方点");
                     XYZ point5 = new XYZ(this.m_Point2.X + (150 / 304.8), this.m_Point2.Y, this.m_Point2.Z);
                     TextNote note2 = this.CreateCoordSymbolTextNote(point5, this.m_DraCrdSymForm.TextNoteTypeChoice, 
                         TextAlignFlags.TEF_ALIGN_CENTER, "项目基点坐标(定位坐标)");
