@@ -275,12 +275,10 @@ namespace JALNENIA.BIM.Tests
             Assert.True(arc.GetEndPoint(0).IsAlmostEqualTo(new XYZ(0.5, Math.Sqrt(0.75), 0)));
             Assert.True(arc.GetEndPoint(1).IsAlmostEqualTo(new XYZ(1, 0, 0)));
 
-            // The chain starts at the first curve's start; a curve starting where the chain ends is turned round.
+            // The chain starts at the first curve's start and goes on from where it ends; a curve ending there is turned round.
             var doc = Start(Model("")).Document();
-            var chain = CurveHelper.SortCurves(new List<Curve> { Line.CreateBound(new XYZ(5, 0, 0), new XYZ(10, 0, 0)), Line.CreateBound(new XYZ(0, 0, 0), new XYZ(5, 0, 0)) }, doc);
-            Assert.Equal(2, chain.Count);
-            Assert.True(chain[0].GetEndPoint(0).IsAlmostEqualTo(new XYZ(10, 0, 0)));
-            Assert.True(chain[1].GetEndPoint(1).IsAlmostEqualTo(new XYZ(5, 0, 0)));
+            var chain = CurveHelper.SortCurves(new List<Curve> { Line.CreateBound(new XYZ(0, 0, 0), new XYZ(5, 0, 0)), Line.CreateBound(new XYZ(10, 0, 0), new XYZ(15, 0, 0)), Line.CreateBound(new XYZ(10, 0, 0), new XYZ(5, 0, 0)) }, doc);
+            Assert.Equal(new[] { "0-5", "5-10", "10-15" }, chain.Select(c => c.GetEndPoint(0).X + "-" + c.GetEndPoint(1).X));
             Assert.Equal(5, CurveHelper.GetLength(0, 0, 3, 4));
             Curve offset = first.ReverseCurve(doc, 1);
             Assert.True(offset.GetEndPoint(0).IsAlmostEqualTo(new XYZ(4, -1, 0)));
