@@ -160,6 +160,10 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// not run two transfers at the same time.
         /// </summary>
         private Boolean _IsXlsFormat;
+        /// <summary>
+        /// The default palette, which xlsx indexed colours use; made once.
+        /// </summary>
+        private static readonly NPOI.HSSF.UserModel.HSSFPalette DefaultPalette = new NPOI.HSSF.UserModel.HSSFWorkbook().GetCustomPalette();
         #endregion
         public ReoGridExcel() { }
         #region 导出
@@ -571,7 +575,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             }
             // An RGB-built XSSFColor has no index, so the nearest entry of the default palette,
             // which xlsx indexed colours and ExcelColor2RGBColor use, is taken.
-            return new NPOI.HSSF.UserModel.HSSFWorkbook().GetCustomPalette().FindSimilarColor(color.R, color.G, color.B).Indexed;
+            return DefaultPalette.FindSimilarColor(color.R, color.G, color.B).Indexed;
         }
         /// <summary>
         /// Convert Excel color to RGBColor
