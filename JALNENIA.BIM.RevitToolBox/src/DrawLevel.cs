@@ -595,14 +595,13 @@ namespace JALNENIA.BIM.RevitToolBox
             if (e.KeyCode == Keys.Enter)
             {
                 // In column 2, the value shown is the previous row's value plus the entered value.
-                // For example, 3 plus 3.5 shows 6.5. On the first row the previous-row index is
-                // -1.
+                // For example, 3 plus 3.5 shows 6.5. The first row has no previous row and adds 0.
                 if (lzDGV_LevelData != null && lzDGV_LevelData.CurrentCellAddress.X == 2)
                 {
                     LzCell lzCell = lzDGV_LevelData.CurrentCell as LzCell;
                     if (lzCell != null)
                     {
-                        Single getValue = Convert.ToSingle(this.lzDGV_LevelData[lzCell.Row.Index - 1, lzCell.Column.Index].Value)
+                        Single getValue = (lzCell.Row.Index > 0 ? Convert.ToSingle(this.lzDGV_LevelData[lzCell.Row.Index - 1, lzCell.Column.Index].Value) : 0)
                         + Convert.ToSingle(lzCell.View.ValueText);
                         System.Drawing.Rectangle rect= new System.Drawing.Rectangle(300, 200, 100, 30);
                         TipWindow tipWindow = new TipWindow(rect);

@@ -180,6 +180,11 @@ namespace JALNENIA.BIM.Tests
                     foreach (var on in new[] { "OnMouseDown", "OnMouseUp" })
                         typeof(Control).GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { at });
                     Assert.Equal("2,0", up);
+                    // Enter on the first row's elevation shows it in a tip, with no row before it to add.
+                    grid.CancelEdit();
+                    grid.CurrentCell = grid[0, 2];
+                    typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Enter) });
+                    Application.OpenForms.OfType<TipWindow>().Single().Close();
                     f.Close();
                 });
             }
