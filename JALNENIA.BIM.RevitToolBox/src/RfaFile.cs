@@ -235,11 +235,11 @@ namespace JALNENIA.BIM.RevitToolBox
                 }
                 return str;
             }
-            // Doubles are formatted with the document units where Revit allows it. Otherwise the
-            // raw internal value is returned.
+            // Doubles are formatted with the document units where Revit allows it (empty when the
+            // type has no value). Otherwise the raw internal value is returned.
             if (UnitFormatUtils.CanFormatForUnits(fp.Definition.UnitType))
             {
-                return ft.AsValueString(fp).Trim();
+                return ft.AsValueString(fp)?.Trim() ?? str;
             }
             return ft.AsDouble(fp).ToString();
         }

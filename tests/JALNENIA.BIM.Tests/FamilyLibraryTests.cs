@@ -177,7 +177,7 @@ namespace JALNENIA.BIM.Tests
                 "<familyParameter name=\"Mark\" group=\"PG_IDENTITY_DATA\" type=\"Text\" storage=\"String\" shared=\"true\"/>" +
                 "<familyType name=\"900\"><value param=\"Width\" value=\"3\"/><value param=\"Height\" value=\"6\"/>" +
                 "<value param=\"Material\" value=\"5\"/><value param=\"Mark\" value=\"D1\"/></familyType>" +
-                "<familyType name=\"1200\"><value param=\"Width\" value=\"4\"/><value param=\"Height\" value=\"8\"/>" +
+                "<familyType name=\"1200\"><value param=\"Width\" value=\"4\"/>" +
                 "<value param=\"Material\" value=\"-1\"/><value param=\"Mark\" value=\"D2\"/></familyType>" +
                 "<element id=\"5\" class=\"Material\" name=\"Oak wood\"/><element id=\"6\" class=\"ViewPlan\" name=\"Ref. Level\"/>" +
                 "<element id=\"7\" class=\"ViewPlan\" name=\"front.png\"/><element id=\"8\" class=\"View3D\" name=\"{3D View}.jpg\"/></model>");
@@ -196,7 +196,8 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(new[] { null, "共享参数", "实例", null }, first.Select(p => p.Type));
             Assert.Equal(new[] { null, null, null, "Height / 2" }, first.Select(p => p.Formulor));
             Assert.Equal("PG_GEOMETRY", first[0].Group);
-            Assert.Equal(new[] { "8", "D2", "-1", "4" }, typeParams["1200"].Select(p => p.Value));
+            // A length that the type leaves without a value reads empty.
+            Assert.Equal(new[] { "", "D2", "-1", "4" }, typeParams["1200"].Select(p => p.Value));
 
             // The pictures: views titled as images, of a plan, drafting or sheet kind.
             Assert.Equal(new[] { "front.png" }, file.GetPrintedViews().Select(v => v.Name));
