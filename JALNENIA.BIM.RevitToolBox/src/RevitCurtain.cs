@@ -234,12 +234,13 @@ namespace JALNENIA.BIM.RevitToolBox
             return null;
         }
         /// <summary>
-        /// Returns pt1, then a point every spacing along the segment, then pt2. The last gap may be
-        /// shorter than spacing. Example: length 10, spacing 3 gives 0, 3, 6, 9, 10.
+        /// Returns pt1, then a point every spacing along the segment from offset on (from offset plus
+        /// spacing when offset is zero or less), then pt2. The last gap may be shorter than spacing.
+        /// Example: length 10, spacing 3 gives 0, 3, 6, 9, 10; with offset 2 it gives 0, 2, 5, 8, 10.
         /// </summary>
         private List<XYZ> GetGridPoints(XYZ pt1, XYZ pt2, double spacing, double offset, bool isMid)
         {
-            // The offset argument is not applied inside this method.
+            // The offset moves the points from pt1 towards pt2; the middle layout moves whole.
             double dMax = m_doc.Application.ShortCurveTolerance;
             double distance = pt2.DistanceTo(pt1);
             double dDistance = distance;
@@ -249,22 +250,22 @@ namespace JALNENIA.BIM.RevitToolBox
             // 10 in list order.
             if (isMid)
             {
-                XYZ midPt = (pt1 + pt2) / 2.0f;
+                XYZ midPt = (pt1 + pt2) / 2.0f + ((pt2 - pt1).Normalize() * offset);
                 pts.Add(midPt);
                 dDistance = distance / 2.0f;
                 // A spacing of zero or less never ends this loop.
                 for (double i = spacing; i < dDistance; i += spacing)
                 {
-                    XYZ pClose = pt1 + ((pt2 - pt1).Normalize() * i);
+                    XYZ pClose = pt1 + ((pt2 - pt1).Normalize() * (i + offset));
                     pts.Insert(0, pClose);
-                    XYZ pFar = pt2 - ((pt2 - pt1).Normalize() * i);
+                    XYZ pFar = pt2 - ((pt2 - pt1).Normalize() * (i - offset));
                     pts.Add(pFar);
                 }
             }
             else
             {
                 pts.Add(pt1);
-                for (double j = spacing; j < dDistance; j += spacing)
+                for (double j = offset > 0 ? offset : offset + spacing; j < dDistance; j += spacing)
                 {
                     XYZ p = pt1 + ((pt2 - pt1).Normalize() * j);
                     pts.Add(p);

@@ -98,6 +98,20 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(new[] { 10.0, 20.0 }, v.Select(x => Math.Round(x, 6)));
             Assert.Equal(new[] { 4.0, 8.0 }, u.Select(z => Math.Round(z, 6)));
             Assert.Equal(9, grid.GetPanelIds().Count);
+
+            // with offsets the lines start 5 ft from the chosen side and keep their spacing
+            Design(doc, f =>
+            {
+                Find<RadioButton>(f, "rdbLeft").Checked = true;
+                Find<RadioButton>(f, "rdbDown").Checked = true;
+                Find<TextBox>(f, "tbVertSpacing").Text = "3048";
+                Find<TextBox>(f, "tbHorizSpacing").Text = "1219.2";
+                Find<TextBox>(f, "tbVertOffset").Text = "1524";
+                Find<TextBox>(f, "tbHorizOffset").Text = "1524";
+                Find<Button>(f, "btnGridsOk").PerformClick();
+            });
+            Assert.Equal(new[] { 5.0, 15.0, 25.0 }, grid.GetVGridLineIds().Select(id => Math.Round(((CurtainGridLine)doc.GetElement(id)).FullCurve.GetEndPoint(0).X, 6)).OrderBy(x => x));
+            Assert.Equal(new[] { 5.0, 9.0 }, grid.GetUGridLineIds().Select(id => Math.Round(((CurtainGridLine)doc.GetElement(id)).FullCurve.GetEndPoint(0).Z, 6)).OrderBy(z => z));
         }
 
         [Fact]
