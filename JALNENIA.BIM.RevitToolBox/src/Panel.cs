@@ -221,7 +221,7 @@ namespace JALNENIA.BIM.RevitToolBox
             }
 
             // The third corner must differ in X from the second point, and the fourth must share
-            // the second point's X while differing from the third's. Unmatched slots stay at
+            // the third point's X while differing from the second's. Unmatched slots stay at
             // (0,0).
             foreach (var pt in this.m_segments.Select(u => u.P1))
             {
@@ -240,11 +240,11 @@ namespace JALNENIA.BIM.RevitToolBox
             {
                 if (pt != null)
                 {
-                    if (pt.Value.X == arryPoints[2].X)
+                    if (pt.Value.X != arryPoints[2].X)
                     {
                         continue;
                     }
-                    if (pt.Value.X != arryPoints[1].X)
+                    if (pt.Value.X == arryPoints[1].X)
                     {
                         continue;
                     }
@@ -253,23 +253,24 @@ namespace JALNENIA.BIM.RevitToolBox
                 }
             }
 
-            // The polygon closes on arryPoints[0] and uses only three distinct corners, so the
-            // drawn region is a triangle and arryPoints[3] is not used.
-            var arryPoint1 = new System.Drawing.PointF[4] { arryPoints[0], arryPoints[1], arryPoints[2], arryPoints[0] };
+            // The polygon goes round the four corners: the first edge, then the fourth corner
+            // across from the first and the third beside it.
+            var arryPoint1 = new System.Drawing.PointF[4] { arryPoints[0], arryPoints[1], arryPoints[3], arryPoints[2] };
            
             System.Drawing.PointF m_leftUpPoint;
             System.Drawing.PointF m_rightDownPoint;
 
-            // The point with the larger Y is treated as "up", then the two are swapped on X so
-            // LeftDownPoint always has the smaller X and RightDownPoint the larger.
-            if (arryPoints[0].Y > arryPoints[1].Y)
+            // Of the two opposite corners, the one with the larger Y is treated as "up", then the
+            // two are swapped on X so LeftDownPoint always has the smaller X and RightDownPoint the
+            // larger.
+            if (arryPoints[0].Y > arryPoints[3].Y)
             {
                 m_leftUpPoint = arryPoints[0];
-                m_rightDownPoint = arryPoints[1];
+                m_rightDownPoint = arryPoints[3];
             }
             else
             {
-                m_leftUpPoint = arryPoints[1];
+                m_leftUpPoint = arryPoints[3];
                 m_rightDownPoint = arryPoints[0];
             }
 

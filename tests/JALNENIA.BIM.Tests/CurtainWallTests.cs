@@ -234,7 +234,7 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
-        public void CellOfTwoUAndTwoVSegmentsCoversItsCornerByTheLeftEdge()
+        public void CellOfTwoUAndTwoVSegmentsCoversItsFourCorneredCell()
         {
             var u = new GridLine2D();
             u.Segments.Add(Seg(0, 0, 100, 0));
@@ -245,10 +245,13 @@ namespace JALNENIA.BIM.Tests
             var panel = new Panel2D(1, 2, u, v, null);
             Assert.Equal(6, panel.Segments.Count);
             Assert.Equal(new PointF(0, 0), panel.LeftDownPoint);
+            Assert.Equal(new PointF(100, 50), panel.RightDownPoint);
             using (var image = new Bitmap(1, 1))
             using (var graphics = Graphics.FromImage(image))
             {
                 Assert.True(panel.DisplayRegion.IsVisible(new PointF(10, 10), graphics));
+                Assert.True(panel.DisplayRegion.IsVisible(new PointF(90, 40), graphics));
+                Assert.True(panel.FactRegion.IsVisible(new PointF(90, 40), graphics));
                 Assert.False(panel.DisplayRegion.IsVisible(new PointF(150, 10), graphics));
             }
         }
