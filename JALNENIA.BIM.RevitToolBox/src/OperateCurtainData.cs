@@ -518,9 +518,8 @@ namespace JALNENIA.BIM.RevitToolBox
                     PublicUtility.GetDistanceFromPointToLine2D(tempTypeSelect.UGridLine.FirstPoint3D, p) < 10e-6
                     || PublicUtility.GetDistanceFromPointToLine2D(tempTypeSelect.UGridLine.SecondPoint3D, p) < 10e-6);
 
-                // A count of 1 leaves panels untouched. A count of 0 still enters this branch, and
-                // gridLines[0] would then throw.
-                if (gridLines.Count != 1)
+                // A count of 0 or 1 leaves panels untouched.
+                if (gridLines.Count > 1)
                 {
                     int uIndex;
                     // When the first end is on the line, the segment starting at that line's first
@@ -548,7 +547,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     PublicUtility.GetDistanceFromPointToLine2D(tempTypeSelect.VGridLine.FirstPoint3D, p) < 10e-6
                     || PublicUtility.GetDistanceFromPointToLine2D(tempTypeSelect.VGridLine.SecondPoint3D, p) < 10e-6);
 
-                if (gridLines.Count != 1)
+                if (gridLines.Count > 1)
                 {
                     int uIndex;
                     if (PublicUtility.GetDistanceFromPointToLine2D(tempTypeSelect.VGridLine.FirstPoint3D, gridLines[0]) < 10e-6)
