@@ -208,6 +208,8 @@ namespace JALNENIA.BIM.Tests
         {
             var host = Start(Model(""));
             bool stayedOpen = false;
+            // The tool forms read the application that a command sets, as the commands that open them do.
+            JALNENIA.BIM.RevitCommonLib.Tool.SingletonToolForAddIn.ModExFunc.SgtUiapp = host.UIApplication;
             using (var form = new DrawLineFloorForm(host.UIApplication.ActiveUIDocument))
             {
                 AddIns.Answer<DrawLineFloorForm>(f =>
@@ -235,6 +237,8 @@ namespace JALNENIA.BIM.Tests
         {
             var host = Start(Model(""));
             bool refused = false;
+            // The tool forms read the application that a command sets, as the commands that open them do.
+            JALNENIA.BIM.RevitCommonLib.Tool.SingletonToolForAddIn.ModExFunc.SgtUiapp = host.UIApplication;
             using (var form = new DrawFloorForm(host.UIApplication.ActiveUIDocument, "绘制楼板"))
             {
                 AddIns.Answer<DrawFloorForm>(f =>
