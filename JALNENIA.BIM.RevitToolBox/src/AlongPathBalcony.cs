@@ -174,7 +174,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 ts1.Commit();
                 ts1.Dispose();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // HasStarted guards the rollback because an exception can be thrown before Start
                 // has run.
@@ -183,6 +183,9 @@ namespace JALNENIA.BIM.RevitToolBox
                     // 失败回滚
                     ts1.RollBack();
                 }
+
+                // The user is told that no floor was made, and why.
+                TaskDialog.Show("revit", "沿路径统配阳台楼板生成失败：" + ex.Message);
             }
             
             #endregion

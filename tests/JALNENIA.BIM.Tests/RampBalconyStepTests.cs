@@ -90,6 +90,12 @@ namespace JALNENIA.BIM.Tests
             host = AddIns.Start(Model(ModelLine(30, 20, 0, 20) + ModelLine(31, 21, 5, 10)));
             Assert.Equal("", Run(host, "CommandAloneFloorRamp", out result, 30, 31));
             Assert.Equal(0, new FilteredElementCollector(host.Document()).OfClass(typeof(Floor)).GetElementCount());
+
+            // A boundary line alone is no closed profile: no floor is made, and the user is told why.
+            host = AddIns.Start(Model("<element id=\"23\" class=\"GraphicsStyle\" name=\"&lt;Floor System Boundary&gt;\"/>" +
+                ModelLine(30, 20, 0, 20) + ModelLine(31, 21, 5, 10) + ModelLine(32, 23, 0, 20)));
+            Assert.Contains("楼板生成失败", Run(host, "CommandAloneFloorRamp", out result, 30, 31, 32));
+            Assert.Equal(0, new FilteredElementCollector(host.Document()).OfClass(typeof(Floor)).GetElementCount());
         }
 
         [Fact]
