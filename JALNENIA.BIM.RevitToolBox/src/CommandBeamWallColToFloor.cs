@@ -283,9 +283,9 @@ namespace JALNENIA.BIM.RevitToolBox
                         double width;
                         var beamCv = GetBeamLocationAndWidth(beam, out width);
                         LocationCurve lZCv = lZ.Location as LocationCurve;
-                        // Reads the column's location as a curve; a column placed by point gives
-                        // null here and lands in the outer catch.
-                        XYZ dZ = lZCv.Curve.GetEndPoint(0);
+                        // A column placed by point (a vertical column) starts at that point; a
+                        // slanted one at the start of its curve.
+                        XYZ dZ = lZ.Location is LocationPoint ? (lZ.Location as LocationPoint).Point : lZCv.Curve.GetEndPoint(0);
                         WallType type = GetWalltype(width, "常规 -");
 
                         try
