@@ -110,7 +110,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         /// <summary>
         /// Builds a predicate that places each element between the nearest level at or below and the
         /// nearest level above its Z. Z comes from the location point, otherwise from the curve
-        /// start, so every element needs one or the other.
+        /// start; an element with neither (a floor, say) is left out.
         /// </summary>
         private Func<Element, bool> GetCurStoreyRule()
         {
@@ -123,8 +123,10 @@ namespace JALNENIA.BIM.RevitCommonLib
 
                 if (null != loc && null != loc.Point)
                     curLevel = loc.Point.Z;
-                else
+                else if (null != location)
                     curLevel = location.Curve.GetEndPoint(0).Z;
+                else
+                    return false;
                 // bottomLevel and topLevel are captured and shared by every call, so they are
                 // reset from the full level list for each element. Example: levels 0, 3000 and
                 // 6000 with Z 4000 give bottom 3000 and top 6000.

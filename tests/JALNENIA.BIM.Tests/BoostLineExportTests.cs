@@ -245,6 +245,12 @@ namespace JALNENIA.BIM.Tests
             // The elevation needs a plan view to be active, so it is asked for.
             Assert.Equal(2, messages.Count);
             Assert.Contains("请在当前视图预设剖面", messages[1]);
+
+            // A picked floor stands on no point or curve: it is left out, and the column is still listed.
+            host = Start(Model(Column(11, 1) + "<element id=\"16\" class=\"Floor\" category=\"OST_Floors\"/>", "3", 0, 4), 11, 16);
+            using (new Person(f => { var form = f as FrmSetColorByLevel; if (form == null) return false; shown = form; form.btnOK.PerformClick(); return true; }))
+                Assert.Equal(Result.Succeeded, host.Run("CommandSetColorByLevel"));
+            Assert.Equal(new[] { 11 }, shown._lbsrcCmpts.Items.Cast<CommandSetColorByLevel.ComponentData>().Select(c => c.ID));
         }
 
         [Fact]
