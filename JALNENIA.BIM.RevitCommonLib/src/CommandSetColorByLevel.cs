@@ -324,6 +324,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 try
                 {
                     ts.Start();
+                    ViewSection vs = null;
 
                     foreach (ViewFamilyType vft in new FilteredElementCollector(doc).OfClass(typeof(ViewFamilyType)))
                     {
@@ -331,12 +332,14 @@ namespace JALNENIA.BIM.RevitCommonLib
                         { 
                             ElevationMarker em = ElevationMarker.CreateElevationMarker(doc, vft.Id, ((XYZ)_frm.lblBoundingBox.Tag), 30);
 
-                            ViewSection vs = em.CreateElevation(doc, doc.ActiveView.Id, 0);
-                            uiDoc.ActiveView = vs;
+                            vs = em.CreateElevation(doc, doc.ActiveView.Id, 0);
                             break;
                         }
                     }
                     ts.Commit();
+                    // The active view can change only once the transaction is closed.
+                    if (vs != null)
+                        uiDoc.ActiveView = vs;
                 }
                 catch
                 {
