@@ -449,8 +449,9 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                                     }
                                     else
                                     {
-                                        // Angles outside the horizontal bands get "垂直下拉".
-                                        tagFamilyReSetParameter.Set(t, "垂直下拉");
+                                        // Angles outside the horizontal bands set the Yes/No
+                                        // parameter made for curves to No: the vertical pull-down.
+                                        tagFamilyReSetParameter.Set(t, 0);
                                         break;
                                     }
                                     #endregion
