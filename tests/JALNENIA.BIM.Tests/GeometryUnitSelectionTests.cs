@@ -56,6 +56,21 @@ namespace JALNENIA.BIM.Tests
         }
 
         [Fact]
+        public void GridCurvesRunFromTheLowerCrossingGridLabelToTheHigher()
+        {
+            string path = Path.GetTempFileName();
+            Func<string, double, double, double, double, string> grid = (label, x0, y0, x1, y1) => "<element id=\"" + (10 + label[0]) +
+                "\" class=\"Grid\"><curve kind=\"line\" x0=\"" + x0 + "\" y0=\"" + y0 + "\" z0=\"0\" x1=\"" + x1 + "\" y1=\"" + y1 +
+                "\" z1=\"0\"/><param name=\"Name\" bip=\"DATUM_TEXT\" type=\"String\" value=\"" + label + "\"/></element>";
+            File.WriteAllText(path, "<model>" + grid("3", 0, -1, 0, 11) + grid("5", 10, -1, 10, 11) + grid("D", -1, 0, 11, 0) + grid("A", -1, 10, 11, 10) + "</model>");
+            var doc = Document.Load(path);
+            // From grid 5 to grid 3 along D, and from D to A along 3: both run the other way.
+            Assert.True(LzGeometryTool.GetGridCurveOrderByJh(doc, L(10, 0, 0, 0)).GetEndPoint(0).IsAlmostEqualTo(XYZ.Zero));
+            Assert.True(LzGeometryTool.GetGridCurveOrderByJh(doc, L(0, 0, 0, 10)).GetEndPoint(0).IsAlmostEqualTo(new XYZ(0, 10, 0)));
+            Assert.True(LzGeometryTool.GetGridCurveOrderByJh(doc, L(0, 10, 0, 0)).GetEndPoint(0).IsAlmostEqualTo(new XYZ(0, 10, 0)));
+        }
+
+        [Fact]
         public void MathToolsMeasureAnglesAndCompareWithinTheirPrecision()
         {
             Assert.Equal(225, LzMathTool.r2d(XYZ.BasisX.LzAngelTo(new XYZ(-1, 1, 0))), 9);

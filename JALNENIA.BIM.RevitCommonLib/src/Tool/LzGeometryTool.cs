@@ -700,7 +700,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Tool
 
             Curve curve = null;
             // With bJh set, the curve is oriented from the lower to the higher crossing grid
-            // number.
+            // label.
             if (bJh)//按轴号排序
             {
                 curve = GetGridCurveOrderByJh(doc, (elem as Grid).Curve);
@@ -732,14 +732,14 @@ namespace JALNENIA.BIM.RevitCommonLib.Tool
                 return grid;
             Parameter para = elementStart.get_Parameter(BuiltInParameter.DATUM_TEXT);
             Parameter para1 = elementEnd.get_Parameter(BuiltInParameter.DATUM_TEXT);
-            // Labels must be integers; a label such as a letter makes Convert.ToInt32 throw
-            // FormatException, and a null label converts to 0.
-            int nNodeJh = Convert.ToInt32(para.AsString());
-            int nNodeJh1 = Convert.ToInt32(para1.AsString());
+            // Number labels compare as numbers; any other label, such as a letter, compares as
+            // text, so A comes before B.
+            int nNodeJh, nNodeJh1;
+            bool bNumber = int.TryParse(para.AsString(), out nNodeJh) & int.TryParse(para1.AsString(), out nNodeJh1);
             Curve curve;
             // Example: start on grid 5 and end on grid 3 gives a reversed copy running from 3 to
-            // 5; equal numbers keep the original.
-            if (nNodeJh > nNodeJh1)
+            // 5; equal labels keep the original.
+            if (bNumber ? nNodeJh > nNodeJh1 : string.CompareOrdinal(para.AsString(), para1.AsString()) > 0)
             {
                 curve = grid.Clone().CreateReversed();
             }
