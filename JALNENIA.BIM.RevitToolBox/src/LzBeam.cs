@@ -78,8 +78,8 @@ namespace JALNENIA.BIM.RevitToolBox
             Curve curve = null;
             foreach (Curve item in curves)
             {
-                // The first curve sets the reference. Later curves take their height from the
-                // start point of that first converted curve, not from their own.
+                // The first curve sets the reference. Later curves take their lift from the
+                // start point of that first curve as given, so each is raised as the first one is.
                 if (curve == null)
                 {
                     curve = CreateBeamCurves(doc, zOffset, item.GetEndPoint(0), item.GetEndPoint(1), item, level);
@@ -116,7 +116,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 {
                     // Only the start point's Z takes part in CreateBeamCurves, so the end point
                     // passed here has no effect on the result.
-                    Curve curve2 = CreateBeamCurves(doc, zOffset, curve.GetEndPoint(0), item.GetEndPoint(1), item, level);
+                    Curve curve2 = CreateBeamCurves(doc, zOffset, curves[0].GetEndPoint(0), item.GetEndPoint(1), item, level);
                     if (curve2 != null && beamSymbol != null)
                     {
                         using (Transaction a = new Transaction(doc))
@@ -182,7 +182,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 }
                 else
                 {
-                    Curve curve2 = CreateBeamCurves(doc, zOffset, curve.GetEndPoint(0), item.GetEndPoint(1), item, level);
+                    Curve curve2 = CreateBeamCurves(doc, zOffset, curves[0].GetEndPoint(0), item.GetEndPoint(1), item, level);
                     if (curve2 != null && beamSymbol != null)
                     {
                         using (Transaction a = new Transaction(doc))
@@ -247,7 +247,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 }
                 else
                 {
-                    Curve curve2 = CreateBeamCurves(doc, zOffset, curve.GetEndPoint(0), item.GetEndPoint(1), item, level);
+                    Curve curve2 = CreateBeamCurves(doc, zOffset, curves[0].GetEndPoint(0), item.GetEndPoint(1), item, level);
                     if (curve2 != null && beamSymbol != null)
                     {
                         using (Transaction a = new Transaction(doc))

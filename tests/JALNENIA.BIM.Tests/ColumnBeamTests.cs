@@ -151,6 +151,12 @@ namespace JALNENIA.BIM.Tests
             Assert.All(beams, b => Assert.Equal(StructuralType.Beam, b.StructuralType));
             Assert.All(beams, b => Assert.Equal(400 * Mm / 3, b.LookupParameter("反外伸梁宽").AsDouble(), 6));
             Assert.Equal(20, ((LocationCurve)beams[0].Location).Curve.Length, 6);
+
+            // Two curves in one call: the second beam is raised as the first, onto Level 2.
+            new LzBeam(doc, host.UIApplication.ActiveUIDocument).CreatBeamFamilyInstance(doc, (FamilySymbol)doc.GetElement(new ElementId(33)),
+                new List<Curve> { Line.CreateBound(new XYZ(0, 5, 0), new XYZ(20, 5, 0)), Line.CreateBound(new XYZ(20, 5, 0), new XYZ(20, 15, 0)) },
+                (Level)doc.GetElement(new ElementId(11)), 400, 400 * Mm / 3);
+            Assert.Equal(new[] { Math.Round(10 + Lift, 6), Math.Round(10 + Lift, 6) }, New(doc, BuiltInCategory.OST_StructuralFraming).Skip(2).Select(b => Math.Round(Start(b).Z, 6)));
         }
 
         [Fact]
