@@ -95,9 +95,15 @@ namespace JALNENIA.BIM.Tests
                 Assert.Equal("Level 2", form.TopColLevel.Name);
                 Assert.Equal("400x400", form.ColumnSymbol.Name);
 
-                // A bottom offset of 609.6 mm (2 ft), as the box takes it when left.
-                Field<TextBox>(form, "tbBottomOffset").Text = "609.6";
-                form.GetType().GetMethod("tbBottomOffset_Validated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                // A bottom offset that is no number is flagged; corrected to 609.6 mm (2 ft), as the box takes it when left, the flag goes.
+                var errors = Field<ErrorProvider>(form, "errorProviderTip");
+                foreach (string text in new[] { "x", "609.6" })
+                {
+                    Field<TextBox>(form, "tbBottomOffset").Text = text;
+                    form.GetType().GetMethod("tbBottomOffset_Validated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                    Assert.Equal(text == "x", errors.GetError(Field<TextBox>(form, "tbBottomOffset")) != "");
+                    Assert.Equal(text == "x", form.ConValidator.HasError);
+                }
                 Picks(new XYZ(2, 3, 0), new XYZ(8, 9, 0));
                 Field<Button>(form, "btnInsert").PerformClick();
                 var columns = New(doc, BuiltInCategory.OST_StructuralColumns);
