@@ -716,10 +716,12 @@ namespace JALNENIA.BIM.RevitToolBox
             else
             {
                 Arc arc = (Arc)curve;
-                // Arc rebuilds keep one height for both ends and the centre, so the new arc is
-                // flat at the height computed for Pt.
+                // Arc rebuilds keep one height for both ends and the point on the arc, so the new
+                // arc is flat at the height computed for Pt; it passes through the arc's point
+                // halfway between the two points, so it keeps the arc's circle.
                 double z = GetZ(Pt, arc.Center, arc.Radius, arc.IsCounterclockwise, Pt.Z);
-                return Arc.Create(new XYZ(Pt.X, Pt.Y, z), new XYZ(intersecPt.X, intersecPt.Y, z), new XYZ(arc.Center.X, arc.Center.Y, z));
+                XYZ onArc = arc.Evaluate((arc.Project(Pt).Parameter + arc.Project(intersecPt).Parameter) / 2, false);
+                return Arc.Create(new XYZ(Pt.X, Pt.Y, z), new XYZ(intersecPt.X, intersecPt.Y, z), new XYZ(onArc.X, onArc.Y, z));
             }
         }
     }

@@ -256,6 +256,13 @@ namespace JALNENIA.BIM.Tests
             Curve[] arcPieces = CurveHelper.UpDateCurvesByInter(arc, arc, new XYZ(1, 1, 1), new XYZ(1, 1, 1), null, null, XYZ.Zero, doc);
             Assert.True(arcPieces[0].GetEndPoint(1).IsAlmostEqualTo(new XYZ(0, 5, 0)));
             Assert.IsType<Arc>(arcPieces[0]);
+
+            // An arc rebuilt from its end to a point on it stays on its circle.
+            XYZ onArc = new XYZ(5 * Math.Cos(Math.PI / 6), 2.5, 0);
+            Curve first = Arc.Create(XYZ.Zero, 5, 0, Math.PI / 2, XYZ.BasisX, XYZ.BasisY), second = Line.CreateBound(onArc, new XYZ(9, 0, 0));
+            CurveHelper.UpDateCurves(ref first, ref second, new XYZ(0, 5, 0), onArc, doc);
+            Assert.True(((Arc)first).Center.IsAlmostEqualTo(XYZ.Zero, 1e-6) && Math.Abs(((Arc)first).Radius - 5) < 1e-6);
+            Assert.True(first.GetEndPoint(1).IsAlmostEqualTo(onArc, 1e-6));
         }
 
         [Fact]
