@@ -455,7 +455,7 @@ namespace JALNENIA.BIM.RevitToolBox
                             new XYZ(tc2.GetEndPoint(1).X, tc2.GetEndPoint(1).Y, nextCurve.GetEndPoint(1).Z),
                             (Arc)nextCurve);
 
-                        tc2 = Arc.Create(tc2.GetEndPoint(0), intersetPoint1, ((Arc)tc2).Center);
+                        tc2 = Arc.Create(tc2.GetEndPoint(0), intersetPoint1, tc2.Evaluate(0.5, true));
                         tc1 = Arc.Create(intersectPoint, ((Arc)tc2).GetEndPoint(0), ((Arc)tc2).Center);
 
                     }
