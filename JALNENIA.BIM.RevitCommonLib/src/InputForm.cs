@@ -805,7 +805,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 // rectangular from its connector, and nothing changes when no connector is found.
                 var outputPipe = hitEle as MEPCurve;
 
-                double d2 = outputPipe.Diameter;
+                double d2 = outputPipe.Diameter * 304.8;
 
                 txtDiameter.Text = d2.ToString();
 
@@ -822,8 +822,8 @@ namespace JALNENIA.BIM.RevitCommonLib
                 }
                 else
                 {
-                    double width = finalConFlg.Width;
-                    double height = finalConFlg.Height;
+                    double width = finalConFlg.Width * 304.8;
+                    double height = finalConFlg.Height * 304.8;
 
                     txtWidth.Text = width.ToString();
                     txtHeight.Text = height.ToString();
@@ -861,7 +861,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 {
                     var outputPipe = e as MEPCurve;
 
-                    double d2 = outputPipe.Diameter;
+                    double d2 = outputPipe.Diameter * 304.8;
 
 
                     txtDiameter.Text = d2.ToString();
@@ -879,8 +879,8 @@ namespace JALNENIA.BIM.RevitCommonLib
                     }
                     else
                     {
-                        double width = finalConFlg.Width;
-                        double height = finalConFlg.Height;
+                        double width = finalConFlg.Width * 304.8;
+                        double height = finalConFlg.Height * 304.8;
 
                         txtWidth.Text = width.ToString();
                         txtHeight.Text = height.ToString();

@@ -189,6 +189,13 @@ namespace JALNENIA.BIM.Tests
                 // Outer sizes come from the boxes in feet; inner ones need the punch form, so they are 0 here.
                 Assert.Equal(240 * Mm, form.BushingOutWidth, 9);
                 Assert.Equal(0, form.BushingInWidth);
+                // A picked pipe's diameter and a picked duct's width and height go into the boxes in millimetres.
+                var doc = Start(Model("<element id=\"22\" class=\"Duct\" category=\"OST_DuctCurves\" level=\"100\"><curve kind=\"line\" x0=\"0\" y0=\"5\" z0=\"3\" x1=\"9\" y1=\"5\" z1=\"3\"/>" +
+                    "<param name=\"Width\" bip=\"RBS_CURVE_WIDTH_PARAM\" type=\"Double\" value=\"" + 400 * Mm + "\"/><param name=\"Height\" bip=\"RBS_CURVE_HEIGHT_PARAM\" type=\"Double\" value=\"" + 250 * Mm + "\"/></element>")).Document();
+                form.SetPipeParaByUser(doc.GetElement(new ElementId(20)));
+                Assert.Equal(100, double.Parse(Field<TextBox>(form, "txtDiameter").Text), 9);
+                form.SetPipeParaByUser(doc.GetElement(new ElementId(22)));
+                Assert.Equal(new[] { 400.0, 250.0 }, new[] { "txtWidth", "txtHeight" }.Select(b => Math.Round(double.Parse(Field<TextBox>(form, b).Text), 9)));
             }
         }
 
