@@ -836,9 +836,9 @@ namespace JALNENIA.BIM.RevitCommonLib
         public Element SetPipesParaByUser(List<Element> eles, Document doc)
         {
             // The first element is kept as the helper pipe (null if it is not a Pipe), and every
-            // later one is deleted, so this needs an open transaction. The size boxes are
-            // overwritten on each pass. Returns null at the first non-round element without a
-            // connector, after earlier deletions have already happened.
+            // later one is deleted, so this needs an open transaction. The size boxes take the
+            // first element's sizes. Returns null, deleting nothing, when the first element is not
+            // round and has no connector.
             double diameter = 0.0;
             ControlHelper.SetComboxColorType(null);
             int cNum = 0;
@@ -854,6 +854,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 {
                     //删除之后插入的辅助线
                     doc.Delete(e.Id);
+                    continue;
                 }
 
                 //为圆形

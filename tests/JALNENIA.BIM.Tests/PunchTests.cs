@@ -196,6 +196,17 @@ namespace JALNENIA.BIM.Tests
                 Assert.Equal(100, double.Parse(Field<TextBox>(form, "txtDiameter").Text), 9);
                 form.SetPipeParaByUser(doc.GetElement(new ElementId(22)));
                 Assert.Equal(new[] { 400.0, 250.0 }, new[] { "txtWidth", "txtHeight" }.Select(b => Math.Round(double.Parse(Field<TextBox>(form, b).Text), 9)));
+                // Of several pipes the first is kept and gives the sizes; the others are deleted, and not read after.
+                using (var t = new Transaction(doc, "pipes"))
+                {
+                    t.Start();
+                    ((Pipe)doc.GetElement(new ElementId(21))).Diameter = 150 * Mm;
+                    var kept = form.SetPipesParaByUser(new[] { 20, 21 }.Select(i => doc.GetElement(new ElementId(i))).ToList(), doc);
+                    t.Commit();
+                    Assert.Equal(20, kept.Id.IntegerValue);
+                }
+                Assert.Null(doc.GetElement(new ElementId(21)));
+                Assert.Equal(100, double.Parse(Field<TextBox>(form, "txtDiameter").Text), 9);
             }
         }
 
