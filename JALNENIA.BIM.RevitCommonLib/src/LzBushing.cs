@@ -553,8 +553,8 @@ namespace JALNENIA.BIM.RevitCommonLib
                     m_bushingFamilySymbol);
 
                 // Round profiles set both outer diameter and outer width to the outer diameter.
-                // Rectangular ones still write OutRadius * 2 to the diameter parameter and put
-                // InHeight into the inner diameter slot. Any other profile sets neither group.
+                // Rectangular ones put OutHeight into the outer diameter slot and InHeight into the
+                // inner one. Any other profile sets neither group.
                 if (cp == ConnectorProfileType.Round)
                 {
                     testProfile.LookupParameter(PluginConstants.BoshingOutDiameterName).Set(this.OutRadius * 2); //套管直径
@@ -567,7 +567,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                 }
                 else if (cp == ConnectorProfileType.Rectangular)
                 {
-                    testProfile.LookupParameter(PluginConstants.BoshingOutDiameterName).Set(this.OutRadius * 2); //套管直径
+                    testProfile.LookupParameter(PluginConstants.BoshingOutDiameterName).Set(this.OutHeight); //套管直径
 
                     testProfile.LookupParameter(PluginConstants.BoshingOutWidthName).Set(this.OutWidth); //套管宽度
 

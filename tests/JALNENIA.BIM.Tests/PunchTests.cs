@@ -51,6 +51,10 @@ namespace JALNENIA.BIM.Tests
             return path;
         }
 
+        /// <summary>A 400 × 250 mm duct (22) along X at y 5, z 3.</summary>
+        static readonly string Duct = "<element id=\"22\" class=\"Duct\" category=\"OST_DuctCurves\" level=\"100\"><curve kind=\"line\" x0=\"0\" y0=\"5\" z0=\"3\" x1=\"9\" y1=\"5\" z1=\"3\"/>" +
+            "<param name=\"Width\" bip=\"RBS_CURVE_WIDTH_PARAM\" type=\"Double\" value=\"" + 400 * Mm + "\"/><param name=\"Height\" bip=\"RBS_CURVE_HEIGHT_PARAM\" type=\"Double\" value=\"" + 250 * Mm + "\"/></element>";
+
         static Host Start(string model, params int[] selected)
         {
             var host = AddIns.Start(model);
@@ -142,7 +146,7 @@ namespace JALNENIA.BIM.Tests
         [Fact]
         public void ChimneySleevesAreTheLoadedFamilySizedFromTheOpening()
         {
-            var host = Start(Model(), 20);
+            var host = Start(Model(Duct), 20);
             AddIns.Answer<InputForm>(f => Answer(f, "240", 2));
             Assert.Equal(Result.Succeeded, host.Run("CommandSeriatimPunch"));
             var doc = host.Document();
@@ -156,6 +160,16 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(200 * Mm, sleeve.LookupParameter(PluginConstants.BoshingHeightName).AsDouble(), 9);
             Assert.Equal(doc.GetElement(new ElementId(20)).Name, sleeve.LookupParameter("框类型").AsString());
             Assert.Empty(new FilteredElementCollector(doc).OfClass(typeof(ReferencePlane)).ToElements());
+
+            // A duct's rectangular sleeve takes its outer width and height.
+            using (var t = new Transaction(doc, "duct"))
+            {
+                t.Start();
+                new LzBushing(doc) { BushingType = BushingType.ChimneyPipe, MepCurve = (MEPCurve)doc.GetElement(new ElementId(22)), OutWidth = 400 * Mm, OutHeight = 250 * Mm }.CreatBushing();
+                t.Commit();
+            }
+            var ductSleeve = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().Single(f => f.Id != sleeve.Id);
+            Assert.Equal(new[] { 400 * Mm, 250 * Mm }, new[] { PluginConstants.BoshingOutWidthName, PluginConstants.BoshingOutDiameterName }.Select(n => ductSleeve.LookupParameter(n).AsDouble()));
         }
 
         [Fact]
@@ -190,8 +204,7 @@ namespace JALNENIA.BIM.Tests
                 Assert.Equal(240 * Mm, form.BushingOutWidth, 9);
                 Assert.Equal(0, form.BushingInWidth);
                 // A picked pipe's diameter and a picked duct's width and height go into the boxes in millimetres.
-                var doc = Start(Model("<element id=\"22\" class=\"Duct\" category=\"OST_DuctCurves\" level=\"100\"><curve kind=\"line\" x0=\"0\" y0=\"5\" z0=\"3\" x1=\"9\" y1=\"5\" z1=\"3\"/>" +
-                    "<param name=\"Width\" bip=\"RBS_CURVE_WIDTH_PARAM\" type=\"Double\" value=\"" + 400 * Mm + "\"/><param name=\"Height\" bip=\"RBS_CURVE_HEIGHT_PARAM\" type=\"Double\" value=\"" + 250 * Mm + "\"/></element>")).Document();
+                var doc = Start(Model(Duct)).Document();
                 form.SetPipeParaByUser(doc.GetElement(new ElementId(20)));
                 Assert.Equal(100, double.Parse(Field<TextBox>(form, "txtDiameter").Text), 9);
                 form.SetPipeParaByUser(doc.GetElement(new ElementId(22)));
