@@ -114,8 +114,8 @@ namespace JALNENIA.BIM.RevitCommonLib
                 if (m_pbl != null)
                 {
                     // The diameter is halved in millimetres before conversion, so "200" gives the
-                    // feet value of 100 mm.
-                    var radius = UnitConvertHelper.MmToFeet(double.Parse(txtDiameter.Text) / 2);
+                    // feet value of 100 mm. An empty box, as for a rectangular opening, counts as 0.
+                    var radius = UnitConvertHelper.MmToFeet(txtDiameter.Text == "" ? 0 : double.Parse(txtDiameter.Text) / 2);
 
                     return radius;
                 }
@@ -158,7 +158,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             {
                 if (m_pbl != null)
                 {
-                    var width = UnitConvertHelper.MmToFeet(double.Parse(txtWidth.Text));
+                    var width = UnitConvertHelper.MmToFeet(txtWidth.Text == "" ? 0 : double.Parse(txtWidth.Text));
 
                     return width;
                 }
@@ -178,7 +178,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             {
                 if (m_pbl != null)
                 {
-                    var height = UnitConvertHelper.MmToFeet(double.Parse(txtHeight.Text));
+                    var height = UnitConvertHelper.MmToFeet(txtHeight.Text == "" ? 0 : double.Parse(txtHeight.Text));
 
                     return height;
                 }

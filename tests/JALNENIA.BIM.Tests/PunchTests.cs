@@ -115,6 +115,17 @@ namespace JALNENIA.BIM.Tests
             AddIns.Answer<InputForm>(f => Field<Button>(f, "btnCanCel").PerformClick());
             Assert.Equal(Result.Succeeded, host.Run("CommandSeriatimPunch"));
             Assert.Empty(new FilteredElementCollector(host.Document()).OfClass(typeof(Opening)).ToElements());
+
+            // A round opening's sleeve needs only the diameter, the one size box enabled for it.
+            host = Start(Model(), 20);
+            AddIns.Answer<InputForm>(f =>
+            {
+                Field<CheckBox>(f, "chkbushing").Checked = true;
+                Field<TextBox>(f, "txtDiameter").Text = "200";
+                Field<Button>(f, "btnOK").PerformClick();
+            });
+            Assert.Equal(Result.Succeeded, host.Run("CommandSeriatimPunch"));
+            Assert.Equal(200 * Mm, Sleeves(host.Document()).Single().Diameter, 9);
         }
 
         [Fact]
