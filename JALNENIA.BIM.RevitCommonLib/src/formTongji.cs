@@ -99,11 +99,12 @@ namespace JALNENIA.BIM.RevitCommonLib
                 }
                 comboBoxTongjiField.SelectedItem = col.Caption;
 
-                // Type combo indexes: 1 is expression and 2 is table. TJ_Nothing is read as an
-                // expression column.
+                // Type combo index 1 is expression; the table entry is found by its name, so a
+                // table column leaves no type selected while that entry is not offered. TJ_Nothing
+                // is read as an expression column.
                 if (col.TongjiType == TJType.TJ_TABLE)
                 {
-                    this.comboBoxTongjiType.SelectedIndex = 2;
+                    this.comboBoxTongjiType.SelectedIndex = comboBoxTongjiType.FindString(type1[2]);
                 }
                 else if (col.TongjiType == TJType.TJ_Nothing)
                 {

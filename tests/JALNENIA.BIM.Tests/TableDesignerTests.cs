@@ -130,6 +130,12 @@ namespace JALNENIA.BIM.Tests
             Assert.NotEqual("Width", cols[2].ColumnName);
             Assert.Same(cols[0], table.GroupColumns.Single());
             Assert.Empty(table.SortList);
+
+            // A table-type column opens with no type chosen, as the table type is not offered.
+            int chosen = 0;
+            Show(new FormTongji(doc, new LZColumnDefine { Caption = "Width", TongjiType = TJType.TJ_TABLE }) { SelColumnList = cols },
+                t => chosen = Ctl<ComboBox>(t, "comboBoxTongjiType").SelectedIndex);
+            Assert.Equal(-1, chosen);
         }
 
         [Fact]
