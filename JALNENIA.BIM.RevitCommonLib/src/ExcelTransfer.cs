@@ -207,6 +207,8 @@ namespace JALNENIA.BIM.RevitCommonLib
                 #region Output the worksheet, if it contains
                 int sheetIndex = 0;
                 Worksheet currentSheet = grid.CurrentWorksheet;
+                // Cells of equal style share one workbook style, as an xls workbook holds only about 4000.
+                var styles = new System.Collections.Generic.List<Tuple<StyleInFo, NPOI.SS.UserModel.ICellStyle>>();
                 foreach (Worksheet sheet in grid.Worksheets)
                 {
                     // GetReoGridCellStyle reads grid.CurrentWorksheet, so the sheet being exported
@@ -254,8 +256,9 @@ namespace JALNENIA.BIM.RevitCommonLib
                                     StyleInFo si = GetReoGridCellStyle(rowIndex, colIndex, grid, hssfworkbook);
                                     if (si != null)
                                     {
-                                        NPOI.SS.UserModel.ICellStyle style = CreateExcelStyle(si, hssfworkbook);
-                                        newCell.CellStyle = style;
+                                        Tuple<StyleInFo, NPOI.SS.UserModel.ICellStyle> style = styles.Find(s => s.Item1.Equals(si));
+                                        if (style == null) styles.Add(style = Tuple.Create(si, CreateExcelStyle(si, hssfworkbook)));
+                                        newCell.CellStyle = style.Item2;
                                     }
                                     #endregion
                                     object v = cell.Data;
@@ -523,8 +526,9 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             try
             {
-                // Every call adds a new style and a new font to the workbook, even for settings
-                // already used. On failure it returns null and the cell keeps the default style.
+                // Every call adds a new style and a new font to the workbook; the export calls it
+                // once for each distinct style. On failure it returns null and the cells keep the
+                // default style.
                 NPOI.SS.UserModel.ICellStyle style = hssfworkbook.CreateCellStyle();
                 style.FillForegroundColor = styleInfo.FillForegroundColor;
                 style.FillPattern = styleInfo.FillPattern;

@@ -76,6 +76,19 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(ReoGridVerAlign.Top, sheet.Cells[2, 2].Style.VAlign);
             Assert.False(sheet.Cells[2, 2].Style.Bold);
             Assert.Equal(Color.Red.ToArgb(), title.Style.BackColor.ToArgb());
+
+            // Several thousand filled cells share their styles, so the last one keeps its own.
+            var big = new ReoGridControl();
+            big.CurrentWorksheet.SetRows(100);
+            big.CurrentWorksheet.SetCols(50);
+            for (int i = 0; i < 5000; i++) big.CurrentWorksheet.Cells[i / 50, i % 50].Data = i;
+            big.CurrentWorksheet.Cells[99, 49].Style.Bold = true;
+            Assert.True(excel.ReoGrid2Excel(big, path), excel.LastError);
+            using (var file = File.OpenRead(path))
+            {
+                NPOI.SS.UserModel.IWorkbook book = NPOI.SS.UserModel.WorkbookFactory.Create(file);
+                Assert.True(book.GetSheetAt(0).GetRow(99).GetCell(49).CellStyle.GetFont(book).IsBold);
+            }
         }
 
         [Fact]
