@@ -177,6 +177,15 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
 
         /// <summary>
+        /// 去掉控件的错误及其显示（输入改正后）。
+        /// </summary>
+        public void RemoveControlError(Control control)
+        {
+            _controlErrors.Remove(control);
+            ErrorProvider.SetError(control, "");
+        }
+
+        /// <summary>
         /// 记下一个不属于控件的错误。
         /// </summary>
         public void AddControlError(string message, Type errorType)

@@ -293,13 +293,8 @@ namespace JALNENIA.BIM.RevitToolBox
                 // Offsets are millimetres converted to feet with no other scaling. For example,
                 // 500 mm gives about 1.640 ft.
                 this.BottomOffset = Tools.UnitConverter.Instance.ConvertToSystemUnit(num, UnitConveterEnum.MillimeterToFoot);
-                // A corrected value clears this box's error; the validator holds only the two offset
-                // boxes' errors, so it is cleared once the other box shows none either.
-                this.errorProviderTip.SetError(this.tbBottomOffset, "");
-                if (string.IsNullOrEmpty(this.errorProviderTip.GetError(this.tbTopOffset)))
-                {
-                    this.ConValidator.Reset();
-                }
+                // A corrected value clears this box's error.
+                this.ConValidator.RemoveControlError(this.tbBottomOffset);
             }
             else
             {
@@ -318,11 +313,7 @@ namespace JALNENIA.BIM.RevitToolBox
             if (double.TryParse(this.tbTopOffset.Text,out num))
             {            
                 this.TopOffset = Tools.UnitConverter.Instance.ConvertToSystemUnit(num, UnitConveterEnum.MillimeterToFoot);
-                this.errorProviderTip.SetError(this.tbTopOffset, "");
-                if (string.IsNullOrEmpty(this.errorProviderTip.GetError(this.tbBottomOffset)))
-                {
-                    this.ConValidator.Reset();
-                }
+                this.ConValidator.RemoveControlError(this.tbTopOffset);
             }
             else
             {
