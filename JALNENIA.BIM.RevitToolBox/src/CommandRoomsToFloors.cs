@@ -100,6 +100,7 @@ namespace JALNENIA.BIM.RevitToolBox
                         Line linePre = curvePre as Line;
                         Arc arc = curve as Arc;
                         Arc arcPre = curvePre as Arc;
+                        int size = profile.Size;
                         if (line != null)
                         {
                             GetLastCurve(app, profile, ref line, ref arc, curve, ref curvePre);
@@ -111,7 +112,9 @@ namespace JALNENIA.BIM.RevitToolBox
                             curve = CreatNewCurve(curve, doc);
                         }
                         pre = segment;
-                        profile.Append(curve);
+                        // GetLastCurve has already put the profile's first segment in.
+                        if (profile.Size == size)
+                            profile.Append(curve);
                     }
                     catch
                     {
