@@ -326,10 +326,8 @@ namespace JALNENIA.BIM.RevitToolBox
         {
             LocationCurve curveLocation = beam.Location as LocationCurve;
             XYZ location = curveLocation.Curve.GetEndPoint(0);
-            // Moves the start point BEAMOFFSET units back along its own direction from the origin.
-            // For a point at (3,4,0) the unit vector is (0.6,0.8,0), so the result is (3−60000,
-            // 4−80000, 0). A point at the origin gives a zero vector here.
-            m_beamTranslation = location - location.Normalize() * BEAMOFFSET;
+            // The beam's own vector, from its start to its end.
+            m_beamTranslation = curveLocation.Curve.GetEndPoint(1) - location;
             Line l = Line.CreateUnbound(location, m_beamTranslation);
             // Width comes from the beam type's section width in internal units; GetWalltype looks
             // for a wall type with exactly that width.
