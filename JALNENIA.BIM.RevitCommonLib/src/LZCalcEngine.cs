@@ -25,7 +25,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         List<LZColumnDefine> _calcFieldsList;
 
         /// <summary>
-        /// Only this constructor keeps the column list, and AutoTest needs that list.
+        /// Keeps the column list, which AutoTest needs; the name-list constructor makes it from the names.
         /// </summary>
         public LZCalcEngine(string calcFormula,FieldType type, List<LZColumnDefine> calcFieldsList = null)
         {
@@ -34,6 +34,7 @@ namespace JALNENIA.BIM.RevitCommonLib
         }
         public LZCalcEngine(string calcFormula, FieldType type, List<string> calcFieldNamesList = null)
         {
+            _calcFieldsList = calcFieldNamesList == null ? null : calcFieldNamesList.ConvertAll(name => new LZColumnDefine { ColumnName = name });
             InitLZCalcEngine(calcFormula, type, calcFieldNamesList);
         }
         /// <summary>
@@ -254,7 +255,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             {
                 var oldError = this.ErrorMessage;
                 _expNcalc.Parameters.Clear();
-                // Needs the column-list constructor, because _calcFieldsList is read here.
+                // Reads the column list that the constructor kept.
                 var eSense = (from n in _calcFieldsList where _csCodeParse.Parameters.Contains(n.ColumnName) select n).ToList();
 
                 _ParametersInner.Clear();

@@ -69,6 +69,8 @@ namespace JALNENIA.BIM.Tests
             object result;
             string error;
             Assert.True(engine.AutoTest(out result, out error), error);
+            var byNames = new LZCalcEngine("round((长度-1)*宽度/2+1)", FieldType.Number, new List<string> { "长度", "宽度" });
+            Assert.True(byNames.AutoTest(out result, out error), error);
         }
         /// <summary>The formula test screen evaluates its formula, rounding each numeric field to the column's decimals, into its grid.</summary>
         [Fact]
