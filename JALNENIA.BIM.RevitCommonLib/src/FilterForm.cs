@@ -680,8 +680,8 @@ namespace JALNENIA.BIM.RevitCommonLib
                     #endregion
                 }
 
-                // The action clears the tree before refilling it with groups from GetGroupType,
-                // largest first, and checks the first one.
+                // In the by-type mode the action clears the tree before refilling it with groups
+                // from GetGroupType, largest first, and checks the first one.
                 WaitForm waitForm = new WaitForm("被选集合属性统计\n- 请稍后 -", (a) =>
                 {
                     var groups = from i in _selTotal
@@ -709,7 +709,8 @@ namespace JALNENIA.BIM.RevitCommonLib
                     FillTreeListView(tlvSelection.Items, nodes);
                     tlvSelection.Items[0].Checked = true;
                 });
-                waitForm.ShowDialog();
+                if (_filterMode != FilterMode.ByName)
+                    waitForm.ShowDialog();
 
                 #region 另外查找选中对象中的实例参数
 
