@@ -97,17 +97,17 @@ namespace JALNENIA.BIM.RevitToolBox
         public static Arc ReNewArc(Arc arc, Document doc, double z)
         {
             Autodesk.Revit.Creation.Application app = doc.Application.Create;
-            // The comparison is the reverse of ReNewArc(arc, doc): periods above 15 keep the end
-            // points moved to height z, otherwise a full circle is built around the arc midpoint
-            // at height z.
-            if (arc.Period > 15)
+            // As in ReNewArc(arc, doc), periods under 15 (every arc's is 2π) keep the end points
+            // and the midpoint moved to height z, otherwise a full circle is built around the arc
+            // midpoint at height z.
+            if (arc.Period < 15)
             {
                 double zeis = GetZ(arc.GetEndPoint(0), arc.Center,
                     arc.Radius, arc.IsCounterclockwise, z);
                 double zeis1 = GetZ(arc.GetEndPoint(1), arc.Center,
                     arc.Radius, arc.IsCounterclockwise, z);
                 Arc resultArc = Arc.Create(new XYZ(arc.GetEndPoint(0).X, arc.GetEndPoint(0).Y, z),
-                    new XYZ(arc.GetEndPoint(1).X, arc.GetEndPoint(1).Y, z), new XYZ(arc.Center.X, arc.Center.Y, zeis));
+                    new XYZ(arc.GetEndPoint(1).X, arc.GetEndPoint(1).Y, z), new XYZ(arc.Evaluate(0.5, true).X, arc.Evaluate(0.5, true).Y, zeis));
                 return resultArc;
             }
             else

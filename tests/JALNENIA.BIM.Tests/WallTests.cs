@@ -263,6 +263,11 @@ namespace JALNENIA.BIM.Tests
             CurveHelper.UpDateCurves(ref first, ref second, new XYZ(0, 5, 0), onArc, doc);
             Assert.True(((Arc)first).Center.IsAlmostEqualTo(XYZ.Zero, 1e-6) && Math.Abs(((Arc)first).Radius - 5) < 1e-6);
             Assert.True(first.GetEndPoint(1).IsAlmostEqualTo(onArc, 1e-6));
+
+            // An arc moved to a height keeps its ends and its circle there, not a full circle.
+            Arc high = CurveHelper.ReNewArc(Arc.Create(XYZ.Zero, 5, 0, Math.PI / 2, XYZ.BasisX, XYZ.BasisY), doc, 3);
+            Assert.True(high.GetEndPoint(0).IsAlmostEqualTo(new XYZ(5, 0, 3), 1e-6) && high.GetEndPoint(1).IsAlmostEqualTo(new XYZ(0, 5, 3), 1e-6));
+            Assert.True(high.Center.IsAlmostEqualTo(new XYZ(0, 0, 3), 1e-6));
         }
 
         [Fact]
