@@ -150,7 +150,7 @@ namespace JALNENIA.BIM.RevitToolBox
                 tc1 = upSectionOfDown[0];
             }
 
-            if (upPt.IsAlmostEqualTo(curve.GetEndPoint(0)))
+            if (upPt.IsAlmostEqualTo(nextCurve.GetEndPoint(0)))
             {
                 tc2 = upSectionOfUp[1];
             }

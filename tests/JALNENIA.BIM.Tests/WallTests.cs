@@ -245,6 +245,9 @@ namespace JALNENIA.BIM.Tests
             Assert.True(pieces[0].GetEndPoint(1).IsAlmostEqualTo(new XYZ(10, 0, 0)));
             Assert.True(pieces[1].GetEndPoint(0).IsAlmostEqualTo(new XYZ(0, 2, 0)));
             Assert.True(pieces[1].GetEndPoint(1).IsAlmostEqualTo(new XYZ(4, 2, 0)));
+            pieces = CurveHelper.UpDateCurvesByInter(down, up, new XYZ(10, 0, 0), new XYZ(0, 2, 0), null, null, new XYZ(4, 1, 0), doc);
+            Assert.True(pieces[0].GetEndPoint(1).IsAlmostEqualTo(new XYZ(4, 0, 0)));
+            Assert.True(pieces[1].GetEndPoint(0).IsAlmostEqualTo(new XYZ(4, 2, 0)));
 
             // A curve that the plane does not cross comes back whole.
             pieces = CurveHelper.UpDateCurvesByInter(down, up, new XYZ(0, 0, 0), new XYZ(0, 2, 0), null, null, new XYZ(20, 1, 0), doc);
