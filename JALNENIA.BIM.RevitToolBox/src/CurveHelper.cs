@@ -596,7 +596,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     return null;
                 }
             }
-            return sortedCurves;
+            return totalCurves.Count == 0 ? sortedCurves : null;
         }
 
         /// <summary>

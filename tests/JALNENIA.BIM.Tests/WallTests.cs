@@ -294,6 +294,8 @@ namespace JALNENIA.BIM.Tests
             var doc = Start(Model("")).Document();
             var chain = CurveHelper.SortCurves(new List<Curve> { Line.CreateBound(new XYZ(0, 0, 0), new XYZ(5, 0, 0)), Line.CreateBound(new XYZ(10, 0, 0), new XYZ(15, 0, 0)), Line.CreateBound(new XYZ(10, 0, 0), new XYZ(5, 0, 0)) }, doc);
             Assert.Equal(new[] { "0-5", "5-10", "10-15" }, chain.Select(c => c.GetEndPoint(0).X + "-" + c.GetEndPoint(1).X));
+            // A curve that the chain does not reach makes it null.
+            Assert.Null(CurveHelper.SortCurves(new List<Curve> { Line.CreateBound(new XYZ(0, 0, 0), new XYZ(5, 0, 0)), Line.CreateBound(new XYZ(20, 0, 0), new XYZ(25, 0, 0)) }, doc));
             Assert.Equal(5, CurveHelper.GetLength(0, 0, 3, 4));
             Curve offset = first.ReverseCurve(doc, 1);
             Assert.True(offset.GetEndPoint(0).IsAlmostEqualTo(new XYZ(4, -1, 0)));
