@@ -573,8 +573,15 @@ namespace JALNENIA.BIM.RevitCommonLib
         {
             // Runs on every edit of diameter, width or height. The branch depends on which boxes
             // are empty, not on the chosen shape, so a non-empty diameter wins even in rectangle
-            // mode. Non-empty text must parse as a number, or double.Parse throws inside the
-            // TextChanged handler. Example: diameter "300" gives thickness "25" and offset "150".
+            // mode. While a box holds text that is no number yet, such as a lone "-", OK is
+            // disabled and nothing else changes. Example: diameter "300" gives thickness "25" and
+            // offset "150".
+            if (new[] { txtDiameter, txtWidth, txtHeight }.Any(box => box.Text != "" && !double.TryParse(box.Text, out _)))
+            {
+                btnOK.Enabled = false;
+                return;
+            }
+
             if (txtDiameter.Text != "")
             {
                 //圆形孔口的外径

@@ -205,6 +205,10 @@ namespace JALNENIA.BIM.Tests
                 Field<TextBox>(form, "txtDiameter").Text = "300";
                 Assert.Equal(new[] { "25", "150" }, new[] { thickness.Text, offset.Text });
                 Assert.True(ok.Enabled);
+                // Text that is no number yet, as a lone minus, changes nothing and disables OK until it is one.
+                Field<TextBox>(form, "txtDiameter").Text = "-";
+                Assert.Equal(new[] { "25", "150" }, new[] { thickness.Text, offset.Text });
+                Assert.False(ok.Enabled);
                 // A rectangle counts as a square of its width, else of its height.
                 Field<TextBox>(form, "txtDiameter").Text = "";
                 Field<TextBox>(form, "txtHeight").Text = "120";
