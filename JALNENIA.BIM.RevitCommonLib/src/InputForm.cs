@@ -198,9 +198,9 @@ namespace JALNENIA.BIM.RevitCommonLib
             {
                 if (m_punchFrm != null)
                 {
-                    // Thickness comes off the width once, not once per side: width 400 and
-                    // thickness 40 give 360 mm.
-                    var width = UnitConvertHelper.MmToFeet(double.Parse(txtWidth.Text)) - BushingThickness;
+                    // Thickness comes off the width once per side: width 400 and thickness 40
+                    // give 320 mm.
+                    var width = UnitConvertHelper.MmToFeet(double.Parse(txtWidth.Text)) - 2 * BushingThickness;
 
                     return width;
                 }
@@ -220,7 +220,7 @@ namespace JALNENIA.BIM.RevitCommonLib
             {
                 if (m_punchFrm != null)
                 {
-                    var height = UnitConvertHelper.MmToFeet(double.Parse(txtHeight.Text)) - BushingThickness;
+                    var height = UnitConvertHelper.MmToFeet(double.Parse(txtHeight.Text)) - 2 * BushingThickness;
 
                     return height;
                 }

@@ -236,6 +236,15 @@ namespace JALNENIA.BIM.Tests
                 Assert.Null(doc.GetElement(new ElementId(21)));
                 Assert.Equal(100, double.Parse(Field<TextBox>(form, "txtDiameter").Text), 9);
             }
+            // With the punch form, a rectangular sleeve's inner sizes lose its thickness on both sides.
+            using (var form = new InputForm(new PunchForm()))
+            {
+                Field<TextBox>(form, "txtWidth").Text = "400";
+                Field<TextBox>(form, "txtHeight").Text = "250";
+                Field<TextBox>(form, "tbBushingThickness").Text = "40";
+                Assert.Equal(320 * Mm, form.BushingInWidth, 9);
+                Assert.Equal(170 * Mm, form.BushingInHeight, 9);
+            }
         }
 
         [Fact]
