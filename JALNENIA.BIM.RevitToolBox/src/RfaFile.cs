@@ -159,7 +159,7 @@ namespace JALNENIA.BIM.RevitToolBox
                     if (param.StorageType == StorageType.String)
                         rparam.Value = type.AsString(param);
                     else if (param.StorageType == StorageType.ElementId)
-                        rparam.Value = type.AsElementId(param).IntegerValue.ToString();
+                        rparam.Value = type.AsElementId(param)?.IntegerValue.ToString();
                     else
                         rparam.Value = this.FamilyParamValueString(type, param, rfaDoc);
                     if (param.IsShared)

@@ -179,6 +179,7 @@ namespace JALNENIA.BIM.Tests
                 "<value param=\"Material\" value=\"5\"/><value param=\"Mark\" value=\"D1\"/></familyType>" +
                 "<familyType name=\"1200\"><value param=\"Width\" value=\"4\"/>" +
                 "<value param=\"Material\" value=\"-1\"/><value param=\"Mark\" value=\"D2\"/></familyType>" +
+                "<familyType name=\"600\"><value param=\"Mark\" value=\"D3\"/></familyType>" +
                 "<element id=\"5\" class=\"Material\" name=\"Oak wood\"/><element id=\"6\" class=\"ViewPlan\" name=\"Ref. Level\"/>" +
                 "<element id=\"7\" class=\"ViewPlan\" name=\"front.png\"/><element id=\"8\" class=\"View3D\" name=\"{3D View}.jpg\"/></model>");
             var host = AddIns.Start();
@@ -188,7 +189,7 @@ namespace JALNENIA.BIM.Tests
             IList<string> typeNames;
             Dictionary<string, System.Collections.ObjectModel.ObservableCollection<JALNENIA.BIM.RevitToolBox.RfaParam>> typeParams;
             Assert.True(file.GetParamInfo(out typeNames, out typeParams));
-            Assert.Equal(new[] { "900", "1200" }, typeNames);
+            Assert.Equal(new[] { "900", "1200", "600" }, typeNames);
             // Rows by name, each type's own values; the kind shows shared and instance parameters; formulas shown.
             var first = typeParams["900"];
             Assert.Equal(new[] { "Height", "Mark", "Material", "Width" }, first.Select(p => p.Name));
@@ -198,6 +199,8 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal("PG_GEOMETRY", first[0].Group);
             // A length that the type leaves without a value reads empty.
             Assert.Equal(new[] { "", "D2", "-1", "4" }, typeParams["1200"].Select(p => p.Value));
+            // An element id that the type leaves without a value has none.
+            Assert.Equal(new[] { "", "D3", null, "" }, typeParams["600"].Select(p => p.Value));
 
             // The pictures: views titled as images, of a plan, drafting or sheet kind.
             Assert.Equal(new[] { "front.png" }, file.GetPrintedViews().Select(v => v.Name));
