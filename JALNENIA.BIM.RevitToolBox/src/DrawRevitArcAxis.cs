@@ -205,11 +205,10 @@ namespace JALNENIA.BIM.RevitToolBox
             // a new shared arc grid must not be drawn in that case.
             List<GridData> gridDatas = null;
             Element ele = this.doc.GetElement(this.axisArcData.refGrid);
-            // The where clause tests ele, not g, so the filter result is the same for every grid:
-            // all grids or none.
+            // Only the grids that carry an arc radius of their own are checked.
             var myGridArc = from g in this.doc.FindeAllParameters(typeof(Grid))
 
-                            where HasArcRadius(ele)
+                            where HasArcRadius(g)
 
                             select g;
 
@@ -1175,7 +1174,12 @@ namespace JALNENIA.BIM.RevitToolBox
         #endregion
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        bool HasArcRadius(Element ele) => ((double)axisArcData.radiusOut > 0 && (double)axisArcData.radiusIn > 0) || ((double)axisArcData.radiusOut < 0 && (double)axisArcData.radiusIn < 0);//圆弧轴网存在的判断条件
+        bool HasArcRadius(Element ele)
+        {
+            double radiusOut = ele.LookupParameter(Enum.GetName(typeof(ArcParameters), ArcParameters.RadiusOut))?.AsDouble() ?? 0;
+            double radiusIn = ele.LookupParameter(Enum.GetName(typeof(ArcParameters), ArcParameters.RadiusIn))?.AsDouble() ?? 0;
+            return (radiusOut > 0 && radiusIn > 0) || (radiusOut < 0 && radiusIn < 0);//圆弧轴网存在的判断条件
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         List<Autodesk.Revit.DB.Line> GetLines(Dictionary<XYZ, Grid> ptsGrids, bool isHorizontal, out List<string> lables)
