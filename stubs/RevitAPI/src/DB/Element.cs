@@ -101,7 +101,8 @@ namespace Autodesk.Revit.DB
         /// <summary>Stand-in: a floor's geometry is the prism of its boundary and thickness, a room's the prism of its boundary and height, a curve element's or a grid's geometry is its curve, a filled region's its boundary curves; the solids
         /// of other elements need Revit's kernel, so they have none here (null, as Revit gives for an element without geometry).</summary>
         public GeometryElement get_Geometry(Options options) =>
-            this is Floor && ((Floor)this).boundary.Count > 0 ? new GeometryElement(new GeometryObject[] { ((Floor)this).Prism() })
+            this is Opening ? ((Opening)this).get_Geometry(options)
+            : this is Floor && ((Floor)this).boundary.Count > 0 ? new GeometryElement(new GeometryObject[] { ((Floor)this).Prism() })
             : this is Architecture.Room && ((SpatialElement)this).boundary.Count > 0 ? new GeometryElement(new GeometryObject[] { ((SpatialElement)this).Prism() })
             : (this is CurveElement || this is Grid) && location is LocationCurve
                 ? new GeometryElement(new GeometryObject[] { ((LocationCurve)location).Curve })
