@@ -19,7 +19,7 @@ namespace JALNENIA.BIM.RevitToolBox
     /// </summary>
     public struct OpeingData
     {
-        public Opening m_opening;
+        public Element m_opening;
         public List<ElementId> m_pipelist;
     }
 }

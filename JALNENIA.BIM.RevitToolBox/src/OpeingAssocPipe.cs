@@ -77,13 +77,13 @@ namespace JALNENIA.BIM.RevitToolBox
                 }
                 foreach (var element in listOpenings)
                 {
-                    // Only elements of type Opening are used. Family instances returned by the
-                    // category filter are skipped here.
-                    if (!(element is Opening opening)) continue;
-                    if (OpeningContainPipe(opening, m_selectpipe))
+                    // Only openings and family instances (generic-model openings) are used; any
+                    // other selected element is skipped here.
+                    if (!(element is Opening) && !(element is FamilyInstance)) continue;
+                    if (OpeningContainPipe(element, m_selectpipe))
                     {
                         OpeingData openingData = new OpeingData();
-                        openingData.m_opening = opening;
+                        openingData.m_opening = element;
                         openingData.m_pipelist = GetOpeningOtherPipes(openingData.m_opening);
                        
                         // The selected pipe is removed from each opening's pipe list, so
@@ -109,7 +109,7 @@ namespace JALNENIA.BIM.RevitToolBox
         /// geometry bounding box. A pipe that passes straight through with both ends outside is not
         /// counted.
         /// </summary>
-        private bool OpeningContainPipe(Opening opening, MEPCurve pipe)
+        private bool OpeningContainPipe(Element opening, MEPCurve pipe)
         {
             var elementEndPoint0 = ((LocationCurve)pipe.Location).Curve.GetEndPoint(0);
             var elementEndPoint1 = ((LocationCurve)pipe.Location).Curve.GetEndPoint(1);
@@ -125,7 +125,7 @@ namespace JALNENIA.BIM.RevitToolBox
             return false;
         }
 
-        private List<ElementId> GetOpeningOtherPipes(Opening opening)
+        private List<ElementId> GetOpeningOtherPipes(Element opening)
         {
             return new FilteredElementCollector(m_doc).OfClass(typeof(MEPCurve)).Cast<MEPCurve>()
                 .Where(pipe => OpeningContainPipe(opening, pipe))
