@@ -256,7 +256,9 @@ namespace JALNENIA.BIM.RevitCommonLib
                          select new ElementId(cmpt.ID);
 
             // Runs before the colouring transaction, because it opens its own transaction and
-            // makes the colour view active; doc.ActiveView below then targets that view.
+            // makes the colour view active; doc.ActiveView below then targets that view. The view
+            // active before it is kept for the elevation, which needs a plan view.
+            ElementId planViewId = doc.ActiveView.Id;
             CreateThreeDShowView(uiDoc, eleIds);
 
             using (Transaction ts = new Transaction(doc))
@@ -308,15 +310,15 @@ namespace JALNENIA.BIM.RevitCommonLib
 
             // Runs in a separate transaction after the colours are committed, so a failed
             // elevation leaves the colours in place.
-            CreateCutline(uiDoc);
+            CreateCutline(uiDoc, planViewId);
         }
 
         /// <summary>
         /// Places an elevation marker at the XYZ held in the form label's Tag, at scale 30, using
-        /// the first elevation view type. On any failure the dialog shows and the uncommitted
-        /// transaction is rolled back when disposed.
+        /// the first elevation view type, in the plan view that was active when the command started.
+        /// On any failure the dialog shows and the uncommitted transaction is rolled back when disposed.
         /// </summary>
-        private void CreateCutline(UIDocument uiDoc)
+        private void CreateCutline(UIDocument uiDoc, ElementId planViewId)
         {
             Document doc = uiDoc.Document;
             using (Transaction ts = new Transaction(doc, "lz创建构件高度剖切"))
@@ -332,7 +334,7 @@ namespace JALNENIA.BIM.RevitCommonLib
                         { 
                             ElevationMarker em = ElevationMarker.CreateElevationMarker(doc, vft.Id, ((XYZ)_frm.lblBoundingBox.Tag), 30);
 
-                            vs = em.CreateElevation(doc, doc.ActiveView.Id, 0);
+                            vs = em.CreateElevation(doc, planViewId, 0);
                             break;
                         }
                     }

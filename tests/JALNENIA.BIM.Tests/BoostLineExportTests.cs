@@ -237,14 +237,13 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal("Level 5", shown._cmbCurStoreyBottm.Text);
             var doc = host.Document();
             var view = All<View3D>(doc).Single(v => v.Name == "lz设色用");
-            Assert.Same(view, doc.ActiveView);
             var colours = new[] { 11, 12, 13, 14, 15 }.Select(id => view.GetElementOverrides(new ElementId(id)).ProjectionFillColor)
                 .Select(c => c.Red + "," + c.Green + "," + c.Blue);
             Assert.Equal(new[] { "0,255,255", "0,0,255", "255,0,255", "255,0,0", "255,0,0" }, colours);
             Assert.Equal(60, view.GetElementOverrides(new ElementId(100)).Transparency);
-            // The elevation needs a plan view to be active, so it is asked for.
-            Assert.Equal(2, messages.Count);
-            Assert.Contains("请在当前视图预设剖面", messages[1]);
+            // The elevation is made in the plan view the command started in, and is then the active view.
+            Assert.Equal(ViewType.Elevation, doc.ActiveView.ViewType);
+            Assert.Single(messages);
 
             // A picked floor stands on no point or curve: it is left out, and the column is still listed.
             host = Start(Model(Column(11, 1) + "<element id=\"16\" class=\"Floor\" category=\"OST_Floors\"/>", "3", 0, 4), 11, 16);
