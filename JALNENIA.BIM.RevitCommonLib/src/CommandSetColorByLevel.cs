@@ -485,10 +485,10 @@ namespace JALNENIA.BIM.RevitCommonLib
                      maxHeight = p;
              });
 
-            // Integer step: a span of 10000 gives 2000, and level 4500 falls in band 3, the first
-            // l with 4500 <= l*2000. With a step of 0, or past the truncated top (span 12, step 2,
-            // level 12), nothing matches and FirstOrDefault gives band 0.
-            int intervalNum = (maxHeight - minHeight) / 5;
+            // A fifth of the span: a span of 10000 gives 2000, and level 4500 falls in band 3, the
+            // first l with 4500 <= l*2000. The top level falls in band 5 (span 12, step 2.4, level
+            // 12); with a span of 0 every level is 0 and falls in band 0.
+            double intervalNum = (maxHeight - minHeight) / 5.0;
 
             foreach (var element in _cmptDatas)
             {

@@ -250,6 +250,13 @@ namespace JALNENIA.BIM.Tests
             using (new Person(f => { var form = f as FrmSetColorByLevel; if (form == null) return false; shown = form; form.btnOK.PerformClick(); return true; }))
                 Assert.Equal(Result.Succeeded, host.Run("CommandSetColorByLevel"));
             Assert.Equal(new[] { 11 }, shown._lbsrcCmpts.Items.Cast<CommandSetColorByLevel.ComponentData>().Select(c => c.ID));
+
+            // Storeys 12 apart, no multiple of five: the top storey still takes the top band's colour.
+            host = Start(Model(Column(11, 1) + Column(12, 13), "3", 0, 12), 11, 12);
+            using (new Person(f => { var form = f as FrmSetColorByLevel; if (form == null) return false; form.btnOK.PerformClick(); return true; }))
+                Assert.Equal(Result.Succeeded, host.Run("CommandSetColorByLevel"));
+            var top = All<View3D>(host.Document()).Single(v => v.Name == "lz设色用").GetElementOverrides(new ElementId(12)).ProjectionFillColor;
+            Assert.Equal("255,0,0", top.Red + "," + top.Green + "," + top.Blue);
         }
 
         [Fact]
