@@ -257,7 +257,7 @@ namespace JALNENIA.BIM.RevitToolBox
                    .Any(eg =>
                    {
                        upface =
-                           ContainsAndNotVirtical(eg, (rampFloor.Location as LocationCurve).Curve) ? eg.Cast<Edge>().Sum(e => e.ApproximateLength) : upface;
+                           rampFloor.Location is LocationCurve && ContainsAndNotVirtical(eg, (rampFloor.Location as LocationCurve).Curve) ? eg.Cast<Edge>().Sum(e => e.ApproximateLength) : upface;
                        return true;
                    });
 
@@ -280,13 +280,14 @@ namespace JALNENIA.BIM.RevitToolBox
 
             // height is computed but not used.
             var height = top.Z - bottom.Z - 10 / 304.8; // 平板高度相关跟edgearry的面积有关
-            double heights = Math.Abs((rampFloor.Location as LocationCurve).Curve.GetEndPoint(0).Z - bottom.Z - 10 / 304.8); // 对称高度
+            double heights = Math.Abs(((rampFloor.Location as LocationCurve)?.Curve.GetEndPoint(0).Z ?? double.NaN) - bottom.Z - 10 / 304.8); // 对称高度
             // The height above level parameter is used as a slant length; it must be at least the
             // vertical drop, or Sqrt returns NaN.
             double slength = Math.Abs(rampFloor.get_Parameter(BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM).AsDouble());
-            double length = Math.Sqrt(Math.Pow(slength, 2) - Math.Pow((rampFloor.Location as LocationCurve).Curve.GetEndPoint(0).Z - bottom.Z - 3.5 / 304.8, 2)); // 对称长度
+            double length = Math.Sqrt(Math.Pow(slength, 2) - Math.Pow(((rampFloor.Location as LocationCurve)?.Curve.GetEndPoint(0).Z ?? double.NaN) - bottom.Z - 3.5 / 304.8, 2)); // 对称长度
             // The angle is negated and turned to degrees before the conversion call; heights
-            // greater than length make Asin return NaN.
+            // greater than length make Asin return NaN, and so does a floor, which has no
+            // location curve.
             crossDegree = StringConvertMethod.GetInstance().ConvertAngleToSin(-Math.Asin(heights / length) * 180 / Math.PI);// 获取夹角弧度
             crossDegreeDirection = (Autodesk.Revit.DB.XYZ.BasisY.AngleTo((top - bottom).Normalize()) * 180 / Math.PI).ToString(); // 获取角度
         }

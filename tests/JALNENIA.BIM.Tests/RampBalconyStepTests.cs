@@ -106,6 +106,9 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(Result.Cancelled, result);
             Assert.Contains("没有选择一个楼板图元", Run(host, "CommandSection", out result, 30));
             Assert.Equal(Result.Cancelled, result);
+            // A floor has no location curve: the section measures it all the same, and refuses this plain slab with its message.
+            Assert.Contains("楼板/扶手类型不符", Run(host, "CommandSection", out result, 40));
+            Assert.Equal(Result.Cancelled, result);
         }
 
         /// <summary>Draws a balcony of the kind from three picks: the edge (0,0)-(10,0), then a point towards +Y near the start; or,
