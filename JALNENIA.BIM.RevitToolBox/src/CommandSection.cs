@@ -248,12 +248,13 @@ namespace JALNENIA.BIM.RevitToolBox
             Solid rampsolid;
             rampsolid = Sectional.ComputeSolidsFromModelElements(rampFloor);
             double upface = 0;
+            double elevation = ((Level)rampFloor.Document.GetElement(rampFloor.LevelId)).Elevation + rampFloor.get_Parameter(BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM).AsDouble(); // 楼板顶面标高
             points = new List<XYZ>();
             rampsolid.Faces.Cast<Face>().SelectMany(
                f => f.EdgeLoops.Cast<EdgeArray>()).
                Where(ea => ea.Cast<Edge>().SelectMany(
                    ed => (ed as Edge).Tessellate() as IList<Autodesk.Revit.DB.XYZ>)
-                   .Distinct().Sum(z => z.Z) != 0).OrderByDescending(k => k.Size)
+                   .Distinct().Sum(z => z.Z - elevation) != 0).OrderByDescending(k => k.Size)
                    .Any(eg =>
                    {
                        upface =
@@ -264,19 +265,19 @@ namespace JALNENIA.BIM.RevitToolBox
             bottom = rampsolid.Faces.Cast<Face>().SelectMany(f => f.EdgeLoops.Cast<EdgeArray>()).
                Where(ea => ea.Cast<Edge>().SelectMany(
                    ed => (ed as Edge).Tessellate() as IList<Autodesk.Revit.DB.XYZ>)
-                   .Distinct().Sum(z => z.Z) == 0).OrderByDescending(k => k.Size).ElementAt(0).get_Item(0).AsCurve().Evaluate(0.5, true);
+                   .Distinct().Sum(z => z.Z - elevation) == 0).OrderByDescending(k => k.Size).ElementAt(0).get_Item(0).AsCurve().Evaluate(0.5, true);
             left = rampsolid.Faces.Cast<Face>().SelectMany(f => f.EdgeLoops.Cast<EdgeArray>()).
                 Where(ea => ea.Cast<Edge>().SelectMany(
                    ed => (ed as Edge).Tessellate() as IList<Autodesk.Revit.DB.XYZ>)
-                   .Distinct().Sum(z => z.Z) == 0).OrderByDescending(k => k.Size).ElementAt(0).get_Item(2).AsCurve().Evaluate(0.5, true).DistanceTo(bottom) - 11 /304.8;
+                   .Distinct().Sum(z => z.Z - elevation) == 0).OrderByDescending(k => k.Size).ElementAt(0).get_Item(2).AsCurve().Evaluate(0.5, true).DistanceTo(bottom) - 11 /304.8;
             right = rampsolid.Faces.Cast<Face>().SelectMany(f => f.EdgeLoops.Cast<EdgeArray>()).
                 Where(ea => ea.Cast<Edge>().SelectMany(
                    ed => (ed as Edge).Tessellate() as IList<Autodesk.Revit.DB.XYZ>)
-                   .Distinct().Sum(z => z.Z) == 0).OrderByDescending(k => k.Size).ElementAt(1).get_Item(0).AsCurve().Evaluate(0.5, true).DistanceTo(bottom) - 11 / 304.8;
+                   .Distinct().Sum(z => z.Z - elevation) == 0).OrderByDescending(k => k.Size).ElementAt(1).get_Item(0).AsCurve().Evaluate(0.5, true).DistanceTo(bottom) - 11 / 304.8;
             top = rampsolid.Faces.Cast<Face>().SelectMany(f => f.EdgeLoops.Cast<EdgeArray>()).
                 Where(ea => ea.Cast<Edge>().SelectMany(
                    ed => (ed as Edge).Tessellate() as IList<Autodesk.Revit.DB.XYZ>)
-                   .Distinct().Sum(z => z.Z) == 0).OrderByDescending(k => k.Size).ElementAt(1).get_Item(0).AsCurve().Evaluate(0.5, true);
+                   .Distinct().Sum(z => z.Z - elevation) == 0).OrderByDescending(k => k.Size).ElementAt(1).get_Item(0).AsCurve().Evaluate(0.5, true);
 
             // height is computed but not used.
             var height = top.Z - bottom.Z - 10 / 304.8; // 平板高度相关跟edgearry的面积有关

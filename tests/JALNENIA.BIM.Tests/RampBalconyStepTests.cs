@@ -109,6 +109,11 @@ namespace JALNENIA.BIM.Tests
             // A floor has no location curve: the section measures it all the same, and refuses this plain slab with its message.
             Assert.Contains("楼板/扶手类型不符", Run(host, "CommandSection", out result, 40));
             Assert.Equal(Result.Cancelled, result);
+            // The same slab on an upper level, lowered from it, is measured at its own top as the one at zero is.
+            host = AddIns.Start(Model("<element id=\"101\" class=\"Level\" name=\"Level 2\"><param name=\"Elevation\" bip=\"LEVEL_ELEV\" type=\"Double\" value=\"10\"/></element>" +
+                Floor40.Replace("level=\"100\" type=\"12\">", "level=\"101\" type=\"12\"><param name=\"Height Offset From Level\" bip=\"FLOOR_HEIGHTABOVELEVEL_PARAM\" type=\"Double\" value=\"-0.5\"/>")));
+            Assert.Contains("楼板/扶手类型不符", Run(host, "CommandSection", out result, 40));
+            Assert.Equal(Result.Cancelled, result);
         }
 
         /// <summary>Draws a balcony of the kind from three picks: the edge (0,0)-(10,0), then a point towards +Y near the start; or,
