@@ -270,14 +270,16 @@ namespace JALNENIA.BIM.RevitToolBox
                 Where(ea => ea.Cast<Edge>().SelectMany(
                    ed => (ed as Edge).Tessellate() as IList<Autodesk.Revit.DB.XYZ>)
                    .Distinct().Sum(z => z.Z - elevation) == 0).OrderByDescending(k => k.Size).ElementAt(0).get_Item(2).AsCurve().Evaluate(0.5, true).DistanceTo(bottom) - 11 /304.8;
+            // A top with one loop only (no opening) gives no right width, so the floor is refused;
+            // its top point is then the bottom one.
             right = rampsolid.Faces.Cast<Face>().SelectMany(f => f.EdgeLoops.Cast<EdgeArray>()).
                 Where(ea => ea.Cast<Edge>().SelectMany(
                    ed => (ed as Edge).Tessellate() as IList<Autodesk.Revit.DB.XYZ>)
-                   .Distinct().Sum(z => z.Z - elevation) == 0).OrderByDescending(k => k.Size).ElementAt(1).get_Item(0).AsCurve().Evaluate(0.5, true).DistanceTo(bottom) - 11 / 304.8;
+                   .Distinct().Sum(z => z.Z - elevation) == 0).OrderByDescending(k => k.Size).ElementAtOrDefault(1)?.get_Item(0).AsCurve().Evaluate(0.5, true).DistanceTo(bottom) - 11 / 304.8 ?? 0;
             top = rampsolid.Faces.Cast<Face>().SelectMany(f => f.EdgeLoops.Cast<EdgeArray>()).
                 Where(ea => ea.Cast<Edge>().SelectMany(
                    ed => (ed as Edge).Tessellate() as IList<Autodesk.Revit.DB.XYZ>)
-                   .Distinct().Sum(z => z.Z - elevation) == 0).OrderByDescending(k => k.Size).ElementAt(1).get_Item(0).AsCurve().Evaluate(0.5, true);
+                   .Distinct().Sum(z => z.Z - elevation) == 0).OrderByDescending(k => k.Size).ElementAtOrDefault(1)?.get_Item(0).AsCurve().Evaluate(0.5, true) ?? bottom;
 
             // height is computed but not used.
             var height = top.Z - bottom.Z - 10 / 304.8; // 平板高度相关跟edgearry的面积有关

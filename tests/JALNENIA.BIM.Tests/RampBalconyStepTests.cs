@@ -101,13 +101,16 @@ namespace JALNENIA.BIM.Tests
         [Fact]
         public void EditRampAndSectionNeedTheirFloors()
         {
-            var host = AddIns.Start(Model(Floor40 + ModelLine(30, 20, 0, 20)));
+            var host = AddIns.Start(Model(Floor40 + ModelLine(30, 20, 0, 20) + Floor40.Replace("\"40\"", "\"41\"").Replace("type=\"12\">",
+                "type=\"12\"><param name=\"Thickness\" bip=\"FLOOR_ATTR_THICKNESS_PARAM\" type=\"Double\" value=\"0.5\"/>")));
             Assert.Contains("没有选择两个楼板图元", Run(host, "CommandEditRamp", out Result result, 40));
             Assert.Equal(Result.Cancelled, result);
             Assert.Contains("没有选择一个楼板图元", Run(host, "CommandSection", out result, 30));
             Assert.Equal(Result.Cancelled, result);
             // A floor has no location curve: the section measures it all the same, and refuses this plain slab with its message.
             Assert.Contains("楼板/扶手类型不符", Run(host, "CommandSection", out result, 40));
+            Assert.Equal(Result.Cancelled, result);
+            Assert.Contains("楼板/扶手类型不符", Run(host, "CommandSection", out result, 41)); // a slab with a thickness: its top is one loop
             Assert.Equal(Result.Cancelled, result);
             // The same slab on an upper level, lowered from it, is measured at its own top as the one at zero is.
             host = AddIns.Start(Model("<element id=\"101\" class=\"Level\" name=\"Level 2\"><param name=\"Elevation\" bip=\"LEVEL_ELEV\" type=\"Double\" value=\"10\"/></element>" +
