@@ -195,6 +195,13 @@ namespace JALNENIA.BIM.Tests
             // Below the sill (wall base 0 + sill 3) no window fits, and nothing is left behind.
             Assert.Null(equipment.CreateRadiatorByWindows(windows, new XYZ(8, 0, 2), Get<FamilySymbol>(doc, 35), 0.3, 0.2));
             Assert.Equal(2, All<FamilyInstance>(doc).Count);
+
+            // The offset takes the level and the wall distance the distance; the radiator's length stays.
+            host = Start(WallAndWindow + El(37, "FamilyInstance", "R600", "category=\"OST_MechanicalEquipment\" type=\"35\" host=\"25\"",
+                At(1, 0, 2) + P("长度", "Double", 4) + P("偏移", "Double", 0) + P("距墙距离", "Double", 0)));
+            doc = host.Document();
+            radiator = new LzMechanicalEquipment(UiDoc(host)).CreateRadiatorByWindows(new List<FamilyInstance> { Get<FamilyInstance>(doc, 31) }, new XYZ(8, 0, 4), Get<FamilySymbol>(doc, 35), 0.3, 0.2).Single();
+            Assert.Equal(new[] { 4, 0.3, 0.2 }, new[] { "长度", "偏移", "距墙距离" }.Select(n => radiator.LookupParameter(n).AsDouble()));
         }
 
         [Fact]

@@ -422,19 +422,18 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
         #region 方法
 
         /// <summary>
-        /// Writes level as text to every parameter, in the units each parameter displays.
-        /// Parameters named with 标高, 偏移 or 距墙 that reject the text get distance as a raw double.
+        /// Writes level as text, in the units each parameter displays, to the writable parameters
+        /// named with 标高 or 偏移, and distance as a raw double to those named with 距墙.
         /// Always returns true.
         /// </summary>
         private static bool SetRadiatorParameters(FamilyInstance fi, double level, double distance)
         {
             foreach (Parameter param in fi.Parameters)
             {
-                var reset = param.SetValueString(level.ToString());
-                if ((!param.Definition.Name.Contains("标高") || reset) &&
-                    (!param.Definition.Name.Contains("偏移") || reset) &&
-                    (!param.Definition.Name.Contains("距墙") || reset)) continue;
-                param.Set(distance);
+                if (param.IsReadOnly) continue;
+                if (param.Definition.Name.Contains("距墙")) param.Set(distance);
+                else if (param.Definition.Name.Contains("标高") || param.Definition.Name.Contains("偏移"))
+                    param.SetValueString(level.ToString());
             }
             return true;
         }
