@@ -247,7 +247,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
         {
             // The user picks an instance hosted by a wall. It is turned about 90° (1.57079632 rad)
             // around a vertical axis at the wall's start and moved. On success, an updater is
-            // registered for later additions on that wall.
+            // registered for later additions of wall-hosted instances.
             Document doc = _uiDoc.Document;
             List<FamilyInstance> result = new List<FamilyInstance>();
             var curveCode = _uiDoc.Selection.PickObject(ObjectType.Element, "Please select a radiator.");
@@ -306,10 +306,10 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                     result.Add(radiator);
                     result.AddRange(result2);
                     famIntsUpdater.Radiators.AddRange(result);
-                    // true registers the updater as optional. The trigger is keyed to the
-                    // radiator's host wall id.
+                    // true registers the updater as optional. The trigger fires on every added
+                    // family instance; Execute keeps the wall-hosted ones.
                     UpdaterRegistry.RegisterUpdater(famIntsUpdater, true);
-                    UpdaterRegistry.AddTrigger(famIntsUpdater.GetUpdaterId(), wall.Document, new List<ElementId> { radiator.Host.Id }, Element.GetChangeTypeElementAddition());
+                    UpdaterRegistry.AddTrigger(famIntsUpdater.GetUpdaterId(), wall.Document, new ElementClassFilter(typeof(FamilyInstance)), Element.GetChangeTypeElementAddition());
                     // Stops after the first face that yields a placement.
                     break;
                 }
