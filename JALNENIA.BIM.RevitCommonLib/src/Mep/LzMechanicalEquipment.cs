@@ -286,7 +286,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                         rotate.Start();
                         ElementTransformUtils.RotateElement(doc, radiator.Id, Line.CreateBound(lcurve.Curve.GetEndPoint(0), new XYZ(lcurve.Curve.GetEndPoint(0).X, lcurve.Curve.GetEndPoint(0).Y, lcurve.Curve.GetEndPoint(0).Z + 10)), 1.57079632);
                         doc.Regenerate();
-                        point = new XYZ(1, 0, 0);
+                        point = wall.Orientation;
                         var center = GetWallFace(wall, point).GetBoundingBox().Max;
                         Line line2 = Line.CreateBound(line.GetEndPoint(0), new XYZ(line.GetEndPoint(0).X, line.GetEndPoint(0).Y, line.GetEndPoint(0).Z + 100));
                         // line2.Direction is +Z, so the vertical part of the move is start Z − 300. A
