@@ -415,7 +415,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                                             // 修改族文字信息
                                             #region 向下文字方向修改
                                             //判断文档类型是否为绘图单位
-                                            Document famDocText1 = IxreZoDBSearch.GetFamilyDocument(m_doc, m_doc.GetElement((m_doc.GetElement(tag.GetTypeId()) as FamilySymbol).Family.Id) as Family);
+                                            Document famDocText1 = famDocText;
                                             FamilyManager tagFamilyText1 = famDocText1.FamilyManager;
                                             //判断文字类型的参数
                                             #region 添加文字族文字
