@@ -434,7 +434,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
                                                 {
                                                     case "文字":
                                                         // 如果是横坐标标记图片类型获取一个两行字符串
-                                                        tagFamilyText1.Set(t11, equipment.LookupParameter("架空代号").AsString() + "\n" + equipment.GetTitle());
+                                                        tagFamilyText1.Set(t11, equipment.LookupParameter("架空代号")?.AsString() + "\n" + equipment.GetTitle());
                                                         break;
                                                     case "文字大小":
                                                         tagFamilyText1.Set(t11, 2.5 / 304.8);
