@@ -418,7 +418,8 @@ namespace JALNENIA.BIM.Tests
             });
             var p = Get<IndependentTag>(doc, picture.IntegerValue);
             Assert.Equal("蝶阀", p.TagText);
-            Assert.Equal(81, p.GetTypeId().IntegerValue);
+            // The tag is made by the accessory's category, not typed as the accessory itself.
+            Assert.NotEqual(81, p.GetTypeId().IntegerValue);
             Assert.True(p.HasLeader && p.LeaderEnd.IsAlmostEqualTo(new XYZ(2, 0, 3)));
             Assert.True(p.TagHeadPosition.IsAlmostEqualTo(new XYZ(2 + 500 / 304.8, 0, 3 + 500 / 304.8)));
             var t = Get<IndependentTag>(doc, text.IntegerValue);

@@ -61,14 +61,14 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
         public ElementId NewAccessoryTagNoLine(FamilyInstance accessory, XYZ position, TagStyleWrap tagStyle, PointTagContent tagContent, string text)
         {
             #region 在指定点插入新的设备标签
-            // The tag is created without a leader. The leader is switched on further down, with
-            // its end at the given position.
+            // The tag takes its category's tag type and has no leader. The leader is switched on
+            // further down, with its end at the given position.
             IndependentTag tag = IndependentTag.Create(
                 m_doc,
-                accessory.Symbol.Id,
                 m_doc.ActiveView.Id,
                 new Reference(accessory),
                 false,
+                TagMode.TM_ADDBY_CATEGORY,
                 TagOrientation.Horizontal,       // 采用水平方向
                 position);
             #endregion
