@@ -424,7 +424,9 @@ namespace JALNENIA.BIM.Tests
             Assert.True(p.TagHeadPosition.IsAlmostEqualTo(new XYZ(2 + 500 / 304.8, 0, 3 + 500 / 304.8)));
             var t = Get<IndependentTag>(doc, text.IntegerValue);
             Assert.Equal("DN50 阀", t.TagText);
-            Assert.Equal(75, t.GetTypeId().IntegerValue);
+            // The text style makes a text tag and keeps the tag's type (a text note type is no tag type).
+            Assert.True(t.IsTextTag && !p.IsTextTag);
+            Assert.Equal(p.GetTypeId(), t.GetTypeId());
         }
 
         [Fact]

@@ -93,13 +93,12 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
 
             #endregion
             #endregion
-            // Only the text style changes the type, to the text note type named "常规标注". Both
-            // picture styles keep the default type.
+            // Only the text style makes this a text tag. Both picture styles keep the tag as made.
             switch (tagStyle)
             {
                 // 如果请求文本标签，找到文本标签
                 case TagStyleWrap.TS_TEXT:
-                    tag.ChangeTypeId(IxreZoDBSearch.GetElementIdInType<TextNoteType>(m_doc, "常规标注"));
+                    tag.IsTextTag = true;
                     break;
                 // 如果请求图片标签，修改图片
                 case TagStyleWrap.TS_PICTURE:
