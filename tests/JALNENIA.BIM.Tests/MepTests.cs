@@ -446,6 +446,10 @@ namespace JALNENIA.BIM.Tests
             Assert.Equal(92, tag.GetTypeId().IntegerValue);
             Assert.Equal(82, tag.TaggedLocalElementId.IntegerValue);
             Assert.True(tag.TagHeadPosition.IsAlmostEqualTo(new XYZ(2 + Math.Cos(Math.PI / 6), Math.Sin(Math.PI / 6), 3)));
+            // Straight up, 0° on a sectors' edge, takes the sector round -30°.
+            Assert.Throws<InvalidOperationException>(() => tagger.NewAccessoryTagLeadLine(Get<FamilyInstance>(doc, 82), new XYZ(2, 0, 3),
+                new TagStyleWrap { TagStyleType = TagStyleWrap.TS_TEXT }, PointTagContent.FamilyNameOnly, Math.PI / 2, ""));
+            Assert.True(All<IndependentTag>(doc)[1].TagHeadPosition.IsAlmostEqualTo(new XYZ(2 + Math.Cos(Math.PI / 6), -Math.Sin(Math.PI / 6), 3)));
         }
 
         [Fact]

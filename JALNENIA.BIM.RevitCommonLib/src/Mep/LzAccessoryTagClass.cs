@@ -173,9 +173,10 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
             // 偏移角度向下
             for (int i = 0; i < 6; i++)
             {
-                // This loop checks six open 60-degree sectors centred on -90, -30, 30, 90, 150 and
-                // 210. A hit places the tag one sector step away and passes clear as true.
-                if (-90 + 60 * i - 30 < angle && angle < -90 + 60 * i + 30)
+                // This loop checks six 60-degree sectors, open below and closed above, centred on
+                // -90, -30, 30, 90, 150 and 210. A hit places the tag one sector step away and
+                // passes clear as true.
+                if (-90 + 60 * i - 30 < angle && angle <= -90 + 60 * i + 30)
                 {
                     double a = -90 + 60 * i;
                     double hd = Math.PI * a / 180;
@@ -195,8 +196,7 @@ namespace JALNENIA.BIM.RevitCommonLib.Mep
             for (int i = 0; i < 6; i++)
             {
                 // This loop is reached only when the first loop missed, which in practice means
-                // angles between 240 and 300. An angle that is exactly a multiple of 60 matches
-                // neither loop, and no tag is created.
+                // angles above 240 and below 300.
                 if (-90 + 60 * i + 30 < angle && angle < -90 + 60 * i + 90)
                 {
                     double a = -90 + 60 * i;
